@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class ArrendancePopUI : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+    void Update()
+    {
+
+    }
+}
