@@ -1,6 +1,6 @@
 using UnityEngine;
 using Behave.Runtime;
-using GameDefine;
+using static GameDefine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameDefine;
+using static GameDefine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 //动作管理器(玩家总动作控制)

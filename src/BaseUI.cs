@@ -380,7 +380,7 @@ public class BaseUI : MonoBehaviour
 		{
 			if (_data.status == 0)
 			{
-				CurrencyManager.Instance.SetHonor(_data.player.honor, DataReportManager.EN_ITEMSOURCE.ITEM_HONORSHOP);
+				CurrencyManager.Instance.SetHonor(_data.player.honor, (int)DataReportManager.EN_ITEMSOURCE.ITEM_HONORSHOP);
 				CanGotoHonorShop();
 			}
 		}

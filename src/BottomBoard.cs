@@ -120,7 +120,7 @@ public class BottomBoard : MonoBehaviour
         // equal.
         m_scollMgr.ShowCurrentScoll((GameDefine.EN_GoodType)iconId);
 
-        if (iconId == (int)GameDefine.EN_GoodType.GoodClip)
+        if (iconId == (int)GameDefine.EN_GoodType.GoodWeapen)
         {
             //新手引导引
             vp_GlobalEvent<int>.Send("GUIDE_FINISH", 31);
@@ -165,10 +165,10 @@ public class BottomBoard : MonoBehaviour
             case (int)GameDefine.EN_GoodType.GoodGold:
                 DataReportManager.instance.RecordFightButton("商店金币");
                 break;
-            case (int)GameDefine.EN_GoodType.GoodClip:
+            case (int)GameDefine.EN_GoodType.GoodWeapen:
                 DataReportManager.instance.RecordFightButton("商店枪械");
                 break;
-            case (int)GameDefine.EN_GoodType.GoodGift:
+            case (int)GameDefine.EN_GoodType.GoodPresent:
                 DataReportManager.instance.RecordFightButton("商店礼包");
                 break;
         }

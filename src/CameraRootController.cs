@@ -1,4 +1,4 @@
-using GameDefine;
+using static GameDefine;
 using UnityEngine;
 using System.Collections;
 using UnityEngine.EventSystems;

@@ -272,7 +272,7 @@ public class CardItem : MonoBehaviour
             {
                 m_cardBoard.m_curInfoBuyNum = _response.packge_info_list[0].cur_buy_num;
                 ShowPoint(m_cardBoard.m_popList[m_cardBoard.m_popIndex]);
-                DataReportManager.instance.DataEyeForView(m_cardBoard.m_popList[m_cardBoard.m_popIndex]);
+                DataReportManager.instance.DataEyeForView(m_cardBoard.m_popList[m_cardBoard.m_popIndex], -1);
             }
             else
             {

@@ -53,11 +53,11 @@ public class CharacterBuyPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Only PAYSUCCESS grants the hero; every other state is ignored.
+    /// Only PAY_SUCCESS grants the hero; every other state is ignored.
     /// </summary>
     private void OnPayCallBack(BuyManager.EN_KindType kindID, EN_PAYSTATE state)
     {
-        if (state == EN_PAYSTATE.PAYSUCCESS)
+        if (state == EN_PAYSTATE.PAY_SUCCESS)
         {
             GetCharacter(kindID);
         }

@@ -272,6 +272,12 @@ public class DataReportManager
         BACK_LEVEL
     }
 
+    /// <summary>levelRecord 的关卡结果：2 通关（TDGAMission.OnCompleted），其余见 levelRecord</summary>
+    public enum EN_LEVELSTATE
+    {
+        LEVEL_WIN = 2,
+    }
+
     /// <summary>
     /// Indexed by EN_PART_TYPE (EYE = 1 .. ARMOR = 5), so element 0 is a blank filler.
     /// </summary>

@@ -51,6 +51,9 @@ public class EnemyModel : MonoBehaviour, RoleManager.IGetRoleData
         SPIDER_SMALL = 31,
     }
 
+    // 火箭姬BOSS与她的分身, 接在 E_ENEMY_TYPE 之后
+    public enum ENEMYTYPE { WMGINLS_RO = 32, WMGINLS_RO_P1_P4P5 = 33, WMGINLS_RO_P2_P6 = 34 }
+
     public enum E_PVP_TEAM
     {
         None = 0,

@@ -510,6 +510,8 @@ public class GameDefine
         C_BladeGirl = 302,
         C_YueGirl = 303
     }
+    // PVP结算评级（与 CardBoard.RefreshRating 的 1..5 对应 S..D）
+    public enum PVP_Resultrating { S = 1, A, B, C, D }
 
     [Flags]
     public enum PveRoleID

@@ -30,6 +30,9 @@ public class GameModeManager : MonoBehaviour
         get { return m_gameMode; }
     }
 
+    // 测试模式: 敌人等人质到达(PEOPLE_ARRIVED)才激活, 不在 E_MODE 中, 关卡表不用它
+    public static class ModeType { public const int FOOLISHMANTEST = 100; }
+
     public enum E_MODE
     {
         NONE = -1,

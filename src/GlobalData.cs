@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using GameDefine;
+using static GameDefine;
 
 public class GlobalData
 {

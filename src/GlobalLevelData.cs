@@ -3,7 +3,7 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 using T1NetWork;
-using GameDefine;
+using static GameDefine;
 using DropItemEnum;
 
 public class GlobalLevelData

@@ -1,5 +1,5 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using Logger;
+using LogSystem;
 using UnityEngine;
 using UnityEngine.UI;
 

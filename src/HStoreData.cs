@@ -1,4 +1,4 @@
-using BuyManager;
+using static BuyManager;
 
 /// <summary>
 /// Store entry: price, sale price and percent, and display tag for one goods kind.

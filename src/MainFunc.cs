@@ -167,7 +167,7 @@ public class MainFunc : MonoBehaviour
                 GlobalData.isKingRun = false;
                 // m_animPos is set in Awake, but Start can reach here first only if Awake has run,
                 // so this relies on an AnimationPosition above this object.
-                m_animPos.GetComponent<MainUiControl>().OpenNewSignInCenter();
+                m_animPos.GetComponent<MainUi>().OpenNewSignInCenter();
             }
             #endregion
         }

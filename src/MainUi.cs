@@ -71,6 +71,28 @@ public class MainUi : MonoBehaviour
 
     public static bool m_isFirst = true;
 
+    // 主界面计时：每满约一秒把在线时长记入存档数据并刷新在线奖励状态（OnlineUI 从这里对齐秒数）
+    public static float m_beginTime = 0;
+
+    void Update()
+    {
+        m_beginTime += Time.deltaTime;
+        if (m_beginTime > 0.99f && SaveManager.Instance.m_onlineCondition != null)
+        {
+            SaveManager.Instance.OnlineTime += m_beginTime;
+            m_beginTime = 0;
+            SaveManager.Instance.CheckState();
+        }
+    }
+
+    // 打开七日签到界面
+    public void OpenNewSignInCenter()
+    {
+        GameObject signInGo = Instantiate(Resources.Load("PreLoadUI/SignInCenter")) as GameObject;
+        signInGo.transform.localScale = Vector3.one;
+        signInGo.SetActive(true);
+    }
+
     void Awake()
     {
         // The flag is static, so it outlives this object; every new main menu instance sets it

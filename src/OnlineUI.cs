@@ -54,7 +54,7 @@ public class OnlineUI : MonoBehaviour
     void OnEnable()
     {
         // Starting from the main UI's timer keeps the one-second tick in step with it.
-        m_beginTime = MainUiControl.m_beginTime;
+        m_beginTime = MainUi.m_beginTime;
         m_closeButton.onClick.AddListener(CloseUI);
         for (int i = 0; i < m_itemArray.Length; i++)
         {

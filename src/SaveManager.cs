@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
-using GameDefine;
+using static GameDefine;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Random = UnityEngine.Random;
@@ -198,7 +198,7 @@ public class SaveManager
         return value;
     }
 
-    public ObscuredInt SaveGoldenTimes(EN_MODETYPE type,int addNum)
+    public ObscuredInt SaveGoldenTimes(EN_MODETYPE type,int addNum = 0)
     {
         ObscuredInt value = 0;
         // Modes absent from the dictionary are neither stored nor changed, and the return value is

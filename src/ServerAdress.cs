@@ -15,6 +15,9 @@ public class ServerAdress
     private static String ipadd = "http://203.0.113.10";
     private static String stradd = "http://gameserver.example";
     private static Encryption encry = new Encryption();
+    // GAME_SERVER (e.g. http://127.0.0.1:PORT) replaces every address base; ports become a path segment.
+    public static String GameServer { get { return Environment.GetEnvironmentVariable("GAME_SERVER"); } }
+    private static String Port(String port) { return GameServer == null ? ":" + port : "/" + port; }
 
     /// <summary>
     /// 获取当前游戏地址
@@ -23,6 +26,7 @@ public class ServerAdress
     {
         get
         {
+            if (GameServer != null) return GameServer;
             // Debug builds always use the test server and ignore the setter.
             if (FunctionSwitch.m_isDebug)
             {
@@ -67,7 +71,7 @@ public class ServerAdress
             string addr = AllAddress;
 
             // PVP and endless march share the same port and path.
-            return addr + ":9080/";
+            return addr + Port("9080") + "/";
         }
     }
 
@@ -77,7 +81,7 @@ public class ServerAdress
         {
             string addr = AllAddress;
 
-            return addr + ":9080/";
+            return addr + Port("9080") + "/";
         }
     }
 
@@ -87,7 +91,7 @@ public class ServerAdress
         {
             string addr = AllAddress;
 
-            return addr + ":9300/braredex";
+            return addr + Port("9300") + "/braredex";
 
         }
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameDefine;
+using static GameDefine;
 //状态数据
 public class StateData
 {

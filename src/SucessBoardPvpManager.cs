@@ -73,7 +73,7 @@ public class SucessBoardPvpManager : MonoBehaviour
 
     private void OnSdkCallBack(BuyManager.EN_KindType arg1, EN_PAYSTATE arg2)
     {
-        if (arg2 == EN_PAYSTATE.E_PAY_SUCCESS)
+        if (arg2 == EN_PAYSTATE.PAY_SUCCESS)
         {
             // Only the purchase this code is tracking as the current order is confirmed. Success
             // callbacks for other kinds are ignored.

@@ -180,7 +180,7 @@ public class TurnActUI : MonoBehaviour
 
     void OnSdkCallBack(BuyManager.EN_KindType arg1, EN_PAYSTATE arg2)
     {
-        if (arg2 == EN_PAYSTATE.SUCCESS)
+        if (arg2 == EN_PAYSTATE.PAY_SUCCESS)
         {
             // Only a successful purchase of the e_DiamondEnergy kind refreshes the screen, using
             // the cached activity info.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameDefine;
+using static GameDefine;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using GameDefine;
+using static GameDefine;
 using UnityEngine.EventSystems;
 
 /// <summary>

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using ProtoBuf;
 using System;
+using Network;
 
 
 
@@ -407,7 +408,7 @@ public class UIHonorGoods :MonoBehaviour
 
     private void OnSdkCallBack(BuyManager.EN_KindType arg1, EN_PAYSTATE arg2)
     {
-        if (arg2 == EN_PAYSTATE.Success && arg1 == curPayInfo.kindId)
+        if (arg2 == EN_PAYSTATE.PAY_SUCCESS && arg1 == curPayInfo.kindId)
         {
             SMSPaySuccess();
 

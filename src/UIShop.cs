@@ -171,7 +171,7 @@ public class UIShop : MonoBehaviour
                 moneyToggle.isOn = true;
                 honorToggle.isOn = false;
             }
-            else if (Res.status == (int)Status.E_OK)
+            else if (Res.status == (int)Status.SUCCESS)
             {
                 CurrencyManager.Instance.SetHonor(Res.player.honor, 48);
                 CanGotoHonorShop();
@@ -220,7 +220,7 @@ public class UIShop : MonoBehaviour
         RMBSynPackgeRes Res = PackCodec.Deserialize<RMBSynPackgeRes>(content);
         if (Res != null)
         {
-            if (Res.status == (int)Status.E_OK)
+            if (Res.status == (int)Status.SUCCESS)
             {
                 BuyManager.KindsInfo tempInfo = BuyManager.GetInstance().GetKindsById((BuyManager.EN_KindType)Res.packge_info.packge_ID);
                 BuyManager.GetInstance().AddItem(tempInfo, DataReportManager.EN_ITEMSOURCE.ITEM_HONORSHOP);
@@ -259,7 +259,7 @@ public class UIShop : MonoBehaviour
         if (Res != null)
         {
             // Any non-OK status leaves the tabs as they are and shows no error.
-            if (Res.status == (int)Status.E_OK)
+            if (Res.status == (int)Status.SUCCESS)
             {
                 DataReportManager.instance.ReportEnter(DataReportManager.EN_ITEMSOURCE.ITEM_MAININTERFACE);
                 HonorShopManager.Instance.SetGoodsBuyNum(Res);

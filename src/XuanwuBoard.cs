@@ -58,7 +58,7 @@ public class XuanwuBoard : MonoBehaviour
 
     private void OnPayCallBack(BuyManager.EN_KindType kindID, EN_PAYSTATE state)
     {
-        if (kindID == BuyManager.EN_KindType.e_XuanWuGift && state == EN_PAYSTATE.e_PAYSUCCESS)
+        if (kindID == BuyManager.EN_KindType.e_XuanWuGift && state == EN_PAYSTATE.PAY_SUCCESS)
         {
             Refresh();
         }

@@ -22,7 +22,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
             // old ones.
             m_allPoints.Value.Clear();
             Owner.SetVariableValue("m_currentBulletCount",(int)m_enemyModel.WeaponData.Weapon_magazine_size);
-            Owner.SetVariableValue("m_aiState", AIState.AI_AttactPlayer);
+            Owner.SetVariableValue("m_aiState", (int)AI_STATE.AI_AttactPlayer);
         }
         public override TaskStatus OnUpdate()
         {

@@ -10,7 +10,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     /// has loaded.
     /// </summary>
     [TaskCategory("Enemy")]
-    public class SetAiAllTarget : Action
+    public class SetAiAllTarget : BehaviorDesigner.Runtime.Tasks.Action
     {
         private SharedDicVec3 m_dicVec3;
         private int m_blindCount = 3;

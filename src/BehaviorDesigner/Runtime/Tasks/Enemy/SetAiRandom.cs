@@ -8,7 +8,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     /// to 0, which forces a new draw.
     /// </summary>
     [TaskCategory("Enemy")]
-    public class SetAiRandom : Action
+    public class SetAiRandom : BehaviorDesigner.Runtime.Tasks.Action
     {
         private SharedFloat m_aiRandom;
         public override void OnAwake()

@@ -4,7 +4,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     using UnityEngine;
 
     [TaskCategory("Enemy")]
-    public class SetAiRevertState : Action
+    public class SetAiRevertState : BehaviorDesigner.Runtime.Tasks.Action
     {
         /// <summary>
         /// Restores m_aiState from m_lastAiState. It does not clear the timers that SetAiState

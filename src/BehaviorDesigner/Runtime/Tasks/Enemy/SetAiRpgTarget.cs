@@ -7,7 +7,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     /// Chooses the rocket aim point and the cover index. It fails when no cover transform is found.
     /// </summary>
     [TaskCategory("Enemy")]
-    public class SetAiRpgTarget : Action
+    public class SetAiRpgTarget : BehaviorDesigner.Runtime.Tasks.Action
     {
         [SerializeField]
         int m_head = 2;

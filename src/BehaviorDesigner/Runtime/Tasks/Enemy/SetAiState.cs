@@ -4,7 +4,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     using UnityEngine;
 
     [TaskCategory("Enemy")]
-    public class SetAiState : Action
+    public class SetAiState : BehaviorDesigner.Runtime.Tasks.Action
     {
         [SerializeField]
         private int m_status;

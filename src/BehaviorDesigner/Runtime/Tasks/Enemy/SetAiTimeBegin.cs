@@ -8,7 +8,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     /// plus the duration.
     /// </summary>
     [TaskCategory("Enemy")]
-    public class SetAiTimeBegin : Action
+    public class SetAiTimeBegin : BehaviorDesigner.Runtime.Tasks.Action
     {
         [SerializeField]
         private string m_lowtime;

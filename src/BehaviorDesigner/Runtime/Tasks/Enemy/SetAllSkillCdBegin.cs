@@ -7,7 +7,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     /// Resets all skill cooldowns from the list in m_lskillIds. It fails when that list is empty.
     /// </summary>
     [TaskCategory("Enemy")]
-    class SetAllSkillCdBegin : Action
+    class SetAllSkillCdBegin : BehaviorDesigner.Runtime.Tasks.Action
     {
         [SerializeField]
         private string m_param;

@@ -8,7 +8,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     /// run out, that is, when it is 0 or less.
     /// </summary>
     [TaskCategory("Enemy")]
-    public class SetAniTimeBegin : Action
+    public class SetAniTimeBegin : BehaviorDesigner.Runtime.Tasks.Action
     {
         [SerializeField]
         private float m_aniTime;

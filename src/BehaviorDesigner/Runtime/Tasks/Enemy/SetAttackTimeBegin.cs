@@ -4,7 +4,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     using UnityEngine;
 
     [TaskCategory("Enemy")]
-    public class SetAttackTimeBegin : Action
+    public class SetAttackTimeBegin : BehaviorDesigner.Runtime.Tasks.Action
     {
         private EnemyModel m_enemyModel;
         public override void OnAwake()

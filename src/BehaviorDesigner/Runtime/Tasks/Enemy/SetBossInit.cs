@@ -8,7 +8,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     /// banner, and in PVE pauses the player and the robots.
     /// </summary>
     [TaskCategory("Enemy")]
-    class SetBossInit : Action
+    class SetBossInit : BehaviorDesigner.Runtime.Tasks.Action
     {
         [SerializeField]
         private float m_delay = 1.5f;

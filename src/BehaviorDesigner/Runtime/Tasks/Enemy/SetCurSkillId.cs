@@ -5,7 +5,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     using UnityEngine;
 
     [TaskCategory("Enemy")]
-    class SetCurSkillId : Action
+    class SetCurSkillId : BehaviorDesigner.Runtime.Tasks.Action
     {
         private SharedFloatDic m_dicskillCd;
 

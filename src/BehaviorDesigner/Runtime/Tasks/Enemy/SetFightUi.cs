@@ -4,7 +4,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     using UnityEngine;
 
     [TaskCategory("Enemy")]
-    class SetFightUi : Action
+    class SetFightUi : BehaviorDesigner.Runtime.Tasks.Action
     {
         [SerializeField]
         private bool m_bVisible;

@@ -4,7 +4,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     using UnityEngine;
 
     [TaskCategory("Enemy")]
-    public class SetRandomTime : Action
+    public class SetRandomTime : BehaviorDesigner.Runtime.Tasks.Action
     {
         [SerializeField]
         private float m_time;

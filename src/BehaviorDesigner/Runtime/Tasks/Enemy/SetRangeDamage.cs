@@ -4,7 +4,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     using UnityEngine;
 
     [TaskCategory("Enemy")]
-    public class SetRangeDamage : Action
+    public class SetRangeDamage : BehaviorDesigner.Runtime.Tasks.Action
     {
         public SharedFloat m_sharedRadius;
         public SharedFloat m_sharedDamage;

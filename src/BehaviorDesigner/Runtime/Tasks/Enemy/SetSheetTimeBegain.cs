@@ -4,7 +4,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     using UnityEngine;
 
     [TaskCategory("Enemy")]
-    class SetSheetTimeBegain : Action
+    class SetSheetTimeBegain : BehaviorDesigner.Runtime.Tasks.Action
     {
         [SerializeField]
         private string m_param;

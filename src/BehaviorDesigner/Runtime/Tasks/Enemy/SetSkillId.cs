@@ -5,7 +5,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     using UnityEngine;
 
     [TaskCategory("Enemy")]
-    class SetSkillId : Action
+    class SetSkillId : BehaviorDesigner.Runtime.Tasks.Action
     {
         [SerializeField]
         private int m_skillNum;

@@ -4,7 +4,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
     using UnityEngine;
 
     [TaskCategory("Enemy")]
-    class SetWeaponProperty : Action
+    class SetWeaponProperty : BehaviorDesigner.Runtime.Tasks.Action
     {
         private EnemyModel m_enemyModel;
 

@@ -1,0 +1,12 @@
+/// <summary>
+/// 行为树变量 m_aiState 的取值(整型存入 SharedInt).
+/// 技能的 skill_type 也直接写入 m_aiState(SetStateBySkillID), 与这里的值共用一个空间.
+/// </summary>
+public enum AI_STATE
+{
+    IDLE = 0,               //待机/找掩体
+    AI_AttactPlayer = 1,    //攻击玩家
+    AI_ChaseTarget = 2,     //追逐目标(人质被押走)
+    AI_SelfExplode = 4,     //自爆僵尸死亡后引爆
+    AI_SceneRun = 9,        //PVE转场跑动
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// 破片枪: 挂在右手下的空物体(默认隐藏), 破片从手心发出.
+/// </summary>
+public class ShrapnelGun : MonoBehaviour
+{
+    private EnemyModel m_owner;
+
+    public EnemyModel Owner
+    {
+        get { return m_owner; }
+    }
+
+    /// <summary>
+    /// 挂到(新的)右手后重新找主人, 复位到手心.
+    /// </summary>
+    public void Init()
+    {
+        m_owner = GetComponentInParent<EnemyModel>();
+        transform.localPosition = Vector3.zero;
+        transform.localRotation = Quaternion.identity;
+    }
+}

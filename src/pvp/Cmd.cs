@@ -1,0 +1,10 @@
+namespace pvp
+{
+    // PVP 服务器命令号
+    public enum Cmd : uint
+    {
+        E_GET_UID = 100000,
+        E_RMB_SYN_PACKAGE_CONFIRM = 100008,
+        E_QUERY_PAYMESSAGE = 100026,
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace pvp
+{
+    // 上传统计应答
+    [ProtoContract]
+    public class CommitStatisticsRes
+    {
+        [ProtoMember(1)] public int status;
+    }
+}

@@ -1,0 +1,17 @@
+using ProtoBuf;
+
+namespace pvp
+{
+    // PVP进入关卡应答
+    [ProtoContract]
+    public class EnterLevelRes
+    {
+        [ProtoMember(1)] public int status;
+        [ProtoMember(2)] public int battle_id;
+        [ProtoMember(3)] public UserInfo attack;
+        [ProtoMember(4)] public UserInfo defend;
+        [ProtoMember(5)] public ClientInfo clientinfo;
+        [ProtoMember(6)] public FortInfo fortinfo;
+        [ProtoMember(7)] public string level_config;
+    }
+}

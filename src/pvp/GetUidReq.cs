@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace pvp
+{
+    // 申请UID请求
+    [ProtoContract]
+    public class GetUidReq
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace pvp
+{
+    // 基地信息请求
+    [ProtoContract]
+    public class QueryBaseInfoReq
+    {
+    }
+}

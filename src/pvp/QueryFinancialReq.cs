@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace pvp
+{
+    // 金库查询请求
+    [ProtoContract]
+    public class QueryFinancialReq
+    {
+    }
+}

@@ -1,0 +1,70 @@
+// Stand-in for UnityEngine.AndroidJavaObject (Unity engine, the Java device bridge): records calls and answers with defaults.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    // Answers: "" for string, a blank bridge object for AndroidJavaObject, default(T) otherwise.
+    public class AndroidJavaObject : System.IDisposable
+    {
+        // Stand-in: every call and field read through any bridge object, oldest first ("com.x.Activity.request(getuid)").
+        public static readonly List<string> Calls = new List<string>();
+
+        private readonly string m_ClassName;
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            m_ClassName = className;
+        }
+
+        private void Record(string member, object[] args)
+        {
+            lock (Calls)
+            {
+                Calls.Add(m_ClassName + "." + member + "(" + (args == null ? "" : string.Join(", ", args)) + ")");
+            }
+        }
+
+        private T Answer<T>(string member)
+        {
+            if (typeof(T) == typeof(string))
+            {
+                return (T)(object)"";
+            }
+            if (typeof(T) == typeof(AndroidJavaObject))
+            {
+                return (T)(object)new AndroidJavaObject(m_ClassName + "." + member);
+            }
+            return default(T);
+        }
+
+        public void Call(string methodName, params object[] args) { Record(methodName, args); }
+
+        public ReturnType Call<ReturnType>(string methodName, params object[] args)
+        {
+            Record(methodName, args);
+            return Answer<ReturnType>(methodName);
+        }
+
+        public void CallStatic(string methodName, params object[] args) { Record(methodName, args); }
+
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
+        {
+            Record(methodName, args);
+            return Answer<ReturnType>(methodName);
+        }
+
+        public FieldType Get<FieldType>(string fieldName)
+        {
+            Record(fieldName, null);
+            return Answer<FieldType>(fieldName);
+        }
+
+        public FieldType GetStatic<FieldType>(string fieldName)
+        {
+            Record(fieldName, null);
+            return Answer<FieldType>(fieldName);
+        }
+
+        public void Dispose() { }
+    }
+}

@@ -1,0 +1,110 @@
+// Stand-in for UnityEngine.Animator (Unity engine): records the states and parameters it is sent; no clips are played.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        // Every state counts as a clip of this many seconds for normalizedTime.
+        public const float StateLength = 1f;
+
+        private Dictionary<string, float> m_Floats;
+        private Dictionary<string, int> m_Ints;
+        private Dictionary<string, bool> m_Bools;
+        private List<string> m_Calls;
+        private string m_State = "";
+        private float m_StateStart;
+
+        public float speed { get; set; } = 1f;
+        public AnimatorCullingMode cullingMode { get; set; }
+        public bool applyRootMotion { get; set; }
+
+        // Stand-in: what the Animator was asked, oldest first ("CrossFade Base Layer.death 0.2", "SetBool attack True").
+        public List<string> Calls { get { return m_Calls ?? (m_Calls = new List<string>()); } }
+
+        // Stand-in: the state last sent by Play or CrossFade.
+        public string CurrentState { get { return m_State; } }
+
+        private Dictionary<string, float> Floats { get { return m_Floats ?? (m_Floats = new Dictionary<string, float>()); } }
+        private Dictionary<string, int> Ints { get { return m_Ints ?? (m_Ints = new Dictionary<string, int>()); } }
+        private Dictionary<string, bool> Bools { get { return m_Bools ?? (m_Bools = new Dictionary<string, bool>()); } }
+
+        private void Enter(string state)
+        {
+            m_State = state ?? "";
+            m_StateStart = Time.time;
+        }
+
+        // Unity restarts an Animator from its default state when it is enabled again.
+        private void OnEnable()
+        {
+            m_StateStart = Time.time;
+        }
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            Calls.Add("Play " + stateName);
+            Enter(stateName);
+        }
+
+        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            Calls.Add("CrossFade " + stateName + " " + normalizedTransitionDuration);
+            Enter(stateName);
+        }
+
+        public void SetTrigger(string name)
+        {
+            Calls.Add("SetTrigger " + name);
+            Bools[name] = true;
+        }
+
+        public void ResetTrigger(string name)
+        {
+            Calls.Add("ResetTrigger " + name);
+            Bools[name] = false;
+        }
+
+        public void SetBool(string name, bool value)
+        {
+            Calls.Add("SetBool " + name + " " + value);
+            Bools[name] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            bool v;
+            return Bools.TryGetValue(name, out v) && v;
+        }
+
+        public void SetInteger(string name, int value)
+        {
+            Calls.Add("SetInteger " + name + " " + value);
+            Ints[name] = value;
+        }
+
+        public int GetInteger(string name)
+        {
+            int v;
+            return Ints.TryGetValue(name, out v) ? v : 0;
+        }
+
+        public void SetFloat(string name, float value)
+        {
+            Calls.Add("SetFloat " + name + " " + value);
+            Floats[name] = value;
+        }
+
+        public float GetFloat(string name)
+        {
+            float v;
+            return Floats.TryGetValue(name, out v) ? v : 0f;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            float t = (Time.time - m_StateStart) * speed / StateLength;
+            return new AnimatorStateInfo(m_State, t < 0f ? 0f : t, StateLength);
+        }
+    }
+}

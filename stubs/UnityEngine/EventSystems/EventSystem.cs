@@ -1,0 +1,47 @@
+// Stand-in for UnityEngine.EventSystems.EventSystem (Unity engine): the current event system and its selected object.
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : UIBehaviour
+    {
+        private static readonly List<EventSystem> s_Systems = new List<EventSystem>();
+
+        private GameObject m_Selected;
+
+        // The first enabled event system.
+        public static EventSystem current
+        {
+            get
+            {
+                s_Systems.RemoveAll(s => s == null);
+                return s_Systems.Count > 0 ? s_Systems[0] : null;
+            }
+            set
+            {
+                s_Systems.Remove(value);
+                if (value != null)
+                {
+                    s_Systems.Insert(0, value);
+                }
+            }
+        }
+
+        public GameObject currentSelectedGameObject { get { return m_Selected; } }
+
+        public void SetSelectedGameObject(GameObject selected) { m_Selected = selected; }
+
+        private void OnEnable()
+        {
+            if (!s_Systems.Contains(this))
+            {
+                s_Systems.Add(this);
+            }
+        }
+
+        private void OnDisable()
+        {
+            s_Systems.Remove(this);
+        }
+    }
+}

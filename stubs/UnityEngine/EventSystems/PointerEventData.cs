@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine.EventSystems.PointerEventData (Unity engine): a pointer (touch or mouse) event in screen pixels.
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+        public Vector2 pressPosition { get; set; }
+        public int pointerId { get; set; }
+    }
+}

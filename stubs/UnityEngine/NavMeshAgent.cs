@@ -1,0 +1,81 @@
+// Stand-in for UnityEngine.NavMeshAgent (Unity engine): walks its transform straight to the destination, no navmesh.
+namespace UnityEngine
+{
+    public class NavMeshAgent : Behaviour
+    {
+        private Vector3 m_Destination;
+        private bool m_HasPath;
+
+        public float speed { get; set; } = 3.5f;
+        public float radius { get; set; } = 0.5f;
+        public float stoppingDistance { get; set; }
+        public bool updateRotation { get; set; } = true;
+        public bool isStopped { get; set; }
+        public Vector3 velocity { get; private set; }
+        public bool hasPath { get { return m_HasPath; } }
+
+        public Vector3 destination
+        {
+            get { return m_HasPath ? m_Destination : transform.position; }
+            set { SetDestination(value); }
+        }
+
+        public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; } }
+
+        // Like Unity, only an active, enabled agent takes a destination.
+        public bool SetDestination(Vector3 target)
+        {
+            if (!enabled || !gameObject.activeInHierarchy)
+            {
+                return false;
+            }
+            m_Destination = target;
+            m_HasPath = true;
+            return true;
+        }
+
+        public void ResetPath()
+        {
+            m_HasPath = false;
+            velocity = Vector3.zero;
+        }
+
+        [System.Obsolete("Set isStopped to true instead.")]
+        public void Stop() { isStopped = true; }
+
+        [System.Obsolete("Set isStopped to false instead.")]
+        public void Resume() { isStopped = false; }
+
+        private void Update()
+        {
+            if (!m_HasPath || isStopped)
+            {
+                velocity = Vector3.zero;
+                return;
+            }
+            Vector3 pos = transform.position;
+            Vector3 to = m_Destination - pos;
+            float dist = to.magnitude;
+            if (dist <= stoppingDistance || dist < 1E-4f)
+            {
+                velocity = Vector3.zero;
+                return;
+            }
+            float step = Mathf.Min(speed * Time.deltaTime, dist - stoppingDistance);
+            Vector3 dir = to / dist;
+            transform.position = pos + dir * step;
+            velocity = Time.deltaTime > 0f ? dir * (step / Time.deltaTime) : Vector3.zero;
+            Vector3 flat = new Vector3(dir.x, 0f, dir.z);
+            if (updateRotation && flat.sqrMagnitude > 1E-6f)
+            {
+                transform.rotation = Quaternion.LookRotation(flat);
+            }
+        }
+
+        // A disabled agent drops its path.
+        private void OnDisable()
+        {
+            ResetPath();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.RaycastHit (Unity engine): what a ray or sphere cast hit.
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        public Collider collider { get; internal set; }
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+        public float distance { get; internal set; }
+
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+        public Rigidbody rigidbody { get { return collider != null ? collider.GetComponent<Rigidbody>() : null; } }
+    }
+}

@@ -1,0 +1,214 @@
+// Stand-in for UnityEngine.Resources (Unity engine): loads Resources/<path>.* beside the program: text files, prefab views, or blank placeholders.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    // .txt/.csv/.json/.bytes files are TextAssets. A prefab view <path>.prefab is plain text, one line per object,
+    // "child/path: Component, Component" (the root's path empty; '#' starts a comment line), and loads as a template
+    // GameObject. A path with no file gives a blank placeholder of the asked type, named after the path.
+    public sealed class Resources
+    {
+        private static readonly string[] s_textExtensions = { ".txt", ".csv", ".json", ".bytes" };
+        private static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
+        private static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            Type type = systemTypeInstance ?? typeof(Object);
+            bool wantObject = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
+            bool wantText = type == typeof(Object) || type == typeof(TextAsset);
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path.Replace('/', Path.DirectorySeparatorChar));
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            string objectKey = "object:" + path, textKey = "text:" + path;
+            Object asset = null;
+            if (wantObject && !s_cache.TryGetValue(objectKey, out asset) && File.Exists(file + ".prefab"))
+            {
+                s_cache[objectKey] = asset = LoadView(name, file + ".prefab");
+            }
+            if (asset == null && wantText && !s_cache.TryGetValue(textKey, out asset))
+            {
+                foreach (string ext in s_textExtensions)
+                {
+                    if (File.Exists(file + ext))
+                    {
+                        s_cache[textKey] = asset = new TextAsset(name, File.ReadAllBytes(file + ext));
+                        break;
+                    }
+                }
+            }
+            if (asset == null)
+            {
+                string key = wantObject ? objectKey : wantText ? textKey : "blank:" + type.FullName + ":" + path;
+                if (!s_cache.TryGetValue(key, out asset))
+                {
+                    s_cache[key] = asset = Blank(name, wantObject ? typeof(GameObject) : type);
+                }
+            }
+            GameObject go = asset as GameObject;
+            if (go != null && typeof(Component).IsAssignableFrom(type))
+            {
+                return go.GetComponent(type);
+            }
+            return asset;
+        }
+
+        public static ResourceRequest LoadAsync(string path)
+        {
+            ResourceRequest request = new ResourceRequest();
+            request.m_asset = Load(path);
+            request.m_progress = 1f;
+            request.m_isDone = true;
+            return request;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            AsyncOperation op = new AsyncOperation();
+            op.m_progress = 1f;
+            op.m_isDone = true;
+            return op;
+        }
+
+        internal static void ClearCache() { s_cache.Clear(); }
+
+        private static Object Blank(string name, Type type)
+        {
+            if (type == typeof(GameObject))
+            {
+                return new GameObject(name, true, true, null);
+            }
+            if (type.IsAbstract)
+            {
+                return null;
+            }
+            try
+            {
+                Object blank = (Object)Activator.CreateInstance(type, true);
+                blank.name = name;
+                return blank;
+            }
+            catch (MissingMethodException)
+            {
+                return null;
+            }
+        }
+
+        // Objects are made first; components go on the deepest objects first, so that a field of a parent's component
+        // named after a child finds that child with its components.
+        private static GameObject LoadView(string name, string file)
+        {
+            GameObject root = new GameObject(name, true, true, null);
+            List<KeyValuePair<GameObject, string[]>> lines = new List<KeyValuePair<GameObject, string[]>>();
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line[0] == '#')
+                {
+                    continue;
+                }
+                int colon = line.IndexOf(':');
+                string path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+                GameObject go = path.Length == 0 ? root : root.transform.FindPath(path, true).gameObject;
+                if (colon >= 0)
+                {
+                    lines.Add(new KeyValuePair<GameObject, string[]>(go, line.Substring(colon + 1).Split(',')));
+                }
+            }
+            foreach (KeyValuePair<GameObject, string[]> line in lines.OrderByDescending(l => Depth(l.Key)))
+            {
+                foreach (string part in line.Value)
+                {
+                    string typeName = part.Trim();
+                    if (typeName.Length == 0)
+                    {
+                        continue;
+                    }
+                    Type type = FindType(typeName);
+                    if (type == null)
+                    {
+                        Debug.LogWarning("Prefab view " + file + ": no component type " + typeName);
+                    }
+                    else if (line.Key.FindComponent(type) == null)
+                    {
+                        line.Key.AddComponent(type);
+                    }
+                }
+            }
+            return root;
+        }
+
+        private static int Depth(GameObject go)
+        {
+            int depth = 0;
+            for (Transform t = go.transform.parent; t != null; t = t.parent)
+            {
+                depth++;
+            }
+            return depth;
+        }
+
+        // A component type by name: the game's (Assembly-CSharp) first, then the stand-ins' (UnityEngine.* preferred).
+        private static Type FindType(string name)
+        {
+            Type found;
+            if (s_types.TryGetValue(name, out found))
+            {
+                return found;
+            }
+            Assembly game = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == "Assembly-CSharp");
+            if (game == null)
+            {
+                try { game = Assembly.Load("Assembly-CSharp"); }
+                catch (IOException) { }
+            }
+            foreach (Assembly assembly in new[] { game, typeof(Object).Assembly })
+            {
+                if (assembly == null)
+                {
+                    continue;
+                }
+                int best = 0;
+                foreach (Type t in Types(assembly))
+                {
+                    if (!typeof(Component).IsAssignableFrom(t) || (t.Name != name && t.FullName != name))
+                    {
+                        continue;
+                    }
+                    string ns = t.Namespace ?? "";
+                    int score = t.FullName == name ? 3 : ns.Length == 0 || ns.StartsWith("UnityEngine") ? 2 : 1;
+                    if (score > best)
+                    {
+                        best = score;
+                        found = t;
+                    }
+                }
+                if (found != null)
+                {
+                    break;
+                }
+            }
+            s_types[name] = found;
+            return found;
+        }
+
+        private static Type[] Types(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null).ToArray();
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.SkinnedMeshRenderer (Unity engine).
+namespace UnityEngine
+{
+    public class SkinnedMeshRenderer : Renderer
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.UI.HorizontalOrVerticalLayoutGroup (Unity uGUI).
+namespace UnityEngine.UI
+{
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+    {
+        public float spacing { get; set; }
+    }
+}
