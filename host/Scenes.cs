@@ -39,6 +39,7 @@ namespace Host
             Action build;
             if (s_table.TryGetValue(sceneName, out build))
             {
+                Console.WriteLine("Scenes: loading " + sceneName);
                 build();
             }
             else
@@ -98,6 +99,7 @@ namespace Host
                 if (t != null)
                 {
                     types.Add(t);
+                    Console.WriteLine("Scenes:   " + name + " runs " + t.Name);
                 }
             }
             return StandIn.Engine.Placeholder(name, types.ToArray());

@@ -156,7 +156,7 @@ namespace GameServer
         {
             int uid;
             string name;
-            if (form.TryGetValue("uid", out string u) && int.TryParse(u, out uid) && form.TryGetValue("name", out name))
+            if (form.TryGetValue("uid", out string u) && int.TryParse(u, out uid) && form.TryGetValue("name", out name) && name.Length > 0)
             {
                 State.SetName(uid, name);
             }

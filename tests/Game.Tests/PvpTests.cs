@@ -41,6 +41,7 @@ public class PvpTests : IDisposable
     public void Dispose()
     {
         StandIn.Engine.Reset();
+        PlayerPrefs.DeleteAll();
     }
 
     static void Until(Func<bool> done)
