@@ -19,6 +19,9 @@ namespace Host
             { "PlayScene_1", PlayScene.Build },
             { "PlayScene_Base", PlayScene.Build },
             { "PlayScene_fort", PlayScene.Build },
+            // PVE battles: the scene names in pve_level_mode.playscene
+            { "PlayScene_pve1", PlayScene.Build },
+            { "PlayScene_pve2", PlayScene.Build },
         };
 
         // Names of the menu panels' prefabs under Resources/PreLoadUI (MainSceneControl's inspector fields).
@@ -54,6 +57,8 @@ namespace Host
             Root("AudioPlayer", "UnityEngine.AudioSource");
             Root("GameStart", "GameStart", "GameSetting");
             GameObject title = Root("TitleMain", "TitleMain");
+            // the title is hidden until the warning has shown (TitleMain.PlayVoice)
+            title.transform.Find("TitleCanvas").gameObject.SetActive(false);
             // the start button: a click on it starts the game
             Add(title.transform.Find("TitleCanvas/MainPanel/startGame").gameObject, "EnterGame");
         }
@@ -73,10 +78,12 @@ namespace Host
                     }
                 }
             }
-            Root("MainCanvas", "AnimationPosition", "MainFunc", "MainUi");
+            GameObject canvas = Root("MainCanvas", "AnimationPosition", "MainFunc", "MainUi");
+            Add(canvas.transform.Find("SelectMode").gameObject, "SelectModeUI");
             Root("btn_select");
             Root("GunCamera", "UnityEngine.Camera");
-            Root("PlayerCamera", "UnityEngine.Camera");
+            // the hero preview (MainFunc shows and hides it with PlayerCamera)
+            Add(Root("PlayerCamera", "UnityEngine.Camera").transform.Find("MainPlayer").gameObject, "MainPlayerPanel");
         }
 
         static Type TypeOf(string name)

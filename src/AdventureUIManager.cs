@@ -77,9 +77,9 @@ public static class AdventureUIManager
             int index = page * LEVEL_PER_PAGE + i;
             MapLevelData data = new MapLevelData();
             data.level = index;
-            int state = index < mode.LevelStates.Length ? mode.LevelStates[index] : 0;
+            int state = index >= 0 && index < mode.LevelStates.Length ? mode.LevelStates[index] : 0;
             data.status = state == 2 ? LevelStatus.finish : (state == 1 ? LevelStatus.unlock_level : LevelStatus.lock_level);
-            data.star = index < mode.LevelStars.Length ? mode.LevelStars[index] : 0;
+            data.star = index >= 0 && index < mode.LevelStars.Length ? mode.LevelStars[index] : 0;
             list.Add(data);
         }
         return list;

@@ -94,6 +94,11 @@ public class PlayerDamage : MonoBehaviour
             m_playerData.Hero_CurHP = (int)m_CurrentHealth;
         }
         vp_GlobalEvent<float>.Send(EventName.UPDATEPROGRESS, m_playerData.Hero_CurHP);
+        // 倒下: 弹出复活板（不复活则本关失败）
+        if (m_CurrentHealth <= 0)
+        {
+            PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_ReBorn);
+        }
         if (DamageInfo.IsEnemy(damage.AttackSource))
         {
             EnemyModel debugEm = damage.AttackSource as EnemyModel;

@@ -10,18 +10,19 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// </summary>
 public class PveManager
 {
+    /// <summary>地图, 从 0 起(打点 DataReportManager.m_PVELevel 按它取名)</summary>
     public enum Checkpoint
     {
-        city = 1,
-        jungle = 2,
+        city = 0,
+        jungle = 1,
     }
 
-    /// <summary>难度, 与 m_CurDifficulty 比较的整数</summary>
+    /// <summary>难度, 与 m_CurDifficulty 比较的整数, 从 0 起(打点 DataReportManager.m_modeDifficulty 按它取名)</summary>
     public static class Difficulty
     {
-        public const int simple = 1;
-        public const int ordinary = 2;
-        public const int difficult = 3;
+        public const int simple = 0;
+        public const int ordinary = 1;
+        public const int difficult = 2;
     }
 
     /// <summary>
@@ -100,11 +101,11 @@ public class PveManager
     private int m_totalDieNum;
 
     /// <summary>
-    /// pve_level_mode 的行 ID: 地图 * 10 + 难度, 如丛林困难 "23".
+    /// pve_level_mode 的行 ID: 第几个地图 * 10 + 第几个难度(都从 1 数), 如丛林困难 "23".
     /// </summary>
     public string GetModeId()
     {
-        return ((int)m_CurCheckpoint * 10 + m_CurDifficulty).ToString();
+        return (((int)m_CurCheckpoint + 1) * 10 + m_CurDifficulty + 1).ToString();
     }
 
     /// <summary>

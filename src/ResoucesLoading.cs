@@ -55,6 +55,8 @@ public class ResoucesLoading : MonoBehaviour
     private readonly Dictionary<GameObject, string> m_spawned = new Dictionary<GameObject, string>();
     // 敌人组 -> 该组加载的模型名
     private readonly Dictionary<int, List<string>> m_enemySets = new Dictionary<int, List<string>>();
+    // 已建过武器的敌人模型
+    private readonly HashSet<GameObject> m_created = new HashSet<GameObject>();
 
     void OnDestroy()
     {
@@ -150,7 +152,18 @@ public class ResoucesLoading : MonoBehaviour
         }
         go.transform.SetParent(null);
         go.SetActive(true);
-        return go.GetComponent<EnemyModel>();
+        EnemyModel model = go.GetComponent<EnemyModel>();
+        //第一次取出的模型建武器、警示；池里复用的只重设数据
+        if (m_created.Add(go))
+        {
+            model.CreateEnemy(enemyId);
+        }
+        else
+        {
+            model.SetData(enemyId);
+        }
+        model.SetEnemyBehavior();
+        return model;
     }
 
     /// <summary>

@@ -53,8 +53,8 @@ public class Shooter : MonoBehaviour
             return;
         }
         int aim = Random.value < 0.5f ? AIM_HEAD : AIM_BODY;
-        EnemyModel.E_PVP_TEAM team = model.PveRoleData != null ? model.PveRoleData.m_team : EnemyModel.E_PVP_TEAM.None;
-        Transform target = GameModeManager.Instance.GetEnemyTarget(aim, model.enemy_type, team);
+        // 和瞄准任务(AcAimStandard, AcPvpAim)一样按类型取目标: PVE 伙伴(29)打敌人, 敌人打玩家或伙伴
+        Transform target = GameModeManager.Instance.GetEnemyTarget(aim, model.enemy_type, EnemyModel.E_PVP_TEAM.None);
         if (target == null)
         {
             return;

@@ -3,9 +3,8 @@ using BestHTTP;
 using UnityEngine;
 
 /// <summary>
-/// 每日签到。一天只能签一次：签到把连续签到天数（m_signDay，断签从 1 重新算，满 7 天后下一轮），
-/// 本月签到天数（"attendanceMonthDays"，换月清零）和累计签到天数（"attendanceDays"，累计奖励按它判断）
-/// 各加一，并记下签到日期。字段由 SaveManager.saveSignInDate/loadSignInDate 存取。
+/// 每日签到状态：上次签到日期、连续签到天数（m_signDay）、今天是否已签（m_isSignDay）。
+/// 字段由 SaveManager.saveSignInDate/loadSignInDate 存取。
 /// </summary>
 public static class SignInManager
 {
@@ -20,8 +19,6 @@ public static class SignInManager
     public static int m_isDay2HaveWpn;
     public static int m_isDay7HaveWpn;
     public static int m_isDay3HaveModel;
-
-    public const int CYCLE_DAYS = 7;
 
     private static DateTime LastSignDate()
     {
@@ -61,44 +58,5 @@ public static class SignInManager
             }
         }
         SaveManager.Instance.saveSignInDate();
-    }
-
-    /// <summary>
-    /// 签到（now 为当前时间，宜用服务器时间）。今天已签过时拒绝，返回 false。
-    /// </summary>
-    public static bool SignIn(DateTime now)
-    {
-        RefreshState(now);
-        if (m_isSignDay == 1)
-        {
-            return false;
-        }
-        // 连续签到
-        m_signDay = m_signDay >= CYCLE_DAYS ? 1 : m_signDay + 1;
-        if (m_signDay == 2) m_isDay2HaveWpn = 1;
-        if (m_signDay == 3) m_isDay3HaveModel = 1;
-        if (m_signDay == 7) m_isDay7HaveWpn = 1;
-        m_isSignDay = 1;
-        m_lastYear = now.Year;
-        m_lastMonth = now.Month;
-        m_lastDay = now.Day;
-        SaveManager.Instance.saveSignInDate();
-
-        // 月签到：换月清零
-        if (SaveManager.Instance.GetLastYear() != now.Year || SaveManager.Instance.GetLastMonth() != now.Month)
-        {
-            SaveManager.Instance.AttendanceMonthDayClear();
-        }
-        int monthDays = SaveManager.Instance.GetAttendanceMonthDay() + 1;
-        PlayerPrefs.SetInt("attendanceMonthDays", monthDays);
-        PlayerPrefs.SetInt("attendanceDays", PlayerPrefs.GetInt("attendanceDays") + 1);
-        SaveManager.Instance.SetLastYear(now.Year);
-        SaveManager.Instance.SetLastMonth(now.Month);
-        SaveManager.Instance.SetLastDays(now.Day);
-        SaveManager.Instance.SaveAttMonthDay();
-
-        DataReportManager.instance.MissionComplete(MissionDataManager.EN_MissionType.e_attMonthDay, monthDays.ToString());
-        DataReportManager.instance.MissionComplete(MissionDataManager.EN_MissionType.e_continueSignIn, m_signDay.ToString());
-        return true;
     }
 }

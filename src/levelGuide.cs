@@ -29,8 +29,12 @@ public class levelGuide
         return Table().getIntById(id, key);
     }
 
+    /// <summary>
+    /// 没有配置（-1）时为空数组：born_delay 有值才是「引导ID|延时」两项。
+    /// </summary>
     public string[] getArrayById(string id, string key)
     {
-        return Table().getArrayById(id, key);
+        string value = Table().getById(id, key);
+        return value == "-1" ? new string[0] : value.Split('|');
     }
 }

@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public struct ObscuredBool : IEquatable<ObscuredBool>
+    public struct ObscuredBool
     {
         int m_cryptoKey;
         int m_hiddenValue;
@@ -30,14 +30,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return value.Decrypt();
         }
 
-        public bool Equals(ObscuredBool other)
-        {
-            return Decrypt() == other.Decrypt();
-        }
-
         public override bool Equals(object obj)
         {
-            return obj is ObscuredBool && Equals((ObscuredBool)obj);
+            return obj is ObscuredBool && ((ObscuredBool)obj).Decrypt() == Decrypt();
         }
 
         public override int GetHashCode()

@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public struct ObscuredFloat : IEquatable<ObscuredFloat>
+    public struct ObscuredFloat
     {
         int m_cryptoKey;
         int m_hiddenValue;
@@ -30,24 +30,14 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return value.Decrypt();
         }
 
-        public static ObscuredFloat operator ++(ObscuredFloat input)
-        {
-            return new ObscuredFloat(input.Decrypt() + 1f);
-        }
-
         public static ObscuredFloat operator --(ObscuredFloat input)
         {
             return new ObscuredFloat(input.Decrypt() - 1f);
         }
 
-        public bool Equals(ObscuredFloat other)
-        {
-            return Decrypt().Equals(other.Decrypt());
-        }
-
         public override bool Equals(object obj)
         {
-            return obj is ObscuredFloat && Equals((ObscuredFloat)obj);
+            return obj is ObscuredFloat && ((ObscuredFloat)obj).Decrypt() == Decrypt();
         }
 
         public override int GetHashCode()

@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public struct ObscuredInt : IEquatable<ObscuredInt>, IComparable<ObscuredInt>
+    public struct ObscuredInt
     {
         int m_cryptoKey;
         int m_hiddenValue;
@@ -35,24 +35,14 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return new ObscuredInt(input.Decrypt() + 1);
         }
 
-        public static ObscuredInt operator --(ObscuredInt input)
-        {
-            return new ObscuredInt(input.Decrypt() - 1);
-        }
-
         public int CompareTo(ObscuredInt other)
         {
             return Decrypt().CompareTo(other.Decrypt());
         }
 
-        public bool Equals(ObscuredInt other)
-        {
-            return Decrypt() == other.Decrypt();
-        }
-
         public override bool Equals(object obj)
         {
-            return obj is ObscuredInt && Equals((ObscuredInt)obj);
+            return obj is ObscuredInt && ((ObscuredInt)obj).Decrypt() == Decrypt();
         }
 
         public override int GetHashCode()

@@ -7,8 +7,6 @@ namespace BehaviorDesigner.Runtime
     {
         public string Name { get; set; }
 
-        public abstract object GetValue();
-
         public abstract void SetValue(object value);
     }
 
@@ -17,11 +15,6 @@ namespace BehaviorDesigner.Runtime
         protected T mValue;
 
         public T Value { get { return mValue; } set { mValue = value; } }
-
-        public override object GetValue()
-        {
-            return mValue;
-        }
 
         public override void SetValue(object value)
         {

@@ -1,4 +1,4 @@
-// Stand-in for Behavior Designer (Opsive) Task, Action, Conditional and the composites Sequence and Selector.
+// Stand-in for Behavior Designer (Opsive) Task, Action, Conditional, ParentTask and the Sequence composite.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -70,7 +70,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     public abstract class ParentTask : Task
     {
         List<Task> m_children = new List<Task>();
-        int m_index;
 
         public List<Task> Children { get { return m_children; } set { m_children = value; } }
 
@@ -86,8 +85,14 @@ namespace BehaviorDesigner.Runtime.Tasks
             foreach (Task child in m_children) child.Stop();
         }
 
-        /// <summary>Runs the children in order, within one tick, until one returns stopOn (returned) or Running.</summary>
-        internal TaskStatus RunChildren(TaskStatus stopOn, TaskStatus allDone)
+    }
+
+    /// <summary>Runs its children in order within one tick: fails at the first that fails, waits on one that is Running, succeeds when all have.</summary>
+    public class Sequence : ParentTask
+    {
+        int m_index;
+
+        internal override TaskStatus Run()
         {
             if (!m_running)
             {
@@ -95,11 +100,11 @@ namespace BehaviorDesigner.Runtime.Tasks
                 m_index = 0;
                 OnStart();
             }
-            while (m_index < m_children.Count)
+            while (m_index < Children.Count)
             {
-                TaskStatus status = m_children[m_index].Run();
+                TaskStatus status = Children[m_index].Run();
                 if (status == TaskStatus.Running) return status;
-                if (status == stopOn)
+                if (status == TaskStatus.Failure)
                 {
                     m_running = false;
                     return status;
@@ -107,25 +112,7 @@ namespace BehaviorDesigner.Runtime.Tasks
                 m_index++;
             }
             m_running = false;
-            return allDone;
-        }
-    }
-
-    /// <summary>Succeeds when every child succeeds; fails at the first child that fails.</summary>
-    public class Sequence : ParentTask
-    {
-        internal override TaskStatus Run()
-        {
-            return RunChildren(TaskStatus.Failure, TaskStatus.Success);
-        }
-    }
-
-    /// <summary>Succeeds at the first child that succeeds; fails when every child fails.</summary>
-    public class Selector : ParentTask
-    {
-        internal override TaskStatus Run()
-        {
-            return RunChildren(TaskStatus.Success, TaskStatus.Failure);
+            return TaskStatus.Success;
         }
     }
 }

@@ -8,9 +8,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     {
         public TaskCategoryAttribute(string category)
         {
-            Category = category;
         }
-
-        public string Category { get; private set; }
     }
 }

@@ -66,13 +66,23 @@ namespace DG.Tweening
             foreach (Tween t in s_tweens.ToArray())
             {
                 if (!s_tweens.Contains(t) || t.m_paused) continue;
-                // Safe mode: a tween whose target was destroyed is killed silently.
+                // Safe mode: a tween whose target was destroyed is killed silently, one that fails is killed.
                 if (t.TargetDestroyed())
                 {
                     s_tweens.Remove(t);
                     continue;
                 }
-                if (t.Goto(t.m_elapsed + deltaTime))
+                bool complete;
+                try
+                {
+                    complete = t.Goto(t.m_elapsed + deltaTime);
+                }
+                catch
+                {
+                    s_tweens.Remove(t);
+                    throw;
+                }
+                if (complete)
                 {
                     s_tweens.Remove(t);
                     if (t.m_onComplete != null) t.m_onComplete();

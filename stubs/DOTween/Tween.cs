@@ -17,7 +17,7 @@ namespace DG.Tweening
         /// <summary>Moves the tween to this time from its start; true once it has reached its end.</summary>
         internal abstract bool Goto(float time);
 
-        internal bool TargetDestroyed()
+        internal virtual bool TargetDestroyed()
         {
             UnityEngine.Object o = m_target as UnityEngine.Object;
             return !ReferenceEquals(o, null) && o == null;
@@ -91,17 +91,25 @@ namespace DG.Tweening
             m_duration += t.Duration;
         }
 
+        /// <summary>True when a tween still to play has lost its target: the whole sequence is then killed.</summary>
+        internal override bool TargetDestroyed()
+        {
+            for (int i = m_next; i < m_items.Count; i++)
+            {
+                if (m_items[i].TargetDestroyed()) return true;
+            }
+            return false;
+        }
+
         internal override bool Goto(float time)
         {
             m_elapsed = time;
             while (m_next < m_items.Count && time >= m_starts[m_next])
             {
                 Tween t = m_items[m_next];
-                // A nested tween whose target was destroyed is skipped (safe mode).
-                bool destroyed = t.TargetDestroyed();
-                if (!destroyed && !t.Goto(time - m_starts[m_next])) break;
+                if (!t.Goto(time - m_starts[m_next])) break;
                 m_next++;
-                if (!destroyed && t.m_onComplete != null) t.m_onComplete();
+                if (t.m_onComplete != null) t.m_onComplete();
             }
             return m_next >= m_items.Count;
         }

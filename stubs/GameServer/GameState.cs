@@ -34,6 +34,7 @@ namespace GameServer
         public Dictionary<int, RobInfo> BattleRobs = new Dictionary<int, RobInfo>();   // 抢夺碎片战斗的目标碎片
         public Dictionary<int, List<Flop>> BattleFlops = new Dictionary<int, List<Flop>>(); // 胜利后的翻牌
         public CSVReader DebrisTable;          // 碎片表（Resources/GunDebris.csv）
+        public CSVReader GoodsTable;           // 计费点表（Resources/goods.csv）：荣誉购买的价格、限购
         public int NextBattleId = 1;
         public List<EnterBattleReq> BattleStarts = new List<EnterBattleReq>();
         public List<GoodsInfo> ServerGoods = new List<GoodsInfo>();
@@ -74,6 +75,7 @@ namespace GameServer
             FortLevelAll = ReadResource("server/fort_level_all") ?? string.Empty;
             FortMode = ReadResource("server/fort_mode") ?? string.Empty;
             DebrisTable = new CSVReader("GunDebris", ReadResource("GunDebris"));
+            GoodsTable = new CSVReader("goods", ReadResource("goods"));
         }
 
         private static string ReadResource(string path)
@@ -200,9 +202,17 @@ namespace GameServer
                     }
                 case Cmds.CURRENCY_BUY:
                     {
+                        // 荣誉购买：按 goods 表价格扣荣誉；荣誉不足 3，买满限购 2
                         GameCurrencyBuyPackgeReq req = Req<GameCurrencyBuyPackgeReq>(content);
                         UserInfo p = Player(CurrentUid);
-                        return new GameCurrencyBuyPackgeRes { goods_info = Bought(req.packge_info, BuyNum(req.packge_info.packge_ID)), remained_money = p == null ? 0 : p.honor };
+                        if (p == null) return new GameCurrencyBuyPackgeRes { status = (int)Status.E_NOT_REGISTER };
+                        string id = req.packge_info.packge_ID.ToString();
+                        float cost = GoodsTable.getFloatById(id, "price") * Math.Max(req.packge_info.packge_num, 1);
+                        int limit = GoodsTable.getIntById(id, "buy_limit");
+                        if (limit > 0 && BuyNum(req.packge_info.packge_ID) >= limit) return new GameCurrencyBuyPackgeRes { status = (int)Status.BUY_MORE_TANGO, remained_money = p.honor };
+                        if (p.honor < cost) return new GameCurrencyBuyPackgeRes { status = (int)Status.HONOR_NOT_ENOUGH, remained_money = p.honor };
+                        p.honor -= cost;
+                        return new GameCurrencyBuyPackgeRes { goods_info = Bought(req.packge_info, BuyNum(req.packge_info.packge_ID)), remained_money = p.honor };
                     }
                 case CSProto.CMD_GET_PLAYERSTATE:
                     {

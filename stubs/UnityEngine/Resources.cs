@@ -8,8 +8,9 @@ using System.Reflection;
 namespace UnityEngine
 {
     // .txt/.csv/.json/.bytes files are TextAssets. A prefab view <path>.prefab is plain text, one line per object,
-    // "child/path: Component, Component" (the root's path empty; '#' starts a comment line), and loads as a template
-    // GameObject. A path with no file gives a blank placeholder of the asked type, named after the path.
+    // "child/path: Component, Component" (the root's path empty; '#' starts a comment line; "Component(field=value; …)"
+    // sets inspector values, "layer=N" the object's layer; a path starting with '-' marks an object saved inactive), and
+    // loads as a template GameObject. A path with no file gives a blank placeholder of the asked type, named after the path.
     public sealed class Resources
     {
         private static readonly string[] s_textExtensions = { ".txt", ".csv", ".json", ".bytes" };
@@ -116,7 +117,10 @@ namespace UnityEngine
                 }
                 int colon = line.IndexOf(':');
                 string path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+                bool inactive = path.StartsWith("-");
+                path = inactive ? path.Substring(1).Trim() : path;
                 GameObject go = path.Length == 0 ? root : root.transform.FindPath(path, true).gameObject;
+                go.m_activeSelf = go.m_activeSelf && !inactive;
                 if (colon >= 0)
                 {
                     lines.Add(new KeyValuePair<GameObject, string[]>(go, line.Substring(colon + 1).Split(',')));
@@ -127,6 +131,18 @@ namespace UnityEngine
                 foreach (string part in line.Value)
                 {
                     string typeName = part.Trim();
+                    string values = null;
+                    int paren = typeName.IndexOf('(');
+                    if (paren > 0)
+                    {
+                        values = typeName.Substring(paren + 1).TrimEnd(')');
+                        typeName = typeName.Substring(0, paren).Trim();
+                    }
+                    if (typeName.StartsWith("layer="))
+                    {
+                        line.Key.layer = int.Parse(typeName.Substring(6));
+                        continue;
+                    }
                     if (typeName.Length == 0)
                     {
                         continue;
@@ -136,13 +152,35 @@ namespace UnityEngine
                     {
                         Debug.LogWarning("Prefab view " + file + ": no component type " + typeName);
                     }
-                    else if (line.Key.FindComponent(type) == null)
+                    else
                     {
-                        line.Key.AddComponent(type);
+                        Component c = line.Key.FindComponent(type) ?? line.Key.AddComponent(type);
+                        SetValues(c, values);
                     }
                 }
             }
             return root;
+        }
+
+        // "field=value; field=value": inspector values of plain fields (numbers, strings, bools, enums).
+        private static void SetValues(Component c, string values)
+        {
+            if (string.IsNullOrEmpty(values))
+            {
+                return;
+            }
+            foreach (string pair in values.Split(';'))
+            {
+                int eq = pair.IndexOf('=');
+                if (eq < 0)
+                {
+                    continue;
+                }
+                FieldInfo f = c.GetType().GetField(pair.Substring(0, eq).Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                string v = pair.Substring(eq + 1).Trim();
+                f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, v)
+                    : Convert.ChangeType(v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+            }
         }
 
         private static int Depth(GameObject go)

@@ -1,60 +1,67 @@
 using System;
+using System.IO;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-// The player's saved data (area data), driven through the game's own code.
+// The player's saved data (area data), driven through the game's own code from the title's start.
 public class DataTests : IDisposable
 {
-    // initial_info with the first-run defaults (gold, diamonds, starting weapon 1102, a rifle).
-    const string INITIAL_INFO = "ID,guide_finger,init_gold,init_diamond,init_weapon\n1,3,5000,100,1102\n";
-    readonly CSVReader m_oldInitialInfo;
+    static readonly string s_url = GameServer.Server.Start();
+    readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "data_tests_" + Guid.NewGuid().ToString("N"));
 
     public DataTests()
     {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
+        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
         StandIn.Engine.Reset();
         PlayerPrefs.DeleteAll();
-        ConfigManager.CsvCache.TryGetValue("initial_info", out m_oldInitialInfo);
-        ConfigManager.CsvCache["initial_info"] = new CSVReader("initial_info", INITIAL_INFO);
     }
 
     public void Dispose()
     {
-        if (m_oldInitialInfo != null)
-        {
-            ConfigManager.CsvCache["initial_info"] = m_oldInitialInfo;
-        }
-        else
-        {
-            ConfigManager.CsvCache.Remove("initial_info");
-        }
         PlayerPrefs.DeleteAll();
+        StandIn.Engine.Reset();
+        EndProcess();
     }
 
-    // The data steps of TitleMain.initGameData, in its order.
-    static void InitGameData()
+    // A start of the game as the host makes it: the title scene's roots; TitleMain.Awake runs initGameData.
+    internal static TitleMain StartTitle()
     {
-        WeaponDataManager.instance.weaponDataInitLocal();
-        ItemManager.instance.initItems();
-        if ((int)SaveManager.Instance.LoadFirstGame() == 0)
+        EndProcess();
+        TitleMain.m_isInit = true;
+        StandIn.Engine.Placeholder("AudioPlayer", typeof(AudioSource));
+        TitleMain title = StandIn.Engine.Placeholder("TitleMain", typeof(TitleMain)).GetComponent<TitleMain>();
+        Assert.False(TitleMain.m_isInit, string.Join("\n", StandIn.Engine.Errors));
+        return title;
+    }
+
+    // The title runs once per process (GlobalLevelData.Init and GlobalData.InitializeActTime add their keys once):
+    // the next start is a new process.
+    internal static void EndProcess()
+    {
+        typeof(GlobalLevelData).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        GlobalData.m_actTime.Clear();
+    }
+
+    static void Until(Func<bool> done)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(20);
+        while (!done() && DateTime.UtcNow < end)
         {
-            PlayerDataManager.GetInstance().initDefaultData();
-            SaveManager.Instance.SaveFirstGame(1);
-            SaveManager.Instance.SaveRole(301);
+            StandIn.Engine.Tick(0.02f);
+            Thread.Sleep(2);
         }
-        else
-        {
-            PlayerDataManager.GetInstance().LoadPlayerData();
-        }
-        CurrencyManager.Instance.Init();
-        GunDataManager.Instance.Compatible();
-        SaveManager.Instance.LoadModeData();
-        SaveManager.Instance.TransferRoleData();
-        PlayerDataManager.GetInstance().Init();
-        PlayerDataManager.GetInstance().SavePlayerData();
-        EquipDataManager.Instance.Init();
-        RankManager.Instance.Init();
-        EnergyMgr.Instance.Init();
+        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
+    }
+
+    // A tap handled inside a frame, as the event system does (Destroy is then deferred to the frame's end).
+    static void InFrame(Action tap)
+    {
+        StandIn.Engine.Post(tap);
+        StandIn.Engine.Tick(0.02f);
     }
 
     static PlayerDataManager Player
@@ -65,7 +72,9 @@ public class DataTests : IDisposable
     [Fact]
     public void FirstRunCreatesDefaultsAndSecondRunLoadsThemBack()
     {
-        InitGameData();
+        // initial_info: 5000 gold, 100 diamonds, starting weapon 1102 (a rifle)
+        StartTitle();
+        Assert.True(GlobalData.m_isNewPlayer);
         Assert.Equal(1, Player.GetPlayerLevel());
         Assert.Equal(301, (int)Player.P_playerData.m_roleID);
         Assert.Equal(5000, Player.GoldMoney);
@@ -75,13 +84,15 @@ public class DataTests : IDisposable
         Assert.True(unique > 0);
         Assert.Equal(1102, Player.m_weaponData[0].wpn_ID);
         Assert.Same(GunDataManager.Instance.QueryGun(unique), Player.m_weaponData[0].gunData);
+        Assert.Equal(FunctionSwitch.VERSION, SaveManager.Instance.LoadOldVersion());
 
         Player.MoneyChange(250);
         Assert.True(Player.DiamondsChange(-40));
 
         // Second start: everything comes back from the saves, nothing is created twice.
-        PlayerPrefs.Save();
-        InitGameData();
+        StandIn.Engine.Reset();
+        StartTitle();
+        Assert.False(GlobalData.m_isNewPlayer);
         Assert.Equal(1, Player.GetPlayerLevel());
         Assert.Equal(301, SaveManager.Instance.LoadRole());
         Assert.Equal(5250, Player.GoldMoney);
@@ -92,43 +103,57 @@ public class DataTests : IDisposable
     }
 
     [Fact]
-    public void DailySignInCountsOnceADayAndTheCumulativeAwardLandsInMoneyAndItems()
+    public void SignInBoardPaysTheCumulativeAwardOnceAndTheMenuKeepsTodaySigned()
     {
-        InitGameData();
-        DateTime today = new DateTime(2026, 3, 10, 9, 0, 0);
-        Assert.True(SignInManager.SignIn(today));
-        Assert.False(SignInManager.SignIn(today.AddHours(5)));
-        Assert.True(SignInManager.SignIn(today.AddDays(1)));
-        Assert.True(SignInManager.SignIn(today.AddDays(2)));
-        Assert.Equal(3, PlayerPrefs.GetInt("attendanceDays"));
-        Assert.Equal(3, SaveManager.Instance.GetAttendanceMonthDay());
-        Assert.Equal(3, SignInManager.m_signDay);
+        StartTitle();
+        // Three days signed in (the board's day counter); the menu's sign-in button opens the board.
+        AttendanceManager manager = StandIn.Engine.Placeholder("Attendance", typeof(AttendanceManager)).GetComponent<AttendanceManager>();
+        manager.OpenAttendance();
+        StandIn.Engine.Tick(0.02f);
+        StandIn.Engine.Tick(0.02f);
+        AttendanceAdd add = UnityEngine.Object.FindObjectOfType<AttendanceAdd>();
+        Transform panel = add.transform.parent.parent;
+        for (int i = 0; i < 3; i++)
+        {
+            add.SetAttendanceAddDay();
+        }
+        Assert.Equal("3", panel.Find("addTitle/addText").GetComponent<Text>().text);
 
-        // sign_in_total row 1: after 3 days, 2000 gold, 20 diamonds and 3 grenades (401).
-        AttendanceAdd add = new GameObject("addContent").AddComponent<AttendanceAdd>();
-        Assert.Equal(3, add.GetAttendanceAddDay());
-        Assert.False(add.GetAwardStatus(1));
-        typeof(AttendanceAdd).GetField("m_awardID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(add, 1);
-        typeof(AttendanceAdd).GetField("m_checkText", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(add, new GameObject("checkText").transform);
+        // sign_in_total row 1 (3 days): 2000 gold, 20 diamonds and 3 grenades (401), claimed once.
+        InFrame(() => add.transform.Find("addAward_1").GetComponent<AttendanceAddAward>().OnPointerClick(null));
+        GameObject button = panel.Find("addGetAward/addGetAwardButton").gameObject;
+        GameObject finish = panel.Find("addGetAward/addGetAwardFinish").gameObject;
+        Assert.True(button.activeSelf);
         int grenades = ItemManager.instance.getItemNumById(401);
-        try
-        {
-            add.GetAward();
-        }
-        catch (Exception)
-        {
-            // Only the award panel's redraw after the grant needs the board's UI, which is not built here.
-        }
+        InFrame(add.GetAward);
         Assert.Equal(5000 + 2000, Player.GoldMoney);
         Assert.Equal(100 + 20, Player.Diamonds);
         Assert.Equal(grenades + 3, ItemManager.instance.getItemNumById(401));
-        Assert.True(add.GetAwardStatus(1));
+        Assert.False(button.activeSelf);
+        Assert.True(finish.activeSelf);
+        // row 2 (7 days) is not reached: no button either
+        InFrame(() => add.transform.Find("addAward_2").GetComponent<AttendanceAddAward>().OnPointerClick(null));
+        Assert.False(button.activeSelf);
+        Assert.True(panel.Find("addGetAward/addGetAwardUnFinish").gameObject.activeSelf);
+
+        // Signed today (saved sign date): the menu asks the server date and keeps today signed, the streak kept.
+        DateTime today = DateTime.Now;
+        PlayerPrefs.SetInt("m_lastYear", today.Year);
+        PlayerPrefs.SetInt("m_lastMonth", today.Month);
+        PlayerPrefs.SetInt("m_lastDay", today.Day);
+        PlayerPrefs.SetInt("m_signDay", 3);
+        PlayerPrefs.SetInt("m_isSignDay", 0);
+        StandIn.Engine.Placeholder("MainCanvas", typeof(AnimationPosition), typeof(MainFunc), typeof(MainUi));
+        Until(() => PlayerPrefs.GetInt("m_isSignDay") == 1);
+        Assert.Equal(1, SignInManager.m_isSignDay);
+        Assert.Equal(3, SignInManager.m_signDay);
+        Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
     public void RewardsFromBoardsGoThroughAddObjectManagerIntoTheSaves()
     {
-        InitGameData();
+        StartTitle();
         GameDefine.ObjectInfo info = new GameDefine.ObjectInfo();
         info.objectType = GameDefine.EN_ObjectType.ObjectGold;
         info.objectNum = 300;
@@ -160,7 +185,7 @@ public class DataTests : IDisposable
         PlayerPrefs.SetInt("WeaponData_m_weaponID0", 1104003);
         PlayerPrefs.SetInt("WeaponData_m_weaponStar0", 2);
         PlayerPrefs.SetInt("PlayerData_m_level", 4);
-        InitGameData();
+        StartTitle();
         Assert.Equal(1, GunDataManager.Instance.GetTotalGun());
         Assert.Equal(1104, (int)Player.P_weaponData[0].m_weaponID);
         Assert.Equal(2, (int)GunDataManager.Instance.GetGunDataByWeaponID(1104).WeaponStar);
@@ -176,7 +201,7 @@ public class DataTests : IDisposable
     [Fact]
     public void GrowthFundJoinsFor1000DiamondsAndPaysEachMilestoneOnce()
     {
-        InitGameData();
+        StartTitle();
         GrowUpActivity.m_yet_join = 0;
         GrowUpActivity.m_reward_id = 0;
         Array.Clear(GrowUpActivity.m_isGetReward, 0, GrowUpActivity.m_isGetReward.Length);
@@ -200,9 +225,13 @@ public class DataTests : IDisposable
         GrowUpCell cell = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("MoneyActivity/growUpCell"))).GetComponent<GrowUpCell>();
         cell.SetData(5, 100);
         cell.UpdateUI(0);
+        Assert.True(cell.transform.Find("enter").gameObject.activeSelf);
         cell.GetReward();
         Assert.Equal(200, Player.Diamonds);
         Assert.Equal(1, GrowUpActivity.m_isGetReward[0]);
         Assert.False(GrowUpActivity.IsShowTips());
+        // claimed: the claim button gives way to the claimed mark
+        Assert.False(cell.transform.Find("enter").gameObject.activeSelf);
+        Assert.True(cell.transform.Find("enter_gray/enterTextImg_yes").gameObject.activeSelf);
     }
 }

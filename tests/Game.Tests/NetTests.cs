@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using Network;
 using SimpleJSON;
@@ -11,46 +12,58 @@ public class NetTests : IDisposable
 {
     static readonly string s_url = GameServer.Server.Start();
 
+    readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "net_tests_" + Guid.NewGuid().ToString("N"));
+
     public NetTests()
     {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
         Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
         GameServer.Server.Clock = () => DateTime.UtcNow;
+        StandIn.Engine.Reset();
+        PlayerPrefs.DeleteAll();
     }
 
     public void Dispose()
     {
         Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
         GameServer.Server.Clock = () => DateTime.UtcNow;
+        PlayerPrefs.DeleteAll();
+        StandIn.Engine.Reset();
+        DataTests.EndProcess();
+    }
+
+    // The game as it is at the menu: the title started (TitleMain.Awake ran initGameData) and, with the server up,
+    // its activity chain has been answered.
+    static void StartTitle(bool serverUp = true)
+    {
+        GameDefine.TURN_ACT = null;
+        DataTests.StartTitle();
+        if (serverUp)
+        {
+            Until(() => GameDefine.TURN_ACT != null);
+        }
     }
 
     // Runs frames until done() holds (HTTP replies arrive on the main thread in Tick).
     static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 1000 && !done(); i++)
+        DateTime end = DateTime.UtcNow.AddSeconds(20);
+        while (!done() && DateTime.UtcNow < end)
         {
             StandIn.Engine.Tick(0.02f);
             Thread.Sleep(2);
         }
-        Assert.True(done());
+        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
     }
 
     [Fact]
     public void TitleActivityChainSetsFlagsAndActivityData()
     {
         GameServer.Server.State.Collect.state = 1;
-        GameServer.Server.State.Turntable.state = 0;
-        GlobalData.m_collectionActivityIsOpen = false;
-        GlobalData.m_turnActivityIsOpen = true;
-        GameDefine.TURN_ACT = null;
-        TitleMain.m_isInit = false;     // game data is not the subject here: Awake skips initGameData
-        StandIn.Engine.Placeholder("AudioPlayer");
-        TitleMain title = StandIn.Engine.Placeholder("TitleMain").AddComponent<TitleMain>();
-
-        title.InitActivityDeploy();
-
-        Until(() => GameDefine.TURN_ACT != null);
+        GameServer.Server.State.Turntable.state = 1;
+        StartTitle();
         Assert.True(GlobalData.m_collectionActivityIsOpen);
-        Assert.False(GlobalData.m_turnActivityIsOpen);
+        Assert.True(GlobalData.m_turnActivityIsOpen);
         Assert.Equal(7001, CollectionManager.Instance.CollectActivityInfo.collect_goods_id);
         Assert.Equal(8, TurnActManager.Instance.TurnActivityInfo.jockpots.Count);
         DateTime begin = HttpUtility.StrToDateTime(GameServer.Server.State.Turntable.start_time_stamp.ToString());
@@ -60,6 +73,7 @@ public class NetTests : IDisposable
     [Fact]
     public void UploadStatisticsAndRmbOrderSyncReachTheServer()
     {
+        StartTitle();
         int statistics = GameServer.Server.State.Statistics.Count;
         bool uploaded = false;
         NetUtil.Instance.UploadStatistics(() => uploaded = true);
@@ -80,6 +94,7 @@ public class NetTests : IDisposable
     [Fact]
     public void PlayerStateRetriesWhileNotRegistered()
     {
+        StartTitle();
         int uid = GameServer.Server.State.NextUid++;
         PlayerPrefs.SetInt("UID", uid);
         pvp.GetPlayerStateRes res = null;
@@ -100,9 +115,13 @@ public class NetTests : IDisposable
     [Fact]
     public void PvpLeaderboardReadsBackAnUploadedScore()
     {
+        StartTitle();
         GameServer.GameState state = GameServer.Server.State;
         pvp.UserInfo me = state.AddPlayer(state.NextUid++, "rank_me");
         state.AddPlayer(state.NextUid++, "rank_other").score = 5;
+        // the registered player, as the arena saved it (the rank service takes the name it is sent)
+        PlayerPrefs.SetInt("UID", me.uid);
+        SaveManager.Instance.SavePlayerNetName("rank_me");
         pvp.EnterLevelRes enter = null;
         pvp.EnterLevelReq req = new pvp.EnterLevelReq { player = new pvp.UserInfo { uid = me.uid } };
         HttpUtility.Instance.HttpRequest(6, false, false, 100018u, req, (c, b) => enter = PackCodec.Deserialize<pvp.EnterLevelRes>(b));
@@ -112,7 +131,6 @@ public class NetTests : IDisposable
         HttpUtility.Instance.HttpRequest(EN_SERVER_TYPE.ST_MainSvr, false, false, p3_SERVICE_CMD.P3_CMD_BATTLE_SETTLEMENT, win, (c, b) => settled = PackCodec.Deserialize<pvp.LevelSettlementRes>(b));
         Until(() => settled != null);
 
-        PlayerPrefs.SetInt("UID", me.uid);
         JSONNode node = null;
         bool answered = false;
         PVP_RankManager.Instance.CallRanks(n => { node = n; answered = true; }, false);
@@ -124,6 +142,7 @@ public class NetTests : IDisposable
         {
             if (ranks[i]["name"].Value == "rank_me") found = i;
         }
+        Assert.True(found >= 0);
         Assert.Equal(GameServer.GameState.WIN_SCORE, ranks[found]["score"].AsInt);
         Assert.Equal(found, ranks[found]["rank"].AsInt);
     }
@@ -131,6 +150,7 @@ public class NetTests : IDisposable
     [Fact]
     public void NetTimeAndTrialDateCheckUseTheServerDate()
     {
+        StartTitle();
         DateTime serverUtc = DateTime.UtcNow.Date.AddDays(3).AddHours(4);
         GameServer.Server.Clock = () => serverUtc;
         new GameObject("NetTime").AddComponent<GetNetTime>();
@@ -143,23 +163,37 @@ public class NetTests : IDisposable
         GoldenStatic.EnterGoledn(EN_MODETYPE.E_Golden1);
         DateTime serverLocal = serverUtc.ToLocalTime();
         Until(() => SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden1).Date == serverLocal.Date);
+        Assert.NotEqual("loading", Application.loadedLevelName);
     }
 
     [Fact]
-    public void FailedRequestCallsBackOnceWithNothing()
+    public void ServerDownTakesTheCodesErrorPathsOnce()
     {
         System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
         probe.Start();
         int deadPort = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + deadPort);
+        StartTitle(false);
         int calls = 0;
         byte[] content = new byte[1];
         NetUtil.Instance.GetActivityState((cmd, c) => { calls++; content = c; }, 1, 3, false);
-        Until(() => calls > 0);
+        // No tries left: the trial's server-date check cannot be made and the net error board opens.
+        SaveManager.Instance.GoldenTimesDict[EN_MODETYPE.E_Golden1] = 0;
+        DateTime entered = SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden1);
+        GoldenStatic.EnterGoledn(EN_MODETYPE.E_Golden1);
+        Until(() => calls > 0 && UnityEngine.Object.FindObjectOfType<NetErrorBoard>() != null);
         for (int i = 0; i < 20; i++) StandIn.Engine.Tick(0.02f);
+
         Assert.Equal(1, calls);
         Assert.Null(content);
-        Assert.Null(PackCodec.Deserialize<pvp.GetActiveInfoRes>(content));
+        Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(NetErrorBoard)));
+        Assert.Equal(entered, SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden1));
+        Assert.Null(GameDefine.TURN_ACT);
+        Assert.False(GlobalData.m_collectionActivityIsOpen);
+        Assert.Empty(StandIn.Engine.Errors);
+        UnityEngine.Object.FindObjectOfType<NetErrorBoard>().RemoveSelf();
+        StandIn.Engine.Tick(0.02f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<NetErrorBoard>());
     }
 }

@@ -9,20 +9,23 @@ using Xunit;
 // Buying (real money through the payment-SDK stand-in, diamonds), the SMS cap, analytics and the title's SDK flags (area sdk).
 public class SdkTests : IDisposable
 {
+    static readonly string s_url = GameServer.Server.Start();
+    readonly string m_dataDir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sdk_tests_" + Guid.NewGuid().ToString("N"));
     readonly List<KeyValuePair<BuyManager.EN_KindType, EN_PAYSTATE>> m_answers = new List<KeyValuePair<BuyManager.EN_KindType, EN_PAYSTATE>>();
 
+    // The game started from its title (initGameData: 5000 gold, 100 diamonds, rifle 1102).
     public SdkTests()
     {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
+        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
         StandIn.Engine.Reset();
         PlayerPrefs.DeleteAll();
         PaySdk.Paid = false;
         PaySdk.Orders.Clear();
         StandIn.AnalyticsLog.Calls.Clear();
-        DataReportManager.instance.POP_PLACE = DataReportManager.EN_ITEMSOURCE.ITEM_SHOP;
         PopUiManager.GetInstance().m_isReborn = false;
-        PlayerDataManager.GetInstance().initDefaultData();
-        PlayerDataManager.GetInstance().LoadPlayerData();
-        ItemManager.instance.initItems();
+        DataTests.StartTitle();
+        DataReportManager.instance.POP_PLACE = DataReportManager.EN_ITEMSOURCE.ITEM_SHOP;
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Register(EventName.SDKPAYHANDLE, OnPay);
     }
 
@@ -33,6 +36,19 @@ public class SdkTests : IDisposable
         PaySdk.Paid = false;
         TitleMain.isOnClickLogin = false;
         PlayerPrefs.DeleteAll();
+        StandIn.Engine.Reset();
+        DataTests.EndProcess();
+    }
+
+    // How many popups with this text are on screen.
+    static int Shown(string text)
+    {
+        int n = 0;
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Text)))
+        {
+            if (((Text)o).text == text) n++;
+        }
+        return n;
     }
 
     void OnPay(BuyManager.EN_KindType kind, EN_PAYSTATE state)
@@ -43,6 +59,24 @@ public class SdkTests : IDisposable
     static PlayerDataManager Player
     {
         get { return PlayerDataManager.GetInstance(); }
+    }
+
+    // The title's start button: on to the menu (the scene is not built here).
+    static void ToMenu()
+    {
+        TitleMain.Instance.StartGame();
+        Frames(1);
+    }
+
+    static void Until(Func<bool> done)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(20);
+        while (!done() && DateTime.UtcNow < end)
+        {
+            StandIn.Engine.Tick(0.02f);
+            System.Threading.Thread.Sleep(2);
+        }
+        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
     }
 
     static void Frames(int count)
@@ -56,6 +90,7 @@ public class SdkTests : IDisposable
     [Fact]
     public void RealMoneyGiftPackIsGrantedOnlyWhenTheSdkAnswersPaid()
     {
+        ToMenu();
         BuyManager.EN_KindType kind = BuyManager.EN_KindType.e_NewBiePre;
         GameObject panel = PresentModel.ShowAndCreate(kind);
         Button buy = panel.transform.Find("CurUi/GiftBoard/BuyButton").GetComponent<Button>();
@@ -88,6 +123,7 @@ public class SdkTests : IDisposable
     [Fact]
     public void RealMoneyShopGoodAndReviveFollowTheSdkAnswer()
     {
+        ToMenu();
         GoodModel good = StandIn.Engine.Placeholder("Good").AddComponent<GoodModel>();
         ShopManager.GoodInfor info = new ShopManager.GoodInfor();
         info.kindsId = BuyManager.EN_KindType.e_SmallDiamond;
@@ -121,6 +157,7 @@ public class SdkTests : IDisposable
     [Fact]
     public void DiamondPackIsDeductedAndGrantedAndAShortfallOpensTheDiamondOffer()
     {
+        ToMenu();
         GameObject panel = PresentModel.ShowAndCreate(BuyManager.EN_KindType.e_SmallGold);
         Button buy = panel.transform.Find("CurUi/GiftBoard/BuyButton").GetComponent<Button>();
         Player.DiamondsChange(30 - Player.Diamonds);
@@ -141,35 +178,149 @@ public class SdkTests : IDisposable
     }
 
     [Fact]
-    public void ItemShortOfDiamondsIsBoughtOnceTheDiamondOfferIsPaid()
+    public void BombTipBuysItem901ForDiamondsAndWhenShortTheDiamondOfferBuysItOncePaid()
     {
+        ToMenu();
+        int bought = 0;
+        vp_GlobalEvent.Register(EventName.BUYITEMS, () => bought++);
+        // item_use 901: 1 bomb for 20 diamonds
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuyAvatarBombBoard, false);
+        Frames(1);
+        BuyItemTips tip = UnityEngine.Object.FindObjectOfType<BuyItemTips>();
+        Assert.Equal("20", GameObject.Find("priceText").GetComponent<Text>().text);
+        tip.OnClick();
+        Assert.Equal(80, Player.Diamonds);
+        Assert.Equal(1, ItemManager.instance.getItemNumById(901));
+        Assert.Equal(1, bought);
+        Assert.True(tip == null);
+
+        // Short: the tip closes and the 600-diamond offer opens; once paid, the bomb is bought from it.
         Player.DiamondsChange(-Player.Diamonds);
-        BuyManager.KindsInfo bomb = new BuyManager.KindsInfo();
-        bomb.kindId = BuyManager.EN_KindType.e_AvarBomb;
-        bomb.goodUnit = GameDefine.EN_UnitType.UnitDiamond;
-        bomb.goodPrice = 20;
-        GameDefine.ObjectInfo obj = new GameDefine.ObjectInfo();
-        obj.objectType = GameDefine.EN_ObjectType.ObjectItem;
-        obj.objectId = 901;
-        obj.objectNum = 1;
-        bomb.objList.Add(obj);
-        int called = 0;
-        PopUiManager.GetInstance().ShowDiamondGift(ref bomb, DataReportManager.EN_ITEMSOURCE.ITEM_FIGHT, () => called++);
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuyAvatarBombBoard, false);
+        Frames(1);
+        tip = UnityEngine.Object.FindObjectOfType<BuyItemTips>();
+        tip.OnClick();
+        Assert.True(tip == null);
+        Assert.Equal(1, ItemManager.instance.getItemNumById(901));
         PresentModel offer = UnityEngine.Object.FindObjectOfType<PresentModel>();
         Assert.Equal(BuyManager.EN_KindType.e_BigDiamond, BuyManager.GetInstance().CurBuyKindType);
-
         PaySdk.Paid = true;
         offer.transform.Find("CurUi/GiftBoard/BuyButton").GetComponent<Button>().onClick.Invoke();
         Frames(3);
         Assert.Equal(600 - 20, Player.Diamonds);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(901));
-        Assert.Equal(1, called);
+        Assert.Equal(2, ItemManager.instance.getItemNumById(901));
+        Assert.Equal(2, bought);
         Assert.True(offer == null);
+    }
+
+    [Fact]
+    public void ShopWeaponIsBoughtWithDiamondsAndWhenShortTheCodeOpensItsThemedGift()
+    {
+        ToMenu();
+        GoodModel good = StandIn.Engine.Placeholder("Good").AddComponent<GoodModel>();
+        // the prefab's currency sprites (inspector arrays)
+        typeof(GoodModel).GetField("m_spriteUnit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(good, new Sprite[5]);
+        ShopManager.GoodInfor info = new ShopManager.GoodInfor();
+        info.goodId = 4;
+        info.goodType = GameDefine.EN_GoodType.GoodWeapen;
+        info.kindsId = BuyManager.EN_KindType.e_YellowAK47;
+        info.goodName = "AK47";
+        info.typeName = "-1";
+        info.dataID = "1104";
+        info.price = "880";
+        good.CreateGood(info);
+
+        // goods 4: the golden AK47 for 880 diamonds. With 100 the "best god" gift (e_BestPre) opens instead.
+        good.BuyGood();
+        Assert.Equal(100, Player.Diamonds);
+        Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1104));
+        Assert.True(PresentModel.m_isDeficiency);
+        Assert.Equal(BuyManager.EN_KindType.e_BestPre, BuyManager.GetInstance().CurBuyKindType);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<PresentModel>());
+
+        Player.DiamondsChange(900);
+        good.BuyGood();
+        Assert.Equal(1000 - 880, Player.Diamonds);
+        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
+        good.CreateGood(info);
+        Assert.False(good.transform.Find("buy").gameObject.activeSelf);
+        Assert.True(good.transform.Find("haveImg").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void HonourPackIsPaidThroughTheServerAndRefusedWhenShort()
+    {
+        ToMenu();
+        // a registered PVP player with 60 honour; the server knows the player from the state fetch
+        GameServer.GameState state = GameServer.Server.State;
+        pvp.UserInfo me = state.AddPlayer(state.NextUid++, "honour_me");
+        me.honor = 60;
+        PlayerPrefs.SetInt("UID", me.uid);
+        bool known = false;
+        NetUtil.Instance.GetPlayerState((c, b) => known = true);
+        Until(() => known);
+        CurrencyManager.Instance.SetHonor(60, 0);
+
+        // goods 101 (show type 4, honour shop): a PVP cure bag (404) for 50 honour
+        GameObject panel = PresentModel.ShowAndCreate(BuyManager.EN_KindType.e_HonorPVPCureBag);
+        int cures = ItemManager.instance.getItemNumById(404);
+        panel.GetComponent<PresentModel>().ShopBuy();
+        Until(() => ItemManager.instance.getItemNumById(404) == cures + 1);
+        Assert.Equal(10f, (float)CurrencyManager.Instance.Honor);
+        Assert.Equal(10f, me.honor);
+
+        // 10 left: refused on the device, nothing is sent
+        uint orders = state.BuyNums[(uint)BuyManager.EN_KindType.e_HonorPVPCureBag];
+        panel.GetComponent<PresentModel>().ShopBuy();
+        Assert.Equal(1, Shown("荣誉币不足"));
+        Frames(5);
+        Assert.Equal(orders, state.BuyNums[(uint)BuyManager.EN_KindType.e_HonorPVPCureBag]);
+        Assert.Equal(cures + 1, ItemManager.instance.getItemNumById(404));
+
+        // the device believes 60 but the server holds 10: the server refuses (status 3) and nothing is granted
+        CurrencyManager.Instance.SetHonor(60, 0);
+        PresentModel.ShowAndCreate(BuyManager.EN_KindType.e_HonorPVPCureBag).GetComponent<PresentModel>().ShopBuy();
+        Until(() => Shown("荣誉币不足") == 2);
+        Assert.Equal(cures + 1, ItemManager.instance.getItemNumById(404));
+        Assert.Equal(10f, me.honor);
+    }
+
+    [Fact]
+    public void BulletClipIsBoughtWithGoldAndWhenShortTheGoldOfferOpens()
+    {
+        ToMenu();
+        // in battle with the black dragon (1113), whose special clip is item 601: 30 bullets for 100 gold
+        PlayerData pd = new GameObject("hero").AddComponent<PlayerData>();
+        pd.WeaponData = new WeaponData();
+        pd.WeaponData.BulletItem = new SpecialBulletItem(601);
+        vp_GlobalEventReturn<PlayerData>.Register(EventName.GETPLAYERDATA, () => pd);
+        int clips = 0;
+        vp_GlobalEvent.Register(EventName.BUYSPECIALBULLET, () => clips++);
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuybulletBoard, false);
+        Frames(1);
+        BulletClipBuyBoard board = UnityEngine.Object.FindObjectOfType<BulletClipBuyBoard>();
+        Assert.Equal("30", GameObject.Find("bulletNumText").GetComponent<Text>().text);
+        board.OnClick();
+        Assert.Equal(5000 - 100, Player.GoldMoney);
+        Assert.Equal(1, clips);
+        Assert.True(board == null);
+
+        Player.MoneyChange(50 - Player.GoldMoney);
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuybulletBoard, false);
+        Frames(1);
+        board = UnityEngine.Object.FindObjectOfType<BulletClipBuyBoard>();
+        board.OnClick();
+        Assert.Equal(50, Player.GoldMoney);
+        Assert.Equal(1, clips);
+        Assert.True(board == null);
+        Assert.True(PresentModel.m_isDeficiency);
+        Assert.Equal(BuyManager.EN_KindType.e_VeryBigGold, BuyManager.GetInstance().CurBuyKindType);
     }
 
     [Fact]
     public void SmsPaymentIsRefusedPastTheCountLimit()
     {
+        ToMenu();
         NewPayManager.Instance.GetNewPayConfig(JSON.Parse("{\"count\":1,\"sum\":9999}"));
         ObscuredPrefs.SetInt("newpay_paycount", 1);
         BuyManager.GetInstance().ShopBuy(BuyManager.EN_KindType.e_SmallDiamond, "11", EN_PAYMENT.SDK);
@@ -187,6 +338,7 @@ public class SdkTests : IDisposable
     [Fact]
     public void LevelReportsReachTheAnalyticsStandIns()
     {
+        ToMenu();
         GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
         DataReportManager.instance.levelRecord("12", 6);
         DataReportManager.instance.levelRecord("12", (int)DataReportManager.EN_LEVELSTATE.LEVEL_WIN);
@@ -201,9 +353,7 @@ public class SdkTests : IDisposable
     [Fact]
     public void TitleHidesSdkButtonsTheDeviceDoesNotOfferAndLoginGoesToTheDevice()
     {
-        TitleMain.m_isInit = false;
-        StandIn.Engine.Placeholder("AudioPlayer");
-        TitleMain title = StandIn.Engine.Placeholder("TitleMain").AddComponent<TitleMain>();
+        TitleMain title = TitleMain.Instance;
         Assert.False(SdkManager.GetInstance().isShow360);
         Assert.False(title.transform.Find("TitleCanvas/MainPanel/Login").gameObject.activeSelf);
         Assert.False(title.transform.Find("TitleCanvas/MainPanel/Login1").gameObject.activeSelf);

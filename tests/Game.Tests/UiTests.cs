@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,11 +9,13 @@ using Xunit;
 public class UiTests : IDisposable
 {
     static readonly string s_url = GameServer.Server.Start();
+    readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "ui_tests_" + Guid.NewGuid().ToString("N"));
 
     public UiTests()
     {
-        // every request the start sends goes to the game-server stand-in
+        // every request the start sends goes to the game-server stand-in; saves go to a fresh folder
         Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
         StandIn.Engine.Reset();
         StandIn.Engine.SceneTable = BuildScene;
     }
@@ -21,6 +24,7 @@ public class UiTests : IDisposable
     {
         StandIn.Engine.Reset();
         StandIn.Engine.SceneTable = null;
+        try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
     }
 
     // The scenes on the way from the title to the menu (as host/Scenes.cs builds them).
@@ -31,14 +35,26 @@ public class UiTests : IDisposable
             case "TitleScene":
                 StandIn.Engine.Placeholder("AudioPlayer", typeof(AudioSource));
                 GameObject title = StandIn.Engine.Placeholder("TitleMain", typeof(TitleMain));
+                title.transform.Find("TitleCanvas").gameObject.SetActive(false);
                 title.transform.Find("TitleCanvas/MainPanel/startGame").gameObject.AddComponent<EnterGame>();
+                break;
+            case "loading_PVP":
+                StandIn.Engine.Placeholder("loading_PVP", typeof(Loading_PVP));
                 break;
             case "loading":
                 StandIn.Engine.Placeholder("loading", typeof(Loading));
                 break;
             case "MenuScene":
-                StandIn.Engine.Placeholder("Code", typeof(MainSceneControl));
-                StandIn.Engine.Placeholder("MainCanvas", typeof(AnimationPosition), typeof(MainFunc), typeof(MainUi));
+                MainSceneControl control = StandIn.Engine.Placeholder("Code", typeof(MainSceneControl)).GetComponent<MainSceneControl>();
+                control.AdventurePrefab = "AdventureCanvas";
+                control.WeaponPrefab = "WeaponCanvas";
+                control.TurnPrefab = "TurnCanvas";
+                control.RankPrefab = "RankCanvas";
+                GameObject canvas = StandIn.Engine.Placeholder("MainCanvas", typeof(AnimationPosition), typeof(MainFunc), typeof(MainUi));
+                canvas.transform.Find("SelectMode").gameObject.AddComponent<SelectModeUI>();
+                StandIn.Engine.Placeholder("btn_select");
+                StandIn.Engine.Placeholder("GunCamera", typeof(Camera));
+                StandIn.Engine.Placeholder("PlayerCamera", typeof(Camera));
                 break;
         }
     }
@@ -51,28 +67,46 @@ public class UiTests : IDisposable
         }
     }
 
+    // A fresh process (the title loads once per run): the data is not loaded yet, no login tap is pending, the
+    // level data and activity times are not set up. Loads the title and runs past the warning.
+    static void ToTitle()
+    {
+        TitleMain.m_isInit = true;
+        TitleMain.isOnClickLogin = false;
+        GlobalData.m_actTime.Clear();
+        typeof(GlobalLevelData).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        Application.LoadLevel("TitleScene");
+        Run(0.2f);
+    }
+
+    static void ClickStart()
+    {
+        TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>().OnPointerClick(null);
+    }
+
     [Fact]
     public void TitleShowsWarningThenTitleAndStartGoesThroughLoadingToMenu()
     {
-        Application.LoadLevel("TitleScene");
-        Run(0.2f);
+        ToTitle();
+        Assert.Empty(StandIn.Engine.Errors);
         Assert.False(TitleMain.m_isInit);
         Transform root = TitleMain.Instance.transform;
         Assert.True(root.Find("WarnCanvas").gameObject.activeSelf);
+        Assert.False(root.Find("TitleCanvas").gameObject.activeSelf);
         int logins = SaveManager.Instance.loadDailyDataByType(GameDefine.DailyDataType.e_login);
 
         Run(6f);
         Assert.True(root.Find("TitleCanvas").gameObject.activeSelf);
         Assert.False(root.Find("WarnCanvas").gameObject.activeSelf);
 
-        EnterGame start = root.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>();
-        start.OnPointerClick(null);
+        ClickStart();
         Assert.Equal(logins + 1, SaveManager.Instance.loadDailyDataByType(GameDefine.DailyDataType.e_login));
         Run(0.2f);
         Assert.Equal("loading", Application.loadedLevelName);
         Run(10f);
         Assert.Equal("MenuScene", Application.loadedLevelName);
         Assert.NotNull(MainSceneControl.Instance);
+        Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
@@ -200,5 +234,439 @@ public class UiTests : IDisposable
         Assert.False(go.transform.Find("lockInfo").gameObject.activeSelf);
         Assert.True(go.transform.Find("battleStart").gameObject.activeSelf);
         Assert.Equal("第1章 第1关", go.transform.Find("Title/info_text").GetComponent<Text>().text);
+    }
+
+    // ---- helpers ----
+
+    // Runs frames until done() holds (server replies arrive on the main thread in Tick).
+    static void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            StandIn.Engine.Tick(0.1f);
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.True(done());
+    }
+
+    // A dialog (or any text) on screen with the given words.
+    static bool Shown(string words)
+    {
+        foreach (Text t in UnityEngine.Object.FindObjectsOfType(typeof(Text)))
+        {
+            if (t.text == words && t.gameObject.activeInHierarchy)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // A fresh player (the data steps of the title's first run).
+    static void NewPlayer()
+    {
+        PlayerPrefs.DeleteAll();
+        WeaponDataManager.instance.weaponDataInitLocal();
+        ItemManager.instance.initItems();
+        PlayerDataManager.GetInstance().initDefaultData();
+        SaveManager.Instance.SaveRole(301);
+        SaveManager.Instance.LoadModeData();
+        PlayerDataManager.GetInstance().Init();
+        EquipDataManager.Instance.Init();
+        GlobalData.m_actTime.Clear();
+        GlobalData.InitializeActTime();
+    }
+
+    // A new player, started from the title, with the first adventure levels finished, in the menu.
+    static void EnterMenu(int finished)
+    {
+        ToTitle();
+        for (int i = 0; i <= finished; i++)
+        {
+            SaveManager.Instance.ModeGroup[1].LevelStates[i] = i < finished ? 2 : 1;
+        }
+        ClickStart();
+        RunUntil(() => Application.loadedLevelName == "MenuScene");
+        Run(0.5f);
+    }
+
+    static void Click(Transform t, string path)
+    {
+        t.Find(path).GetComponent<Button>().onClick.Invoke();
+    }
+
+    [Fact]
+    public void PvpLoadingShowsBothPlayersForThreeSecondsThenLoadsTheNextScene()
+    {
+        PVPData.Instance.AttackerInfo.m_name = "me";
+        PVPData.Instance.AttackerInfo.m_combatPower = 1200;
+        PVPData.Instance.DefenderInfo.m_name = "rival";
+        PVPData.Instance.DefenderInfo.m_combatPower = 900;
+        GlobalLevelData.Instance.m_nextScene = "PvpArena";   // a scene the test's table leaves empty
+        Application.LoadLevel("loading_PVP");
+        Run(0.2f);
+        Transform panel = GameObject.Find("loading_PVP").transform.Find("Panel");
+        Assert.Equal("me", panel.Find("AttackerImage/AttackerPanel/Name").GetComponent<Text>().text);
+        Assert.Equal("900", panel.Find("DefenderImage/DefenderPanel/CombatPower").GetComponent<Text>().text);
+        Assert.False(string.IsNullOrEmpty(panel.Find("TextTip").GetComponent<Text>().text));
+        Run(2.5f);
+        Assert.Equal("loading_PVP", Application.loadedLevelName);
+        Run(1f);
+        Assert.Equal("PvpArena", Application.loadedLevelName);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void MapSwipesToTheNextChapterAndStartGoesThroughItemChoiceToBattle()
+    {
+        EnterMenu(6);
+        GlobalLevelData.Instance.levelNum = 1;
+        MainFunc.m_adventureMenu = MainSceneControl.Instance.InstantiateAdventure();
+        Run(0.2f);
+        Transform ui = MainFunc.m_adventureMenu.transform;
+        Text title = ui.Find("AdventureInfo/Title/info_text").GetComponent<Text>();
+        Assert.Empty(StandIn.Engine.Errors);
+        Assert.Equal("第1章 第1关", title.text);
+
+        Click(ui, "RightButton");
+        Click(ui, "RightButton");   // ignored while the pages move
+        Run(0.5f);
+        Assert.Equal("第2章 第1关", title.text);
+        AdventureMapData[] maps = ui.GetComponentsInChildren<AdventureMapData>();
+        Assert.Equal(new int[] { 1, -1, 0 }, Array.ConvertAll(maps, m => (int)m.m_pos));
+        Assert.False(maps[2].transform.Find("lockImage").gameObject.activeSelf);
+
+        Click(ui, "AdventureInfo/battleStart");
+        Assert.True(ui.Find("AdventureInfo/itemChoose").gameObject.activeSelf);
+        Click(ui, "AdventureInfo/itemBattleButton");
+        Run(0.2f);
+        Assert.Equal("loading", Application.loadedLevelName);
+        Assert.Equal(EN_MODETYPE.E_Adventure, GlobalLevelData.Instance.CurModeType);
+        Assert.Equal(6, (int)GlobalLevelData.Instance.levelNum);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void MenuBottomBarOpensWeaponsAndBackKeepsBaseLockedUnderLevel25AndOpensSettings()
+    {
+        EnterMenu(1);
+        Transform main = GameObject.Find("MainCanvas").transform;
+        Click(main, "PanelBtm/Imagefuc5");
+        Assert.True(Shown("通关第五章解锁基地"));
+        Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
+
+        Click(main, "PanelBtm/Imagefuc2");
+        Run(0.5f);
+        Assert.NotNull(MainFunc.m_weponMenu.GetComponent<WeaponCanvasUI>());
+        Assert.True(MainFunc.m_weponMenu.activeSelf);
+        Assert.False(main.gameObject.activeSelf);
+        Assert.True(MainFunc.m_gunUi.activeSelf);
+        Assert.Same(MainFunc.m_weponMenu, MainSceneControl.Instance.InstantiateWeapon());
+        MainFunc.back();
+        Run(0.5f);
+        Assert.True(main.gameObject.activeSelf);
+        Assert.False(MainFunc.m_weponMenu.activeSelf);
+
+        // back on the bare menu opens the settings; help and its back lead back to them
+        vp_TargetEvent.Send(main, EventName.MAINMENUBACKFROMMAIN);
+        Transform panel = main.Find("UIPanel");
+        Assert.True(panel.Find("SettingPanel").gameObject.activeSelf);
+        Click(panel, "SettingPanel/bg/Help");
+        Assert.True(panel.Find("HelpPanel").gameObject.activeSelf);
+        Click(panel, "HelpPanel/bg/back");
+        Assert.True(panel.Find("SettingPanel").gameObject.activeSelf);
+        Assert.False(panel.Find("HelpPanel").gameObject.activeSelf);
+        Click(panel, "SettingPanel/bg/CdKey");
+        Assert.False(panel.Find("SettingPanel").gameObject.activeSelf);
+        Assert.NotNull(GameObject.Find("CdKeyBoard(Clone)"));
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void NoticesPopOneAfterAnotherThenTheUpdateInfoShowsOnce()
+    {
+        PlayerPrefs.DeleteAll();
+        var json = SimpleJSON.JSONNode.Parse("{\"data\":[{\"model\":1,\"order\":2,\"contant\":\"second\"},{\"model\":1,\"order\":1,\"contant\":\"a&b\"}]}");
+        NoticeBoardData.Instance.AddNoticeData(json);
+        GlobalData.m_isNewPlayer = false;
+        GlobalData.m_inGame = false;
+        GlobalData.m_lastversion = "0.0.1";
+        GameObject go = StandIn.Engine.Placeholder("UIPanel", typeof(MainUIPanel));
+        Run(0.2f);
+        var boards = NoticeBoardData.Instance.NoticeBoardList;
+        Assert.Equal(2, boards.Count);
+        Assert.Equal("a\nb", boards[0].Find("PanelBg/WordPanel/scrollrect/Info").GetComponent<Text>().text);
+        Assert.False(boards[1].gameObject.activeInHierarchy);
+
+        Click(boards[0], "PanelBg/CloseButton");
+        Assert.True(boards[1].gameObject.activeInHierarchy);
+        Assert.Equal("second", boards[1].Find("PanelBg/WordPanel/scrollrect/Info").GetComponent<Text>().text);
+        Click(boards[1], "PanelBg/CloseButton");
+        Assert.True(go.transform.Find("UpdateInfoPanel").gameObject.activeSelf);
+        Assert.Equal(FunctionSwitch.VERSION, GlobalData.m_lastversion);
+        Assert.True(GlobalData.m_inGame);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void FightPowerCountsTowardTheNewValueWithAnArrow()
+    {
+        NewPlayer();
+        GameObject go = StandIn.Engine.Placeholder("Fight", typeof(FightCapitalManager));
+        Run(0.1f);
+        Text value = go.transform.Find("valueNum").GetComponent<Text>();
+        int before = PVP_PublicMethod.GetFightCapital();
+        Assert.Equal(before.ToString(), value.text);
+
+        PlayerDataManager.GetInstance().m_playerData.hero_Equip_combat_add += 1234;
+        int after = PVP_PublicMethod.GetFightCapital();
+        Assert.NotEqual(before, after);
+        vp_GlobalEvent.Send(EventName.FIGHTNUMCHANGE);
+        Assert.True(go.transform.Find("fightStatus").gameObject.activeSelf);
+        Run(0.2f);
+        int shown = int.Parse(value.text);
+        Assert.True(shown > before && shown < after);
+        Run(5f);
+        Assert.Equal(after.ToString(), value.text);
+        Assert.False(go.transform.Find("fightStatus").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PreviewsTurnWhenDraggedThroughTheirDragAreas()
+    {
+        NewPlayer();
+        GameObject panel = StandIn.Engine.Placeholder("PlayerPanel", typeof(MainPlayerPanel));
+        Run(0.1f);
+        UIPlayerController player = panel.GetComponentInChildren<UIPlayerController>();
+        Assert.NotNull(player);
+        Assert.Equal(new Vector3(700f, 700f, 700f), player.transform.localScale);
+
+        DrogController drag = StandIn.Engine.Placeholder("PlayerDrag", typeof(DrogController)).GetComponent<DrogController>();
+        float y = player.transform.localEulerAngles.y;
+        var e = new UnityEngine.EventSystems.PointerEventData(null);
+        e.position = new Vector2(100, 0);
+        drag.OnBeginDrag(e);
+        e.position = new Vector2(70, 0);
+        drag.OnDrag(e);
+        Assert.Equal(Mathf.Repeat(y + 30f, 360f), player.transform.localEulerAngles.y, 2);
+
+        WeaponDataManager.instance.m_currentDataIndex = 5;
+        GameObject gun = StandIn.Engine.Placeholder("UIWeapon", typeof(UIWeaponController), typeof(SelfRotataion));
+        DrogWeaponController gunDrag = StandIn.Engine.Placeholder("GunDrag", typeof(DrogWeaponController)).GetComponent<DrogWeaponController>();
+        Run(0.1f);
+        Assert.Equal(new Vector3(6f, 6f, 6f), gun.transform.localScale);
+        gunDrag.OnBeginDrag(e);
+        Quaternion held = gun.transform.localRotation;
+        Run(0.2f);
+        Assert.Equal(held, gun.transform.localRotation);
+        gunDrag.OnEndDrag(e);
+        Run(0.2f);
+        Assert.NotEqual(held, gun.transform.localRotation);
+
+        GameObject drone = StandIn.Engine.Placeholder("Drone", typeof(UIDroneController));
+        Assert.Same(drone, vp_GlobalEventReturn<GameObject>.Send(EventName.GET_UI_DRONE));
+    }
+
+    [Fact]
+    public void ModeSelectLocksByLevelAndAsksForUidThenANickname()
+    {
+        EnterMenu(20);   // level 20 finished: endless and golden open, PVP and PVE not
+        Transform mode = GameObject.Find("MainCanvas").transform.Find("SelectMode");
+        Assert.False(mode.Find("Mode/InfiniteButton/mask").gameObject.activeSelf);
+        Assert.False(mode.Find("Mode/GoldenButton/mask").gameObject.activeSelf);
+        Assert.True(mode.Find("Mode/PvpButton/mask").gameObject.activeSelf);
+        Assert.False(mode.Find("Mode/PvpButton").GetComponent<Button>().enabled);
+        Assert.True(mode.Find("Mode/PveButton/mask").gameObject.activeSelf);
+
+        Click(mode, "Mode/InfiniteButton");
+        RunUntil(() => GameObject.Find("NikeNameBoard(Clone)") != null);
+        Assert.NotEqual(0, SaveManager.Instance.GetUID());
+        Assert.Equal(3, ItemManager.instance.getItemNumById(404));
+        Transform board = GameObject.Find("NikeNameBoard(Clone)").transform.Find("Board");
+        NikeNameBoard nick = board.GetComponent<NikeNameBoard>();
+        nick.SignName("");
+        Assert.True(Shown("请输入游戏昵称"));
+        nick.SignName("hero");
+        RunUntil(() => SaveManager.Instance.GetPlayerNetName() == "hero");
+
+        Click(mode, "Mode/InfiniteButton");
+        Run(0.5f);
+        Assert.Same(MainFunc.m_rankCanvas, MainFunc.m_currentMenu);
+        Assert.True(MainFunc.m_rankCanvas.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void GuideFlagsAndStepAreSavedAndRestored()
+    {
+        PlayerPrefs.DeleteAll();
+        GuideStateManager.Instance().isLevelUpWpn = 0;
+        GuideStateManager.Instance().setYetSendDiamond1();
+        GuideStateManager.Instance().isYetSendDiamond1 = 0;
+        GuideStateManager.Instance().GameStartInit();
+        Assert.Equal(GuideConst.state_true, GuideStateManager.Instance().isYetSendDiamond1);
+        Assert.Equal(0, GuideStateManager.Instance().isLevelUpWpn);
+
+        GuideSystem.Instance().setStep(7);
+        GuideSaveManager.Instance().saveStep();
+        GuideSystem.Instance().setStep(1);
+        GuideSaveManager.Instance().loadSetp();
+        Assert.Equal(7, GuideSystem.Instance().getStep());
+        PlayerPrefs.SetInt("step", -3);
+        GuideSaveManager.Instance().loadSetp();
+        Assert.Equal(1, GuideSystem.Instance().getStep());
+
+        GuideStateManager.Instance().AddEnemyDie("boss");
+        Assert.True(GuideStateManager.Instance().isEnemyDie("boss"));
+        GuideSystem.m_isNoFight = true;
+        GuideStateManager.Instance().LevelStartClearState();
+        Assert.False(GuideStateManager.Instance().isEnemyDie("boss"));
+        Assert.False(GuideSystem.m_isNoFight);
+    }
+
+    static EnemyModel Boss(params Type[] guides)
+    {
+        GameObject go = StandIn.Engine.Placeholder("boss", typeof(Animator), typeof(BehaviorDesigner.Runtime.BehaviorTree), typeof(EnemyModel));
+        foreach (Type t in guides)
+        {
+            go.AddComponent(t);
+        }
+        EnemyModel model = go.GetComponent<EnemyModel>();
+        model.enemy_HP = 1000;
+        model.Enemy_CurrentHp = 1000;
+        model.Loaded = true;
+        return model;
+    }
+
+    [Fact]
+    public void BossMomentsStartTheirGuideOnceBelowTheirHp()
+    {
+        GuideSystem.m_level1BossIsShow = true;
+        GlobalLevelData.Instance.levelNum = 1;
+        EnemyModel boss = Boss(typeof(LevelBoosAk));
+        boss.enemy_type = (int)EnemyType.e_fighter13;
+        LevelBoosAk ak = boss.GetComponent<LevelBoosAk>();
+        ak.setEnemyID("e1");
+        ak.setBlood(50, 41);
+        string reported = null;
+        int started = 0, downs = 0;
+        vp_GlobalCallback<string, string> onGuide = (id, arg) => { if (id == "BloodZonePrecent") reported = arg; };
+        vp_GlobalCallback<int> onStart = id => { if (id == 41) started++; };
+        vp_GlobalCallback onDown = () => downs++;
+        vp_GlobalEvent<string, string>.Register("GuideSystemEventName", onGuide);
+        vp_GlobalEvent<int>.Register("GUIDE_START", onStart);
+        vp_GlobalEvent.Register(EventName.PLAYER_DOWN_ACTION, onDown);
+        try
+        {
+            boss.Enemy_CurrentHp = 600;
+            StandIn.Engine.Tick(0.1f);
+            Assert.Equal("e1|60", reported);
+            Assert.Equal(0, started);
+            boss.Enemy_CurrentHp = 90;
+            StandIn.Engine.Tick(0.1f);
+            StandIn.Engine.Tick(0.1f);
+            Assert.Equal("e1|9", reported);
+            Assert.True(started >= 1);
+            Assert.Equal(1, downs);
+            Assert.Equal(EnemyModel.E_ENEMY_STATE.Invincible, boss.State);
+            Assert.False(GuideSystem.m_level1BossIsShow);
+        }
+        finally
+        {
+            vp_GlobalEvent<string, string>.Unregister("GuideSystemEventName", onGuide);
+            vp_GlobalEvent<int>.Unregister("GUIDE_START", onStart);
+            vp_GlobalEvent.Unregister(EventName.PLAYER_DOWN_ACTION, onDown);
+        }
+
+        // level 15: below half HP the game pauses once for the weapon offer; the tip's button resumes it
+        EnemyModel boss15 = Boss(typeof(Level15BoosAk));
+        StandIn.Engine.Tick(0.1f);
+        boss15.Enemy_CurrentHp = 400;
+        StandIn.Engine.Tick(0.1f);
+        Assert.True(Shown("BOSS太强，体验下M4A1吧！"));
+        Assert.Equal(0f, Time.timeScale);
+        GameObject tip = GameObject.Find("TipCanvas(Clone)");
+        Click(tip.transform, "TipButton");
+        Assert.Equal(1f, Time.timeScale);
+
+        // level 3: the skill button moves into the guide and back once released
+        GameObject stick = StandIn.Engine.Placeholder("joyStickControl");
+        Transform skill = stick.transform.Find("SkillButton");
+        StandIn.Engine.Placeholder("SkillGuide", typeof(Level3SkillGuid));
+        vp_GlobalEvent<string>.Send(EventName.GUIDSKILL, "SkillButton");
+        Assert.Equal("guideSystem", skill.parent.name);
+        Assert.Equal(0f, Time.timeScale);
+        vp_GlobalEvent.Send(EventName.RELEASSKILL);
+        Assert.Same(stick.transform, skill.parent);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    static Transform Node(string name, Transform parent)
+    {
+        Transform t = new GameObject(name).transform;
+        t.SetParent(parent);
+        return t;
+    }
+
+    [Fact]
+    public void GeneratorWritesFieldsLookupsAndHandlersForCapitalNodesThreeDeep()
+    {
+        Transform root = Node("Root", null);
+        Transform bg = Node("Bg", Node("Panel", root));
+        Node("Ok", bg).gameObject.AddComponent<Button>();
+        Node("Title", bg).gameObject.AddComponent<Text>();
+        Node("icon", bg).gameObject.AddComponent<Image>();
+        Node("Title", Node("Bg", Node("Other", root))).gameObject.AddComponent<Text>();
+        string code = UIGenerator.Instance.Manufacturing(new Transform[] { root });
+        Assert.Contains("private Button m_OkB;", code);
+        Assert.Contains("m_OkB = transform.Find(\"Panel/Bg/Ok\").GetComponent(typeof(Button)) as Button;", code);
+        Assert.Contains("m_OkB.onClick.AddListener(ResponseOk);", code);
+        Assert.Contains("private void ResponseOk()", code);
+        Assert.Contains("private Text m_TitleT;", code);
+        Assert.Contains("private Text m_BgTitleT;", code);
+        Assert.DoesNotContain("m_icon", code);
+        Assert.True(code.IndexOf("m_OkB;") < code.IndexOf("m_TitleT;"));
+
+        string dir = Path.Combine(m_dataDir, "log");
+        Directory.CreateDirectory(dir);
+        FileHandle.Getinstance().CreateOrWriteFile(dir, "a.txt", "one");
+        FileHandle.Getinstance().CreateOrWriteFile(dir, "a.txt", "two");
+        Assert.Equal(new[] { "one", "two" }, File.ReadAllLines(Path.Combine(dir, "a.txt")));
+    }
+
+    [Fact]
+    public void PhoneNeedsElevenCharactersAndBoardsClose()
+    {
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_PhoneBoard, false);
+        GameObject popup = GameObject.Find("PhoneBoard(Clone)");
+        Transform board = popup.transform.Find("Board");
+        board.Find("PanelBg/Main/InputField/Text").GetComponent<Text>().text = "1380013800";
+        Click(board, "PanelBg/Main/commitButton");
+        Assert.True(Shown("请重新输入11位有效手机号"));
+        Click(board, "PanelBg/Main/closeButton");
+        Assert.True(board.Find("PanelBg/Quit").gameObject.activeSelf);
+        Click(board, "PanelBg/Quit/confirmButton");
+        Assert.True(popup == null);
+
+        GameObject error = PopUiManager.GetInstance().CreatePopUI("common/NetErrorBoard");
+        error.GetComponentInChildren<NetErrorBoard>().RemoveSelf();
+        Assert.True(error == null);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void DailyShortcutsGoToTheWheelAndKeepPvpLockedUnderLevel25()
+    {
+        EnterMenu(1);
+        GameObject day = StandIn.Engine.Placeholder("Day", typeof(UILayourDay));
+        Transform grid = day.transform.Find("Root/Background/ScrollRect/Grid");
+        Click(grid, "GotoPvP/Button");
+        Assert.True(Shown("通关第五章解锁"));
+        Assert.True(day.activeSelf);
+        Click(grid, "GotoTurn/Select");
+        Assert.False(day.activeSelf);
+        Assert.True(MainFunc.TurnCanvas.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
     }
 }
