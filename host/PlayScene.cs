@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Host
 {
-    static class PlayScene
+    public static class PlayScene
     {
         /// <summary>Cover stops named by level.csv player_move_point (1|2|3).</summary>
         const int COVERS = 3;
@@ -25,7 +25,12 @@ namespace Host
 
             // spawn points (spawnPoint_N) and stand points are made on first Find
             StandIn.Engine.Placeholder("bornPoint");
-            StandIn.Engine.Placeholder("blindage");
+            // the enemies' covers (level_all attack_pos 1|2|3), apart: the AI keys its cover slots by position
+            GameObject blindage = StandIn.Engine.Placeholder("blindage");
+            for (int i = 1; i <= COVERS; i++)
+            {
+                blindage.transform.Find("blindage_" + i).position = new Vector3((i - 2) * 5f, 0, 10);
+            }
             GameObject barrier = StandIn.Engine.Placeholder("barrier");
             for (int i = 1; i <= COVERS; i++)
             {

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Host
 {
-    static class Scenes
+    public static class Scenes
     {
         // scene name -> builder of its roots; add a scene with one line
         static readonly Dictionary<string, Action> s_table = new Dictionary<string, Action>

@@ -7,6 +7,7 @@ public enum AI_STATE
     IDLE = 0,               //待机/找掩体
     AI_AttactPlayer = 1,    //攻击玩家
     AI_ChaseTarget = 2,     //追逐目标(人质被押走)
+    AI_SkillStorm = 3,      //技能: 风暴(boss_skill 表 skill_type 3, AcPlayStormSkill)
     AI_SelfExplode = 4,     //自爆僵尸死亡后引爆
     AI_SceneRun = 9,        //PVE转场跑动
 }

@@ -44,7 +44,7 @@ public class CameraRootController : MonoBehaviour
         {
             PlayerDataManager.GetInstance().P_playerinfo.m_TouchSen = (int)value;
             m_cameraMoveSpeed = value;
-            SaveManager.Instance.SavePlayerData(PlayerDataManager.GetInstance().P_playerData);
+            SaveManager.Instance.SavePlayerInfo(PlayerDataManager.GetInstance().P_playerinfo);
         }
     }
 

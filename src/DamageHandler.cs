@@ -41,6 +41,14 @@ public class DamageHandler : MonoBehaviour {
         // three handlers.
         vp_TargetEvent<DamageInfo>.Register(this.gameObject, EventName.DAMAGE, new Action<DamageInfo>(Damage));
         vp_TargetEvent.Register(this.gameObject, EventName.RESURGENCE, new Action(RestBlood));
+        vp_TargetEvent<float>.Register(this.gameObject, EventName.ADDENEMYHP, new Action<float>(AddEnemyHp));
+    }
+
+    // 医疗无人机(AcUseItem)给敌人加血, 不超过上限
+    private void AddEnemyHp(float hp)
+    {
+        m_enemyModel = GetComponent<EnemyModel>();
+        m_enemyModel.Enemy_CurrentHp = Mathf.Min(m_enemyModel.Enemy_CurrentHp + hp, m_enemyModel.enemy_HP);
     }
 
     public void Start()
@@ -423,6 +431,7 @@ public class DamageHandler : MonoBehaviour {
         vp_TargetEvent<DamageInfo>.Unregister(this.gameObject, EventName.DAMAGE, new Action<DamageInfo>(Damage));
         vp_TargetEvent<object>.Unregister(this.gameObject, EventName.LASTBULLETEND, new Action<object>(EventLastbulletEnd));
         vp_TargetEvent.Unregister(this.gameObject, EventName.RESURGENCE, new Action(RestBlood));
+        vp_TargetEvent<float>.Unregister(this.gameObject, EventName.ADDENEMYHP, new Action<float>(AddEnemyHp));
     }
 
 }

@@ -20,6 +20,16 @@ public class DropItemDataManger
 
     private DropItemDataManger()
     {
+        // 战斗中捡到的场景道具(SceneItemManager)记一个
+        vp_GlobalEvent<int>.Register(EventName.ADDTEMPITEM, AddTempItem);
+    }
+
+    private void AddTempItem(int itemId)
+    {
+        DropItem drop = new DropItem();
+        drop.itemId = itemId;
+        drop.itemCount = 1;
+        AddDropItem(drop);
     }
 
     public void ClearItemNum()

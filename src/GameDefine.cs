@@ -61,8 +61,8 @@ public class GameDefine
     public const string ActionString = "State";
     public const string UpActionString = "UpState";
     /// <summary>
-    /// Maps an action to its animator state name. An action with no entry here, such as E_CrouchAim
-    /// or E_UpEnable, has no name, and an indexer lookup for it throws KeyNotFoundException.
+    /// Maps an action to its animator state name. An action with no entry here, such as E_CrouchAim,
+    /// has no name, and an indexer lookup for it throws KeyNotFoundException.
     /// </summary>
     static public Dictionary<RoleActionType, string> m_ActionDir = new Dictionary<RoleActionType, string>{
         {RoleActionType.E_Fire, "FireTree"},
@@ -84,6 +84,7 @@ public class GameDefine
         {RoleActionType.E_Vectory, "victory"},
         {RoleActionType.E_Dead, "Dead"},
         {RoleActionType.E_UpIdle, "Empty"},
+        {RoleActionType.E_UpEnable, "UpEnable"},
         {RoleActionType.E_SwapWeapon, "SwapWeapon"},
         {RoleActionType.E_Reload, "ReloadTree"},
         {RoleActionType.E_ReloadLeft, "ReloadLeft"},

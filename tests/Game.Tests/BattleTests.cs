@@ -29,7 +29,7 @@ public class BattleTests : IDisposable
         PlayerDataManager.GetInstance().Init();
         EquipDataManager.Instance.Init();
         GlobalLevelData.Instance.m_curScene = "MenuScene";
-        StandIn.Engine.SceneTable = BuildScene;
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
     }
 
     public void Dispose()
@@ -38,38 +38,6 @@ public class BattleTests : IDisposable
         StandIn.Engine.SceneTable = null;
         ColliderCache.Instance.Clear();
         PlayerPrefs.DeleteAll();
-    }
-
-    // The loading scene and a battle scene as host/Scenes.cs and host/PlayScene.cs build them.
-    static void BuildScene(string name)
-    {
-        if (name == "loading")
-        {
-            StandIn.Engine.Placeholder("loading", typeof(Loading));
-            return;
-        }
-        if (!name.StartsWith("PlayScene_"))
-        {
-            return;
-        }
-        StandIn.Engine.Placeholder("UICamera", typeof(Camera));
-        GameObject player = StandIn.Engine.Placeholder("Player", typeof(PlayerData), typeof(PlayerDamage),
-            typeof(CoversManager), typeof(CannonsManager));
-        player.layer = Layers.Police;
-        GameObject cameraRoot = player.transform.Find("CameraRoot").gameObject;
-        GameObject cam = cameraRoot.transform.Find("Main Camera").gameObject;
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-        cam.AddComponent<FPSCameraController>();
-        cameraRoot.AddComponent<CameraRootController>();
-        StandIn.Engine.Placeholder("bornPoint");
-        StandIn.Engine.Placeholder("blindage");
-        GameObject barrier = StandIn.Engine.Placeholder("barrier");
-        for (int i = 1; i <= 3; i++)
-        {
-            barrier.transform.Find("cover_" + i).gameObject.AddComponent<SceneCover>().m_tag = i;
-        }
-        StandIn.Engine.Placeholder("EnemyBornManager", typeof(EnemyBornManager));
     }
 
     static void Run(float seconds)

@@ -17,6 +17,7 @@ public class PveTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
         Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
         StandIn.Engine.Reset();
+        UnityEngine.Random.InitState(11);
         PlayerPrefs.DeleteAll();
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();
@@ -151,15 +152,17 @@ public class PveTests : IDisposable
         StandIn.Engine.Placeholder("EnemyBornManager", typeof(EnemyBornManager));
     }
 
-    // A PVE battle on city/easy entered as the lobby enters it, run until the first group is placed.
+    // A PVE battle on city/easy entered from the lobby, run until the first group is placed.
     static void EnterBattle()
     {
         StandIn.Engine.SceneTable = BuildScene;
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Pve);
-        PveManager.Instance.InitializeData();
-        Application.LoadLevel("loading");
-        Run(5f);
+        Click(Lobby(), "Panel/Enter");
+        for (int i = 0; i < 300 && Application.loadedLevelName != "PlayScene_pve1"; i++)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
         Assert.Equal("PlayScene_pve1", Application.loadedLevelName);
+        Run(1f);
     }
 
     static void Hurt(EnemyModel role, float damage)
@@ -189,7 +192,7 @@ public class PveTests : IDisposable
         {
             vp_TargetEvent<DamageInfo>.Register(e.gameObject, EventName.DAMAGE, d => shots += d.Type == DamageInfo.DamageType.PartnerBullet ? 1 : 0);
         }
-        Run(5f);
+        Run(8f);
         Assert.True(shots > 0);
 
         Hurt(partner, 300);

@@ -286,6 +286,43 @@ public class SdkTests : IDisposable
     }
 
     [Fact]
+    public void FlopShortOfHonourOpensTheBigHonourPackWhichGrantsOnceWhenPaid()
+    {
+        ToMenu();
+        // a won PVP battle whose card costs 5 honour; the player has none
+        GameServer.GameState state = GameServer.Server.State;
+        pvp.UserInfo me = state.AddPlayer(state.NextUid++, "flop_buyer");
+        PlayerPrefs.SetInt("UID", me.uid);
+        PVPData.Instance.BattleID = 900000 + me.uid;
+        Func<List<pvp.Flop>> flops = () => new List<pvp.Flop> { new pvp.Flop { id = 401, worth = 1, cost = 5, cost_all = 5, num = 1, type = 4 } };
+        state.BattleFlops[PVPData.Instance.BattleID] = flops();
+        CurrencyManager.Instance.SetHonor(0, 0);
+        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_CardBoard, true);
+        vp_GlobalEvent<CardBoardData>.Send(EventName.UPDATE_CARDBOARD, new CardBoardData { PvpData = new PvpBoardData(), CardData = flops(), Cost = 5 });
+        CardBoard board = UnityEngine.Object.FindObjectOfType<CardBoard>();
+        CardItem card = board.transform.Find("CardPanel/CardItem1").GetComponent<CardItem>();
+
+        // short: the first offer on the list (goods 108, honour x3000) opens instead of the "荣誉币不足" dialog
+        card.m_button.onClick.Invoke();
+        PresentModel offer = null;
+        Until(() => (offer = UnityEngine.Object.FindObjectOfType<PresentModel>()) != null);
+        Assert.Equal(BuyManager.EN_KindType.e_HonorBig, BuyManager.GetInstance().CurBuyKindType);
+        Assert.False(card.m_flipped);
+
+        // paid: the server confirms the order and the pack's honour is granted once, then the offer closes
+        uint bought;
+        state.BuyNums.TryGetValue(108u, out bought);
+        PaySdk.Paid = true;
+        offer.transform.Find("CurUi/GiftBoard/BuyButton").GetComponent<Button>().onClick.Invoke();
+        Until(() => (float)CurrencyManager.Instance.Honor > 0);
+        Frames(5);
+        Assert.Equal(3000f, (float)CurrencyManager.Instance.Honor);
+        Assert.Equal(bought + 1, state.BuyNums[108u]);
+        Assert.True(offer == null);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
     public void BulletClipIsBoughtWithGoldAndWhenShortTheGoldOfferOpens()
     {
         ToMenu();

@@ -24,6 +24,8 @@ public class UiTests : IDisposable
     {
         StandIn.Engine.Reset();
         StandIn.Engine.SceneTable = null;
+        // the title's start opens today's activities, which raise the process-wide drop ratio; a new start has 1
+        GlobalData.m_dropRatio = 1f;
         try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
     }
 
