@@ -1,13 +1,11 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// 换弹按钮: 记住当前选用的子弹(普通/特殊); m_isAddBullet 为 true 时处于换弹状态.
 /// </summary>
-public class AddBulletButtonPress : MonoBehaviour
+public class AddBulletButtonPress : BattleButton
 {
     public bool m_isAddBullet = false;
-    private bool m_isEnable = true;
     private DamageInfo.BulletType m_curBullet = DamageInfo.BulletType.E_Commom;
 
     public int getCurrentBullet()
@@ -23,17 +21,12 @@ public class AddBulletButtonPress : MonoBehaviour
         m_curBullet = _common ? DamageInfo.BulletType.E_Commom : DamageInfo.BulletType.E_Dragon;
     }
 
-    public void SetButtonStatus(bool _enable)
+    public override void SetButtonStatus(bool _enable)
     {
-        m_isEnable = _enable;
         if (!_enable)
         {
             m_isAddBullet = false;
         }
-        Button btn = GetComponent<Button>();
-        if (btn != null)
-        {
-            btn.interactable = _enable;
-        }
+        base.SetButtonStatus(_enable);
     }
 }

@@ -186,6 +186,13 @@ public class CoversManager : MonoBehaviour
 		// The most recently awakened instance becomes Instance.
 		m_instance = this;
 		m_animator = GetComponent<Animator>();
+		// each level's start (EnemyBornManager.Init) lays that level's cover stops
+		vp_GlobalEvent.Register(EventName.NEWLEVEL, AddSceneCovers);
+	}
+
+	void OnDestroy()
+	{
+		vp_GlobalEvent.Unregister(EventName.NEWLEVEL, AddSceneCovers);
 	}
     public float GetCurrentDis(int idx)
     {

@@ -1,24 +1,11 @@
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 /// <summary>
 /// 向左换掩体按钮.
 /// </summary>
-public class LeftDirectionButtonPress : MonoBehaviour, IPointerClickHandler
+public class LeftDirectionButtonPress : BattleButton, IPointerClickHandler
 {
-    private bool m_isEnable = true;
-
-    public void SetButtonStatus(bool _enable)
-    {
-        m_isEnable = _enable;
-        Button btn = GetComponent<Button>();
-        if (btn != null)
-        {
-            btn.interactable = _enable;
-        }
-    }
-
     public void OnPointerClick(PointerEventData eventData)
     {
         if (!m_isEnable || CoversManager.Instance == null)

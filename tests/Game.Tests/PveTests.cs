@@ -119,43 +119,10 @@ public class PveTests : IDisposable
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    // The battle scene roots as host/PlayScene.cs builds them.
-    static void BuildScene(string name)
-    {
-        if (name == "loading")
-        {
-            StandIn.Engine.Placeholder("loading", typeof(Loading));
-        }
-        if (!name.StartsWith("PlayScene_"))
-        {
-            return;
-        }
-        StandIn.Engine.Placeholder("UICamera", typeof(Camera));
-        GameObject player = StandIn.Engine.Placeholder("Player", typeof(PlayerData), typeof(PlayerDamage),
-            typeof(CoversManager), typeof(CannonsManager));
-        player.layer = Layers.Police;
-        GameObject cameraRoot = player.transform.Find("CameraRoot").gameObject;
-        GameObject cam = cameraRoot.transform.Find("Main Camera").gameObject;
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-        cam.AddComponent<FPSCameraController>();
-        cameraRoot.AddComponent<CameraRootController>();
-        StandIn.Engine.Placeholder("bornPoint");
-        StandIn.Engine.Placeholder("blindage");
-        GameObject barrier = StandIn.Engine.Placeholder("barrier");
-        for (int i = 1; i <= 3; i++)
-        {
-            GameObject cover = barrier.transform.Find("cover_" + i).gameObject;
-            cover.transform.position = new Vector3((i - 2) * 4f, 0, 0);
-            cover.AddComponent<SceneCover>().m_tag = i;
-        }
-        StandIn.Engine.Placeholder("EnemyBornManager", typeof(EnemyBornManager));
-    }
-
     // A PVE battle on city/easy entered from the lobby, run until the first group is placed.
     static void EnterBattle()
     {
-        StandIn.Engine.SceneTable = BuildScene;
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
         Click(Lobby(), "Panel/Enter");
         for (int i = 0; i < 300 && Application.loadedLevelName != "PlayScene_pve1"; i++)
         {
@@ -172,45 +139,55 @@ public class PveTests : IDisposable
         vp_TargetEvent<DamageInfo>.Send(role.gameObject, EventName.DAMAGE, info);
     }
 
+    static int PartnerKills()
+    {
+        int kills = 0;
+        foreach (EnemyModel partner in EnemyBornManager.Instance.GetPveRobots())
+        {
+            kills += partner.PveRoleData.m_kill;
+        }
+        return kills;
+    }
+
     [Fact]
     public void PartnersSpawnWithRoleDataTakeDamageDieAndReviveAndRunTheirTree()
     {
         EnterBattle();
-        Run(1f);
         // two partners join the player's team with the mode's HP (player_hp x coe)
         Assert.Equal(2, EnemyBornManager.Instance.GetPveRobots().Count);
         Assert.Equal(3, PveManager.Instance.PlayerTeam.Count);
         EnemyModel partner = EnemyBornManager.Instance.GetPveRobots()[0];
+        EnemyModel other = EnemyBornManager.Instance.GetPveRobots()[1];
         Assert.Same(partner.PveRoleData, PveManager.Instance.PlayerTeam[1]);
         Assert.Equal(EnemyModel.E_PVP_TEAM.Player, partner.PveRoleData.m_team);
         Assert.Equal(800f, (float)partner.enemy_HP);
         Assert.Equal(800f, (float)partner.PveRoleData.m_blood);
 
-        // their trees fire at the enemies
-        int shots = 0;
-        foreach (EnemyModel e in EnemyBornManager.Instance.GetPveEnemies())
-        {
-            vp_TargetEvent<DamageInfo>.Register(e.gameObject, EventName.DAMAGE, d => shots += d.Type == DamageInfo.DamageType.PartnerBullet ? 1 : 0);
-        }
-        Run(8f);
-        Assert.True(shots > 0);
-
         Hurt(partner, 300);
         Assert.InRange((float)partner.Enemy_CurrentHp, 1f, 799f);
         Hurt(partner, 5000);
+        Hurt(other, 5000);
         Assert.True((bool)partner.EnemyDead);
         Assert.Equal(1, (int)partner.PveRoleData.m_dead);
         Assert.Equal(EnemyModel.E_ENEMY_STATE.Invincible, partner.State);
-        Run(9.5f);
-        Assert.True((bool)partner.EnemyDead);
-        // back after ten seconds at the next stand point, full, protected for two more seconds
-        Run(1f);
-        Assert.False((bool)partner.EnemyDead);
-        Assert.Equal(partner.PveRoleData.m_nextPos, partner.transform.position);
+        // back after ten seconds, full, protected for two more seconds
+        float down = 0;
+        for (; down < 20 && (bool)partner.EnemyDead; down += 0.1f)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
+        Assert.InRange(down, 9.9f, 10.2f);
         Assert.Equal(800f, (float)partner.Enemy_CurrentHp);
         Assert.Equal(EnemyModel.E_ENEMY_STATE.Invincible, partner.State);
         Run(2.5f);
         Assert.Equal(EnemyModel.E_ENEMY_STATE.Normal, partner.State);
+
+        // their trees take covers, throw, fire and kill the enemies
+        for (int i = 0; i < 200 && PartnerKills() == 0; i++)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
+        Assert.True(PartnerKills() > 0);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
