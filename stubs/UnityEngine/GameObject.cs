@@ -364,6 +364,12 @@ namespace UnityEngine
                     {
                         Type ft = f.FieldType;
                         bool isObject = ft == typeof(GameObject);
+                        // A serialized list of art (Sprite[] ...): the prefab's assets, here 16 empty slots.
+                        if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.GetValue(c) == null)
+                        {
+                            f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 16));
+                            continue;
+                        }
                         if (!isObject && !typeof(Component).IsAssignableFrom(ft))
                         {
                             continue;
