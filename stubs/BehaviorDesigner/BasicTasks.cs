@@ -194,32 +194,12 @@ namespace BehaviorDesigner.Runtime.Tasks.Basic.UnityNavMeshAgent
 
 namespace BehaviorDesigner.Runtime.Tasks
 {
-    /// <summary>Runs its children in order within one tick: succeeds at the first that succeeds, waits on one that is Running, fails when all have.</summary>
+    /// <summary>Succeeds at the first child that succeeds; fails when every child has failed.</summary>
     public class Selector : ParentTask
     {
-        int m_index;
-
         internal override TaskStatus Run()
         {
-            if (!m_running)
-            {
-                m_running = true;
-                m_index = 0;
-                OnStart();
-            }
-            while (m_index < Children.Count)
-            {
-                TaskStatus status = Children[m_index].Run();
-                if (status == TaskStatus.Running) return status;
-                if (status == TaskStatus.Success)
-                {
-                    m_running = false;
-                    return status;
-                }
-                m_index++;
-            }
-            m_running = false;
-            return TaskStatus.Failure;
+            return RunChildren(TaskStatus.Success, TaskStatus.Failure);
         }
     }
 }

@@ -85,14 +85,10 @@ namespace BehaviorDesigner.Runtime.Tasks
             foreach (Task child in m_children) child.Stop();
         }
 
-    }
-
-    /// <summary>Runs its children in order within one tick: fails at the first that fails, waits on one that is Running, succeeds when all have.</summary>
-    public class Sequence : ParentTask
-    {
         int m_index;
 
-        internal override TaskStatus Run()
+        /// <summary>Runs the children in order within one tick until one returns stopOn (returned) or Running; allDone when all have run.</summary>
+        internal TaskStatus RunChildren(TaskStatus stopOn, TaskStatus allDone)
         {
             if (!m_running)
             {
@@ -100,11 +96,11 @@ namespace BehaviorDesigner.Runtime.Tasks
                 m_index = 0;
                 OnStart();
             }
-            while (m_index < Children.Count)
+            while (m_index < m_children.Count)
             {
-                TaskStatus status = Children[m_index].Run();
+                TaskStatus status = m_children[m_index].Run();
                 if (status == TaskStatus.Running) return status;
-                if (status == TaskStatus.Failure)
+                if (status == stopOn)
                 {
                     m_running = false;
                     return status;
@@ -112,7 +108,16 @@ namespace BehaviorDesigner.Runtime.Tasks
                 m_index++;
             }
             m_running = false;
-            return TaskStatus.Success;
+            return allDone;
+        }
+    }
+
+    /// <summary>Fails at the first child that fails; succeeds when every child has.</summary>
+    public class Sequence : ParentTask
+    {
+        internal override TaskStatus Run()
+        {
+            return RunChildren(TaskStatus.Failure, TaskStatus.Success);
         }
     }
 }

@@ -136,9 +136,13 @@ namespace StandIn
         // starts again at 0. PlayerPrefs are written out and read again on next use (as a new start would).
         public static void Reset()
         {
-            foreach (GameObject root in s_roots.ToArray())
+            // again while an OnDestroy made new roots (a singleton asked for on the way out)
+            for (int pass = 0; pass < 4 && s_roots.Count > 0; pass++)
             {
-                DestroyNow(root);
+                foreach (GameObject root in s_roots.ToArray())
+                {
+                    DestroyNow(root);
+                }
             }
             s_roots.Clear();
             s_behaviours.Clear();

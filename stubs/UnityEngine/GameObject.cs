@@ -22,6 +22,8 @@ namespace UnityEngine
         // Made from a missing or viewed prefab or by StandIn.Engine.Placeholder: Transform.Find makes missing children,
         // GetComponent adds what is asked for, and serialized references left null are filled when a component is added.
         internal bool m_placeholder;
+        // Has a line in a prefab view: the view lists its game components, so GetComponent adds only engine ones.
+        internal bool m_listed;
         internal bool m_dying;
         internal bool m_keep;
         private int m_layer;
@@ -163,7 +165,11 @@ namespace UnityEngine
             return found;
         }
 
-        public Component GetComponent(Type type) { return OrAdd(FindComponent(type), type, this); }
+        public Component GetComponent(Type type)
+        {
+            Component found = FindComponent(type);
+            return m_listed && type.Assembly != typeof(GameObject).Assembly ? found : OrAdd(found, type, this);
+        }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
@@ -299,6 +305,7 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(src.name, src.m_placeholder, true, null);
             go.m_activeSelf = src.m_activeSelf;
+            go.m_listed = src.m_listed;
             go.m_layer = src.m_layer;
             go.m_tag = src.m_tag;
             if (src.m_transform is RectTransform)

@@ -121,6 +121,7 @@ namespace UnityEngine
                 path = inactive ? path.Substring(1).Trim() : path;
                 GameObject go = path.Length == 0 ? root : root.transform.FindPath(path, true).gameObject;
                 go.m_activeSelf = go.m_activeSelf && !inactive;
+                go.m_listed = true;
                 if (colon >= 0)
                 {
                     lines.Add(new KeyValuePair<GameObject, string[]>(go, line.Substring(colon + 1).Split(',')));

@@ -20,6 +20,8 @@ public class BattleTests : IDisposable
         StandIn.Engine.Reset();
         ColliderCache.Instance.Clear();
         PlayerPrefs.DeleteAll();
+        // a new process starts with no pause counted (an earlier test may have left its fail board's pause open)
+        typeof(PauseGameManager).GetField("m_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         // the data steps of TitleMain.initGameData a battle reads
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();
