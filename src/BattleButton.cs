@@ -8,11 +8,6 @@ public class BattleButton : MonoBehaviour
 {
     protected bool m_isEnable = true;
 
-    public bool IsEnable
-    {
-        get { return m_isEnable; }
-    }
-
     public virtual void SetButtonStatus(bool _enable)
     {
         m_isEnable = _enable;

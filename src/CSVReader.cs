@@ -190,20 +190,4 @@ public class CSVReader
     {
         return getById(id, key).Split('|');
     }
-
-    // id 为数字或其它类型时按其文本查
-    public string getById(object id, string key)
-    {
-        return getById(id == null ? null : System.Convert.ToString(id, CultureInfo.InvariantCulture), key);
-    }
-
-    public int getIntById(object id, string key)
-    {
-        return ToInt(getById(id, key));
-    }
-
-    public float getFloatById(object id, string key)
-    {
-        return ToFloat(getById(id, key));
-    }
 }

@@ -8,11 +8,6 @@ public class Cannon : MonoBehaviour
     public bool Loaded = false;
     private WeaponData m_weaponData;
 
-    public WeaponData WeaponData
-    {
-        get { return m_weaponData; }
-    }
-
     public void SetNewWeapon(string _weaponId)
     {
         m_weaponData = new WeaponData();

@@ -8,14 +8,6 @@ public class Joystick : MonoBehaviour
     private bool m_isEnable = true;
     private bool m_touchEnable = true;
 
-    /// <summary>
-    /// 解锁且允许触摸时才响应拖动.
-    /// </summary>
-    public bool CanTouch
-    {
-        get { return m_isEnable && m_touchEnable; }
-    }
-
     public void SetButtonStatus(bool _enable)
     {
         m_isEnable = _enable;

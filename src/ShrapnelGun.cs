@@ -5,19 +5,11 @@ using UnityEngine;
 /// </summary>
 public class ShrapnelGun : MonoBehaviour
 {
-    private EnemyModel m_owner;
-
-    public EnemyModel Owner
-    {
-        get { return m_owner; }
-    }
-
     /// <summary>
-    /// 挂到(新的)右手后重新找主人, 复位到手心.
+    /// 挂到(新的)右手后复位到手心.
     /// </summary>
     public void Init()
     {
-        m_owner = GetComponentInParent<EnemyModel>();
         transform.localPosition = Vector3.zero;
         transform.localRotation = Quaternion.identity;
     }

@@ -6,6 +6,5 @@ namespace pvp
     [ProtoContract]
     public class CommitStatisticsRes
     {
-        [ProtoMember(1)] public int status;
     }
 }

@@ -35,11 +35,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return new ObscuredInt(input.Decrypt() + 1);
         }
 
-        public int CompareTo(ObscuredInt other)
-        {
-            return Decrypt().CompareTo(other.Decrypt());
-        }
-
         public override bool Equals(object obj)
         {
             return obj is ObscuredInt && ((ObscuredInt)obj).Decrypt() == Decrypt();

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 public static class PaySdk
 {
     public const int RESULT_SUCCESS = 0;
-    public const int RESULT_FAIL = 1;
     public const int RESULT_CANCEL = 2;
 
     /// <summary>Stand-in: only a test sets this; while false every order answers RESULT_CANCEL.</summary>

@@ -45,20 +45,6 @@ namespace UnityEngine
             return Answer<ReturnType>(methodName);
         }
 
-        public void CallStatic(string methodName, params object[] args) { Record(methodName, args); }
-
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
-        {
-            Record(methodName, args);
-            return Answer<ReturnType>(methodName);
-        }
-
-        public FieldType Get<FieldType>(string fieldName)
-        {
-            Record(fieldName, null);
-            return Answer<FieldType>(fieldName);
-        }
-
         public FieldType GetStatic<FieldType>(string fieldName)
         {
             Record(fieldName, null);

@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public bool isPlaying { get { return m_Playing != null && Time.time - m_Start < ClipLength; } }
 
-        public bool IsPlaying(string name) { return isPlaying && m_Playing == name; }
-
         public bool Play()
         {
             Calls.Add("Play");
@@ -29,12 +27,6 @@ namespace UnityEngine
         {
             Calls.Add("Play " + animation);
             return Begin(animation);
-        }
-
-        public void CrossFade(string animation, float fadeLength = 0.3f)
-        {
-            Calls.Add("CrossFade " + animation + " " + fadeLength);
-            Begin(animation);
         }
 
         public void Stop()

@@ -17,13 +17,9 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
         public AnimatorCullingMode cullingMode { get; set; }
-        public bool applyRootMotion { get; set; }
 
         // Stand-in: what the Animator was asked, oldest first ("CrossFade Base Layer.death 0.2", "SetBool attack True").
         public List<string> Calls { get { return m_Calls ?? (m_Calls = new List<string>()); } }
-
-        // Stand-in: the state last sent by Play or CrossFade.
-        public string CurrentState { get { return m_State; } }
 
         private Dictionary<string, float> Floats { get { return m_Floats ?? (m_Floats = new Dictionary<string, float>()); } }
         private Dictionary<string, int> Ints { get { return m_Ints ?? (m_Ints = new Dictionary<string, int>()); } }
@@ -41,28 +37,10 @@ namespace UnityEngine
             m_StateStart = Time.time;
         }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            Calls.Add("Play " + stateName);
-            Enter(stateName);
-        }
-
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             Calls.Add("CrossFade " + stateName + " " + normalizedTransitionDuration);
             Enter(stateName);
-        }
-
-        public void SetTrigger(string name)
-        {
-            Calls.Add("SetTrigger " + name);
-            Bools[name] = true;
-        }
-
-        public void ResetTrigger(string name)
-        {
-            Calls.Add("ResetTrigger " + name);
-            Bools[name] = false;
         }
 
         public void SetBool(string name, bool value)
@@ -87,12 +65,6 @@ namespace UnityEngine
         {
             int v;
             return Ints.TryGetValue(name, out v) ? v : 0;
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            Calls.Add("SetFloat " + name + " " + value);
-            Floats[name] = value;
         }
 
         public float GetFloat(string name)

@@ -16,16 +16,5 @@ namespace UnityEngine
 
         // Whole loops done plus the part of the current one (the stand-in's clips last Animator.StateLength seconds).
         public float normalizedTime { get { return m_NormalizedTime; } }
-        public float length { get { return m_Length; } }
-
-        // Full path ("Base Layer.death") or short name ("death").
-        public bool IsName(string name)
-        {
-            if (string.IsNullOrEmpty(m_Name) || name == null)
-            {
-                return false;
-            }
-            return m_Name == name || m_Name.EndsWith("." + name);
-        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AsyncOperation and ResourceRequest (Unity engine): scene loads finish in StandIn.Engine.Tick; resource loads at once.
+// Stand-in for UnityEngine.AsyncOperation and ResourceRequest (Unity engine): scene loads finish in StandIn.Engine.Tick.
 namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
@@ -16,8 +16,5 @@ namespace UnityEngine
 
     public class ResourceRequest : AsyncOperation
     {
-        internal Object m_asset;
-
-        public Object asset { get { return m_asset; } }
     }
 }

@@ -10,11 +10,7 @@ namespace UnityEngine
         private float m_Start;
 
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
 
         // Stand-in: what the source was asked, oldest first ("Play clipName", "PlayOneShot clipName", "Stop").
         public List<string> Calls { get { return m_Calls ?? (m_Calls = new List<string>()); } }
@@ -39,11 +35,6 @@ namespace UnityEngine
             Calls.Add("Play " + NameOf(clip));
             m_Playing = true;
             m_Start = Time.time;
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-            Calls.Add("PlayOneShot " + NameOf(clip));
         }
 
         public void Pause()

@@ -4,9 +4,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
 
         public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
 
@@ -36,21 +33,6 @@ namespace UnityEngine
             float nx = z != 0f ? local.x / (z * halfHeight * aspect) : 0f;
             float ny = z != 0f ? local.y / (z * halfHeight) : 0f;
             return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, z);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            float halfHeight = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            float nx = Screen.width > 0 ? position.x / Screen.width * 2f - 1f : 0f;
-            float ny = Screen.height > 0 ? position.y / Screen.height * 2f - 1f : 0f;
-            Vector3 local = new Vector3(nx * halfHeight * aspect * position.z, ny * halfHeight * position.z, position.z);
-            return transform.position + transform.rotation * local;
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, 1f));
-            return new Ray(transform.position, far - transform.position);
         }
     }
 }

@@ -13,10 +13,6 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-        public bool isTrigger { get; set; }
-
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
 
         // Does a sphere at point with the radius touch this shape?

@@ -28,14 +28,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
-
         // Old shortcuts (Unity 4) for GetComponent<Renderer>() and GetComponent<AudioSource>().
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
@@ -50,10 +42,5 @@ namespace UnityEngine
         public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_gameObject.SendMessage(methodName, value, options);
-        }
     }
 }

@@ -5,12 +5,6 @@ namespace UnityEngine
     {
         public Material() { }
 
-        public Material(Material source)
-        {
-            color = source.color;
-            name = source.name;
-        }
-
         public Color color { get; set; } = Color.white;
     }
 }

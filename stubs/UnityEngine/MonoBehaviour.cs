@@ -28,20 +28,12 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) { Engine.StopRoutines(this, routine, null); }
 
-        public void StopCoroutine(string methodName) { Engine.StopRoutines(this, null, methodName); }
-
-        public void StopAllCoroutines() { Engine.StopRoutines(this, null, null); }
-
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, 0f, false); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate, true); }
 
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 
         public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -12,15 +12,12 @@ namespace UnityEngine
         public bool updateRotation { get; set; } = true;
         public bool isStopped { get; set; }
         public Vector3 velocity { get; private set; }
-        public bool hasPath { get { return m_HasPath; } }
 
         public Vector3 destination
         {
             get { return m_HasPath ? m_Destination : transform.position; }
             set { SetDestination(value); }
         }
-
-        public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; } }
 
         // Like Unity, only an active, enabled agent takes a destination.
         public bool SetDestination(Vector3 target)
@@ -39,12 +36,6 @@ namespace UnityEngine
             m_HasPath = false;
             velocity = Vector3.zero;
         }
-
-        [System.Obsolete("Set isStopped to true instead.")]
-        public void Stop() { isStopped = true; }
-
-        [System.Obsolete("Set isStopped to false instead.")]
-        public void Resume() { isStopped = false; }
 
         private void Update()
         {

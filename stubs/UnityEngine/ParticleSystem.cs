@@ -17,17 +17,5 @@ namespace UnityEngine
             Calls.Add("Play");
             isPlaying = true;
         }
-
-        public void Pause(bool withChildren = true)
-        {
-            Calls.Add("Pause");
-            isPlaying = false;
-        }
-
-        public void Stop(bool withChildren = true)
-        {
-            Calls.Add("Stop");
-            isPlaying = false;
-        }
     }
 }

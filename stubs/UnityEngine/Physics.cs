@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
 
@@ -65,19 +64,9 @@ namespace UnityEngine
             return hits.Length > 0;
         }
 
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return SphereCastAll(ray, 0f, maxDistance, layerMask);
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             return SphereCast(ray, 0f, out hitInfo, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return SphereCast(new Ray(origin, direction), 0f, out hitInfo, maxDistance, layerMask);
         }
     }
 }

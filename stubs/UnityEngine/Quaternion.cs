@@ -20,8 +20,6 @@ namespace UnityEngine
             set { this = Euler(value); }
         }
 
-        public Quaternion normalized { get { return Normalize(this); } }
-
         public static Quaternion Normalize(Quaternion q)
         {
             float mag = (float)System.Math.Sqrt(Dot(q, q));
@@ -190,16 +188,6 @@ namespace UnityEngine
             float wa = (float)(System.Math.Sin((1 - t) * theta) / sinTheta);
             float wb = (float)(System.Math.Sin(t * theta) / sinTheta);
             return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-        }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0f)
-            {
-                return to;
-            }
-            return SlerpUnclamped(from, to, System.Math.Min(1f, maxDegreesDelta / angle));
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)

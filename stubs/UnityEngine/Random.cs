@@ -4,19 +4,10 @@ namespace UnityEngine
     public static class Random
     {
         private static System.Random s_random = new System.Random();
-        private static int s_seed;
 
         public static void InitState(int seed)
         {
-            s_seed = seed;
             s_random = new System.Random(seed);
-        }
-
-        [System.Obsolete("Use Random.InitState")]
-        public static int seed
-        {
-            get { return s_seed; }
-            set { InitState(value); }
         }
 
         // 0..1, both ends included.
@@ -38,9 +29,6 @@ namespace UnityEngine
             }
             return max + 1 + (int)(s_random.NextDouble() * ((long)min - max));
         }
-
-        [System.Obsolete("Use Random.Range")]
-        public static float RandomRange(float min, float max) { return Range(min, max); }
 
         [System.Obsolete("Use Random.Range")]
         public static int RandomRange(int min, int max) { return Range(min, max); }

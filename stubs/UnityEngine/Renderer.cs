@@ -25,11 +25,5 @@ namespace UnityEngine
             }
             set { m_Material = value; }
         }
-
-        public Material sharedMaterial
-        {
-            get { return m_Material; }
-            set { m_Material = value; }
-        }
     }
 }

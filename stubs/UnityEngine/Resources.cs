@@ -61,15 +61,6 @@ namespace UnityEngine
             return asset;
         }
 
-        public static ResourceRequest LoadAsync(string path)
-        {
-            ResourceRequest request = new ResourceRequest();
-            request.m_asset = Load(path);
-            request.m_progress = 1f;
-            request.m_isDone = true;
-            return request;
-        }
-
         public static AsyncOperation UnloadUnusedAssets()
         {
             AsyncOperation op = new AsyncOperation();

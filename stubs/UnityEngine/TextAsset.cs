@@ -15,8 +15,6 @@ namespace UnityEngine
             m_bytes = bytes;
         }
 
-        public byte[] bytes { get { return m_bytes; } }
-
         public string text { get { return Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF'); } }
 
         public override string ToString() { return text; }

@@ -9,14 +9,12 @@ namespace UnityEngine
     {
         private static readonly HttpClient s_Client = new HttpClient();
 
-        private readonly string m_Url;
         private byte[] m_Bytes;
         private string m_Error;
         private volatile bool m_IsDone;
 
         public WWW(string url)
         {
-            m_Url = url;
             Task.Run(() => Fetch(url));
         }
 
@@ -41,13 +39,8 @@ namespace UnityEngine
             m_IsDone = true;
         }
 
-        public string url { get { return m_Url; } }
-        public bool isDone { get { return m_IsDone; } }
-        public float progress { get { return m_IsDone ? 1f : 0f; } }
-
         // Null until done, and null when the request succeeded.
         public string error { get { return m_IsDone ? m_Error : null; } }
-        public byte[] bytes { get { return m_IsDone ? m_Bytes : new byte[0]; } }
         public string text { get { return m_IsDone ? System.Text.Encoding.UTF8.GetString(m_Bytes) : ""; } }
 
         public override bool keepWaiting { get { return !m_IsDone; } }

@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Threading;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,18 +6,10 @@ using Xunit;
 
 // Activities, tasks, collection and lucky wheel (area act), driven through the game's own code
 // against the game-server stand-in.
-public class ActTests : IDisposable
+public class ActTests : GameTest
 {
-    static readonly string s_url = GameServer.Server.Start();
-    readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "act_tests_" + Guid.NewGuid().ToString("N"));
-
     public ActTests()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
-        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
-        GameServer.Server.Clock = () => DateTime.UtcNow;
-        StandIn.Engine.Reset();
-        PlayerPrefs.DeleteAll();
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();
         PlayerDataManager.GetInstance().initDefaultData();
@@ -29,33 +19,10 @@ public class ActTests : IDisposable
         GlobalLevelData.Instance.m_curScene = "MenuScene";
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
         Assert.Empty(StandIn.Engine.Errors);
-        GameServer.Server.Clock = () => DateTime.UtcNow;
-        PlayerPrefs.DeleteAll();
-        StandIn.Engine.Reset();
-    }
-
-    // Runs frames until done() holds (HTTP replies arrive on the main thread in Tick).
-    static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 1000 && !done(); i++)
-        {
-            StandIn.Engine.Tick(0.02f);
-            Thread.Sleep(2);
-        }
-        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
-    }
-
-    // A popup with this text is on screen.
-    static bool Shown(string text)
-    {
-        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Text)))
-        {
-            if (((Text)o).text == text) return true;
-        }
-        return false;
+        base.Dispose();
     }
 
     // What TitleMain does with Resources/act: load, open the activities whose window holds today, init task states.

@@ -1,35 +1,11 @@
 using System;
-using System.IO;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
 using Xunit;
 
 // Enemy and role behaviour trees (AIBehaviorTreeCache) ticking on the stand-in engine; aiming, actions, weapons, pickups, skills, drone.
-public class BattleAiTests : IDisposable
+public class BattleAiTests : GameTest
 {
-    readonly string m_dir = Path.Combine(Path.GetTempPath(), "battle3_" + Guid.NewGuid().ToString("N"));
-
-    public BattleAiTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
-        StandIn.Engine.Reset();
-        ColliderCache.Instance.Clear();
-    }
-
-    public void Dispose()
-    {
-        StandIn.Engine.Reset();
-        ColliderCache.Instance.Clear();
-    }
-
-    static void Run(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.1f)
-        {
-            StandIn.Engine.Tick(0.1f);
-        }
-    }
-
     // The battle scene's roots the trees read: the player, the enemies' covers (blindage_N), the player's covers, the born manager.
     static GameObject World(int level = 1)
     {

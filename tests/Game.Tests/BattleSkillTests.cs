@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,46 +6,15 @@ using Xunit;
 // Battle skills (fan, lightning chain, fire bomb, the drone's button and effect), the companion drone, owned guns,
 // and the camera's assisted aim. Nothing in the game's code sends the skill-start message (MSG_CREAFESKILLEFFECT)
 // or CREATE_DRONE_SKILL, throws a FireBomb or makes the companion drone: the tests start them as that caller would.
-public class BattleSkillTests : IDisposable
+public class BattleSkillTests : GameTest
 {
-    static readonly string s_url = GameServer.Server.Start();
-    readonly string m_dir = Path.Combine(Path.GetTempPath(), "battle4_" + Guid.NewGuid().ToString("N"));
-
-    public BattleSkillTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
-        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
-        StandIn.Engine.Reset();
-        ColliderCache.Instance.Clear();
-        PlayerPrefs.DeleteAll();
-    }
-
-    public void Dispose()
-    {
-        StandIn.Engine.Reset();
-        StandIn.Engine.SceneTable = null;
-        ColliderCache.Instance.Clear();
-        PlayerPrefs.DeleteAll();
-    }
-
-    static void Run(float seconds)
+    // Exactly seconds / 0.1 frames (GameTest.Run's float sum takes one frame more for some lengths, e.g. 3s).
+    new static void Run(float seconds)
     {
         for (float t = 0; t < seconds - 0.001f; t += 0.1f)
         {
             StandIn.Engine.Tick(0.1f);
         }
-    }
-
-    // the data steps of TitleMain.initGameData a battle reads
-    static void InitData()
-    {
-        WeaponDataManager.instance.weaponDataInitLocal();
-        ItemManager.instance.initItems();
-        PlayerDataManager.GetInstance().initDefaultData();
-        SaveManager.Instance.SaveRole(301);
-        SaveManager.Instance.LoadModeData();
-        PlayerDataManager.GetInstance().Init();
-        EquipDataManager.Instance.Init();
     }
 
     // From the level map's start buttons into level 1 (as BattleTests does).

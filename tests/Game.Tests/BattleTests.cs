@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,46 +7,13 @@ using Xunit;
 
 // Battle: a level from the map to its result, damage rules, area damage, effects, the HUD, the result boards,
 // the PVE challenge count, the enemy trees, covers.
-public class BattleTests : IDisposable
+public class BattleTests : GameTest
 {
-    static readonly string s_url = GameServer.Server.Start();
-    readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "battle_tests_" + Guid.NewGuid().ToString("N"));
-
     public BattleTests()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
-        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
-        StandIn.Engine.Reset();
-        ColliderCache.Instance.Clear();
-        PlayerPrefs.DeleteAll();
-        // a new process starts with no pause counted (an earlier test may have left its fail board's pause open)
-        typeof(PauseGameManager).GetField("m_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        // the data steps of TitleMain.initGameData a battle reads
-        WeaponDataManager.instance.weaponDataInitLocal();
-        ItemManager.instance.initItems();
-        PlayerDataManager.GetInstance().initDefaultData();
-        SaveManager.Instance.SaveRole(301);
-        SaveManager.Instance.LoadModeData();
-        PlayerDataManager.GetInstance().Init();
-        EquipDataManager.Instance.Init();
+        InitData();
         GlobalLevelData.Instance.m_curScene = "MenuScene";
         StandIn.Engine.SceneTable = Host.Scenes.Build;
-    }
-
-    public void Dispose()
-    {
-        StandIn.Engine.Reset();
-        StandIn.Engine.SceneTable = null;
-        ColliderCache.Instance.Clear();
-        PlayerPrefs.DeleteAll();
-    }
-
-    static void Run(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.1f)
-        {
-            StandIn.Engine.Tick(0.1f);
-        }
     }
 
     // From the level map's start buttons through loading into the battle; the player reaches his first cover

@@ -1,72 +1,16 @@
 using System;
-using System.IO;
-using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 // The player's saved data (area data), driven through the game's own code from the title's start.
-public class DataTests : IDisposable
+public class DataTests : GameTest
 {
-    static readonly string s_url = GameServer.Server.Start();
-    readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "data_tests_" + Guid.NewGuid().ToString("N"));
-
-    public DataTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
-        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
-        StandIn.Engine.Reset();
-        PlayerPrefs.DeleteAll();
-    }
-
-    public void Dispose()
-    {
-        PlayerPrefs.DeleteAll();
-        StandIn.Engine.Reset();
-        EndProcess();
-    }
-
-    // A start of the game as the host makes it: the title scene's roots; TitleMain.Awake runs initGameData.
-    internal static TitleMain StartTitle()
-    {
-        EndProcess();
-        TitleMain.m_isInit = true;
-        StandIn.Engine.Placeholder("AudioPlayer", typeof(AudioSource));
-        TitleMain title = StandIn.Engine.Placeholder("TitleMain", typeof(TitleMain)).GetComponent<TitleMain>();
-        Assert.False(TitleMain.m_isInit, string.Join("\n", StandIn.Engine.Errors));
-        return title;
-    }
-
-    // The title runs once per process (GlobalLevelData.Init and GlobalData.InitializeActTime add their keys once):
-    // the next start is a new process.
-    internal static void EndProcess()
-    {
-        typeof(GlobalLevelData).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        GlobalData.m_actTime.Clear();
-    }
-
-    static void Until(Func<bool> done)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(20);
-        while (!done() && DateTime.UtcNow < end)
-        {
-            StandIn.Engine.Tick(0.02f);
-            Thread.Sleep(2);
-        }
-        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
-    }
-
     // A tap handled inside a frame, as the event system does (Destroy is then deferred to the frame's end).
     static void InFrame(Action tap)
     {
         StandIn.Engine.Post(tap);
         StandIn.Engine.Tick(0.02f);
-    }
-
-    static PlayerDataManager Player
-    {
-        get { return PlayerDataManager.GetInstance(); }
     }
 
     [Fact]

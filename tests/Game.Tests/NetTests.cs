@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Threading;
 using Network;
 using SimpleJSON;
@@ -8,52 +7,18 @@ using UnityEngine;
 using Xunit;
 
 // Networking through the game's own code against the game-server stand-in (stubs/GameServer).
-public class NetTests : IDisposable
+public class NetTests : GameTest
 {
-    static readonly string s_url = GameServer.Server.Start();
-
-    readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "net_tests_" + Guid.NewGuid().ToString("N"));
-
-    public NetTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
-        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
-        GameServer.Server.Clock = () => DateTime.UtcNow;
-        StandIn.Engine.Reset();
-        PlayerPrefs.DeleteAll();
-    }
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
-        GameServer.Server.Clock = () => DateTime.UtcNow;
-        PlayerPrefs.DeleteAll();
-        StandIn.Engine.Reset();
-        DataTests.EndProcess();
-    }
-
     // The game as it is at the menu: the title started (TitleMain.Awake ran initGameData) and, with the server up,
     // its activity chain has been answered.
     static void StartTitle(bool serverUp = true)
     {
         GameDefine.TURN_ACT = null;
-        DataTests.StartTitle();
+        GameTest.StartTitle();
         if (serverUp)
         {
             Until(() => GameDefine.TURN_ACT != null);
         }
-    }
-
-    // Runs frames until done() holds (HTTP replies arrive on the main thread in Tick).
-    static void Until(Func<bool> done)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(20);
-        while (!done() && DateTime.UtcNow < end)
-        {
-            StandIn.Engine.Tick(0.02f);
-            Thread.Sleep(2);
-        }
-        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
     }
 
     [Fact]

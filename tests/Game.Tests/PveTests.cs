@@ -1,24 +1,15 @@
 using System;
-using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 // The PVE team mode: the lobby, partners in battle, the result board and the debug overlay.
-public class PveTests : IDisposable
+public class PveTests : GameTest
 {
-    static readonly string s_url = GameServer.Server.Start();
-    readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "pve_tests_" + Guid.NewGuid().ToString("N"));
-    readonly EN_MODETYPE m_oldMode = GlobalLevelData.Instance.CurModeType;
-
     public PveTests()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
-        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
-        StandIn.Engine.Reset();
         UnityEngine.Random.InitState(11);
-        PlayerPrefs.DeleteAll();
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();
         PlayerDataManager.GetInstance().initDefaultData();
@@ -31,26 +22,10 @@ public class PveTests : IDisposable
         PveManager.Instance.m_CurDifficulty = PveManager.Difficulty.simple;
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
         FunctionSwitch.m_isDebug = false;
-        GlobalLevelData.Instance.SetModeType(m_oldMode);
-        StandIn.Engine.Reset();
-        StandIn.Engine.SceneTable = null;
-        PlayerPrefs.DeleteAll();
-    }
-
-    static void Run(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.1f)
-        {
-            StandIn.Engine.Tick(0.1f);
-        }
-    }
-
-    static void Click(Transform root, string path)
-    {
-        root.Find(path).GetComponent<Button>().onClick.Invoke();
+        base.Dispose();
     }
 
     // The menu roots as host/Scenes.cs builds them, with the mode select under MainCanvas.

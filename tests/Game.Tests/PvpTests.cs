@@ -1,20 +1,14 @@
-using System;
 using System.Collections.Generic;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 // The PVP base, the async arena, rankings and weapon fragments, run through the first-commit code
 // against the game-server stand-in.
-public class PvpTests : IDisposable
+public class PvpTests : GameTest
 {
-    static readonly string s_url = GameServer.Server.Start();
-
     public PvpTests()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
-        StandIn.Engine.Reset();
         InitGameData();
     }
 
@@ -38,30 +32,6 @@ public class PvpTests : IDisposable
         PlayerDataManager.GetInstance().Init();
     }
 
-    public void Dispose()
-    {
-        StandIn.Engine.Reset();
-        PlayerPrefs.DeleteAll();
-    }
-
-    static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 1000 && !done(); i++)
-        {
-            StandIn.Engine.Tick(0.02f);
-            Thread.Sleep(2);
-        }
-        Assert.True(done());
-    }
-
-    static void Run(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.1f)
-        {
-            StandIn.Engine.Tick(0.1f);
-        }
-    }
-
     // A registered player known to the server and saved as this client's UID.
     static pvp.UserInfo NewPlayer(string name, float honor = 0)
     {
@@ -72,11 +42,6 @@ public class PvpTests : IDisposable
         SaveManager.Instance.SavePlayerNetName(name);
         CurrencyManager.Instance.SetHonor(honor, 0);
         return me;
-    }
-
-    static void Click(Transform root, string path)
-    {
-        root.Find(path).GetComponent<Button>().onClick.Invoke();
     }
 
     [Fact]

@@ -7,41 +7,33 @@ using UnityEngine.UI;
 using Xunit;
 
 // Buying (real money through the payment-SDK stand-in, diamonds), the SMS cap, analytics and the title's SDK flags (area sdk).
-public class SdkTests : IDisposable
+public class SdkTests : GameTest
 {
-    static readonly string s_url = GameServer.Server.Start();
-    readonly string m_dataDir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sdk_tests_" + Guid.NewGuid().ToString("N"));
     readonly List<KeyValuePair<BuyManager.EN_KindType, EN_PAYSTATE>> m_answers = new List<KeyValuePair<BuyManager.EN_KindType, EN_PAYSTATE>>();
 
     // The game started from its title (initGameData: 5000 gold, 100 diamonds, rifle 1102).
     public SdkTests()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
-        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
-        StandIn.Engine.Reset();
-        PlayerPrefs.DeleteAll();
         PaySdk.Paid = false;
         PaySdk.Orders.Clear();
         StandIn.AnalyticsLog.Calls.Clear();
         PopUiManager.GetInstance().m_isReborn = false;
-        DataTests.StartTitle();
+        StartTitle();
         DataReportManager.instance.POP_PLACE = DataReportManager.EN_ITEMSOURCE.ITEM_SHOP;
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Register(EventName.SDKPAYHANDLE, OnPay);
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Unregister(EventName.SDKPAYHANDLE, OnPay);
         NewPayManager.Instance.GetNewPayConfig(JSON.Parse("{\"count\":9999,\"sum\":9999}"));
         PaySdk.Paid = false;
         TitleMain.isOnClickLogin = false;
-        PlayerPrefs.DeleteAll();
-        StandIn.Engine.Reset();
-        DataTests.EndProcess();
+        base.Dispose();
     }
 
     // How many popups with this text are on screen.
-    static int Shown(string text)
+    new static int Shown(string text)
     {
         int n = 0;
         foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Text)))
@@ -56,27 +48,11 @@ public class SdkTests : IDisposable
         m_answers.Add(new KeyValuePair<BuyManager.EN_KindType, EN_PAYSTATE>(kind, state));
     }
 
-    static PlayerDataManager Player
-    {
-        get { return PlayerDataManager.GetInstance(); }
-    }
-
     // The title's start button: on to the menu (the scene is not built here).
     static void ToMenu()
     {
         TitleMain.Instance.StartGame();
         Frames(1);
-    }
-
-    static void Until(Func<bool> done)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(20);
-        while (!done() && DateTime.UtcNow < end)
-        {
-            StandIn.Engine.Tick(0.02f);
-            System.Threading.Thread.Sleep(2);
-        }
-        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
     }
 
     static void Frames(int count)

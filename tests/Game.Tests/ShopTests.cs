@@ -1,27 +1,16 @@
 using System;
-using System.IO;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 // Trials, money activities, online rewards and the shop screens (area act), driven through the
 // game's own code against the game-server stand-in.
-public class ShopTests : IDisposable
+public class ShopTests : GameTest
 {
-    static readonly string s_url = GameServer.Server.Start();
-    readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "shop_tests_" + Guid.NewGuid().ToString("N"));
-    readonly bool m_addedActTime;
-
     public ShopTests()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
-        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
-        GameServer.Server.Clock = () => DateTime.UtcNow;
         GameServer.Server.State.ActiveControls.Clear();
         GameServer.Server.State.ActiveRankScores.Clear();
-        StandIn.Engine.Reset();
-        PlayerPrefs.DeleteAll();
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();
         PlayerDataManager.GetInstance().initDefaultData();
@@ -34,49 +23,18 @@ public class ShopTests : IDisposable
         GlobalData.m_exitToEquip = GlobalData.m_exitToWeapon = GlobalData.m_exitToShop = false;
         PopGiftManager.Internals = null;
         GoldenStatic.emptyRequest();
-        // TitleMain makes the activity windows once per run; without it, made here and taken away after.
-        m_addedActTime = !GlobalData.m_actTime.ContainsKey(GameDefine.PHONE_CHANNEL.P_CatDog);
-        if (m_addedActTime)
-        {
-            GlobalData.InitializeActTime();
-        }
+        // TitleMain makes the activity windows once per run; without it, made here (all closed).
+        GlobalData.InitializeActTime();
         foreach (ActTimeControl t in GlobalData.m_actTime.Values) t.m_isOpen = false;
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
         Assert.Empty(StandIn.Engine.Errors);
-        GameServer.Server.Clock = () => DateTime.UtcNow;
         GameServer.Server.State.ActiveControls.Clear();
         PaySdk.Paid = false;
         while (Time.timeScale == 0f) PauseGameManager.Instance().ResumeGame();   // offers left open pause the game
-        foreach (ActTimeControl t in GlobalData.m_actTime.Values) t.m_isOpen = false;
-        if (m_addedActTime) GlobalData.m_actTime.Clear();
-        // Entering a trial gives GlobalLevelData its wave counts, which TitleMain's Init adds once per run.
-        typeof(GlobalLevelData).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        PlayerPrefs.DeleteAll();
-        StandIn.Engine.Reset();
-    }
-
-    // Runs frames until done() holds (HTTP replies arrive on the main thread in Tick).
-    static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 1000 && !done(); i++)
-        {
-            StandIn.Engine.Tick(0.02f);
-            Thread.Sleep(2);
-        }
-        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
-    }
-
-    // A popup with this text is on screen.
-    static bool Shown(string text)
-    {
-        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Text)))
-        {
-            if (((Text)o).text == text) return true;
-        }
-        return false;
+        base.Dispose();
     }
 
     static string TextOf(Component c, string path)

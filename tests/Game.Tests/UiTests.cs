@@ -6,27 +6,11 @@ using UnityEngine.UI;
 using Xunit;
 
 // Start-up, loading, guide, timers and the level map, run through the first-commit code on the stand-in engine.
-public class UiTests : IDisposable
+public class UiTests : GameTest
 {
-    static readonly string s_url = GameServer.Server.Start();
-    readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "ui_tests_" + Guid.NewGuid().ToString("N"));
-
     public UiTests()
     {
-        // every request the start sends goes to the game-server stand-in; saves go to a fresh folder
-        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
-        StandIn.Engine.Reset();
         StandIn.Engine.SceneTable = BuildScene;
-    }
-
-    public void Dispose()
-    {
-        StandIn.Engine.Reset();
-        StandIn.Engine.SceneTable = null;
-        // the title's start opens today's activities, which raise the process-wide drop ratio; a new start has 1
-        GlobalData.m_dropRatio = 1f;
-        try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
     }
 
     // The scenes on the way from the title to the menu (as host/Scenes.cs builds them).
@@ -61,22 +45,13 @@ public class UiTests : IDisposable
         }
     }
 
-    static void Run(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.1f)
-        {
-            StandIn.Engine.Tick(0.1f);
-        }
-    }
-
     // A fresh process (the title loads once per run): the data is not loaded yet, no login tap is pending, the
     // level data and activity times are not set up. Loads the title and runs past the warning.
     static void ToTitle()
     {
         TitleMain.m_isInit = true;
         TitleMain.isOnClickLogin = false;
-        GlobalData.m_actTime.Clear();
-        typeof(GlobalLevelData).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        EndProcess();
         Application.LoadLevel("TitleScene");
         Run(0.2f);
     }
@@ -252,7 +227,7 @@ public class UiTests : IDisposable
     }
 
     // A dialog (or any text) on screen with the given words.
-    static bool Shown(string words)
+    new static bool Shown(string words)
     {
         foreach (Text t in UnityEngine.Object.FindObjectsOfType(typeof(Text)))
         {
@@ -268,13 +243,7 @@ public class UiTests : IDisposable
     static void NewPlayer()
     {
         PlayerPrefs.DeleteAll();
-        WeaponDataManager.instance.weaponDataInitLocal();
-        ItemManager.instance.initItems();
-        PlayerDataManager.GetInstance().initDefaultData();
-        SaveManager.Instance.SaveRole(301);
-        SaveManager.Instance.LoadModeData();
-        PlayerDataManager.GetInstance().Init();
-        EquipDataManager.Instance.Init();
+        InitData();
         GlobalData.m_actTime.Clear();
         GlobalData.InitializeActTime();
     }
@@ -290,11 +259,6 @@ public class UiTests : IDisposable
         ClickStart();
         RunUntil(() => Application.loadedLevelName == "MenuScene");
         Run(0.5f);
-    }
-
-    static void Click(Transform t, string path)
-    {
-        t.Find(path).GetComponent<Button>().onClick.Invoke();
     }
 
     [Fact]

@@ -6,8 +6,5 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public int pointerId { get; set; }
     }
 }

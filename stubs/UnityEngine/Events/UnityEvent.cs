@@ -20,8 +20,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
 
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
-
         public void Invoke(T0 arg0)
         {
             foreach (System.Delegate d in Snapshot())

@@ -13,8 +13,6 @@ namespace UnityEngine.UI
             set { m_Color = value; }
         }
 
-        public bool raycastTarget { get; set; } = true;
-
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 }

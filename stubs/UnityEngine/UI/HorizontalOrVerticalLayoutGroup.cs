@@ -3,6 +3,5 @@ namespace UnityEngine.UI
 {
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
-        public float spacing { get; set; }
     }
 }

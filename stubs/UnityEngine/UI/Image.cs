@@ -3,28 +3,10 @@ namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
-        public enum Type
-        {
-            Simple = 0,
-            Sliced = 1,
-            Tiled = 2,
-            Filled = 3
-        }
-
-        public enum FillMethod
-        {
-            Horizontal = 0,
-            Vertical = 1,
-            Radial90 = 2,
-            Radial180 = 3,
-            Radial360 = 4
-        }
 
         private float m_FillAmount = 1f;
 
         public Sprite sprite { get; set; }
-        public Type type { get; set; }
-        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
 
         public float fillAmount
         {

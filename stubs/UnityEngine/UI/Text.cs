@@ -10,7 +10,5 @@ namespace UnityEngine.UI
             get { return m_Text; }
             set { m_Text = value ?? ""; }
         }
-
-        public int fontSize { get; set; } = 14;
     }
 }

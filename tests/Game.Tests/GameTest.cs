@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The engine stand-in is one world per process: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// What every game test starts from: a fresh process (its own save folder, the game-server stand-in, an empty
+// world, no saves, the game's statics as a new run has them), and the frame loops the tests drive it with.
+public abstract class GameTest : IDisposable
+{
+    protected static readonly string s_url = GameServer.Server.Start();
+    protected readonly string m_dataDir = Path.Combine(Path.GetTempPath(), "game_tests_" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
+        Environment.SetEnvironmentVariable("GAME_SERVER", s_url);
+        GameServer.Server.Clock = () => DateTime.UtcNow;
+        StandIn.Engine.Reset();
+        StandIn.Engine.SceneTable = null;
+        ColliderCache.Instance.Clear();
+        PlayerPrefs.DeleteAll();
+        EndProcess();
+        // no pause counted (a fail board may have left its pause open); today's activities not yet opened
+        typeof(PauseGameManager).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        GlobalData.m_dropRatio = 1f;
+    }
+
+    public virtual void Dispose()
+    {
+        GameServer.Server.Clock = () => DateTime.UtcNow;
+        PlayerPrefs.DeleteAll();
+        StandIn.Engine.Reset();
+        StandIn.Engine.SceneTable = null;
+        ColliderCache.Instance.Clear();
+        try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
+    }
+
+    // A start of the game as the host makes it: the title scene's roots; TitleMain.Awake runs initGameData.
+    protected static TitleMain StartTitle()
+    {
+        EndProcess();
+        TitleMain.m_isInit = true;
+        StandIn.Engine.Placeholder("AudioPlayer", typeof(AudioSource));
+        TitleMain title = StandIn.Engine.Placeholder("TitleMain", typeof(TitleMain)).GetComponent<TitleMain>();
+        Assert.False(TitleMain.m_isInit, string.Join("\n", StandIn.Engine.Errors));
+        return title;
+    }
+
+    // The title runs once per process (GlobalLevelData.Init and GlobalData.InitializeActTime add their keys once):
+    // the next start is a new process.
+    protected static void EndProcess()
+    {
+        typeof(GlobalLevelData).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        GlobalData.m_actTime.Clear();
+    }
+
+    // The data steps of TitleMain.initGameData a battle reads.
+    protected static void InitData()
+    {
+        WeaponDataManager.instance.weaponDataInitLocal();
+        ItemManager.instance.initItems();
+        PlayerDataManager.GetInstance().initDefaultData();
+        SaveManager.Instance.SaveRole(301);
+        SaveManager.Instance.LoadModeData();
+        PlayerDataManager.GetInstance().Init();
+        EquipDataManager.Instance.Init();
+    }
+
+    // Runs frames until done() holds (HTTP replies arrive on the main thread in Tick).
+    protected static void Until(Func<bool> done)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(20);
+        while (!done() && DateTime.UtcNow < end)
+        {
+            StandIn.Engine.Tick(0.02f);
+            Thread.Sleep(2);
+        }
+        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
+    }
+
+    protected static void Run(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.1f)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
+    }
+
+    // A popup with this text is on screen.
+    protected static bool Shown(string text)
+    {
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Text)))
+        {
+            if (((Text)o).text == text) return true;
+        }
+        return false;
+    }
+
+    protected static void Click(Transform root, string path)
+    {
+        root.Find(path).GetComponent<Button>().onClick.Invoke();
+    }
+
+    protected static PlayerDataManager Player
+    {
+        get { return PlayerDataManager.GetInstance(); }
+    }
+}
