@@ -6,6 +6,7 @@ namespace UnityEngine
         private Collider m_Collider;
 
         public Collision() { }
+
         public GameObject gameObject { get { return m_Collider != null ? m_Collider.gameObject : null; } }
     }
 }

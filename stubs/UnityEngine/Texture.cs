@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Texture (Unity engine): size only, no pixels.
+// Stand-in for UnityEngine.Texture (Unity engine): no pixels.
 namespace UnityEngine
 {
     public class Texture : Object

@@ -1,4 +1,0 @@
-// Stand-in for UnityEngine.UI.VerticalLayoutGroup (Unity uGUI).
-namespace UnityEngine.UI
-{
-}
