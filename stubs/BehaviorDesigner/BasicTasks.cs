@@ -69,6 +69,25 @@ namespace BehaviorDesigner.Runtime.Tasks.Basic.SharedVariables
 
 namespace BehaviorDesigner.Runtime.Tasks.Basic.Math
 {
+    static class Comparison
+    {
+        /// <summary>order is a.CompareTo(b); operation counts LessThan … GreaterThan as both comparison tasks do.</summary>
+        internal static TaskStatus Result(int order, int operation)
+        {
+            bool result;
+            switch (operation)
+            {
+                case 0: result = order < 0; break;
+                case 1: result = order <= 0; break;
+                case 2: result = order == 0; break;
+                case 3: result = order != 0; break;
+                case 4: result = order >= 0; break;
+                default: result = order > 0; break;
+            }
+            return result ? TaskStatus.Success : TaskStatus.Failure;
+        }
+    }
+
     public class IntComparison : Conditional
     {
         public enum Operation { LessThan, LessThanOrEqualTo, EqualTo, NotEqualTo, GreaterThanOrEqualTo, GreaterThan }
@@ -79,18 +98,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Basic.Math
 
         public override TaskStatus OnUpdate()
         {
-            int a = integer1.Value, b = integer2.Value;
-            bool result;
-            switch (operation)
-            {
-                case Operation.LessThan: result = a < b; break;
-                case Operation.LessThanOrEqualTo: result = a <= b; break;
-                case Operation.EqualTo: result = a == b; break;
-                case Operation.NotEqualTo: result = a != b; break;
-                case Operation.GreaterThanOrEqualTo: result = a >= b; break;
-                default: result = a > b; break;
-            }
-            return result ? TaskStatus.Success : TaskStatus.Failure;
+            return Comparison.Result(integer1.Value.CompareTo(integer2.Value), (int)operation);
         }
     }
 
@@ -104,18 +112,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Basic.Math
 
         public override TaskStatus OnUpdate()
         {
-            float a = float1.Value, b = float2.Value;
-            bool result;
-            switch (operation)
-            {
-                case Operation.LessThan: result = a < b; break;
-                case Operation.LessThanOrEqualTo: result = a <= b; break;
-                case Operation.EqualTo: result = a == b; break;
-                case Operation.NotEqualTo: result = a != b; break;
-                case Operation.GreaterThanOrEqualTo: result = a >= b; break;
-                default: result = a > b; break;
-            }
-            return result ? TaskStatus.Success : TaskStatus.Failure;
+            return Comparison.Result(float1.Value.CompareTo(float2.Value), (int)operation);
         }
     }
 
