@@ -10,12 +10,7 @@ public class ActTests : GameTest
 {
     public ActTests()
     {
-        WeaponDataManager.instance.weaponDataInitLocal();
-        ItemManager.instance.initItems();
-        PlayerDataManager.GetInstance().initDefaultData();
-        SaveManager.Instance.LoadModeData();
-        PlayerDataManager.GetInstance().Init();
-        EquipDataManager.Instance.Init();
+        InitData();
         GlobalLevelData.Instance.m_curScene = "MenuScene";
     }
 

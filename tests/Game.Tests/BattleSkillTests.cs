@@ -23,12 +23,7 @@ public class BattleSkillTests : GameTest
         InitData();
         GlobalLevelData.Instance.m_curScene = "MenuScene";
         StandIn.Engine.SceneTable = Host.Scenes.Build;
-        GameObject map = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/AdventureCanvas"));
-        Run(0.2f);
-        map.transform.Find("AdventureInfo/battleStart").GetComponent<Button>().onClick.Invoke();
-        map.transform.Find("AdventureInfo/itemBattleButton").GetComponent<Button>().onClick.Invoke();
-        Run(3f);
-        Assert.Equal("PlayScene_1", Application.loadedLevelName);
+        BattleTests.EnterFirstLevel();
         return GameObject.Find("Player");
     }
 

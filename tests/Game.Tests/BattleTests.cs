@@ -16,9 +16,8 @@ public class BattleTests : GameTest
         StandIn.Engine.SceneTable = Host.Scenes.Build;
     }
 
-    // From the level map's start buttons through loading into the battle; the player reaches his first cover
-    // (the mover that sends PLAYER_FIRST_ARRIVED is not in the game's code).
-    static GameObject StartFirstLevel()
+    // From the level map's start buttons through loading into the battle.
+    internal static void EnterFirstLevel()
     {
         GameObject map = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/AdventureCanvas"));
         Run(0.2f);
@@ -26,6 +25,13 @@ public class BattleTests : GameTest
         map.transform.Find("AdventureInfo/itemBattleButton").GetComponent<Button>().onClick.Invoke();
         Run(3f);
         Assert.Equal("PlayScene_1", Application.loadedLevelName);
+    }
+
+    // Into the battle, and the player reaches his first cover (the mover that sends PLAYER_FIRST_ARRIVED is not in
+    // the game's code).
+    static GameObject StartFirstLevel()
+    {
+        EnterFirstLevel();
         vp_GlobalEvent.Send(EventName.PLAYER_FIRST_ARRIVED);
         Run(1f);
         return GameObject.Find("Player");

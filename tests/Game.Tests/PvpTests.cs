@@ -7,26 +7,14 @@ using Xunit;
 // against the game-server stand-in.
 public class PvpTests : GameTest
 {
-    public PvpTests()
-    {
-        InitGameData();
-    }
-
     // The data steps of TitleMain.initGameData the PVP screens read (weapons, items, player).
-    static void InitGameData()
+    public PvpTests()
     {
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();
-        if ((int)SaveManager.Instance.LoadFirstGame() == 0)
-        {
-            PlayerDataManager.GetInstance().initDefaultData();
-            SaveManager.Instance.SaveFirstGame(1);
-            SaveManager.Instance.SaveRole(301);
-        }
-        else
-        {
-            PlayerDataManager.GetInstance().LoadPlayerData();
-        }
+        PlayerDataManager.GetInstance().initDefaultData();
+        SaveManager.Instance.SaveFirstGame(1);
+        SaveManager.Instance.SaveRole(301);
         CurrencyManager.Instance.Init();
         GunDataManager.Instance.Compatible();
         PlayerDataManager.GetInstance().Init();

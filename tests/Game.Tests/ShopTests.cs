@@ -11,12 +11,7 @@ public class ShopTests : GameTest
     {
         GameServer.Server.State.ActiveControls.Clear();
         GameServer.Server.State.ActiveRankScores.Clear();
-        WeaponDataManager.instance.weaponDataInitLocal();
-        ItemManager.instance.initItems();
-        PlayerDataManager.GetInstance().initDefaultData();
-        SaveManager.Instance.LoadModeData();
-        PlayerDataManager.GetInstance().Init();
-        EquipDataManager.Instance.Init();
+        InitData();
         SaveManager.Instance.ResetGoldenTimes();
         GlobalLevelData.Instance.m_curScene = "MenuScene";
         GlobalData.m_isExitFormBattle = false;      // the menu is entered from the title, not back from a battle
