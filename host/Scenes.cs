@@ -1,6 +1,5 @@
 // The host's scene table: for each scene name the code loads, the root objects and the start components the code implies
-// live there (found with GameObject.Find, read through X.Instance). Classes are looked up by name, so the host builds while
-// a class is not yet in the game; a missing class is reported, not fatal.
+// live there (found with GameObject.Find, read through X.Instance).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,8 +12,8 @@ namespace Host
         static readonly Dictionary<string, Action> s_table = new Dictionary<string, Action>
         {
             { "TitleScene", BuildTitle },
-            { "loading", () => Root("loading", "Loading") },
-            { "loading_PVP", () => Root("loading_PVP", "Loading_PVP") },
+            { "loading", () => Root("loading", typeof(Loading)) },
+            { "loading_PVP", () => Root("loading_PVP", typeof(Loading_PVP)) },
             { "MenuScene", BuildMenu },
             { "PlayScene_1", PlayScene.Build },
             { "PlayScene_Base", PlayScene.Build },
@@ -23,19 +22,6 @@ namespace Host
             { "PlayScene_pve1", PlayScene.Build },
             { "PlayScene_pve2", PlayScene.Build },
         };
-
-        // Names of the menu panels' prefabs under Resources/PreLoadUI (MainSceneControl's inspector fields).
-        static readonly Dictionary<string, string> s_menuPrefabs = new Dictionary<string, string>
-        {
-            { "ShopPrefab", "ShopCanvas" }, { "MissionPrefab", "MissionCanvas" }, { "RankPrefab", "RankCanvas" },
-            { "ItemPrefab", "ItemCanvas" }, { "EquipPrefab", "EquipCanvas" }, { "WeaponPrefab", "WeaponCanvas" },
-            { "RolePrefab", "RoleCanvas" }, { "LevelPrefab", "LevelCanvas" }, { "ActivityPrefab", "ActivityCanvas" },
-            { "TurnPrefab", "TurnCanvas" }, { "GoldenPrefab", "GoldenCanvas" }, { "HonorShopPrefab", "UIHonorShop" },
-            { "PVP_Prefab", "PVPCanvas" }, { "PVE_Prefab", "PVECanvas" }, { "BasePrefab", "BaseCanvas" },
-            { "DronePrefab", "DroneCanvas" }, { "TurnActPrefab", "TurnActCanvas" }, { "AdventurePrefab", "AdventureCanvas" },
-        };
-
-        public static readonly List<string> Missing = new List<string>();
 
         public static void Build(string sceneName)
         {
@@ -54,77 +40,40 @@ namespace Host
         static void BuildTitle()
         {
             // TitleMain finds the audio player in its Awake, so it is made first.
-            Root("AudioPlayer", "UnityEngine.AudioSource");
-            Root("GameStart", "GameStart", "GameSetting");
-            GameObject title = Root("TitleMain", "TitleMain");
+            Root("AudioPlayer", typeof(AudioSource));
+            Root("GameStart", typeof(GameStart), typeof(GameSetting));
+            GameObject title = Root("TitleMain", typeof(TitleMain));
             // the title is hidden until the warning has shown (TitleMain.PlayVoice)
             title.transform.Find("TitleCanvas").gameObject.SetActive(false);
             // the start button: a click on it starts the game
-            Add(title.transform.Find("TitleCanvas/MainPanel/startGame").gameObject, "EnterGame");
+            title.transform.Find("TitleCanvas/MainPanel/startGame").gameObject.AddComponent<EnterGame>();
         }
 
         static void BuildMenu()
         {
-            GameObject code = Root("Code", "MainSceneControl");
-            Component control = Find(code, "MainSceneControl");
-            if (control != null)
-            {
-                foreach (KeyValuePair<string, string> kv in s_menuPrefabs)
-                {
-                    var field = control.GetType().GetField(kv.Key);
-                    if (field != null)
-                    {
-                        field.SetValue(control, kv.Value);
-                    }
-                }
-            }
-            GameObject canvas = Root("MainCanvas", "AnimationPosition", "MainFunc", "MainUi");
-            Add(canvas.transform.Find("SelectMode").gameObject, "SelectModeUI");
+            // the menu panels' prefabs under Resources/PreLoadUI (MainSceneControl's inspector fields)
+            MainSceneControl control = Root("Code", typeof(MainSceneControl)).GetComponent<MainSceneControl>();
+            control.ShopPrefab = "ShopCanvas"; control.MissionPrefab = "MissionCanvas"; control.RankPrefab = "RankCanvas";
+            control.ItemPrefab = "ItemCanvas"; control.EquipPrefab = "EquipCanvas"; control.WeaponPrefab = "WeaponCanvas";
+            control.RolePrefab = "RoleCanvas"; control.LevelPrefab = "LevelCanvas"; control.ActivityPrefab = "ActivityCanvas";
+            control.TurnPrefab = "TurnCanvas"; control.GoldenPrefab = "GoldenCanvas"; control.HonorShopPrefab = "UIHonorShop";
+            control.PVP_Prefab = "PVPCanvas"; control.PVE_Prefab = "PVECanvas"; control.BasePrefab = "BaseCanvas";
+            control.DronePrefab = "DroneCanvas"; control.TurnActPrefab = "TurnActCanvas"; control.AdventurePrefab = "AdventureCanvas";
+            GameObject canvas = Root("MainCanvas", typeof(AnimationPosition), typeof(MainFunc), typeof(MainUi));
+            canvas.transform.Find("SelectMode").gameObject.AddComponent<SelectModeUI>();
             Root("btn_select");
-            Root("GunCamera", "UnityEngine.Camera");
+            Root("GunCamera", typeof(Camera));
             // the hero preview (MainFunc shows and hides it with PlayerCamera)
-            Add(Root("PlayerCamera", "UnityEngine.Camera").transform.Find("MainPlayer").gameObject, "MainPlayerPanel");
+            Root("PlayerCamera", typeof(Camera)).transform.Find("MainPlayer").gameObject.AddComponent<MainPlayerPanel>();
         }
 
-        static Type TypeOf(string name)
+        static GameObject Root(string name, params Type[] components)
         {
-            Type t = name.StartsWith("UnityEngine.") ? typeof(GameObject).Assembly.GetType(name) : Type.GetType(name + ", Assembly-CSharp");
-            if (t == null)
+            foreach (Type t in components)
             {
-                Missing.Add(name);
-                Console.WriteLine("Scenes: class " + name + " is not in the game yet");
+                Console.WriteLine("Scenes:   " + name + " runs " + t.Name);
             }
-            return t;
-        }
-
-        static GameObject Root(string name, params string[] components)
-        {
-            List<Type> types = new List<Type>();
-            foreach (string c in components)
-            {
-                Type t = TypeOf(c);
-                if (t != null)
-                {
-                    types.Add(t);
-                    Console.WriteLine("Scenes:   " + name + " runs " + t.Name);
-                }
-            }
-            return StandIn.Engine.Placeholder(name, types.ToArray());
-        }
-
-        static void Add(GameObject go, string component)
-        {
-            Type t = TypeOf(component);
-            if (t != null)
-            {
-                go.AddComponent(t);
-            }
-        }
-
-        static Component Find(GameObject go, string component)
-        {
-            Type t = Type.GetType(component + ", Assembly-CSharp");
-            return t == null ? null : go.GetComponent(t);
+            return StandIn.Engine.Placeholder(name, components);
         }
     }
 }

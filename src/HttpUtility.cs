@@ -52,13 +52,7 @@ public class HttpUtility
             url += "?encrypt=1";
         }
 
-        byte[] body = PackCodec.Serialize(message);
-        byte[] data = new byte[body.Length + 4];
-        data[0] = (byte)(cmd >> 24);
-        data[1] = (byte)(cmd >> 16);
-        data[2] = (byte)(cmd >> 8);
-        data[3] = (byte)cmd;
-        Buffer.BlockCopy(body, 0, data, 4, body.Length);
+        byte[] data = PackCodec.Frame(cmd, PackCodec.Serialize(message));
 
         if (showLoading)
         {
@@ -82,9 +76,7 @@ public class HttpUtility
                 byte[] reply = isEncrypt ? m_encry.Decrypt(response.Data) : response.Data;
                 if (reply.Length >= 4)
                 {
-                    resCmd = (uint)(reply[0] << 24 | reply[1] << 16 | reply[2] << 8 | reply[3]);
-                    content = new byte[reply.Length - 4];
-                    Buffer.BlockCopy(reply, 4, content, 0, content.Length);
+                    content = PackCodec.Unframe(reply, out resCmd);
                 }
             }
             else

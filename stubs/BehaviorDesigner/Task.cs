@@ -121,9 +121,3 @@ namespace BehaviorDesigner.Runtime.Tasks
         }
     }
 }
-
-namespace BehaviorDesigner.Runtime.Tasks.Unity.UnityCamera
-{
-    // The game imports this namespace and uses nothing from it; a namespace is seen from another assembly only through a type in it.
-    internal static class NamespaceMarker { }
-}

@@ -9,6 +9,11 @@ namespace DG.Tweening
     {
         static readonly List<Tween> s_tweens = new List<Tween>();
 
+        static DOTween()
+        {
+            StandIn.Engine.TweenUpdate += Update;
+        }
+
         public static Sequence Sequence()
         {
             return Add(new Sequence());
@@ -50,9 +55,6 @@ namespace DG.Tweening
         internal static T Add<T>(T t) where T : Tween
         {
             s_tweens.Add(t);
-            // Re-hook each time: a hook lost to StandIn.Engine.Reset comes back with the next tween.
-            StandIn.Engine.TweenUpdate -= Update;
-            StandIn.Engine.TweenUpdate += Update;
             return t;
         }
 

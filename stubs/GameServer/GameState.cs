@@ -276,7 +276,8 @@ namespace GameServer
                         // 奖励按当天（UTC 0 点）结算；名次 1..3 各有一档，其余同第 4 档（reward 表 ID）
                         UserInfo p = Player(CurrentUid);
                         int rank = p == null ? 0 : p.rank + 1;
-                        long day = Server.UnixNow() - Server.UnixNow() % 86400;
+                        long now = Server.UnixNow();
+                        long day = now - now % 86400;
                         return new RankRewardRes { player_ranking = rank, reward_list = Math.Min(Math.Max(rank, 1), 4).ToString(), reward_timestamp = (int)day };
                     }
                 case p3_SERVICE_CMD.P3_CMD_ADD_SERVER_GOODS:

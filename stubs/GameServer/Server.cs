@@ -132,23 +132,14 @@ namespace GameServer
         // 协议：4 字节命令号（大端）+ protobuf；应答命令号 = 请求命令号 + 1
         private static byte[] Protocol(byte[] data)
         {
-            uint cmd = (uint)(data[0] << 24 | data[1] << 16 | data[2] << 8 | data[3]);
-            byte[] content = new byte[data.Length - 4];
-            Buffer.BlockCopy(data, 4, content, 0, content.Length);
+            uint cmd;
+            byte[] content = Network.PackCodec.Unframe(data, out cmd);
             object res = State.Handle(cmd, content);
             if (res == null)
             {
                 return null;
             }
-            byte[] msg = Network.PackCodec.Serialize(res);
-            uint resCmd = cmd + 1;
-            byte[] reply = new byte[msg.Length + 4];
-            reply[0] = (byte)(resCmd >> 24);
-            reply[1] = (byte)(resCmd >> 16);
-            reply[2] = (byte)(resCmd >> 8);
-            reply[3] = (byte)resCmd;
-            Buffer.BlockCopy(msg, 0, reply, 4, msg.Length);
-            return reply;
+            return Network.PackCodec.Frame(cmd + 1, Network.PackCodec.Serialize(res));
         }
 
         // 排行服务：加密的 k=v&k=v 表单；应答为 JSON，zlib 压缩后加密，末尾附 1 字节（客户端丢弃）
