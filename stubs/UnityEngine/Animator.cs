@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator (Unity engine): records the states and parameters it is sent; no clips are played.
+// Stand-in for UnityEngine.Animator (Unity engine): keeps the state and the parameters it is sent; no clips are played.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,20 +8,14 @@ namespace UnityEngine
         // Every state counts as a clip of this many seconds for normalizedTime.
         public const float StateLength = 1f;
 
-        private Dictionary<string, float> m_Floats;
         private Dictionary<string, int> m_Ints;
         private Dictionary<string, bool> m_Bools;
-        private List<string> m_Calls;
         private string m_State = "";
         private float m_StateStart;
 
         public float speed { get; set; } = 1f;
         public AnimatorCullingMode cullingMode { get; set; }
 
-        // Stand-in: what the Animator was asked, oldest first ("CrossFade Base Layer.death 0.2", "SetBool attack True").
-        public List<string> Calls { get { return m_Calls ?? (m_Calls = new List<string>()); } }
-
-        private Dictionary<string, float> Floats { get { return m_Floats ?? (m_Floats = new Dictionary<string, float>()); } }
         private Dictionary<string, int> Ints { get { return m_Ints ?? (m_Ints = new Dictionary<string, int>()); } }
         private Dictionary<string, bool> Bools { get { return m_Bools ?? (m_Bools = new Dictionary<string, bool>()); } }
 
@@ -39,13 +33,11 @@ namespace UnityEngine
 
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
-            Calls.Add("CrossFade " + stateName + " " + normalizedTransitionDuration);
             Enter(stateName);
         }
 
         public void SetBool(string name, bool value)
         {
-            Calls.Add("SetBool " + name + " " + value);
             Bools[name] = value;
         }
 
@@ -57,7 +49,6 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value)
         {
-            Calls.Add("SetInteger " + name + " " + value);
             Ints[name] = value;
         }
 
@@ -67,11 +58,8 @@ namespace UnityEngine
             return Ints.TryGetValue(name, out v) ? v : 0;
         }
 
-        public float GetFloat(string name)
-        {
-            float v;
-            return Floats.TryGetValue(name, out v) ? v : 0f;
-        }
+        // No float parameter is ever set.
+        public float GetFloat(string name) { return 0f; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {

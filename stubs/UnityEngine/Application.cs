@@ -45,18 +45,13 @@ namespace UnityEngine
         // The program's folder.
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar); } }
 
-        // GAME_DATA_DIR when set, else a folder beside the program.
+        // GAME_DATA_DIR when set, else a folder beside the program (made by PlayerPrefs.Save when it first writes there).
         public static string persistentDataPath
         {
             get
             {
                 string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-                if (string.IsNullOrEmpty(dir))
-                {
-                    dir = Path.Combine(AppContext.BaseDirectory, "PersistentData");
-                }
-                Directory.CreateDirectory(dir);
-                return dir;
+                return string.IsNullOrEmpty(dir) ? Path.Combine(AppContext.BaseDirectory, "PersistentData") : dir;
             }
         }
 

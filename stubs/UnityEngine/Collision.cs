@@ -3,10 +3,8 @@ namespace UnityEngine
 {
     public class Collision
     {
-        private Collider m_Collider;
-
         public Collision() { }
 
-        public GameObject gameObject { get { return m_Collider != null ? m_Collider.gameObject : null; } }
+        public GameObject gameObject { get { return null; } }
     }
 }

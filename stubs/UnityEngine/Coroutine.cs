@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour m_owner;
         internal readonly IEnumerator m_root;
-        internal readonly string m_method;
         // Nested IEnumerators run on top of the one that yielded them.
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_wait;
@@ -16,11 +15,10 @@ namespace UnityEngine
         internal double m_until;
         internal bool m_done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string method)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             m_owner = owner;
             m_root = root;
-            m_method = method;
             m_stack.Push(root);
         }
     }

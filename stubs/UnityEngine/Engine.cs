@@ -239,7 +239,7 @@ namespace StandIn
             // IEnumerator Start() runs as a coroutine.
             if (which == Magic.Start && result is IEnumerator && b is MonoBehaviour)
             {
-                StartRoutine((MonoBehaviour)b, (IEnumerator)result, null);
+                StartRoutine((MonoBehaviour)b, (IEnumerator)result);
             }
         }
 
@@ -295,7 +295,7 @@ namespace StandIn
             // Deactivating the object (not disabling the script) stops its coroutines.
             if (!active && b is MonoBehaviour)
             {
-                StopRoutines((MonoBehaviour)b, null, null);
+                StopRoutines((MonoBehaviour)b, null);
             }
         }
 
@@ -329,7 +329,7 @@ namespace StandIn
 
         // ---- coroutines ----
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -340,18 +340,18 @@ namespace StandIn
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine(owner, routine, method);
+            Coroutine co = new Coroutine(owner, routine);
             s_coroutines.Add(co);
             owner.m_routines.Add(co);
             Step(co);
             return co;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static void StopRoutines(MonoBehaviour owner, IEnumerator routine)
         {
             foreach (Coroutine co in owner.m_routines.ToArray())
             {
-                if ((routine == null && method == null) || (routine != null && co.m_root == routine) || (method != null && co.m_method == method))
+                if (routine == null || co.m_root == routine)
                 {
                     Finish(co);
                 }
@@ -659,7 +659,7 @@ namespace StandIn
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
-                StopRoutines(mb, null, null);
+                StopRoutines(mb, null);
                 CancelInvoke(mb, null);
             }
         }

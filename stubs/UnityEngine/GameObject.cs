@@ -156,11 +156,11 @@ namespace UnityEngine
         }
 
         // On a placeholder a missing component is added.
-        private Component OrAdd(Component found, Type type, GameObject holder)
+        private Component OrAdd(Component found, Type type)
         {
-            if (found == null && holder.m_placeholder && CanAdd(type))
+            if (found == null && m_placeholder && CanAdd(type))
             {
-                found = holder.AddComponent(type);
+                found = AddComponent(type);
             }
             return found;
         }
@@ -168,14 +168,14 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component found = FindComponent(type);
-            return m_listed && type.Assembly != typeof(GameObject).Assembly ? found : OrAdd(found, type, this);
+            return m_listed && type.Assembly != typeof(GameObject).Assembly ? found : OrAdd(found, type);
         }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return (T)(object)OrAdd(FindInChildren(typeof(T), includeInactive), typeof(T), this);
+            return (T)(object)OrAdd(FindInChildren(typeof(T), includeInactive), typeof(T));
         }
 
         public T GetComponentInParent<T>()
@@ -185,7 +185,7 @@ namespace UnityEngine
             {
                 found = t.m_gameObject.FindComponent(typeof(T));
             }
-            return (T)(object)OrAdd(found, typeof(T), this);
+            return (T)(object)OrAdd(found, typeof(T));
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -365,32 +365,29 @@ namespace UnityEngine
             s_fillDepth++;
             try
             {
-                for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in ComponentFields(c.GetType()))
                 {
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    Type ft = f.FieldType;
+                    bool isObject = ft == typeof(GameObject);
+                    // A serialized list of art (Sprite[] ...): the prefab's assets, here 16 empty slots.
+                    if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.GetValue(c) == null)
                     {
-                        Type ft = f.FieldType;
-                        bool isObject = ft == typeof(GameObject);
-                        // A serialized list of art (Sprite[] ...): the prefab's assets, here 16 empty slots.
-                        if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.GetValue(c) == null)
-                        {
-                            f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 16));
-                            continue;
-                        }
-                        if (!isObject && !typeof(Component).IsAssignableFrom(ft))
-                        {
-                            continue;
-                        }
-                        if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null)
-                        {
-                            continue;
-                        }
-                        Transform child = c.m_gameObject.m_transform.FindPath(f.Name, true);
-                        object value = isObject ? child.m_gameObject : (object)child.m_gameObject.GetComponent(ft);
-                        if (value != null)
-                        {
-                            f.SetValue(c, value);
-                        }
+                        f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 16));
+                        continue;
+                    }
+                    if (!isObject && !typeof(Component).IsAssignableFrom(ft))
+                    {
+                        continue;
+                    }
+                    if (!Serialized(f) || f.GetValue(c) != null)
+                    {
+                        continue;
+                    }
+                    Transform child = c.m_gameObject.m_transform.FindPath(f.Name, true);
+                    object value = isObject ? child.m_gameObject : (object)child.m_gameObject.GetComponent(ft);
+                    if (value != null)
+                    {
+                        f.SetValue(c, value);
                     }
                 }
             }

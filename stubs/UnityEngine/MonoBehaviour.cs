@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         internal readonly List<Coroutine> m_routines = new List<Coroutine>();
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
 
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
@@ -23,10 +23,10 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return Engine.StartRoutine(this, (IEnumerator)Engine.Call(this, m, value), methodName);
+            return Engine.StartRoutine(this, (IEnumerator)Engine.Call(this, m, value));
         }
 
-        public void StopCoroutine(IEnumerator routine) { Engine.StopRoutines(this, routine, null); }
+        public void StopCoroutine(IEnumerator routine) { Engine.StopRoutines(this, routine); }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, 0f, false); }
 

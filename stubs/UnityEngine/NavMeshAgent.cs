@@ -8,10 +8,7 @@ namespace UnityEngine
 
         public float speed { get; set; } = 3.5f;
         public float radius { get; set; } = 0.5f;
-        public float stoppingDistance { get; set; }
         public bool updateRotation { get; set; } = true;
-        public bool isStopped { get; set; }
-        public Vector3 velocity { get; private set; }
 
         public Vector3 destination
         {
@@ -34,28 +31,24 @@ namespace UnityEngine
         public void ResetPath()
         {
             m_HasPath = false;
-            velocity = Vector3.zero;
         }
 
         private void Update()
         {
-            if (!m_HasPath || isStopped)
+            if (!m_HasPath)
             {
-                velocity = Vector3.zero;
                 return;
             }
             Vector3 pos = transform.position;
             Vector3 to = m_Destination - pos;
             float dist = to.magnitude;
-            if (dist <= stoppingDistance || dist < 1E-4f)
+            if (dist < 1E-4f)
             {
-                velocity = Vector3.zero;
                 return;
             }
-            float step = Mathf.Min(speed * Time.deltaTime, dist - stoppingDistance);
+            float step = Mathf.Min(speed * Time.deltaTime, dist);
             Vector3 dir = to / dist;
             transform.position = pos + dir * step;
-            velocity = Time.deltaTime > 0f ? dir * (step / Time.deltaTime) : Vector3.zero;
             Vector3 flat = new Vector3(dir.x, 0f, dir.z);
             if (updateRotation && flat.sqrMagnitude > 1E-6f)
             {

@@ -145,32 +145,40 @@ namespace UnityEngine
 
         private static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
-            for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            foreach (FieldInfo f in ComponentFields(from.GetType()))
             {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                object value;
+                if (Copied(f) && CopyValue(f.GetValue(from), map, 0, out value))
                 {
-                    object value;
-                    if (Copied(f) && CopyValue(f.GetValue(from), map, 0, out value))
-                    {
-                        f.SetValue(to, value);
-                    }
+                    f.SetValue(to, value);
                 }
             }
         }
 
-        // Unity copies serialized fields: public or [SerializeField], not [NonSerialized]. The stand-ins' own state
-        // (fields declared in this assembly) is copied whole, except delegates.
+        // The fields a component type declares, with those of its base types below MonoBehaviour, Behaviour and Component.
+        internal static IEnumerable<FieldInfo> ComponentFields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    yield return f;
+                }
+            }
+        }
+
+        // Unity serializes a field that is public or [SerializeField], and neither readonly nor [NonSerialized]; with
+        // anyAccess a private field counts too.
+        internal static bool Serialized(FieldInfo f, bool anyAccess = false)
+        {
+            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (anyAccess || f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+        }
+
+        // Unity copies serialized fields. The stand-ins' own state (fields declared in this assembly) is copied whole,
+        // except delegates.
         private static bool Copied(FieldInfo f)
         {
-            if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType))
-            {
-                return false;
-            }
-            if (f.DeclaringType.Assembly == typeof(Object).Assembly)
-            {
-                return true;
-            }
-            return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+            return !typeof(Delegate).IsAssignableFrom(f.FieldType) && Serialized(f, f.DeclaringType.Assembly == typeof(Object).Assembly);
         }
 
         // False when Unity would not serialize the value: the copy keeps what its constructor gave it.

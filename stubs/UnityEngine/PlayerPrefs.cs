@@ -90,6 +90,7 @@ namespace UnityEngine
                     string type = v is int ? "i" : v is float ? "f" : "s";
                     data[pair.Key] = new[] { type, v is float ? ((float)v).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture) };
                 }
+                Directory.CreateDirectory(Path.GetDirectoryName(s_file));
                 string tmp = s_file + ".tmp";
                 File.WriteAllText(tmp, JsonSerializer.Serialize(data));
                 File.Move(tmp, s_file, true);

@@ -14,11 +14,7 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-        public Vector3 eulerAngles
-        {
-            get { return ToEuler(this); }
-            set { this = Euler(value); }
-        }
+        public Vector3 eulerAngles { get { return ToEuler(this); } }
 
         public static Quaternion Normalize(Quaternion q)
         {

@@ -12,17 +12,9 @@ namespace UnityEngine
             m_Direction = direction.normalized;
         }
 
-        public Vector3 origin
-        {
-            get { return m_Origin; }
-            set { m_Origin = value; }
-        }
+        public Vector3 origin { get { return m_Origin; } }
 
-        public Vector3 direction
-        {
-            get { return m_Direction; }
-            set { m_Direction = value.normalized; }
-        }
+        public Vector3 direction { get { return m_Direction; } }
 
         public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
     }

@@ -5,14 +5,12 @@ namespace UnityEngine
     {
         public Rect rect { get; private set; }
         public Texture2D texture { get; private set; }
-        public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
         {
             Sprite s = new Sprite();
             s.texture = texture;
             s.rect = rect;
-            s.pivot = new Vector2(rect.width * pivot.x, rect.height * pivot.y);
             return s;
         }
     }

@@ -18,7 +18,6 @@ namespace UnityEngine.UI
                 }
                 return m_TextComponent;
             }
-            set { m_TextComponent = value; }
         }
 
         public string text
