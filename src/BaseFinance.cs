@@ -16,7 +16,6 @@ public class BaseFinance : MonoBehaviour
     private Button m_upgradeButton = null;
     private Button m_closeButton = null;
 
-    private int m_level = 0;
     private int m_levelUpCost = 0;
 
     private void Awake()
@@ -45,7 +44,6 @@ public class BaseFinance : MonoBehaviour
         // 面板初始未激活时 Awake 尚未运行
         if (m_levelText == null)
             Awake();
-        m_level = _level;
         m_levelUpCost = _levelUpCost;
         m_levelText.text = "LV." + _level.ToString();
         m_costText.text = _levelUpCost.ToString();

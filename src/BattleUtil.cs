@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// 战斗计算: 一次攻击的攻击力/部位权重/暴击, 以及范围伤害.
 /// </summary>
-public class BattleUtil
+public class BattleUtil : SingletonCS<BattleUtil>
 {
     /// <summary>
     /// 一次攻击要用的数值. Iscrit: 1 普通命中, 2 爆头, 3 爆炸.
@@ -19,19 +19,6 @@ public class BattleUtil
 
     /// <summary>爆头伤害倍数</summary>
     public const float HEAD_CRIT_DAMAGE = 2f;
-
-    private static BattleUtil m_instance;
-    public static BattleUtil Instance
-    {
-        get
-        {
-            if (m_instance == null)
-            {
-                m_instance = new BattleUtil();
-            }
-            return m_instance;
-        }
-    }
 
     /// <summary>
     /// 攻击力就是攻击方给的伤害(DamageF); 爆炸算第3类, 打中头部(HitPoint)算爆头, 伤害翻倍.

@@ -13,7 +13,6 @@ public class BossUIMgr : MonoBehaviour
     public class BloodBar
     {
         private readonly Transform m_root;
-        public float m_maxHp;
 
         public BloodBar(Transform root)
         {
@@ -22,7 +21,6 @@ public class BossUIMgr : MonoBehaviour
 
         public void Init(ObscuredFloat maxHp, string name)
         {
-            m_maxHp = maxHp;
             m_root.Find("name").GetComponent<Text>().text = name;
             m_root.Find("blood").GetComponent<Image>().fillAmount = 1f;
         }

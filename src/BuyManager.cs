@@ -179,6 +179,13 @@ public class BuyManager
         public string goodDes = string.Empty;   //描述
         public uint buyLimit;                   //限购次数，0 不限
         public bool reBuy;                      //可重复购买（不算“已拥有”）
+
+        public KindsInfo Clone()
+        {
+            KindsInfo copy = (KindsInfo)MemberwiseClone();
+            copy.objList = new List<GameDefine.ObjectInfo>(objList);
+            return copy;
+        }
     }
 
     private static BuyManager m_instance;
@@ -296,20 +303,7 @@ public class BuyManager
             info.kindId = kindId;
             return info;
         }
-        KindsInfo copy = new KindsInfo();
-        copy.kindId = info.kindId;
-        copy.goodUnit = info.goodUnit;
-        copy.goodPrice = info.goodPrice;
-        copy.wechatPrice = info.wechatPrice;
-        copy.alipayPrice = info.alipayPrice;
-        copy.objList = new List<GameDefine.ObjectInfo>(info.objList);
-        copy.showType = info.showType;
-        copy.preName = info.preName;
-        copy.decribe = info.decribe;
-        copy.goodDes = info.goodDes;
-        copy.buyLimit = info.buyLimit;
-        copy.reBuy = info.reBuy;
-        return copy;
+        return info.Clone();
     }
 
     /// <summary>服务器不下发计费点配置，所以和本地表相同</summary>

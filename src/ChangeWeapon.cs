@@ -5,21 +5,10 @@ using System.Collections.Generic;
 /// <summary>
 /// 换枪按钮上的弹药显示: 各子弹类型的剩余数, 换弹进度条. 第6关通过后解锁.
 /// </summary>
-public class ChangeWeapon : MonoBehaviour
+public class ChangeWeapon : BattleButton
 {
-    private bool m_isEnable = true;
     private int m_curBullet;
     private Dictionary<int, int> m_bulletNum = new Dictionary<int, int>();
-
-    public void SetButtonStatus(bool _enable)
-    {
-        m_isEnable = _enable;
-        Button btn = GetComponent<Button>();
-        if (btn != null)
-        {
-            btn.interactable = _enable;
-        }
-    }
 
     /// <summary>
     /// 换弹进度, 0~100.

@@ -5,21 +5,8 @@ using System.Collections.Generic;
 /// 碰撞体到其角色根物体的映射: 打中角色身上任何部位都能找回角色(EnemyModel/PlayerDamage 所在物体).
 /// 换场景时清空.
 /// </summary>
-public class ColliderCache
+public class ColliderCache : SingletonCS<ColliderCache>
 {
-    private static ColliderCache m_instance;
-    public static ColliderCache Instance
-    {
-        get
-        {
-            if (m_instance == null)
-            {
-                m_instance = new ColliderCache();
-            }
-            return m_instance;
-        }
-    }
-
     private Dictionary<GameObject, GameObject> m_roots = new Dictionary<GameObject, GameObject>();
 
     public void Add(GameObject collider, GameObject root)

@@ -5,21 +5,8 @@ using UnityEngine;
 /// <summary>
 /// 倒计时管理：创建倒计时视图，关卡结束时全部关闭（不触发超时）。
 /// </summary>
-public class CountDownCtrl
+public class CountDownCtrl : SingletonCS<CountDownCtrl>
 {
-    private static CountDownCtrl m_instance;
-    public static CountDownCtrl Instance
-    {
-        get
-        {
-            if (m_instance == null)
-            {
-                m_instance = new CountDownCtrl();
-            }
-            return m_instance;
-        }
-    }
-
     private readonly List<CountDownView> m_views = new List<CountDownView>();
 
     public CountDownView Create(ObscuredFloat time, Vector3 position, string name)

@@ -6,11 +6,8 @@ using UnityEngine.UI;
 /// </summary>
 public class CustomConfirmBoard : MonoBehaviour
 {
-    private int m_id;
-
     public void GetData(string dialog, int id)
     {
-        m_id = id;
         transform.Find("Board/Text").GetComponent<Text>().text = dialog;
         Button ok = transform.Find("Board/OkButton").GetComponent<Button>();
         ok.onClick.RemoveAllListeners();

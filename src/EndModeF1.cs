@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 失败结局1: 人质(或被保护的人)死亡. 记下死者和原因, 稍后走失败流程(GAMEFAIL_NODEAD -> 失败面板).
+/// 失败结局1: 人质(或被保护的人)死亡. 记下原因, 稍后走失败流程(GAMEFAIL_NODEAD -> 失败面板).
 /// </summary>
 public class EndModeF1
 {
@@ -21,13 +21,8 @@ public class EndModeF1
         }
     }
 
-    public EnemyModel m_model;
-    public string m_reason = string.Empty;
-
     public void SetModel(EnemyModel _model, string _reason)
     {
-        m_model = _model;
-        m_reason = _reason;
         LogSystem.Logger.Log(_reason);
         TimerUtil.In(DELAY, Fail);
     }

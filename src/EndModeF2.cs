@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 失败结局2: 暗杀目标逃到了终点. 记下逃走的目标和原因, 稍后走与结局1相同的失败流程(GAMEFAIL_NODEAD -> 失败面板).
+/// 失败结局2: 暗杀目标逃到了终点. 记下原因, 稍后走与结局1相同的失败流程(GAMEFAIL_NODEAD -> 失败面板).
 /// </summary>
 public class EndModeF2 : EndModeF1
 {

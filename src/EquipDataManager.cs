@@ -4,21 +4,8 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// 装备管理：角色的 5 个装备部件（眼镜、作战服、靴子、手套、防弹衣，DataReportManager.EN_PART_TYPE 的顺序），
 /// 各部件等级存在 P_RoleData.m_equipID 里。部件等级不能超过玩家等级；每升一级战力加 COMBAT_PER_LEVEL。
 /// </summary>
-public class EquipDataManager
+public class EquipDataManager : SingletonCS<EquipDataManager>
 {
-    private static EquipDataManager m_instance;
-    public static EquipDataManager Instance
-    {
-        get
-        {
-            if (m_instance == null)
-            {
-                m_instance = new EquipDataManager();
-            }
-            return m_instance;
-        }
-    }
-
     public const int PART_NUM = 5;
     public const int COMBAT_PER_LEVEL = 10;
 

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class GetNetTime : MonoBehaviour {
 
-    private string m_url = ServerAdress.GameServer == null ? "http://time.example:8091/" : ServerAdress.GameServer + "/8091/";
+    private string m_url = (ServerAdress.GameServer ?? "http://time.example") + ServerAdress.Port("8091") + "/";
     private bool m_isRequesting = false;
     private bool m_isShowLoading;
     private GameObject loading;

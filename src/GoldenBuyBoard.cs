@@ -7,8 +7,6 @@ using UnityEngine.UI;
 /// </summary>
 public class GoldenBuyBoard : MonoBehaviour
 {
-    private EN_MODETYPE m_type;
-
     void Awake()
     {
         transform.Find("CloseButton").GetComponent<Button>().onClick.AddListener(Close);
@@ -16,7 +14,6 @@ public class GoldenBuyBoard : MonoBehaviour
 
     public void Refresh(EN_MODETYPE type)
     {
-        m_type = type;
         ObscuredInt times;
         SaveManager.Instance.GoldenTimesDict.TryGetValue(type, out times);
         transform.Find("Text").GetComponent<Text>().text = ((int)times).ToString();

@@ -11,7 +11,6 @@ public class GuideSystem
 
     public static bool m_isNoFight = false;          //本关不进入战斗引导
     public static bool m_level1BossIsShow = true;    //第一关盾王逃跑演出还未播放
-    private static bool s_shieldTouch = false;       //引导中屏蔽点击
 
     private int m_step = 1;
     private bool m_isInit = false;
@@ -48,12 +47,10 @@ public class GuideSystem
 
     public static void ShieldTouch()
     {
-        s_shieldTouch = true;
     }
 
     public static void NoShieldTouch()
     {
-        s_shieldTouch = false;
     }
 
     public void init()

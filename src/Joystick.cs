@@ -5,16 +5,11 @@ using UnityEngine;
 /// </summary>
 public class Joystick : MonoBehaviour
 {
-    private bool m_isEnable = true;
-    private bool m_touchEnable = true;
-
     public void SetButtonStatus(bool _enable)
     {
-        m_isEnable = _enable;
     }
 
     public void SetTouchEnable(bool _enable)
     {
-        m_touchEnable = _enable;
     }
 }

@@ -26,8 +26,6 @@ public class PlayerData : MonoBehaviour, RoleManager.IGetRoleData
     /// <summary>是否第一人称（开镜）状态</summary>
     public bool m_IsFirst;
 
-    /// <summary>无人机主动技能当前生效的加成（武器威力的比例）</summary>
-    private ObscuredFloat m_droneActiveBuff = 0;
     /// <summary>无人机被动和特性技能的加成（血量、防御的比例）</summary>
     private ObscuredFloat m_droneLastingBuff = 0;
 
@@ -88,12 +86,10 @@ public class PlayerData : MonoBehaviour, RoleManager.IGetRoleData
     {
         if (add)
         {
-            m_droneActiveBuff += effect;
             WeaponData.Weapon_fire_power = (float)WeaponData.Weapon_fire_power * (1f + (float)effect);
         }
         else
         {
-            m_droneActiveBuff -= effect;
             WeaponData.Weapon_fire_power = (float)WeaponData.Weapon_fire_power / (1f + (float)effect);
         }
     }

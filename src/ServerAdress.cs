@@ -17,7 +17,7 @@ public class ServerAdress
     private static Encryption encry = new Encryption();
     // GAME_SERVER (e.g. http://127.0.0.1:PORT) replaces every address base; ports become a path segment.
     public static String GameServer { get { return Environment.GetEnvironmentVariable("GAME_SERVER"); } }
-    private static String Port(String port) { return GameServer == null ? ":" + port : "/" + port; }
+    public static String Port(String port) { return GameServer == null ? ":" + port : "/" + port; }
 
     /// <summary>
     /// 获取当前游戏地址

@@ -8,6 +8,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public class SkillDataManager
 {
     private static SkillDataManager m_instance;
+    /// <summary>存档由启动时的 WeaponDataManager.weaponDataInitLocal 调 Init 读入</summary>
     public static SkillDataManager Instance
     {
         get
@@ -15,7 +16,6 @@ public class SkillDataManager
             if (m_instance == null)
             {
                 m_instance = new SkillDataManager();
-                m_instance.Init();
             }
             return m_instance;
         }

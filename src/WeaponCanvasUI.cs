@@ -6,10 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class WeaponCanvasUI : MonoBehaviour
 {
-    private int m_weaponID;
-    private int m_star;
-    private int m_type;
-
     /// <summary>
     /// 已拥有的枪。
     /// </summary>
@@ -23,10 +19,7 @@ public class WeaponCanvasUI : MonoBehaviour
     /// </summary>
     public void SetUiData(int weaponID, int star)
     {
-        m_weaponID = weaponID;
-        m_star = star;
         string id = weaponID.ToString();
-        m_type = wpnConfig.Instance().getIntById(id, "wpn_type");
         transform.Find("weaponInfoPanel/name").GetComponent<Text>().text = wpnConfig.Instance().getById(id, "wpn_name");
         transform.Find("weaponInfoPanel/introduce").GetComponent<Text>().text = wpnConfig.Instance().getById(id, "wpn_introduce");
         transform.Find("weaponInfoPanel/icon").GetComponent<Image>().sprite =
@@ -39,7 +32,6 @@ public class WeaponCanvasUI : MonoBehaviour
     /// </summary>
     public void ShowGun(int type, int weaponID)
     {
-        m_type = type;
         GunData gun = GunDataManager.Instance.GetGunDataByWeaponID(weaponID);
         if (gun != null)
         {

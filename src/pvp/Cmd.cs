@@ -4,7 +4,7 @@ namespace pvp
     public enum Cmd : uint
     {
         E_GET_UID = 100000,
-        E_RMB_SYN_PACKAGE_CONFIRM = 100008,
-        E_QUERY_PAYMESSAGE = 100026,
+        E_RMB_SYN_PACKAGE_CONFIRM = CSProto.CMD_RMB_SYNPACKGE,
+        E_QUERY_PAYMESSAGE = SessionIdDefine.QueryPackgeBuyNum,
     }
 }
