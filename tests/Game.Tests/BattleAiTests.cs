@@ -309,8 +309,7 @@ public class BattleAiTests : GameTest
     public void PickupBetweenTwoCoversIsCreditedToTheBattlesDrops()
     {
         GameObject player = World(2);
-        // once the level's covers are laid a pickup is asked for (renew 10|20 s)
-        vp_GlobalEvent.Send(EventName.SCENEITEMCREATE);
+        // the level's start (EnemyBornManager) has asked for a pickup (renew 10|20 s)
         Assert.True(RunUntil(() => SingletonCS<SceneItemManager>.Instance.CurrentItem != null, 25f));
         SceneItem item = SingletonCS<SceneItemManager>.Instance.CurrentItem;
         int before = DropItemDataManger.Instance.GetItems().Count;
