@@ -63,6 +63,7 @@ namespace BestHTTP
                 else if (m_fields != null) message.Content = new FormUrlEncodedContent(m_fields);
             }
             TimeSpan limit = ConnectTimeout + Timeout;
+            int world = StandIn.Engine.World;
             Task.Run(async () =>
             {
                 HTTPResponse response = null;
@@ -83,7 +84,7 @@ namespace BestHTTP
                 {
                     message.Dispose();
                 }
-                StandIn.Engine.Post(() =>
+                StandIn.Engine.Post(world, () =>
                 {
                     OnRequestFinishedDelegate callback = Callback;
                     if (callback != null) callback(this, response);

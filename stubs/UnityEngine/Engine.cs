@@ -115,6 +115,15 @@ namespace StandIn
             }
         }
 
+        // Counts the resets: what was begun before one (an HTTP reply still in flight) does not reach the new world.
+        public static int World { get; private set; }
+
+        // As Post, for work begun in that world; dropped if the engine was reset since.
+        public static void Post(int world, Action action)
+        {
+            Post(() => { if (world == World) action(); });
+        }
+
         // A live root object that behaves as a placeholder (see design.md); the components are all added before
         // any of them wakes, as when a scene loads.
         public static GameObject Placeholder(string name, params Type[] components)
@@ -132,8 +141,9 @@ namespace StandIn
             return go;
         }
 
-        // Destroys every object and forgets starts, coroutines, invokes, posted callbacks and loaded resources; time
-        // starts again at 0. PlayerPrefs are written out and read again on next use (as a new start would).
+        // Destroys every object and forgets starts, coroutines, invokes, posted callbacks (and replies still in flight)
+        // and loaded resources; time starts again at 0. PlayerPrefs are written out and read again on next use (as a
+        // new start would).
         public static void Reset()
         {
             // again while an OnDestroy made new roots (a singleton asked for on the way out)
@@ -153,6 +163,7 @@ namespace StandIn
             s_sceneLoads.Clear();
             Action dropped;
             while (s_posted.TryDequeue(out dropped)) { }
+            World++;
             s_frame = 0;
             s_time = s_realtime = s_fixedTime = 0;
             s_deltaTime = 0f;
