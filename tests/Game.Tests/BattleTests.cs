@@ -123,6 +123,8 @@ public class BattleTests : GameTest
         Body("body", Layers.Enemy, Vector3.zero).AddComponent<BodyPoint>().transform.SetParent(go.transform);
         Body("arm", Layers.Enemy, Vector3.zero).transform.SetParent(go.transform);
         model.SetData(enemyId);
+        // a battle's enemies take their trees from the cache, which lays the shared destination list they free on death
+        _ = AIBehaviorTreeCache.Instance;
         model.Loaded = true;
         StandIn.Engine.Tick(0.1f);
         return model;

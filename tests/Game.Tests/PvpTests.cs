@@ -135,12 +135,18 @@ public class PvpTests : GameTest
         Assert.Equal("loading_PVP", Application.loadedLevelName);
     }
 
-    // Enters a battle through the first-commit EnterLevel and settles it as won.
-    static void WinBattle(pvp.EnterLevelReq req)
+    // Enters a battle through the first-commit EnterLevel (it loads the fort's tables).
+    static void EnterBattle(pvp.EnterLevelReq req)
     {
         bool entered = false;
         HttpUtility.Instance.HttpRequest(6, false, false, 100018u, req, (c, b) => entered = PVP_PublicMethod.EnterLevel(c, b));
         Until(() => entered);
+    }
+
+    // Enters a battle and settles it as won.
+    static void WinBattle(pvp.EnterLevelReq req)
+    {
+        EnterBattle(req);
         GameObject hero = new GameObject("hero");
         PlayerData pd = hero.AddComponent<PlayerData>();
         pd.HeroData1 = PlayerDataManager.GetInstance().m_playerData.Clone();
@@ -226,6 +232,7 @@ public class PvpTests : GameTest
     [Fact]
     public void PaidReviveIsNotGrantedByTheUnpaidBilling()
     {
+        EnterBattle(new pvp.EnterLevelReq { player = new pvp.UserInfo { uid = NewPlayer("revive_me").uid } });
         GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_PvpAsyn);
         StandIn.Engine.Placeholder("UICamera", typeof(Camera));
         StandIn.Engine.Placeholder("BattleUI", typeof(BattleUIManager));
