@@ -28,7 +28,8 @@ public class PveTests : GameTest
         base.Dispose();
     }
 
-    // The menu roots as host/Scenes.cs builds them, with the mode select under MainCanvas.
+    // The menu roots the mode select needs, as host/Scenes.cs builds them (MainUi left out: its gift buttons read the
+    // activity times the title sets up).
     static Transform Menu()
     {
         GameObject code = StandIn.Engine.Placeholder("Code", typeof(MainSceneControl));

@@ -245,17 +245,12 @@ public class ShopTests : GameTest
         }
     }
 
-    // The menu scene (as host/Scenes.cs builds it) with the main menu's panels named.
+    // The menu scene as the host builds it.
     static MainUi Menu()
     {
-        MainSceneControl control = StandIn.Engine.Placeholder("Code", typeof(MainSceneControl)).GetComponent<MainSceneControl>();
-        control.ShopPrefab = "ShopCanvas";
-        GameObject canvas = StandIn.Engine.Placeholder("MainCanvas", typeof(AnimationPosition), typeof(MainFunc), typeof(MainUi));
-        StandIn.Engine.Placeholder("btn_select");
-        StandIn.Engine.Placeholder("GunCamera", typeof(Camera));
-        StandIn.Engine.Placeholder("PlayerCamera", typeof(Camera));
+        Host.Scenes.Build("MenuScene");
         StandIn.Engine.Tick(0.02f);
-        return canvas.GetComponent<MainUi>();
+        return UnityEngine.Object.FindObjectOfType<MainUi>();
     }
 
     [Fact]

@@ -10,39 +10,7 @@ public class UiTests : GameTest
 {
     public UiTests()
     {
-        StandIn.Engine.SceneTable = BuildScene;
-    }
-
-    // The scenes on the way from the title to the menu (as host/Scenes.cs builds them).
-    static void BuildScene(string name)
-    {
-        switch (name)
-        {
-            case "TitleScene":
-                StandIn.Engine.Placeholder("AudioPlayer", typeof(AudioSource));
-                GameObject title = StandIn.Engine.Placeholder("TitleMain", typeof(TitleMain));
-                title.transform.Find("TitleCanvas").gameObject.SetActive(false);
-                title.transform.Find("TitleCanvas/MainPanel/startGame").gameObject.AddComponent<EnterGame>();
-                break;
-            case "loading_PVP":
-                StandIn.Engine.Placeholder("loading_PVP", typeof(Loading_PVP));
-                break;
-            case "loading":
-                StandIn.Engine.Placeholder("loading", typeof(Loading));
-                break;
-            case "MenuScene":
-                MainSceneControl control = StandIn.Engine.Placeholder("Code", typeof(MainSceneControl)).GetComponent<MainSceneControl>();
-                control.AdventurePrefab = "AdventureCanvas";
-                control.WeaponPrefab = "WeaponCanvas";
-                control.TurnPrefab = "TurnCanvas";
-                control.RankPrefab = "RankCanvas";
-                GameObject canvas = StandIn.Engine.Placeholder("MainCanvas", typeof(AnimationPosition), typeof(MainFunc), typeof(MainUi));
-                canvas.transform.Find("SelectMode").gameObject.AddComponent<SelectModeUI>();
-                StandIn.Engine.Placeholder("btn_select");
-                StandIn.Engine.Placeholder("GunCamera", typeof(Camera));
-                StandIn.Engine.Placeholder("PlayerCamera", typeof(Camera));
-                break;
-        }
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
     }
 
     // A fresh process (the title loads once per run): the data is not loaded yet, no login tap is pending, the
