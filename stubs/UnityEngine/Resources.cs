@@ -9,7 +9,8 @@ namespace UnityEngine
 {
     // .txt/.csv/.json/.bytes files are TextAssets. A prefab view <path>.prefab is plain text, one line per object,
     // "child/path: Component, Component" (the root's path empty; '#' starts a comment line; "Component(field=value; …)"
-    // sets inspector values, "layer=N" the object's layer; a path starting with '-' marks an object saved inactive), and
+    // sets inspector values, "layer=N" the object's layer, "onClick=target/path:Component.Method(argument)" a persistent
+    // call on an event of the object's components; a path starting with '-' marks an object saved inactive), and
     // loads as a template GameObject. A path with no file gives a blank placeholder of the asked type, named after the path.
     public sealed class Resources
     {
@@ -118,11 +119,18 @@ namespace UnityEngine
                     lines.Add(new KeyValuePair<GameObject, string[]>(go, line.Substring(colon + 1).Split(',')));
                 }
             }
+            List<KeyValuePair<GameObject, string>> events = new List<KeyValuePair<GameObject, string>>();
             foreach (KeyValuePair<GameObject, string[]> line in lines.OrderByDescending(l => Depth(l.Key)))
             {
                 foreach (string part in line.Value)
                 {
                     string typeName = part.Trim();
+                    int eq = typeName.IndexOf('=');
+                    if (eq > 0 && !typeName.StartsWith("layer=") && (typeName.IndexOf('(') < 0 || eq < typeName.IndexOf('(')))
+                    {
+                        events.Add(new KeyValuePair<GameObject, string>(line.Key, typeName));
+                        continue;
+                    }
                     string values = null;
                     int paren = typeName.IndexOf('(');
                     if (paren > 0)
@@ -151,7 +159,37 @@ namespace UnityEngine
                     }
                 }
             }
+            foreach (KeyValuePair<GameObject, string> e in events)
+            {
+                Wire(root, e.Key, e.Value, file);
+            }
             return root;
+        }
+
+        // "onClick=target/path:Component.Method(argument)": a persistent call on the object's event named onClick (a
+        // field or property of one of its components), to the method of the component on the target (path from the root).
+        private static void Wire(GameObject root, GameObject go, string spec, string file)
+        {
+            int eq = spec.IndexOf('='), colon = spec.IndexOf(':', eq), dot = spec.IndexOf('.', colon), paren = spec.IndexOf('(', dot);
+            string eventName = spec.Substring(0, eq).Trim(), path = spec.Substring(eq + 1, colon - eq - 1).Trim();
+            string method = (paren < 0 ? spec.Substring(dot + 1) : spec.Substring(dot + 1, paren - dot - 1)).Trim();
+            string argument = paren < 0 ? null : spec.Substring(paren + 1).TrimEnd(')').Trim();
+            GameObject target = path.Length == 0 ? root : root.transform.FindPath(path, true).gameObject;
+            Type type = FindType(spec.Substring(colon + 1, dot - colon - 1).Trim());
+            Component component = type == null ? null : target.FindComponent(type);
+            Events.UnityEventBase unityEvent = null;
+            foreach (Component c in go.m_components)
+            {
+                PropertyInfo p = c.GetType().GetProperty(eventName);
+                FieldInfo f = c.GetType().GetField(eventName);
+                unityEvent = unityEvent ?? (p != null ? p.GetValue(c, null) : f != null ? f.GetValue(c) : null) as Events.UnityEventBase;
+            }
+            if (component == null || unityEvent == null)
+            {
+                Debug.LogWarning("Prefab view " + file + ": can't wire " + spec);
+                return;
+            }
+            unityEvent.AddPersistentListener(component, method, argument == "" ? null : argument);
         }
 
         // "field=value; field=value": inspector values of plain fields (numbers, strings, bools, enums).

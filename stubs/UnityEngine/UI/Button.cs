@@ -6,6 +6,7 @@ namespace UnityEngine.UI
 {
     public class Button : Selectable, IPointerClickHandler
     {
+        [System.Serializable]
         public class ButtonClickedEvent : UnityEvent
         {
         }

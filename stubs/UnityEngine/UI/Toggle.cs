@@ -6,6 +6,7 @@ namespace UnityEngine.UI
 {
     public class Toggle : Selectable, IPointerClickHandler
     {
+        [System.Serializable]
         public class ToggleEvent : UnityEvent<bool>
         {
         }
