@@ -45,6 +45,9 @@ public class BaseRob : MonoBehaviour
 
     public void SwitchLogoState(bool _show)
     {
+        // BaseUI 在本面板的 Awake 之前调用（BaseUI.OnEnable）
+        if (m_logo == null)
+            Awake();
         m_logo.SetActive(_show);
     }
 }

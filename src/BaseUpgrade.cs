@@ -96,6 +96,7 @@ public class BaseUpgrade : MonoBehaviour
         UpgradeStoneReq req = new UpgradeStoneReq();
         req.uid = SaveManager.Instance.GetUID();
         req.stone_index = m_type == BaseManager.EnergyType.AttackEnergy ? 0 : 1;
+        req.stone_num = (int)energy.MaterialNum;
         HttpUtility.Instance.HttpRequest(3, false, true, _cmd, req, OnUpgrade);
     }
 

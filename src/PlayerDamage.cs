@@ -15,6 +15,7 @@ public class PlayerDamage : MonoBehaviour
     {
         vp_TargetEvent<DamageInfo>.Register(gameObject, EventName.DAMAGE, Damage);
         vp_GlobalEvent.Register(EventName.RESURGENCE, RestBlood);
+        vp_GlobalEvent.Register(EventName.COUNTDOWNEND, Resurgence);
     }
     void OnEnable()
     {
@@ -41,6 +42,12 @@ public class PlayerDamage : MonoBehaviour
     {
         vp_TargetEvent<DamageInfo>.Unregister(gameObject, EventName.DAMAGE, Damage);
         vp_GlobalEvent.Unregister(EventName.RESURGENCE, RestBlood);
+        vp_GlobalEvent.Unregister(EventName.COUNTDOWNEND, Resurgence);
+    }
+    // 合作模式: 复活倒计时结束, 玩家复活
+    void Resurgence()
+    {
+        vp_GlobalEvent.Send(EventName.RESURGENCE);
     }
     void Start()
     {
@@ -94,10 +101,13 @@ public class PlayerDamage : MonoBehaviour
             m_playerData.Hero_CurHP = (int)m_CurrentHealth;
         }
         vp_GlobalEvent<float>.Send(EventName.UPDATEPROGRESS, m_playerData.Hero_CurHP);
-        // 倒下: 弹出复活板（不复活则本关失败）
+        // 倒下: 合作模式计入全队倒地人数、等复活倒计时; 其余弹出复活板（不复活则本关失败）
         if (m_CurrentHealth <= 0)
         {
-            PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_ReBorn);
+            if (GlobalLevelData.Instance.CurModeType == EN_MODETYPE.E_Pve)
+                PveManager.Instance.PlayerDead();
+            else
+                PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_ReBorn);
         }
         if (DamageInfo.IsEnemy(damage.AttackSource))
         {

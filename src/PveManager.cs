@@ -70,6 +70,8 @@ public class PveManager
 
     /// <summary>每个地图每天可挑战的次数</summary>
     public const int DAILY_CHALLENGES = 5;
+    /// <summary>玩家倒下后复活倒计时(秒), 与队友相同</summary>
+    public const float PLAYER_REBORN_TIME = 10f;
 
     private static PveManager m_instance;
     public static PveManager Instance
@@ -124,20 +126,32 @@ public class PveManager
         PveRoleData player = new PveRoleData();
         player.m_team = EnemyModel.E_PVP_TEAM.Player;
         player.m_id = 0;
+        player.m_name = SaveManager.Instance.GetPlayerNetName();
         player.m_blood = PvePlayerHp;
         PlayerTeam.Add(player);
     }
 
     /// <summary>
-    /// 队伍倒地人数 +1(倒下)/-1(复活). 全队都倒下时本场失败.
+    /// 队伍倒地人数 +1(倒下)/-1(复活). 全队都倒下时本场失败: 收起玩家的复活倒计时, 弹出结算板.
     /// </summary>
     public void CountTotalDieNum(int _num)
     {
         m_totalDieNum += _num;
         if (_num > 0 && PlayerTeam.Count > 0 && m_totalDieNum >= PlayerTeam.Count)
         {
+            vp_GlobalEvent.Send(EventName.PVE_HIDE_COUNTDOWN);
             vp_GlobalEvent<ObscuredBool>.Send(EventName.END_PVE_BOARD, false);
         }
+    }
+
+    /// <summary>
+    /// 玩家倒下: 计一次死亡, 开始复活倒计时(CountDownManager, 倒计时结束减回倒地人数并发 COUNTDOWNEND 复活), 计入全队倒地人数.
+    /// </summary>
+    public void PlayerDead()
+    {
+        PlayerTeam[0].m_dead += 1;
+        vp_GlobalEvent<float, bool, string>.Send(EventName.COUNTDOWNSTR, PLAYER_REBORN_TIME, true, "等待复活");
+        CountTotalDieNum(1);
     }
 
     #region 挑战次数

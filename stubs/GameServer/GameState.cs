@@ -18,6 +18,7 @@ namespace GameServer
         public const int ROB_HONOR = 2;       // 进攻胜利从对方基地抢到的荣誉
         public const int COMPOUND_NUM = 10;   // 合成一把武器所需碎片数
         public const int FINANCIAL_COST = 100; // 金库每级升级花费（荣誉）= 等级 * 本值
+        public const int DIAMOND_ID = 1, GOLD_ID = 2;   // 钻石、金币在 items 表中的 ID（翻牌显示其名称）
 
         public Dictionary<int, UserInfo> Players = new Dictionary<int, UserInfo>();
         public int NextUid = 10001;
@@ -38,7 +39,10 @@ namespace GameServer
         public int NextBattleId = 1;
         public List<EnterBattleReq> BattleStarts = new List<EnterBattleReq>();
         public List<GoodsInfo> ServerGoods = new List<GoodsInfo>();
-        public BaseInfo Base = new BaseInfo();
+        public Dictionary<int, BaseInfo> Bases = new Dictionary<int, BaseInfo>();   // 各玩家的基地
+        public CSVReader EnergyTable;          // 能量石表（Resources/PVP_energy_promote.csv）：各级的升级花费档、最高级
+        public Dictionary<int, long> RankRewardDays = new Dictionary<int, long>();  // 玩家最近一次领取排名奖励的那天
+        public string HeldName = "基地守卫";   // 服务器上只有一名玩家时，由服务器持有的对手
         public int FinancialLevel = 1;
         public List<CSGetActiveControlRes.ActiveControlInfo> ActiveControls = new List<CSGetActiveControlRes.ActiveControlInfo>();
         public Dictionary<int, int> ActiveRankScores = new Dictionary<int, int>();
@@ -53,9 +57,6 @@ namespace GameServer
 
         public GameState()
         {
-            Base.stone_list.Add(new StoneInfo { level = 1 });
-            Base.stone_list.Add(new StoneInfo { level = 1 });
-            Base.stone_cost_list.AddRange(new[] { 2, 4, 6 });   // 按 PVP_energy_promote 的 cost_id（从1起）取基石数
             int now = (int)Server.UnixNow();
             Collect = new CollectActiveInfo { state = 1, start_time_stamp = now - 86400, end_time_stamp = now + 7 * 86400, rule = "收集活动", collect_goods_id = 7001 };
             Collect.all_goods_id.Add(7001);
@@ -76,6 +77,22 @@ namespace GameServer
             FortMode = ReadResource("server/fort_mode") ?? string.Empty;
             DebrisTable = new CSVReader("GunDebris", ReadResource("GunDebris"));
             GoodsTable = new CSVReader("goods", ReadResource("goods"));
+            EnergyTable = new CSVReader("PVP_energy_promote", ReadResource("PVP_energy_promote"));
+        }
+
+        // 玩家的基地：新玩家两块1级能量石（进攻、防守）
+        public BaseInfo BaseOf(int uid)
+        {
+            BaseInfo b;
+            if (!Bases.TryGetValue(uid, out b))
+            {
+                b = new BaseInfo();
+                b.stone_list.Add(new StoneInfo { level = 1 });
+                b.stone_list.Add(new StoneInfo { level = 1 });
+                b.stone_cost_list.AddRange(new[] { 2, 4, 6 });   // 按 PVP_energy_promote 的 cost_id（从1起）取基石数
+                Bases[uid] = b;
+            }
+            return b;
         }
 
         private static string ReadResource(string path)
@@ -158,13 +175,19 @@ namespace GameServer
                         return new UpdateNameRes();
                     }
                 case Cmds.QUERY_BASE_INFO:
-                    return new QueryBaseInfoRes { base_info = Base };
+                    return new QueryBaseInfoRes { base_info = BaseOf(CurrentUid) };
                 case Cmds.UPGRADE_STONE:
                     {
+                        // 行ID：进攻石为等级，防守石为 100+等级；表中没有下一级即满级；所带基石不足本级花费时拒绝
                         UpgradeStoneReq req = Req<UpgradeStoneReq>(content);
-                        if (req.stone_index < 0 || req.stone_index >= Base.stone_list.Count) return new UpgradeStoneRes { status = (int)Status.NET_ERROR };
-                        Base.stone_list[req.stone_index].level++;
-                        return new UpgradeStoneRes { base_info = Base };
+                        BaseInfo b = BaseOf(req.uid);
+                        if (Player(req.uid) == null || req.stone_index < 0 || req.stone_index >= b.stone_list.Count) return new UpgradeStoneRes { status = (int)Status.NET_ERROR };
+                        int level = b.stone_list[req.stone_index].level, row = req.stone_index * 100;
+                        int costId = EnergyTable.getIntById((row + level).ToString(), "cost_id");
+                        if (costId < 1 || costId > b.stone_cost_list.Count || !EnergyTable.Datadic.ContainsKey((row + level + 1).ToString())
+                            || req.stone_num < b.stone_cost_list[costId - 1]) return new UpgradeStoneRes { status = (int)Status.NET_ERROR, base_info = b };
+                        b.stone_list[req.stone_index].level++;
+                        return new UpgradeStoneRes { base_info = b };
                     }
                 case Cmds.UPGRADE_FINANCIAL:
                     {
@@ -221,6 +244,7 @@ namespace GameServer
                         if (p == null) return new GetPlayerStateRes { status = (int)Status.E_NOT_REGISTER };
                         p.attack = req.attack;
                         p.defend = req.defend;
+                        p.power = req.attack + req.defend;   // 战力 = 武器战力 + 防御战力
                         return new GetPlayerStateRes { player = p };
                     }
                 case Cmds.ENTER_LEVEL:
@@ -228,7 +252,7 @@ namespace GameServer
                         EnterLevelReq req = Req<EnterLevelReq>(content);
                         UserInfo p = Player(req.player.uid);
                         if (p == null) return new EnterLevelRes { status = (int)Status.E_NOT_REGISTER };
-                        UserInfo d = Players.Values.Where(x => x.uid != p.uid).OrderByDescending(x => x.score).FirstOrDefault() ?? p;
+                        UserInfo d = Players.Values.Where(x => x.uid != p.uid).OrderByDescending(x => x.score).FirstOrDefault() ?? Held(p, req.clientinfo);
                         if (req.battle_type == (int)PVP_BATTLETYPE.BATTLETYPE_ROB && (p.rob_max >= ROB_MAX || req.robinfo == null || req.robinfo.id == 0))
                             return new EnterLevelRes { status = (int)Status.NET_ERROR };
                         EnterLevelRes res = new EnterLevelRes { attack = p, defend = d, fortinfo = Fort(), level_config = string.Empty };
@@ -276,13 +300,18 @@ namespace GameServer
                         // 奖励按当天（UTC 0 点）结算；名次 1..3 各有一档，其余同第 4 档（reward 表 ID）
                         UserInfo p = Player(CurrentUid);
                         int rank = p == null ? 0 : p.rank + 1;
-                        long now = Server.UnixNow();
-                        long day = now - now % 86400;
-                        return new RankRewardRes { player_ranking = rank, reward_list = Math.Min(Math.Max(rank, 1), 4).ToString(), reward_timestamp = (int)day };
+                        return new RankRewardRes { player_ranking = rank, reward_list = Math.Min(Math.Max(rank, 1), 4).ToString(), reward_timestamp = (int)Today() };
                     }
                 case p3_SERVICE_CMD.P3_CMD_ADD_SERVER_GOODS:
-                    ServerGoods.AddRange(Req<AddServerGoodsReq>(content).add_goods_list);
-                    return new AddServerGoodsRes();
+                    {
+                        // 领取当天的排名奖励：每人每天一次，再领拒绝（2）；金币、钻石不在服务器上，应答 1 由客户端发放
+                        UserInfo p = Player(CurrentUid);
+                        long day;
+                        if (p == null || RankRewardDays.TryGetValue(p.uid, out day) && day == Today()) return new AddServerGoodsRes { status = (int)Status.BUY_MORE_TANGO };
+                        RankRewardDays[p.uid] = Today();
+                        ServerGoods.AddRange(Req<AddServerGoodsReq>(content).add_goods_list);
+                        return new AddServerGoodsRes { status = 1 };
+                    }
                 case SessionIdDefine.GetGunDebris:
                     {
                         GetGunDebrisRes res = new GetGunDebrisRes();
@@ -352,7 +381,12 @@ namespace GameServer
                         GetRobbersReq req = Req<GetRobbersReq>(content);
                         GetRobbersRes res = new GetRobbersRes();
                         List<RobBaseInfo> list;
-                        if (Robbers.TryGetValue(req.uid, out list)) res.robbers.AddRange(list);
+                        if (Robbers.TryGetValue(req.uid, out list))
+                        {
+                            // 未查看的记录（robstate 0）只提示一次
+                            res.robbers.AddRange(list.Select(r => new RobBaseInfo { gold = r.gold, diamond = r.diamond, honor = r.honor, robstate = r.robstate }));
+                            list.ForEach(r => r.robstate = 1);
+                        }
                         return res;
                     }
                 case Cmds.QUERY_FINANCIAL:
@@ -430,6 +464,13 @@ namespace GameServer
             return null;
         }
 
+        // 当天（UTC 0 点）的时间戳
+        private static long Today()
+        {
+            long now = Server.UnixNow();
+            return now - now % 86400;
+        }
+
         private uint BuyNum(uint id)
         {
             uint n;
@@ -442,6 +483,17 @@ namespace GameServer
         {
             BuyNums[info.packge_ID] = before + (uint)Math.Max(info.packge_num, 1);
             return new PackgeInfo { packge_ID = info.packge_ID, packge_num = info.packge_num, money_type = info.money_type, cur_buy_num = BuyNums[info.packge_ID] };
+        }
+
+        // 服务器上没有别的玩家时的对手：服务器持有的一名玩家，战力与武器同进攻方
+        private UserInfo Held(UserInfo p, ClientInfo info)
+        {
+            UserInfo d = AddPlayer(NextUid++, HeldName);
+            d.attack = p.attack;
+            d.defend = p.defend;
+            d.power = p.power;
+            if (info != null) ClientInfos[d.uid] = info;
+            return d;
         }
 
         private int NewBattle(int attack, int defend)
@@ -490,10 +542,10 @@ namespace GameServer
             Flop[] flops =
             {
                 new Flop { id = 404, num = 1, type = (int)GameDefine.EN_ObjectType.ObjectItem, worth = 3, cost = 0 },
-                new Flop { id = 0, num = 500, type = (int)GameDefine.EN_ObjectType.ObjectGold, worth = 2, cost = 5 },
+                new Flop { id = GOLD_ID, num = 500, type = (int)GameDefine.EN_ObjectType.ObjectGold, worth = 2, cost = 5 },
                 new Flop { id = 8012, num = 1, type = (int)GameDefine.EN_ObjectType.ObjectItem, save = 1, worth = 2, cost = 10 },
                 new Flop { id = 8101, num = 1, type = (int)GameDefine.EN_ObjectType.ObjectItem, save = 1, worth = 1, cost = 15 },
-                new Flop { id = 0, num = 10, type = (int)GameDefine.EN_ObjectType.ObjectDiamond, worth = 1, cost = 20 },
+                new Flop { id = DIAMOND_ID, num = 10, type = (int)GameDefine.EN_ObjectType.ObjectDiamond, worth = 1, cost = 20 },
             };
             for (int i = flops.Length - 1; i >= 0; i--)
             {

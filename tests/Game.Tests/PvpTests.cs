@@ -40,11 +40,11 @@ public class PvpTests : GameTest
         me.win = 2;
         me.failed = 1;
         BaseManager.Instance.PlayerInfo = me;
-        BaseManager.Instance.BaseInfo = GameServer.Server.State.Base;
+        BaseManager.Instance.BaseInfo = GameServer.Server.State.BaseOf(me.uid);
         BaseManager.Instance.BaseInfo.exp = 120;
         BaseManager.Instance.RobberData = new List<pvp.RobBaseInfo> { new pvp.RobBaseInfo { gold = 100, honor = 2, robstate = 1 } };
         BaseManager.Instance.BaseFinanceInfo.Level = 2;
-        int stoneLevel = GameServer.Server.State.Base.stone_list[0].level;
+        int stoneLevel = GameServer.Server.State.BaseOf(me.uid).stone_list[0].level;
         ItemManager.instance.SetItemNum(BaseEnergyData.STONE_ITEM_ID, 1);
 
         Transform ui = StandIn.Engine.Placeholder("BaseUI", typeof(BaseUI)).transform;
@@ -60,14 +60,14 @@ public class PvpTests : GameTest
         Assert.True(panel.gameObject.activeSelf);
         Click(panel, "Root/UpgradeButton");
         Run(0.3f);
-        Assert.Equal(stoneLevel, GameServer.Server.State.Base.stone_list[0].level);
+        Assert.Equal(stoneLevel, GameServer.Server.State.BaseOf(me.uid).stone_list[0].level);
         Assert.Equal(1, ItemManager.instance.getItemNumById(BaseEnergyData.STONE_ITEM_ID));
 
         ItemManager.instance.SetItemNum(BaseEnergyData.STONE_ITEM_ID, 2);
         BaseManager.Instance.AttackEnergy.MaterialNum = 2;
         Click(panel, "Root/UpgradeButton");
         Until(() => BaseManager.Instance.AttackEnergy.Level == stoneLevel + 1);
-        Assert.Equal(stoneLevel + 1, GameServer.Server.State.Base.stone_list[0].level);
+        Assert.Equal(stoneLevel + 1, GameServer.Server.State.BaseOf(me.uid).stone_list[0].level);
         Assert.Equal(0, ItemManager.instance.getItemNumById(BaseEnergyData.STONE_ITEM_ID));
         Assert.Equal("等级.2", ui.Find("Panel/AttackEnergyButton/Level").GetComponent<Text>().text);
     }
@@ -78,7 +78,7 @@ public class PvpTests : GameTest
         pvp.UserInfo me = NewPlayer("finance_me", 500);
         GameServer.Server.State.FinancialLevel = 1;
         BaseManager.Instance.PlayerInfo = me;
-        BaseManager.Instance.BaseInfo = GameServer.Server.State.Base;
+        BaseManager.Instance.BaseInfo = GameServer.Server.State.BaseOf(me.uid);
         BaseManager.Instance.BaseFinanceInfo.Level = 1;
         BaseManager.Instance.BaseFinanceInfo.LevelUpCost = 100;
         Transform ui = StandIn.Engine.Placeholder("BaseUI", typeof(BaseUI)).transform;
