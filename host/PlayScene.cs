@@ -25,6 +25,8 @@ namespace Host
 
             // spawn points (spawnPoint_N) and stand points are made on first Find
             StandIn.Engine.Placeholder("bornPoint");
+            // the level's set pieces (a fort battle shows pvpbase or pvpbase2 by wave)
+            StandIn.Engine.Placeholder("scene");
             // the enemies' covers (level_all attack_pos 1|2|3), apart: the AI keys its cover slots by position
             GameObject blindage = StandIn.Engine.Placeholder("blindage");
             for (int i = 1; i <= COVERS; i++)

@@ -18,6 +18,7 @@ namespace GameServer
         public const int ROB_HONOR = 2;       // 进攻胜利从对方基地抢到的荣誉
         public const int COMPOUND_NUM = 10;   // 合成一把武器所需碎片数
         public const int FINANCIAL_COST = 100; // 金库每级升级花费（荣誉）= 等级 * 本值
+        public const int RANK_REWARD_ID = 30;  // 排名奖励档（reward 表）= 本值 + 档位
         public const int DIAMOND_ID = 1, GOLD_ID = 2;   // 钻石、金币在 items 表中的 ID（翻牌显示其名称）
 
         public Dictionary<int, UserInfo> Players = new Dictionary<int, UserInfo>();
@@ -297,20 +298,22 @@ namespace GameServer
                     }
                 case Cmds.RANK_REWARD:
                     {
-                        // 奖励按当天（UTC 0 点）结算；名次 1..3 各有一档，其余同第 4 档（reward 表 ID）
+                        // 奖励按当天（UTC 0 点）结算；名次 1..3 各有一档荣誉，其余同第 4 档（reward 表 ID 31..34）
                         UserInfo p = Player(CurrentUid);
                         int rank = p == null ? 0 : p.rank + 1;
-                        return new RankRewardRes { player_ranking = rank, reward_list = Math.Min(Math.Max(rank, 1), 4).ToString(), reward_timestamp = (int)Today() };
+                        return new RankRewardRes { player_ranking = rank, reward_list = (RANK_REWARD_ID + Math.Min(Math.Max(rank, 1), 4)).ToString(), reward_timestamp = (int)Today() };
                     }
                 case p3_SERVICE_CMD.P3_CMD_ADD_SERVER_GOODS:
                     {
-                        // 领取当天的排名奖励：每人每天一次，再领拒绝（2）；金币、钻石不在服务器上，应答 1 由客户端发放
+                        // 领取当天的排名奖励（荣誉）：记到玩家账上，客户端随后同步荣誉；每人每天一次，再领拒绝
                         UserInfo p = Player(CurrentUid);
                         long day;
                         if (p == null || RankRewardDays.TryGetValue(p.uid, out day) && day == Today()) return new AddServerGoodsRes { status = (int)Status.BUY_MORE_TANGO };
                         RankRewardDays[p.uid] = Today();
-                        ServerGoods.AddRange(Req<AddServerGoodsReq>(content).add_goods_list);
-                        return new AddServerGoodsRes { status = 1 };
+                        List<GoodsInfo> goods = Req<AddServerGoodsReq>(content).add_goods_list;
+                        ServerGoods.AddRange(goods);
+                        p.honor += goods.Where(g => g.type == (int)GameDefine.EN_ObjectType.ObjectHonor).Sum(g => g.num);
+                        return new AddServerGoodsRes();
                     }
                 case SessionIdDefine.GetGunDebris:
                     {

@@ -210,11 +210,7 @@ public class BattleTests : GameTest
         Assert.NotNull(joy.GetComponentInChildren<GoldUITopManager>());
         Assert.False(joy.Find("itemManager/item_5").gameObject.activeSelf);
 
-        GameObject countDown = new GameObject("countDown");
-        countDown.transform.SetParent(joy.parent);
-        new GameObject("DigitaFonts").AddComponent<Text>().transform.SetParent(countDown.transform);
-        new GameObject("instructions").AddComponent<Text>().transform.SetParent(countDown.transform);
-        countDown.AddComponent<CountDownManager>();
+        // the scene UI's countdown (CountDownManager beside the joystick)
         int ends = 0;
         vp_GlobalCallback end = () => ends++;
         vp_GlobalEvent.Register(EventName.COUNTDOWNEND, end);

@@ -10,14 +10,10 @@ public class PvpTests : GameTest
     // The data steps of TitleMain.initGameData the PVP screens read (weapons, items, player).
     public PvpTests()
     {
-        WeaponDataManager.instance.weaponDataInitLocal();
-        ItemManager.instance.initItems();
-        PlayerDataManager.GetInstance().initDefaultData();
+        InitData();
         SaveManager.Instance.SaveFirstGame(1);
-        SaveManager.Instance.SaveRole(301);
         CurrencyManager.Instance.Init();
         GunDataManager.Instance.Compatible();
-        PlayerDataManager.GetInstance().Init();
     }
 
     // A registered player known to the server and saved as this client's UID.
@@ -32,156 +28,236 @@ public class PvpTests : GameTest
         return me;
     }
 
-    [Fact]
-    public void BaseShowsStatsAndUpgradesAStoneOnlyWithEnoughStones()
+    public override void Dispose()
     {
+        FunctionSwitch.m_isDebug = false;
+        Assert.Empty(StandIn.Engine.Errors);
+        base.Dispose();
+    }
+
+    // The menu as the host builds it, for a returning player (no first-login pop-ups) who has cleared level 25 (the
+    // base opens then).
+    static Transform Menu()
+    {
+        for (int i = 0; i <= 25; i++) SaveManager.Instance.ModeGroup[1].LevelStates[i] = 2;
+        GlobalLevelData.Instance.m_curScene = "MenuScene";
+        GlobalData.m_isExitFormBattle = false;
+        GlobalData.m_firstLogin = false;
+        GlobalData.InitializeActTime();
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
+        Host.Scenes.Build("MenuScene");
+        StandIn.Engine.Tick(0.02f);
+        return GameObject.Find("MainCanvas").transform;
+    }
+
+    // The menu's base button (Imagefuc5): the base screen once its server chain has answered.
+    static Transform EnterBase()
+    {
+        Click(Menu(), "PanelBtm/Imagefuc5");
+        Until(() => MainFunc.m_baseMenu != null && MainFunc.m_baseMenu.activeInHierarchy);
+        return MainFunc.m_baseMenu.transform;
+    }
+
+    // The mode select's PVP button, then the arena's own: the arena once the player's state has answered.
+    static Transform EnterArena()
+    {
+        Click(Menu(), "SelectMode/Mode/PvpButton");
+        Transform arena = MainFunc.m_PVPCanvas.transform;
+        Click(arena, "ModeSelectionPanel/PVP_Button");
+        Until(() => arena.Find("root").gameObject.activeSelf);
+        return arena;
+    }
+
+    static string TextOf(Transform t, string path)
+    {
+        return t.Find(path).GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void BaseOpensFromTheMenuWithThePlayersOwnBaseAndUpgradesAStoneOnlyWithStones()
+    {
+        GameServer.GameState state = GameServer.Server.State;
         pvp.UserInfo me = NewPlayer("base_me");
         me.score = 150;
         me.win = 2;
         me.failed = 1;
-        BaseManager.Instance.PlayerInfo = me;
-        BaseManager.Instance.BaseInfo = GameServer.Server.State.BaseOf(me.uid);
-        BaseManager.Instance.BaseInfo.exp = 120;
-        BaseManager.Instance.RobberData = new List<pvp.RobBaseInfo> { new pvp.RobBaseInfo { gold = 100, honor = 2, robstate = 1 } };
-        BaseManager.Instance.BaseFinanceInfo.Level = 2;
-        int stoneLevel = GameServer.Server.State.BaseOf(me.uid).stone_list[0].level;
-        ItemManager.instance.SetItemNum(BaseEnergyData.STONE_ITEM_ID, 1);
+        state.BaseOf(me.uid).exp = 120;
+        state.FinancialLevel = 2;
+        state.Robbers[me.uid] = new List<pvp.RobBaseInfo> { new pvp.RobBaseInfo { gold = 100, honor = 2 } };
+        // another player's base is his own
+        state.BaseOf(state.AddPlayer(state.NextUid++, "base_other").uid).stone_list[0].level = 3;
+        ItemManager.instance.SetItemNum(BaseEnergyData.STONE_ITEM_ID, 2);
 
-        Transform ui = StandIn.Engine.Placeholder("BaseUI", typeof(BaseUI)).transform;
-        Assert.Equal("base_me", ui.Find("Panel/BasePanel/InfoPanel/NamePanel/Name").GetComponent<Text>().text);
-        Assert.Equal("2", ui.Find("Panel/BasePanel/InfoPanel/NamePanel/BaseLevel").GetComponent<Text>().text);
-        Assert.Equal("胜率：66%", ui.Find("Panel/LogPanel/ReportPanel/AttackWinRatio").GetComponent<Text>().text);
-        Assert.Equal("LV.2", ui.Find("Panel/FinanceButton/LvText").GetComponent<Text>().text);
-        Assert.Contains("金币100", ui.Find("Panel/LogPanel/LogText").GetComponent<Text>().text);
+        Transform ui = EnterBase();
+        Assert.Equal("base_me", TextOf(ui, "Panel/BasePanel/InfoPanel/NamePanel/Name"));
+        Assert.Equal("2", TextOf(ui, "Panel/BasePanel/InfoPanel/NamePanel/BaseLevel"));
+        Assert.Equal("胜率：66%", TextOf(ui, "Panel/LogPanel/ReportPanel/AttackWinRatio"));
+        Assert.Equal("LV.2", TextOf(ui, "Panel/FinanceButton/LvText"));
+        Assert.Equal("等级.1", TextOf(ui, "Panel/AttackEnergyButton/Level"));
+        Assert.Contains("金币100", TextOf(ui, "Panel/LogPanel/LogText"));
+        // the robbery not seen yet has its notice, once
+        RobbedNoticeBoard notice = UnityEngine.Object.FindObjectOfType<RobbedNoticeBoard>();
+        Assert.Equal("基地被掠夺：金币100 钻石0 荣誉2\n", TextOf(notice.transform, "Board/LogText"));
+        Click(notice.transform, "Board/CloseButton");
+        Assert.Equal(1, state.Robbers[me.uid][0].robstate);
 
-        // one stone, two needed: refused
+        // two stones, two needed
         Click(ui, "Panel/AttackEnergyButton");
         Transform panel = ui.Find("Panel/UpgradePanel");
         Assert.True(panel.gameObject.activeSelf);
         Click(panel, "Root/UpgradeButton");
-        Run(0.3f);
-        Assert.Equal(stoneLevel, GameServer.Server.State.BaseOf(me.uid).stone_list[0].level);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(BaseEnergyData.STONE_ITEM_ID));
-
-        ItemManager.instance.SetItemNum(BaseEnergyData.STONE_ITEM_ID, 2);
-        BaseManager.Instance.AttackEnergy.MaterialNum = 2;
-        Click(panel, "Root/UpgradeButton");
-        Until(() => BaseManager.Instance.AttackEnergy.Level == stoneLevel + 1);
-        Assert.Equal(stoneLevel + 1, GameServer.Server.State.BaseOf(me.uid).stone_list[0].level);
+        Until(() => BaseManager.Instance.AttackEnergy.Level == 2);
+        Assert.Equal(2, state.BaseOf(me.uid).stone_list[0].level);
         Assert.Equal(0, ItemManager.instance.getItemNumById(BaseEnergyData.STONE_ITEM_ID));
-        Assert.Equal("等级.2", ui.Find("Panel/AttackEnergyButton/Level").GetComponent<Text>().text);
+        Assert.Equal("等级.2", TextOf(ui, "Panel/AttackEnergyButton/Level"));
+
+        // none left: refused
+        Click(panel, "Root/UpgradeButton");
+        Run(0.3f);
+        Assert.True(Shown("基石不足\n\n无法升级能量石"));
+        Assert.Equal(2, state.BaseOf(me.uid).stone_list[0].level);
+        Assert.Equal(3, state.BaseOf(state.NextUid - 1).stone_list[0].level);
+    }
+
+    [Fact]
+    public void QuickRepeatedUpgradesStopAtTheStonesHeldAndAtTheTablesMaxLevel()
+    {
+        pvp.UserInfo me = NewPlayer("quick_me");
+        ItemManager.instance.SetItemNum(BaseEnergyData.STONE_ITEM_ID, 2);
+        Transform ui = EnterBase();
+        Click(ui, "Panel/DefenseEnergyButton");
+        Transform panel = ui.Find("Panel/UpgradePanel");
+        // two taps before the first answer: the stones held pay for one (2), not for the next (4)
+        Click(panel, "Root/UpgradeButton");
+        Click(panel, "Root/UpgradeButton");
+        Until(() => BaseManager.Instance.DefenseEnergy.Level == 2);
+        Run(0.5f);
+        Assert.Equal(2, GameServer.Server.State.BaseOf(me.uid).stone_list[1].level);
+
+        // three taps with plenty: level 3 is the table's last
+        ItemManager.instance.SetItemNum(BaseEnergyData.STONE_ITEM_ID, 20);
+        BaseManager.Instance.DefenseEnergy.MaterialNum = 20;
+        for (int i = 0; i < 3; i++) Click(panel, "Root/UpgradeButton");
+        Until(() => BaseManager.Instance.DefenseEnergy.Level == 3);
+        Run(0.5f);
+        Assert.Equal(3, GameServer.Server.State.BaseOf(me.uid).stone_list[1].level);
+        Assert.Equal("等级.3", TextOf(ui, "Panel/DefenseEnergyButton/Level"));
+        Assert.Equal(16, ItemManager.instance.getItemNumById(BaseEnergyData.STONE_ITEM_ID));
     }
 
     [Fact]
     public void FinanceUpgradePaysHonourAndRefreshesTheLevel()
     {
-        pvp.UserInfo me = NewPlayer("finance_me", 500);
+        NewPlayer("finance_me", 500);
         GameServer.Server.State.FinancialLevel = 1;
-        BaseManager.Instance.PlayerInfo = me;
-        BaseManager.Instance.BaseInfo = GameServer.Server.State.BaseOf(me.uid);
-        BaseManager.Instance.BaseFinanceInfo.Level = 1;
-        BaseManager.Instance.BaseFinanceInfo.LevelUpCost = 100;
-        Transform ui = StandIn.Engine.Placeholder("BaseUI", typeof(BaseUI)).transform;
+        Transform ui = EnterBase();
 
         Click(ui, "Panel/FinanceButton");
         Click(ui, "Panel/FinancePanel/UpgradeButton");
         Until(() => BaseManager.Instance.BaseFinanceInfo.Level == 2);
         Assert.Equal(400f, (float)CurrencyManager.Instance.Honor);
-        Assert.Equal("LV.2", ui.Find("Panel/FinanceButton/LvText").GetComponent<Text>().text);
+        Assert.Equal("LV.2", TextOf(ui, "Panel/FinanceButton/LvText"));
     }
 
     [Fact]
-    public void DivisionPopupSavesTheNewDivision()
+    public void ArenaAloneOnTheServerGetsAUidAndFightsTheServersOpponentInAFortBattle()
     {
-        SaveManager.Instance.SavePlayerDivision(3);
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_DivisionUpdate, false);
-        vp_GlobalEvent<int>.Send(EventName.DIVISION_UPDATE, 6);
-        Assert.Equal(6, SaveManager.Instance.GetPlayerDivision());
-    }
-
-    [Fact]
-    public void ArenaGetsUidThenStateAndEntersBattle()
-    {
-        GameServer.GameState state = GameServer.Server.State;
-        state.AddPlayer(state.NextUid++, "arena_foe").score = 300;
-        PlayerPrefs.SetInt("UID", 0);
+        GameServer.Server.State = new GameServer.GameState();
         SaveManager.Instance.SavePlayerNetName("arena_me");
-        Transform ui = StandIn.Engine.Placeholder("PVP_UI", typeof(PVP_UI)).transform;
-
-        Click(ui, "ModeSelectionPanel/PVP_Button");
-        Until(() => ui.Find("root").gameObject.activeSelf);
+        Transform arena = EnterArena();
         int uid = SaveManager.Instance.GetUID();
         Assert.NotEqual(0, uid);
         Assert.Equal(uid, PVPData.Instance.NetPlayerUserInfo.uid);
 
-        Click(ui, "root/RankPanel/StartButton");
+        Click(arena, "root/RankPanel/StartButton");
         Until(() => Application.loadedLevelName == "loading_PVP");
         Assert.Equal(uid, PVPData.Instance.AttackerInfo.m_UID);
-        Assert.Equal("arena_foe", PVPData.Instance.DefenderInfo.m_name);
-        Assert.True(state.Battles.ContainsKey(PVPData.Instance.BattleID));
+        Assert.Equal(GameServer.Server.State.HeldName, PVPData.Instance.DefenderInfo.m_name);
+        Assert.NotEqual(uid, PVPData.Instance.DefenderInfo.m_UID);
+        Assert.True(PVPData.Instance.AttackerInfo.m_combatPower > 0);
+        Assert.Equal(PVPData.Instance.AttackerInfo.m_combatPower, PVPData.Instance.DefenderInfo.m_combatPower);
+        Run(4f);
+        Assert.Equal("PlayScene_fort", Application.loadedLevelName);
+        Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
-    public void RevengeEntersBattleAgainstTheChosenPlayer()
+    public void DebugUidFieldTakesRevengeOnTheChosenPlayer()
     {
         GameServer.GameState state = GameServer.Server.State;
         pvp.UserInfo foe = state.AddPlayer(state.NextUid++, "revenge_foe");
+        state.AddPlayer(state.NextUid++, "revenge_top").score = 100000;
         NewPlayer("revenge_me");
-        pvp.TakeRevengeReq req = new pvp.TakeRevengeReq { attack = new pvp.UserInfo { uid = SaveManager.Instance.GetUID() }, defend = new pvp.UserInfo { uid = foe.uid } };
-        bool entered = false;
-        HttpUtility.Instance.HttpRequest(6, false, false, 100028u, req, (c, b) => entered = PVP_PublicMethod.Revenge(c, b));
-        Until(() => entered);
+        FunctionSwitch.m_isDebug = true;
+        Transform arena = EnterArena();
+        arena.Find("otheruid").GetComponent<InputField>().text = foe.uid.ToString();
+        Click(arena, "root/RankPanel/StartButton");
+        Until(() => Application.loadedLevelName == "loading_PVP");
         Assert.Equal(foe.uid, PVPData.Instance.DefenderInfo.m_UID);
-        Assert.Equal("loading_PVP", Application.loadedLevelName);
     }
 
-    // Enters a battle through the first-commit EnterLevel (it loads the fort's tables).
-    static void EnterBattle(pvp.EnterLevelReq req)
+    // From a start button into the fort battle and through its two waves.
+    static void WinFortBattle(Transform screen, string start)
     {
-        bool entered = false;
-        HttpUtility.Instance.HttpRequest(6, false, false, 100018u, req, (c, b) => entered = PVP_PublicMethod.EnterLevel(c, b));
-        Until(() => entered);
-    }
-
-    // Enters a battle and settles it as won.
-    static void WinBattle(pvp.EnterLevelReq req)
-    {
-        EnterBattle(req);
-        GameObject hero = new GameObject("hero");
-        PlayerData pd = hero.AddComponent<PlayerData>();
-        pd.HeroData1 = PlayerDataManager.GetInstance().m_playerData.Clone();
-        pd.Hero_CurHP = pd.HeroData1.GetHeroMaxHP();
-        vp_GlobalEventReturn<PlayerData>.Register(EventName.GETPLAYERDATA, () => pd);
-        // PvpAccount is internal; the battle end calls it with the result
-        typeof(PVP_Manager).GetMethod("PvpAccount", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(PVP_Manager.Instance, new object[] { 1 });
+        Click(screen, start);
+        Until(() => Application.loadedLevelName == "loading_PVP");
+        Run(4f);
+        Assert.Equal("PlayScene_fort", Application.loadedLevelName);
+        PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
+        vp_GlobalEvent.Send(EventName.PLAYER_FIRST_ARRIVED);   // until the battle lands
+        for (int wave = 1; wave <= 2; wave++)
+        {
+            Run(1f);
+            Assert.NotEmpty(EnemyBornManager.Instance.GetActiveEnemys());
+            foreach (Transform t in new List<Transform>(EnemyBornManager.Instance.GetActiveEnemys()))
+            {
+                // until the battle lands: the player's shots
+                DamageInfo shot = new DamageInfo(player, DamageInfo.DamageType.PlayerBullet, t, 100000);
+                shot.Hit = new Hit(t.GetComponent<Collider>(), t.position);
+                vp_TargetEvent<DamageInfo>.Send(t.gameObject, EventName.DAMAGE, shot);
+            }
+            Run(3f);
+            if (wave == 1)
+            {
+                vp_GlobalEvent<GameDefine.MessageType, object>.Send(GameDefine.MESSAGE_GLOBAL, GameDefine.MessageType.MSG_MASKSHOWDONE, null);   // until the battle lands
+            }
+        }
     }
 
     [Fact]
-    public void WinShowsBaseRobBoardThenCardBoardAndSettlement()
+    public void WonFortBattleIsSettledWithTheRobBoardThenTheCardFlopAndTheSettlement()
     {
         GameServer.GameState state = GameServer.Server.State;
         pvp.UserInfo foe = state.AddPlayer(state.NextUid++, "settle_foe");
         foe.score = 100000;
         pvp.UserInfo me = NewPlayer("settle_me", 20);
-        WinBattle(new pvp.EnterLevelReq { player = new pvp.UserInfo { uid = me.uid } });
+        WinFortBattle(EnterArena(), "root/RankPanel/StartButton");
 
         BaseRobSuccessBoard rob = null;
         Until(() => (rob = UnityEngine.Object.FindObjectOfType<BaseRobSuccessBoard>()) != null);
-        Assert.Equal(GameServer.GameState.ROB_GOLD.ToString(), rob.transform.Find("RobSuccess/GoldText").GetComponent<Text>().text);
+        Assert.Equal(GameServer.GameState.ROB_GOLD.ToString(), TextOf(rob.transform, "RobSuccess/GoldText"));
         Assert.Equal(20f + GameServer.GameState.WIN_HONOR + GameServer.GameState.ROB_HONOR, (float)CurrencyManager.Instance.Honor);
+        Assert.Equal(1, foe.defend_failed);
         Click(rob.transform, "RobSuccess/CloseButton");
 
         CardBoard board = UnityEngine.Object.FindObjectOfType<CardBoard>();
         Assert.Equal(5, board.m_cardData.Count);
-        // the first card is free, the second costs 5 honour
+        // the first card is free, the second (500 gold) costs 5 honour
         CardItem first = board.transform.Find("CardPanel/CardItem1").GetComponent<CardItem>();
-        first.UploadCardData();
+        Click(first.transform, "TouchButton");
         Until(() => first.m_flipped);
         CardItem second = board.transform.Find("CardPanel/CardItem2").GetComponent<CardItem>();
-        second.UploadCardData();
+        Click(second.transform, "TouchButton");
         Until(() => second.m_flipped);
+        Assert.Equal("金币*500", TextOf(second.transform, "InfoText"));
         Assert.Equal(2, board.m_flipTimes);
         Assert.Equal(22f, (float)CurrencyManager.Instance.Honor);
+        Assert.Equal(22f, me.honor);
+
+        // opening the other three costs 45: short of honour, the board offers the honour pack and flips nothing
+        Click(board.transform, "AllOpenButton");
+        Until(() => board.m_goodType == BuyManager.EN_KindType.e_HonorBig);
+        Assert.Equal(2, board.m_flipTimes);
         Assert.Equal(22f, me.honor);
 
         // leaving the board shows the settlement with the honour, score and exp of the win
@@ -196,49 +272,35 @@ public class PvpTests : GameTest
     }
 
     [Fact]
-    public void FlopShortOfHonourTakesTheOfferPath()
-    {
-        pvp.UserInfo me = NewPlayer("flop_poor", 0);
-        WinBattle(new pvp.EnterLevelReq { player = new pvp.UserInfo { uid = me.uid } });
-        BaseRobSuccessBoard rob = null;
-        Until(() => (rob = UnityEngine.Object.FindObjectOfType<BaseRobSuccessBoard>()) != null || UnityEngine.Object.FindObjectOfType<CardBoard>() != null);
-        if (rob != null) Click(rob.transform, "RobSuccess/CloseButton");
-        CardBoard board = UnityEngine.Object.FindObjectOfType<CardBoard>();
-        me.honor = 0;
-        CurrencyManager.Instance.SetHonor(0, 0);
-        board.m_allFlip = true;
-        CardItem card = board.transform.Find("CardPanel/CardItem1").GetComponent<CardItem>();
-        card.UploadCardData();
-        Until(() => !board.m_allFlip);
-        // the offer path asks the buy count of the first pack on the list (honour pack)
-        Until(() => board.m_goodType == BuyManager.EN_KindType.e_HonorBig);
-        Assert.False(card.m_flipped);
-        Assert.Equal(0, board.m_flipTimes);
-        Assert.Equal(0f, me.honor);
-    }
-
-    [Fact]
-    public void PlunderWinGivesTheFragmentAndItsBoard()
+    public void PlunderFromTheFragmentBoardWinsTheFragmentAndItsBoard()
     {
         pvp.UserInfo me = NewPlayer("rob_me");
-        WinBattle(new pvp.EnterLevelReq { player = new pvp.UserInfo { uid = me.uid }, battle_type = (int)pvp.PVP_BATTLETYPE.BATTLETYPE_ROB, robinfo = new pvp.RobInfo { id = 8102, num = 1 } });
+        GameServer.Server.State.DebrisByUid[me.uid] = new List<pvp.Debris> { new pvp.Debris { id = 8102, num = 1, compound_num = 10 } };
+        Transform arena = EnterArena();
+        Click(arena, "root/CompositionButton");
+        WeaponCompositionBoard fragments = null;
+        Until(() => (fragments = UnityEngine.Object.FindObjectOfType<WeaponCompositionBoard>()) != null);
+        WinFortBattle(fragments.transform, "PlunderButton");
+
         PlunderSuccessBoard board = null;
         Until(() => (board = UnityEngine.Object.FindObjectOfType<PlunderSuccessBoard>()) != null);
-        Assert.Equal("青龙碎片*1", board.transform.Find("PlunderSuccess/NameText").GetComponent<Text>().text);
+        Assert.Equal("青龙碎片*1", TextOf(board.transform, "PlunderSuccess/NameText"));
         Assert.Equal(1, me.rob_max);
+        Assert.Equal(2, GameServer.Server.State.DebrisByUid[me.uid][0].num);
         Assert.True(GlobalData.m_haveNewFrag);
     }
 
     [Fact]
     public void PaidReviveIsNotGrantedByTheUnpaidBilling()
     {
-        EnterBattle(new pvp.EnterLevelReq { player = new pvp.UserInfo { uid = NewPlayer("revive_me").uid } });
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_PvpAsyn);
-        StandIn.Engine.Placeholder("UICamera", typeof(Camera));
-        StandIn.Engine.Placeholder("BattleUI", typeof(BattleUIManager));
+        NewPlayer("revive_me");
+        Click(EnterArena(), "root/RankPanel/StartButton");
+        Until(() => Application.loadedLevelName == "loading_PVP");
+        Run(4f);
         bool revived = false, failed = false;
         vp_GlobalEvent.Register(EventName.RESURGENCE, () => revived = true);
         vp_GlobalEvent.Register(EventName.POPFAILBOARD, () => failed = true);
+        // the arena's revive offer (nothing in the game opens it yet)
         PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_PVPRebon, false);
         Run(0.2f);
         UIPVPReborn reborn = UnityEngine.Object.FindObjectOfType<UIPVPReborn>();
@@ -253,22 +315,42 @@ public class PvpTests : GameTest
     }
 
     [Fact]
-    public void RankListFillsTheBoardAndScoreRewardIsClaimedOnce()
+    public void ArenaListsTheRanksAndItsDailyRankRewardReachesThePlayerOnce()
     {
+        GameServer.Server.State = new GameServer.GameState();
+        GameServer.Server.State.AddPlayer(GameServer.Server.State.NextUid++, "rank_top").score = 900;
         pvp.UserInfo me = NewPlayer("rank_list_me");
         me.score = 450;
-        Transform ui = StandIn.Engine.Placeholder("PVP_UI", typeof(PVP_UI)).transform;
-        Click(ui, "ModeSelectionPanel/PVP_Button");
-        Until(() => ui.Find("root/RankPanel/RankScroll/grid").childCount > 0);
-        Assert.Equal("450", ui.Find("root/InfoPanel/DivisionPanel/ScoreText").GetComponent<Text>().text);
+        // the saved division is behind the score's (450: division 5): the promotion board saves it
+        SaveManager.Instance.SavePlayerDivision(3);
+        Transform arena = EnterArena();
+        Transform grid = arena.Find("root/RankPanel/RankScroll/grid");
+        Until(() => grid.childCount > 0);
+        Assert.Equal("rank_top", TextOf(grid.GetChild(0), "nameText"));
+        Assert.Equal("rank_list_me", TextOf(grid.GetChild(1), "nameText"));
+        Assert.Equal("450", TextOf(arena, "root/InfoPanel/DivisionPanel/ScoreText"));
+        Assert.Equal(5, SaveManager.Instance.GetPlayerDivision());
 
-        // score 450 reaches division 5 (Division_reward 5): it can be claimed once
-        SaveManager.Instance.GetScoreReward(5, 0);
-        Transform reward = StandIn.Engine.Placeholder("RewardPanel", typeof(PVP_RewardUI)).transform;
-        reward.GetComponent<PVP_RewardUI>().GetScoreRankReward();
-        Assert.Equal(1, (int)SaveManager.Instance.IsGotScoreReward(5));
-        Transform grid = reward.Find("ScrollRect/Grid");
-        PVP_RewardItem item = grid.GetChild(1).GetComponent<PVP_RewardItem>();
+        // the day's honour for rank 2 (reward 32: 80), claimed from the reward panel once
+        Click(arena, "root/AwardButton");
+        Transform reward = arena.Find("RewardPanel");
+        Transform cells = reward.Find("ScrollRect/Grid");
+        Until(() => cells.childCount > 1 && cells.GetChild(1).gameObject.activeSelf);
+        Transform cell = cells.GetChild(1);
+        Assert.Equal("天排名:2", TextOf(cell, "titleText"));
+        Assert.Equal("80", TextOf(cell, "GoodsItem_1/Text"));
+        Click(cell, "GetButton");
+        Until(() => (float)CurrencyManager.Instance.Honor == 80f);
+        Assert.False(cell.Find("GetButton").gameObject.activeSelf);
+        Assert.True(cell.Find("FinishButton").gameObject.activeSelf);
+        // a second claim the same day (a stale tap) is refused
+        Click(cell, "GetButton");
+        Run(0.5f);
+        Assert.Equal(80f, me.honor);
+
+        // the score tab: division 5's reward, reached, is claimed once
+        Click(reward, "ScoreButton");
+        PVP_RewardItem item = cells.GetChild(1).GetComponent<PVP_RewardItem>();
         Transform get = item.transform.Find("GetButton");
         Assert.True(get.gameObject.activeSelf);
         get.GetComponent<Button>().onClick.Invoke();
