@@ -65,6 +65,9 @@ namespace Host
             Root("GunCamera", typeof(Camera));
             // the hero preview (MainFunc shows and hides it with PlayerCamera)
             Root("PlayerCamera", typeof(Camera)).transform.Find("MainPlayer").gameObject.AddComponent<MainPlayerPanel>();
+            // the menu's shared back button (CHANGEBUTTONTOBACK) and the UI's event system (taps, the selected button)
+            Root("BackButton", typeof(UnityEngine.UI.Button), typeof(BackButton));
+            Root("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
         }
 
         static GameObject Root(string name, params Type[] components)

@@ -43,10 +43,13 @@ public class AdventureInfoUI : MonoBehaviour {
 
     private void OnEnable() {
         vp_GlobalEvent<ObscuredInt>.Register(EventName.REFRESH_LEVEL, RefreshInfo);
+        // 主界面的返回按钮发给地图界面（本界面的根）的返回，与 BackBtn 一样先收起选道具
+        vp_TargetEvent.Register(transform.root, EventName.MAINMENUBACK, backFormLevel);
     }
 
     private void OnDisable() {
         vp_GlobalEvent<ObscuredInt>.Unregister(EventName.REFRESH_LEVEL, RefreshInfo);
+        vp_TargetEvent.Unregister(transform.root, EventName.MAINMENUBACK, backFormLevel);
     }
 
     public void RefreshInfo(ObscuredInt levelNum, ObscuredBool isLock, ObscuredInt chapterIndex) {

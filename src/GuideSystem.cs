@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// 新手引导（步骤式）：guide 表按行排列步骤，当前步骤 m_step 从 1 开始。监听 GuideSystemEventName 事件
@@ -45,12 +46,29 @@ public class GuideSystem
         return -1;
     }
 
+    private static EventSystem s_shieldSystem;       //引导中屏蔽点击时停掉的事件系统
+
+    /// <summary>
+    /// 引导中屏蔽点击：停掉界面的事件系统，点击到不了按钮，直到 NoShieldTouch（引导进入下一步、界面进场完毕），
+    /// 最多一秒（与打开界面时的遮挡一样长）。
+    /// </summary>
     public static void ShieldTouch()
     {
+        if (Instance().isGuideIng() && EventSystem.current != null)
+        {
+            s_shieldSystem = EventSystem.current;
+            s_shieldSystem.enabled = false;
+            TimerUtil.In(1f, NoShieldTouch);
+        }
     }
 
     public static void NoShieldTouch()
     {
+        if (s_shieldSystem != null)
+        {
+            s_shieldSystem.enabled = true;
+            s_shieldSystem = null;
+        }
     }
 
     public void init()

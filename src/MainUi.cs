@@ -40,6 +40,12 @@ public class MainUi : MonoBehaviour
     UnityEngine.UI.Button m_DroneButtonB;                      //随身助手
     UnityEngine.UI.Button m_CharacterSwitchButtonB;                      //切换角色
     UnityEngine.UI.Button m_MoreGameB;                      //更多游戏
+    UnityEngine.UI.Button m_OnlineButtonB;                      //在线奖励
+    UnityEngine.UI.Button m_GiftButtonB;                      //礼包
+    UnityEngine.UI.Button m_DayButtonB;                      //每日
+    GameObject m_onlineUI;
+    GameObject m_giftView;
+    GameObject m_layourDay;
 
     GameObject m_effectMainButton;          //点击功能按钮的光效
     GameObject[] m_handObj;//手指动画
@@ -128,6 +134,9 @@ public class MainUi : MonoBehaviour
         m_DroneButtonB = selftf.Find("BriefInformation/DroneButton").GetComponent<UnityEngine.UI.Button>();
         m_CharacterSwitchButtonB = selftf.Find("BriefInformation/CharacterSwitchButton").GetComponent<UnityEngine.UI.Button>();
         m_MoreGameB = selftf.Find("BriefInformation/MoreGame").GetComponent<UnityEngine.UI.Button>();
+        m_OnlineButtonB = selftf.Find("BriefInformation/OnlineButton").GetComponent<UnityEngine.UI.Button>();
+        m_GiftButtonB = selftf.Find("BriefInformation/GiftButton").GetComponent<UnityEngine.UI.Button>();
+        m_DayButtonB = selftf.Find("BriefInformation/DayButton").GetComponent<UnityEngine.UI.Button>();
 
 
         m_VersionTextT = selftf.Find("BriefInformation/VersionText").GetComponent<UnityEngine.UI.Text>();
@@ -265,6 +274,9 @@ public class MainUi : MonoBehaviour
         m_DroneButtonB.onClick.AddListener(ResponseDroneButton);
         m_CharacterSwitchButtonB.onClick.AddListener(ResponseCharacterSwitchButton);
         m_MoreGameB.onClick.AddListener(ResponseMoreGame);
+        m_OnlineButtonB.onClick.AddListener(() => m_onlineUI = OpenPanel(m_onlineUI, "mainUI/OnlineUI"));
+        m_GiftButtonB.onClick.AddListener(() => m_giftView = OpenPanel(m_giftView, "mainUI/UIGiftView"));
+        m_DayButtonB.onClick.AddListener(() => m_layourDay = OpenPanel(m_layourDay, "mainUI/UILayourDay"));
         ///////////////
 
         vp_GlobalEvent<int>.Send(EventName.GOTOSETTINGPANEL, 1);
@@ -294,6 +306,9 @@ public class MainUi : MonoBehaviour
 
         m_CharacterSwitchButtonB.onClick.RemoveAllListeners();
         m_MoreGameB.onClick.RemoveAllListeners();
+        m_OnlineButtonB.onClick.RemoveAllListeners();
+        m_GiftButtonB.onClick.RemoveAllListeners();
+        m_DayButtonB.onClick.RemoveAllListeners();
 
         vp_GlobalEvent.Unregister(EventName.LOAD_DRONE, LoadDroneModel);
         vp_GlobalEvent<int>.Send(EventName.GOTOSETTINGPANEL,0);
@@ -648,6 +663,18 @@ public class MainUi : MonoBehaviour
     }
     void ResponseMoreGame()
     {
+    }
+
+    // 在线奖励、礼包、每日界面：第一次点击时创建，之后重新显示（界面自己关闭）
+    GameObject OpenPanel(GameObject panel, string path)
+    {
+        AudioMusicManager.PlayEffectByID("UI_button");
+        if (panel == null)
+        {
+            panel = Instantiate(Resources.Load(path)) as GameObject;
+        }
+        panel.SetActive(true);
+        return panel;
     }
 
     public void showHand001()

@@ -266,7 +266,7 @@ public class PVECanvas :MonoBehaviour
         }
     }
 
-    void ResponseJungle()
+    public void ResponseJungle()
     {
         if (m_pveManager.m_CurCheckpoint != PveManager.Checkpoint.jungle)
         {

@@ -313,6 +313,8 @@ public class TitleMain : MonoBehaviour
         GlobalData.m_showDroneBoard = false;
         //初始化轮询
         NoticeBoardData.Instance.NoticeList.Clear();
+        // 公告（回归玩家进主界面时弹出，见 MainUIPanel）
+        NoticeBoardData.Instance.AddNoticeData(SimpleJSON.JSONNode.Parse(((TextAsset)Resources.Load("notice")).ToString()));
 
         //初始化活动时间
         GlobalData.InitializeActTime();

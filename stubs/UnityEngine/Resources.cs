@@ -167,7 +167,8 @@ namespace UnityEngine
         }
 
         // "onClick=target/path:Component.Method(argument)": a persistent call on the object's event named onClick (a
-        // field or property of one of its components), to the method of the component on the target (path from the root).
+        // field or property of one of its components), to the method of the component on the target (path from the root);
+        // "GameObject" for the component calls the target object itself (e.g. GameObject.SetActive(false)).
         private static void Wire(GameObject root, GameObject go, string spec, string file)
         {
             int eq = spec.IndexOf('='), colon = spec.IndexOf(':', eq), dot = spec.IndexOf('.', colon), paren = spec.IndexOf('(', dot);
@@ -175,8 +176,10 @@ namespace UnityEngine
             string method = (paren < 0 ? spec.Substring(dot + 1) : spec.Substring(dot + 1, paren - dot - 1)).Trim();
             string argument = paren < 0 ? null : spec.Substring(paren + 1).TrimEnd(')').Trim();
             GameObject target = path.Length == 0 ? root : root.transform.FindPath(path, true).gameObject;
-            Type type = FindType(spec.Substring(colon + 1, dot - colon - 1).Trim());
-            Component component = type == null ? null : target.FindComponent(type);
+            string typeName = spec.Substring(colon + 1, dot - colon - 1).Trim();
+            Type type = FindType(typeName);
+            // the target object itself (GameObject.SetActive) or one of its components
+            Object component = typeName == "GameObject" ? target : type == null ? null : (Object)target.FindComponent(type);
             Events.UnityEventBase unityEvent = null;
             foreach (Component c in go.m_components)
             {

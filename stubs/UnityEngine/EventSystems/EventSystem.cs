@@ -7,7 +7,19 @@ namespace UnityEngine.EventSystems
     {
         private static readonly List<EventSystem> s_Systems = new List<EventSystem>();
 
+        private static readonly List<EventSystem> s_Disabled = new List<EventSystem>();
+
         private GameObject m_Selected;
+
+        // A tap reaches the UI through an enabled event system: none arrives while the scene's one is disabled.
+        internal static bool TapsBlocked
+        {
+            get
+            {
+                s_Disabled.RemoveAll(s => s == null);
+                return current == null && s_Disabled.Count > 0;
+            }
+        }
 
         // The first enabled event system.
         public static EventSystem current
@@ -29,11 +41,13 @@ namespace UnityEngine.EventSystems
             {
                 s_Systems.Add(this);
             }
+            s_Disabled.Remove(this);
         }
 
         private void OnDisable()
         {
             s_Systems.Remove(this);
+            s_Disabled.Add(this);
         }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.UI.Button (Unity uGUI): a click runs onClick when the button is active and interactable.
+// Stand-in for UnityEngine.UI.Button (Unity uGUI): a click runs onClick when the button is active and interactable and
+// the scene's event system (if there is one) is enabled.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -23,7 +24,7 @@ namespace UnityEngine.UI
         // A tap selects the button in the current event system, then clicks it.
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (!IsActive() || !IsInteractable())
+            if (!IsActive() || !IsInteractable() || EventSystem.TapsBlocked)
             {
                 return;
             }

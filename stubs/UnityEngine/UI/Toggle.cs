@@ -36,7 +36,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable())
+            if (IsActive() && IsInteractable() && !EventSystem.TapsBlocked)
             {
                 isOn = !isOn;
             }
