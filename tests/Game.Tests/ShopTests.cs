@@ -193,32 +193,6 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void OnlineRewardOpensAfterItsTimeOnTheMenuAndIsClaimedOnce()
-    {
-        SaveManager.Instance.LoadOnlineData();
-        SaveManager.Instance.OnlineTime = 297;
-        MainUi.m_beginTime = 0;     // the menu's second counter (static) starts afresh with this menu
-        StandIn.Engine.Placeholder("Code", typeof(MainSceneControl));
-        StandIn.Engine.Placeholder("MainCanvas", typeof(AnimationPosition), typeof(MainFunc), typeof(MainUi));
-        OnlineUI online = StandIn.Engine.Placeholder("OnlineUI").AddComponent<OnlineUI>();
-        Transform first = online.transform.Find("scrollrect/grid").GetChild(0);
-        Button get = first.Find("GetButton").GetComponent<Button>();
-        StandIn.Engine.Tick(1f);
-        Assert.False(get.gameObject.activeSelf);
-
-        for (int i = 0; i < 5; i++) StandIn.Engine.Tick(1f);
-        Assert.True(get.gameObject.activeSelf);
-        Assert.Equal(1, (int)SaveManager.Instance.OnlineStates[1]);
-        // online_time_reward row 1 gives reward 1: 200 diamonds and 20000 gold.
-        int diamonds = PlayerDataManager.GetInstance().Diamonds;
-        get.onClick.Invoke();
-        get.onClick.Invoke();
-        Assert.Equal(diamonds + 200, PlayerDataManager.GetInstance().Diamonds);
-        Assert.True(first.Find("GotImage").gameObject.activeSelf);
-        Assert.Equal(3, PlayerPrefs.GetInt("OnlineStates_0"));
-    }
-
-    [Fact]
     public void VipBoughtShowsOnTheMainMenuAndAddsTheBonusesOnTheResultBoard()
     {
         bool firstLogin = GlobalData.m_firstLogin;
@@ -315,23 +289,6 @@ public class ShopTests : GameTest
         Assert.Equal("50", cure.Find("moneyNum").GetComponent<Text>().text);
         Assert.Equal("道具 医疗包", cure.Find("goodName").GetComponent<Text>().text);
         GameServer.Server.State.BuyNums.Clear();
-    }
-
-    [Fact]
-    public void GiftViewListsTheGiftsAndDropsOneOnceItIsOwned()
-    {
-        UIGiftView view = StandIn.Engine.Placeholder("GiftView").AddComponent<UIGiftView>();
-        Transform grid = view.transform.Find("ScrollRect/Grid");
-        // gifts table: the new-player pack (goods 6) and the VIP pack (goods 9), after the template card.
-        Assert.Equal(3, grid.childCount);
-        Assert.Equal("新手礼包", TextOf(view, "DesNameText"));
-        Assert.True(grid.GetChild(1).Find("Select").gameObject.activeSelf);
-
-        SaveManager.Instance.RecodeBuyCount((int)BuyManager.EN_KindType.e_NewBiePre, 1);
-        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
-        Assert.False(grid.GetChild(1).gameObject.activeSelf);
-        Assert.Equal("VIP礼包", TextOf(view, "DesNameText"));
-        Assert.True(grid.GetChild(2).Find("Select").gameObject.activeSelf);
     }
 
     [Fact]

@@ -254,12 +254,14 @@ public class UiTests : GameTest
     public void MapSwipesToTheNextChapterAndStartGoesThroughItemChoiceToBattle()
     {
         EnterMenu(6);
-        GlobalLevelData.Instance.levelNum = 1;
-        MainFunc.m_adventureMenu = MainSceneControl.Instance.InstantiateAdventure();
+        Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/SceneButton");
         Run(0.2f);
         Transform ui = MainFunc.m_adventureMenu.transform;
         Text title = ui.Find("AdventureInfo/Title/info_text").GetComponent<Text>();
         Assert.Empty(StandIn.Engine.Errors);
+        Assert.Equal("第2章 第2关", title.text);   // the map opens on the first unfinished level
+        Click(ui, "LeftButton");
+        Run(0.5f);
         Assert.Equal("第1章 第1关", title.text);
 
         Click(ui, "RightButton");
@@ -267,7 +269,7 @@ public class UiTests : GameTest
         Run(0.5f);
         Assert.Equal("第2章 第1关", title.text);
         AdventureMapData[] maps = ui.GetComponentsInChildren<AdventureMapData>();
-        Assert.Equal(new int[] { 1, -1, 0 }, Array.ConvertAll(maps, m => (int)m.m_pos));
+        Assert.Equal(new int[] { -1, 0, 1 }, Array.ConvertAll(maps, m => (int)m.m_pos));
         Assert.False(maps[2].transform.Find("lockImage").gameObject.activeSelf);
 
         Click(ui, "AdventureInfo/battleStart");
@@ -280,9 +282,18 @@ public class UiTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    [Fact]
-    public void MenuBottomBarOpensWeaponsAndBackKeepsBaseLockedUnderLevel25AndOpensSettings()
+    // The menu's shared back button (the menu scene's root).
+    static void Back()
     {
+        Click(GameObject.Find("BackButton").transform, "");
+    }
+
+    [Fact]
+    public void WeaponScreenShowsTheEquippedGunAndEquipsAnOwnedOneAndBackReturnsThenOpensTheSettings()
+    {
+        // an AK47 owned besides the first rifle (the save of an earlier run)
+        SaveManager.Instance.SaveGunData(new GunData { UniqueID = 50, WeaponID = 1104, WeaponStar = 3, Status = 1 });
+        SaveManager.Instance.SaveGunDataIndex(50);
         EnterMenu(1);
         Transform main = GameObject.Find("MainCanvas").transform;
         Click(main, "PanelBtm/Imagefuc5");
@@ -291,18 +302,34 @@ public class UiTests : GameTest
 
         Click(main, "PanelBtm/Imagefuc2");
         Run(0.5f);
-        Assert.NotNull(MainFunc.m_weponMenu.GetComponent<WeaponCanvasUI>());
-        Assert.True(MainFunc.m_weponMenu.activeSelf);
+        Transform weapon = MainFunc.m_weponMenu.transform;
+        Assert.True(weapon.gameObject.activeSelf);
         Assert.False(main.gameObject.activeSelf);
         Assert.True(MainFunc.m_gunUi.activeSelf);
-        Assert.Same(MainFunc.m_weponMenu, MainSceneControl.Instance.InstantiateWeapon());
-        MainFunc.back();
+        Assert.Equal("M4A1", weapon.Find("weaponInfoPanel/name").GetComponent<Text>().text);
+        Assert.True(weapon.Find("weaponInfoPanel/equiped").gameObject.activeSelf);
+        // the rifles' tab lists both (after the row template); the AK47 is equipped from its row
+        Transform rows = weapon.Find("gunList/grid");
+        Assert.Equal(3, rows.childCount);
+        Assert.Equal("AK47", rows.GetChild(1).Find("name").GetComponent<Text>().text);
+        Click(rows.GetChild(1), "");
+        Assert.Equal("AK47", weapon.Find("weaponInfoPanel/name").GetComponent<Text>().text);
+        Click(weapon, "weaponInfoPanel/equip");
+        Assert.Equal(1104, (int)Player.P_weaponData[0].m_weaponID);
+        Assert.Equal(50, (int)Player.P_weaponData[0].m_UniqueID);
+        Assert.True(weapon.Find("weaponInfoPanel/equiped").gameObject.activeSelf);
+        Assert.False(weapon.Find("weaponInfoPanel/equip").gameObject.activeSelf);
+        // the snipers' tab: none owned
+        Click(weapon, "wp_change_button_1");
+        Assert.False(rows.GetChild(1).gameObject.activeSelf);
+
+        Back();
         Run(0.5f);
         Assert.True(main.gameObject.activeSelf);
-        Assert.False(MainFunc.m_weponMenu.activeSelf);
+        Assert.False(weapon.gameObject.activeSelf);
 
         // back on the bare menu opens the settings; help and its back lead back to them
-        vp_TargetEvent.Send(main, EventName.MAINMENUBACKFROMMAIN);
+        Back();
         Transform panel = main.Find("UIPanel");
         Assert.True(panel.Find("SettingPanel").gameObject.activeSelf);
         Click(panel, "SettingPanel/bg/Help");
@@ -317,26 +344,56 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void NoticesPopOneAfterAnotherThenTheUpdateInfoShowsOnce()
+    public void BackButtonReturnsFromTheShopAndThePveLobbyWhoseJungleTabSwitchesTheMap()
     {
-        PlayerPrefs.DeleteAll();
-        var json = SimpleJSON.JSONNode.Parse("{\"data\":[{\"model\":1,\"order\":2,\"contant\":\"second\"},{\"model\":1,\"order\":1,\"contant\":\"a&b\"}]}");
-        NoticeBoardData.Instance.AddNoticeData(json);
-        GlobalData.m_isNewPlayer = false;
-        GlobalData.m_inGame = false;
-        GlobalData.m_lastversion = "0.0.1";
-        GameObject go = StandIn.Engine.Placeholder("UIPanel", typeof(MainUIPanel));
-        Run(0.2f);
+        GameServer.GameState state = GameServer.Server.State;
+        PlayerPrefs.SetInt("UID", state.AddPlayer(state.NextUid++, "me").uid);
+        SaveManager.Instance.SavePlayerNetName("me");
+        EnterMenu(25);
+        Transform main = GameObject.Find("MainCanvas").transform;
+        Click(main, "PanelBtm/Imagefuc6");
+        Run(0.5f);
+        Assert.True(MainFunc.m_shopMenu.activeSelf);
+        Assert.False(main.gameObject.activeSelf);
+        Back();
+        Run(0.5f);
+        Assert.True(main.gameObject.activeSelf);
+        Assert.False(MainFunc.m_shopMenu.activeSelf);
+
+        Click(main, "SelectMode/Mode/PveButton");
+        Run(1f);
+        Transform pve = MainFunc.m_PVECanvas.transform;
+        Assert.True(pve.gameObject.activeSelf);
+        Assert.Equal(PveManager.Checkpoint.city, PveManager.Instance.m_CurCheckpoint);
+        Click(pve, "Panel/Model/ModelScroll/Grid/Jungle");
+        Assert.Equal(PveManager.Checkpoint.jungle, PveManager.Instance.m_CurCheckpoint);
+        Assert.StartsWith("青龙", pve.Find("Panel/Map/weapons/name").GetComponent<Text>().text);
+        Back();
+        Run(0.5f);
+        Assert.True(main.gameObject.activeSelf);
+        Assert.False(pve.gameObject.activeSelf);
+        Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void AReturningPlayerSeesTheNoticesOneAfterAnotherThenTheUpdateInfoOnce()
+    {
+        EnterMenu(1);   // the first run: a new player sees no notice
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(NoticeBoard)));
+        SaveManager.Instance.saveGameVersion("0.0.1");   // the last run was an older version
+        EnterMenu(1);
         var boards = NoticeBoardData.Instance.NoticeBoardList;
         Assert.Equal(2, boards.Count);
-        Assert.Equal("a\nb", boards[0].Find("PanelBg/WordPanel/scrollrect/Info").GetComponent<Text>().text);
+        Assert.Equal("新版本已上线\n新增对战模式与成长活动", boards[0].Find("PanelBg/WordPanel/scrollrect/Info").GetComponent<Text>().text);
         Assert.False(boards[1].gameObject.activeInHierarchy);
 
         Click(boards[0], "PanelBg/CloseButton");
         Assert.True(boards[1].gameObject.activeInHierarchy);
-        Assert.Equal("second", boards[1].Find("PanelBg/WordPanel/scrollrect/Info").GetComponent<Text>().text);
+        Assert.Equal("活动期间每日登录\n领取在线奖励", boards[1].Find("PanelBg/WordPanel/scrollrect/Info").GetComponent<Text>().text);
         Click(boards[1], "PanelBg/CloseButton");
-        Assert.True(go.transform.Find("UpdateInfoPanel").gameObject.activeSelf);
+        Transform panel = GameObject.Find("MainCanvas").transform.Find("UIPanel");
+        Assert.True(panel.Find("UpdateInfoPanel").gameObject.activeSelf);
         Assert.Equal(FunctionSwitch.VERSION, GlobalData.m_lastversion);
         Assert.True(GlobalData.m_inGame);
         Assert.Empty(StandIn.Engine.Errors);
@@ -590,17 +647,135 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void DailyShortcutsGoToTheWheelAndKeepPvpLockedUnderLevel25()
+    public void DailyShortcutsOpenFromTheMenuGoToTheWheelAndKeepPvpLockedUnderLevel25()
     {
         EnterMenu(1);
-        GameObject day = StandIn.Engine.Placeholder("Day", typeof(UILayourDay));
+        Transform main = GameObject.Find("MainCanvas").transform;
+        Click(main, "BriefInformation/DayButton");
+        GameObject day = GameObject.Find("UILayourDay(Clone)");
         Transform grid = day.transform.Find("Root/Background/ScrollRect/Grid");
         Click(grid, "GotoPvP/Button");
         Assert.True(Shown("通关第五章解锁"));
         Assert.True(day.activeSelf);
+        Click(day.transform, "Root/Background/CloseButton");
+        Assert.False(day.activeSelf);
+
+        Click(main, "BriefInformation/DayButton");
+        Assert.True(day.activeSelf);
         Click(grid, "GotoTurn/Select");
         Assert.False(day.activeSelf);
         Assert.True(MainFunc.TurnCanvas.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void OnlineRewardOpensFromTheMenuAfterItsTimeAndIsClaimedOnce()
+    {
+        SaveManager.Instance.LoadOnlineData();
+        SaveManager.Instance.OnlineTime = 297;   // an earlier run's online time
+        SaveManager.Instance.SaveOnlineData();
+        EnterMenu(1);
+        Click(GameObject.Find("MainCanvas").transform, "BriefInformation/OnlineButton");
+        GameObject online = GameObject.Find("OnlineUI(Clone)");
+        Transform first = online.transform.Find("scrollrect/grid").GetChild(0);
+        Button get = first.Find("GetButton").GetComponent<Button>();
+        Assert.False(get.gameObject.activeSelf);
+
+        Run(5f);   // the menu counts the time
+        Assert.True(get.gameObject.activeSelf);
+        Assert.Equal(1, (int)SaveManager.Instance.OnlineStates[1]);
+        // online_time_reward row 1 gives reward 1: 200 diamonds and 20000 gold.
+        int diamonds = Player.Diamonds;
+        Click(first, "GetButton");
+        Click(first, "GetButton");
+        Assert.Equal(diamonds + 200, Player.Diamonds);
+        Assert.True(first.Find("GotImage").gameObject.activeSelf);
+        Assert.Equal(3, PlayerPrefs.GetInt("OnlineStates_0"));
+        Click(online.transform, "CloseBtn");
+        Assert.False(online.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void GiftViewOpensFromTheMenuShowsATappedGiftAndDropsOneOnceBought()
+    {
+        EnterMenu(1);
+        Click(GameObject.Find("MainCanvas").transform, "BriefInformation/GiftButton");
+        GameObject view = GameObject.Find("UIGiftView(Clone)");
+        Text name = view.transform.Find("DesNameText").GetComponent<Text>();
+        Transform grid = view.transform.Find("ScrollRect/Grid");
+        // gifts table: the new-player pack (goods 6) and the VIP pack (goods 9), after the template card.
+        Assert.Equal("新手礼包", name.text);
+        Assert.True(grid.GetChild(1).Find("Select").gameObject.activeSelf);
+        grid.GetChild(2).GetComponent<Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+        Assert.Equal("VIP礼包", name.text);
+        Assert.False(grid.GetChild(1).Find("Select").gameObject.activeSelf);
+
+        // bought: the pack leaves the list and the next one is shown
+        grid.GetChild(1).GetComponent<Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+        PaySdk.Paid = true;
+        try
+        {
+            Click(view.transform, "BuyButton");
+            RunUntil(() => BuyManager.GetInstance().IsHavedByKindId(BuyManager.EN_KindType.e_NewBiePre));
+        }
+        finally
+        {
+            PaySdk.Paid = false;
+        }
+        Click(view.transform, "CloseButton");
+        Assert.False(view.activeSelf);
+        Click(GameObject.Find("MainCanvas").transform, "BriefInformation/GiftButton");
+        Assert.True(view.activeSelf);
+        Assert.False(grid.GetChild(1).gameObject.activeSelf);
+        Assert.Equal("VIP礼包", name.text);
+        Assert.True(grid.GetChild(2).Find("Select").gameObject.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void MapBackLeavesTheMapAtTheFirstTapAndTheMenuBackClosesTheItemChoiceFirst()
+    {
+        EnterMenu(1);
+        Transform main = GameObject.Find("MainCanvas").transform;
+        Click(main, "SelectMode/Mode/SceneButton");
+        Run(0.5f);
+        Transform map = MainFunc.m_adventureMenu.transform;
+        Assert.True(map.gameObject.activeSelf);
+        Assert.False(map.Find("AdventureInfo/itemChoose").gameObject.activeSelf);
+        Assert.False(map.Find("AdventureInfo/itemBattleButton").gameObject.activeSelf);
+        Click(map, "AdventureInfo/BackBtn");
+        Assert.False(map.gameObject.activeSelf);
+        Assert.True(main.gameObject.activeSelf);
+
+        Click(main, "SelectMode/Mode/SceneButton");
+        Run(0.5f);
+        Click(map, "AdventureInfo/battleStart");
+        Assert.True(map.Find("AdventureInfo/itemChoose").gameObject.activeSelf);
+        Back();
+        Assert.False(map.Find("AdventureInfo/itemChoose").gameObject.activeSelf);
+        Assert.True(map.gameObject.activeSelf);
+        Back();
+        Assert.False(map.gameObject.activeSelf);
+        Assert.True(main.gameObject.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void GuideShieldsTapsUntilTheShopHasOpened()
+    {
+        EnterMenu(1);   // a new player: the guide runs
+        Assert.True(GuideSystem.Instance().isGuideIng());
+        Transform main = GameObject.Find("MainCanvas").transform;
+        Button back = GameObject.Find("BackButton").GetComponent<Button>();
+        var tap = new UnityEngine.EventSystems.PointerEventData(null);
+        main.Find("PanelBtm/Imagefuc6").GetComponent<Button>().OnPointerClick(tap);
+        Assert.Same(MainFunc.m_shopMenu, MainFunc.m_currentMenu);
+        back.OnPointerClick(tap);   // before the shop's first frame: no tap gets through
+        Assert.Same(MainFunc.m_shopMenu, MainFunc.m_currentMenu);
+        Run(0.1f);
+        back.OnPointerClick(tap);
+        Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
         Assert.Empty(StandIn.Engine.Errors);
     }
 }
