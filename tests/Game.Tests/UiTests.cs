@@ -216,8 +216,8 @@ public class UiTests : GameTest
         GlobalData.InitializeActTime();
     }
 
-    // A new player, started from the title, with the first adventure levels finished, in the menu.
-    static void EnterMenu(int finished)
+    // A new player, started from the title, with the first adventure levels finished, in the menu (its main canvas).
+    static Transform EnterMenu(int finished)
     {
         ToTitle();
         for (int i = 0; i <= finished; i++)
@@ -227,6 +227,7 @@ public class UiTests : GameTest
         ClickStart();
         RunUntil(() => Application.loadedLevelName == "MenuScene");
         Run(0.5f);
+        return GameObject.Find("MainCanvas").transform;
     }
 
     [Fact]
@@ -253,8 +254,7 @@ public class UiTests : GameTest
     [Fact]
     public void MapSwipesToTheNextChapterAndStartGoesThroughItemChoiceToBattle()
     {
-        EnterMenu(6);
-        Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/SceneButton");
+        Click(EnterMenu(6), "SelectMode/Mode/SceneButton");
         Run(0.2f);
         Transform ui = MainFunc.m_adventureMenu.transform;
         Text title = ui.Find("AdventureInfo/Title/info_text").GetComponent<Text>();
@@ -294,8 +294,7 @@ public class UiTests : GameTest
         // an AK47 owned besides the first rifle (the save of an earlier run)
         SaveManager.Instance.SaveGunData(new GunData { UniqueID = 50, WeaponID = 1104, WeaponStar = 3, Status = 1 });
         SaveManager.Instance.SaveGunDataIndex(50);
-        EnterMenu(1);
-        Transform main = GameObject.Find("MainCanvas").transform;
+        Transform main = EnterMenu(1);
         Click(main, "PanelBtm/Imagefuc5");
         Assert.True(Shown("通关第五章解锁基地"));
         Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
@@ -349,8 +348,7 @@ public class UiTests : GameTest
         GameServer.GameState state = GameServer.Server.State;
         PlayerPrefs.SetInt("UID", state.AddPlayer(state.NextUid++, "me").uid);
         SaveManager.Instance.SavePlayerNetName("me");
-        EnterMenu(25);
-        Transform main = GameObject.Find("MainCanvas").transform;
+        Transform main = EnterMenu(25);
         Click(main, "PanelBtm/Imagefuc6");
         Run(0.5f);
         Assert.True(MainFunc.m_shopMenu.activeSelf);
@@ -382,7 +380,7 @@ public class UiTests : GameTest
         EnterMenu(1);   // the first run: a new player sees no notice
         Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(NoticeBoard)));
         SaveManager.Instance.saveGameVersion("0.0.1");   // the last run was an older version
-        EnterMenu(1);
+        Transform panel = EnterMenu(1).Find("UIPanel");
         var boards = NoticeBoardData.Instance.NoticeBoardList;
         Assert.Equal(2, boards.Count);
         Assert.Equal("新版本已上线\n新增对战模式与成长活动", boards[0].Find("PanelBg/WordPanel/scrollrect/Info").GetComponent<Text>().text);
@@ -392,7 +390,6 @@ public class UiTests : GameTest
         Assert.True(boards[1].gameObject.activeInHierarchy);
         Assert.Equal("活动期间每日登录\n领取在线奖励", boards[1].Find("PanelBg/WordPanel/scrollrect/Info").GetComponent<Text>().text);
         Click(boards[1], "PanelBg/CloseButton");
-        Transform panel = GameObject.Find("MainCanvas").transform.Find("UIPanel");
         Assert.True(panel.Find("UpdateInfoPanel").gameObject.activeSelf);
         Assert.Equal(FunctionSwitch.VERSION, GlobalData.m_lastversion);
         Assert.True(GlobalData.m_inGame);
@@ -461,8 +458,7 @@ public class UiTests : GameTest
     [Fact]
     public void ModeSelectLocksByLevelAndAsksForUidThenANickname()
     {
-        EnterMenu(20);   // level 20 finished: endless and golden open, PVP and PVE not
-        Transform mode = GameObject.Find("MainCanvas").transform.Find("SelectMode");
+        Transform mode = EnterMenu(20).Find("SelectMode");   // level 20 finished: endless and golden open, PVP and PVE not
         Assert.False(mode.Find("Mode/InfiniteButton/mask").gameObject.activeSelf);
         Assert.False(mode.Find("Mode/GoldenButton/mask").gameObject.activeSelf);
         Assert.True(mode.Find("Mode/PvpButton/mask").gameObject.activeSelf);
@@ -649,8 +645,7 @@ public class UiTests : GameTest
     [Fact]
     public void DailyShortcutsOpenFromTheMenuGoToTheWheelAndKeepPvpLockedUnderLevel25()
     {
-        EnterMenu(1);
-        Transform main = GameObject.Find("MainCanvas").transform;
+        Transform main = EnterMenu(1);
         Click(main, "BriefInformation/DayButton");
         GameObject day = GameObject.Find("UILayourDay(Clone)");
         Transform grid = day.transform.Find("Root/Background/ScrollRect/Grid");
@@ -674,8 +669,7 @@ public class UiTests : GameTest
         SaveManager.Instance.LoadOnlineData();
         SaveManager.Instance.OnlineTime = 297;   // an earlier run's online time
         SaveManager.Instance.SaveOnlineData();
-        EnterMenu(1);
-        Click(GameObject.Find("MainCanvas").transform, "BriefInformation/OnlineButton");
+        Click(EnterMenu(1), "BriefInformation/OnlineButton");
         GameObject online = GameObject.Find("OnlineUI(Clone)");
         Transform first = online.transform.Find("scrollrect/grid").GetChild(0);
         Button get = first.Find("GetButton").GetComponent<Button>();
@@ -699,8 +693,7 @@ public class UiTests : GameTest
     [Fact]
     public void GiftViewOpensFromTheMenuShowsATappedGiftAndDropsOneOnceBought()
     {
-        EnterMenu(1);
-        Click(GameObject.Find("MainCanvas").transform, "BriefInformation/GiftButton");
+        Click(EnterMenu(1), "BriefInformation/GiftButton");
         GameObject view = GameObject.Find("UIGiftView(Clone)");
         Text name = view.transform.Find("DesNameText").GetComponent<Text>();
         Transform grid = view.transform.Find("ScrollRect/Grid");
@@ -736,8 +729,7 @@ public class UiTests : GameTest
     [Fact]
     public void MapBackLeavesTheMapAtTheFirstTapAndTheMenuBackClosesTheItemChoiceFirst()
     {
-        EnterMenu(1);
-        Transform main = GameObject.Find("MainCanvas").transform;
+        Transform main = EnterMenu(1);
         Click(main, "SelectMode/Mode/SceneButton");
         Run(0.5f);
         Transform map = MainFunc.m_adventureMenu.transform;
@@ -764,9 +756,8 @@ public class UiTests : GameTest
     [Fact]
     public void GuideShieldsTapsUntilTheShopHasOpened()
     {
-        EnterMenu(1);   // a new player: the guide runs
+        Transform main = EnterMenu(1);   // a new player: the guide runs
         Assert.True(GuideSystem.Instance().isGuideIng());
-        Transform main = GameObject.Find("MainCanvas").transform;
         Button back = GameObject.Find("BackButton").GetComponent<Button>();
         var tap = new UnityEngine.EventSystems.PointerEventData(null);
         main.Find("PanelBtm/Imagefuc6").GetComponent<Button>().OnPointerClick(tap);
