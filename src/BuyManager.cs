@@ -306,10 +306,16 @@ public class BuyManager
         return info.Clone();
     }
 
-    /// <summary>服务器不下发计费点配置，所以和本地表相同</summary>
+    /// <summary>收费用的计费点：商店有折扣的（goods 表 sale_price）按折后价收，与商店格子显示的一致</summary>
     public KindsInfo GetKindsById(EN_KindType kindId)
     {
-        return GetKindsByIdNoServer(kindId);
+        KindsInfo info = GetKindsByIdNoServer(kindId);
+        HStoreData store = GetHStoreData(kindId);
+        if (store != null)
+        {
+            info.goodPrice = store.SalePrice;
+        }
+        return info;
     }
 
     /// <summary>计费代码（goods 表 buy_id，没填时用计费点 id）</summary>
@@ -508,7 +514,7 @@ public class BuyManager
     #endregion
 
     #region 发放
-    /// <summary>发放计费点的内容并记一次购买；复活类计费点让复活框复活（首次便宜复活只给一次）</summary>
+    /// <summary>发放计费点的内容并记一次购买，再通知界面刷新（已拥有、限购）；复活类计费点让复活框复活（首次便宜复活只给一次）</summary>
     public void AddObject(EN_KindType kindId, DataReportManager.EN_ITEMSOURCE source)
     {
         AddItem(GetKindsById(kindId), source);
@@ -524,6 +530,7 @@ public class BuyManager
                 PopUiManager.GetInstance().m_isReborn = true;
                 break;
         }
+        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
     }
 
     /// <summary>发放 info 的内容</summary>

@@ -1,3 +1,4 @@
+using SimpleJSON;
 using UnityEngine;
 
 /// <summary>
@@ -55,6 +56,16 @@ public class SdkManager
         isShowCheap = Request("isshowcheap") == "1";
         hidePoint = Request("gethidepoint");
         int.TryParse(Request("getshowtype"), out showType);
+    }
+
+    /// <summary>向设备要短信支付限额（JSON：count 次数、sum 金额）交给 NewPayManager；渠道没有下发时限额保持默认</summary>
+    public void GetNewPayConfig()
+    {
+        string config = Request("getnewpayconfig");
+        if (!string.IsNullOrEmpty(config))
+        {
+            NewPayManager.Instance.GetNewPayConfig(JSON.Parse(config));
+        }
     }
 
     string Request(string key)

@@ -303,6 +303,7 @@ public class TitleMain : MonoBehaviour
 
         PushManager.Instance.GetClosePointConfig(SdkManager.GetInstance().hidePoint);
         PushManager.Instance.GetShowType(SdkManager.GetInstance().showType);
+        SdkManager.GetInstance().GetNewPayConfig();
 
         GlobalData.m_inGame = false;
         GlobalData.m_weaponExchangePop = true;

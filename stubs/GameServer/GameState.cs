@@ -42,6 +42,7 @@ namespace GameServer
         public int FinancialLevel = 1;
         public List<CSGetActiveControlRes.ActiveControlInfo> ActiveControls = new List<CSGetActiveControlRes.ActiveControlInfo>();
         public Dictionary<int, int> ActiveRankScores = new Dictionary<int, int>();
+        public Dictionary<int, List<RankInfo>> ActiveRankOthers = new Dictionary<int, List<RankInfo>>();   // 活动排行里其他玩家的名字和分数
         public Dictionary<int, int> ActiveFightNums = new Dictionary<int, int>();
         public int NewestActiveId = 1;
         public CollectActiveInfo Collect;
@@ -368,12 +369,25 @@ namespace GameServer
                         CSQueryRankReq req = Req<CSQueryRankReq>(content);
                         CSQueryRankRes res = new CSQueryRankRes();
                         int score;
+                        List<RankInfo> ranks = new List<RankInfo>();
+                        List<RankInfo> others;
+                        if (ActiveRankOthers.TryGetValue(req.rank_id, out others))
+                        {
+                            ranks.AddRange(others.Select(o => new RankInfo { name = o.name, score = o.score }));
+                        }
                         if (ActiveRankScores.TryGetValue(req.rank_id, out score))
                         {
                             RankInfo mine = new RankInfo { rank = 0, name = NameOf(CurrentUid), score = score };
-                            if (req.start <= 0) res.query_rank_list.Add(mine);
+                            ranks.Add(mine);
                             res.my_rank = mine;
                         }
+                        // 名次从 1 起，按分数从高到低；应答第 start 到 end 名
+                        ranks = ranks.OrderByDescending(r => r.score).ToList();
+                        for (int i = 0; i < ranks.Count; i++)
+                        {
+                            ranks[i].rank = i + 1;
+                        }
+                        res.query_rank_list.AddRange(ranks.Where(r => r.rank >= req.start && r.rank <= req.end));
                         CSGetActiveControlRes.ActiveControlInfo act = ActiveControls.FirstOrDefault(a => a.active_id == req.rank_id);
                         if (req.is_detail && act != null)
                             res.rank_detail = new RankDetailInfo { rank_name = RankName, rule = string.Empty, reward_rule = string.Empty, start_timestamp = act.start_timestamp, end_timestamp = act.end_timestamp };

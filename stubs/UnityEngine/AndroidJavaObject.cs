@@ -9,6 +9,9 @@ namespace UnityEngine
         // Stand-in: every call and field read through any bridge object, oldest first ("com.x.Activity.request(getuid)").
         public static readonly List<string> Calls = new List<string>();
 
+        // Stand-in: a test's own device answers to string calls, by "method(args)" ("request(getuid)"); "" otherwise.
+        public static readonly Dictionary<string, string> Answers = new Dictionary<string, string>();
+
         private readonly string m_ClassName;
 
         public AndroidJavaObject(string className, params object[] args)
@@ -42,6 +45,11 @@ namespace UnityEngine
         public ReturnType Call<ReturnType>(string methodName, params object[] args)
         {
             Record(methodName, args);
+            string answer;
+            if (typeof(ReturnType) == typeof(string) && Answers.TryGetValue(methodName + "(" + string.Join(", ", args) + ")", out answer))
+            {
+                return (ReturnType)(object)answer;
+            }
             return Answer<ReturnType>(methodName);
         }
 

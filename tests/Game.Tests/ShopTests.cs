@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,9 +12,10 @@ public class ShopTests : GameTest
     {
         GameServer.Server.State.ActiveControls.Clear();
         GameServer.Server.State.ActiveRankScores.Clear();
+        GameServer.Server.State.ActiveRankOthers.Clear();
         InitData();
         SaveManager.Instance.ResetGoldenTimes();
-        GlobalLevelData.Instance.m_curScene = "MenuScene";
+        GlobalLevelData.Instance.m_curScene = GlobalLevelData.Instance.m_nextScene = "MenuScene";
         GlobalData.m_isExitFormBattle = false;      // the menu is entered from the title, not back from a battle
         GlobalData.m_exitToEquip = GlobalData.m_exitToWeapon = GlobalData.m_exitToShop = false;
         PopGiftManager.Internals = null;
@@ -32,7 +34,7 @@ public class ShopTests : GameTest
         base.Dispose();
     }
 
-    static string TextOf(Component c, string path)
+    internal static string TextOf(Component c, string path)
     {
         return c.transform.Find(path).GetComponent<Text>().text;
     }
@@ -55,17 +57,27 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void GoldenCanvasShowsTriesAndLeaderboardAndStartsTheTrial()
+    public void GoldenButtonShowsTriesAndTheRankingAndStartsTheTrial()
     {
         ServerGoldRound(1, 500);
-        GoldenCanvas canvas = StandIn.Engine.Placeholder("GoldenCanvas").AddComponent<GoldenCanvas>();
-        Until(() => TextOf(canvas, "Rules/integral") == "累计金币:500");
+        GameServer.Server.State.ActiveRankOthers[31] = new List<pvp.RankInfo> { new pvp.RankInfo { name = "ace", score = 900 } };
+        PlayerPrefs.SetInt("UID", GameServer.Server.State.AddPlayer(GameServer.Server.State.NextUid++, "tester").uid);
+        PlayerPrefs.SetString("NetName", "tester");
+        Click(Menu().transform, "SelectMode/Mode/GoldenButton");
+        Until(() => MainFunc.GoldenCanvas != null && TextOf(MainFunc.GoldenCanvas.transform, "Rules/integral") == "累计金币:500");
+        Transform canvas = MainFunc.GoldenCanvas.transform;
         Assert.Equal("金币排行榜", TextOf(canvas, "RankingList/tag/RankingListTag"));
         Assert.Equal("剩余次数：1", TextOf(canvas, "model/model/GoldButton/Text"));
-        Assert.True(canvas.transform.Find("Rules/Upload").gameObject.activeSelf);
+        Assert.True(canvas.Find("Rules/Upload").gameObject.activeSelf);
+        // the rows after the row template: the rival first, then the player
+        Transform rows = canvas.Find("RankingList/list/GridCont");
+        Assert.Equal(3, rows.childCount);
+        Assert.Equal("ace", TextOf(rows.GetChild(1), "Name"));
+        Assert.Equal("2", TextOf(rows.GetChild(2), "Ranking"));
+        Assert.Equal("500", TextOf(rows.GetChild(2), "Score"));
 
         // One try left today: start goes straight to the battle and counts the fight.
-        canvas.transform.Find("StartGame").GetComponent<Button>().onClick.Invoke();
+        Click(canvas, "StartGame");
         StandIn.Engine.Tick(0.02f);
         Assert.Equal("loading", Application.loadedLevelName);
         Assert.Equal(EN_MODETYPE.E_Golden1, GlobalLevelData.Instance.CurModeType);
@@ -253,68 +265,97 @@ public class ShopTests : GameTest
         return UnityEngine.Object.FindObjectOfType<MainUi>();
     }
 
-    [Fact]
-    public void ShopOpensFromTheMenuOnTheGiftTabAndJumpsToAGood()
+    // The menu's shop button.
+    internal static UIShop OpenShop()
     {
-        MainUi menu = Menu();
-        menu.transform.Find("PanelBtm/Imagefuc6").GetComponent<Button>().onClick.Invoke();
+        Click(Menu().transform, "PanelBtm/Imagefuc6");
         StandIn.Engine.Tick(0.02f);
-        UIShop shop = MainFunc.m_shopMenu.GetComponent<UIShop>();
-        Transform scolls = shop.transform.Find("shopUi/allScoll");
-        Assert.True(shop.transform.Find("shopUi").gameObject.activeSelf);
-        Assert.True(shop.transform.Find("shopUi/bottmBg/Board4").gameObject.activeSelf);
-        Assert.True(scolls.Find("scoll4").gameObject.activeSelf);
-        Assert.False(scolls.Find("scoll3").gameObject.activeSelf);
-        // shop row 6 (gift tab): its list price, and the goods table's price beside it.
-        Transform gift = scolls.Find("scoll4/content").GetChild(0);
-        Assert.Equal("礼包 新手礼包", gift.Find("goodName").GetComponent<Text>().text);
-        Assert.Equal("1", gift.Find("moneyNum").GetComponent<Text>().text);
-        Assert.Equal("2", gift.Find("vipmoneyNum").GetComponent<Text>().text);
+        return MainFunc.m_shopMenu.GetComponent<UIShop>();
+    }
 
-        // Jump to the AK47 on the weapon tab: name, price and sale price from its store data (goods table).
-        MainFunc.GotoShopGood(GameDefine.EN_GoodType.GoodWeapen, (BuyManager.EN_KindType)4);
-        StandIn.Engine.Tick(0.02f);
-        Assert.True(scolls.Find("scoll3").gameObject.activeSelf);
-        Assert.False(scolls.Find("scoll4").gameObject.activeSelf);
-        Transform ak = scolls.Find("scoll3/content").GetChild(0);
-        Assert.Equal("突击步枪 黄金AK47", ak.Find("goodName").GetComponent<Text>().text);
-        Assert.Equal("880", ak.Find("moneyNum").GetComponent<Text>().text);
-        Assert.Equal("680", ak.Find("vipmoneyNum").GetComponent<Text>().text);
+    // The shop cell (or honour row) showing this name.
+    internal static Transform Cell(Transform content, string name)
+    {
+        foreach (Transform cell in content)
+        {
+            if (cell.Find("goodName").GetComponent<Text>().text == name) return cell;
+        }
+        return null;
     }
 
     [Fact]
-    public void HonourTabOpensPastChapterFiveWithTodaysBuyCountsOnEachGood()
+    public void ShopTabsSwitchAndAGunBoughtAtItsSalePriceShowsAsOwnedAtOnce()
     {
-        Menu();
-        MainFunc.GotoNewShop(2);
-        UIShop shop = MainFunc.m_shopMenu.GetComponent<UIShop>();
+        UIShop shop = OpenShop();
+        Transform scolls = shop.transform.Find("shopUi/allScoll");
+        Assert.True(shop.transform.Find("shopUi/bottmBg/Board4").gameObject.activeSelf);
+        Assert.True(scolls.Find("scoll4").gameObject.activeSelf);
+        // shop row 6 (gift tab): its list price, and the goods table's price beside it.
+        Transform gift = scolls.Find("scoll4/content").GetChild(0);
+        Assert.Equal("礼包 新手礼包", TextOf(gift, "goodName"));
+        Assert.Equal("1", TextOf(gift, "moneyNum"));
+        Assert.Equal("2", TextOf(gift, "vipmoneyNum"));
+
+        // The weapon tab: the AK47 at 880, on sale for 680 (goods table), which is what is charged.
+        Click(shop.transform, "shopUi/bottmBg/Icon3");
+        Assert.True(scolls.Find("scoll3").gameObject.activeSelf);
+        Assert.False(scolls.Find("scoll4").gameObject.activeSelf);
+        Assert.True(shop.transform.Find("shopUi/bottmBg/Board3").gameObject.activeSelf);
+        Transform ak = Cell(scolls.Find("scoll3/content"), "突击步枪 黄金AK47");
+        Assert.Equal("880", TextOf(ak, "moneyNum"));
+        Assert.Equal("680", TextOf(ak, "vipmoneyNum"));
+        Player.DiamondsChange(1380 - Player.Diamonds);
+        ak.Find("buy").GetComponent<Button>().OnPointerClick(null);
+        Assert.Equal(700, Player.Diamonds);
+        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
+
+        // Owned at once: the cell (now after the unowned ones) shows it owned, and a second tap charges nothing.
+        ak = Cell(scolls.Find("scoll3/content"), "突击步枪 黄金AK47");
+        Assert.True(ak.Find("haveImg").gameObject.activeSelf);
+        ak.Find("buy").GetComponent<Button>().OnPointerClick(null);
+        Assert.Equal(700, Player.Diamonds);
+        Assert.Equal(1, GunDataManager.Instance.GetSameGun(1104));
+    }
+
+    [Fact]
+    public void HonourTabOpensPastChapterFiveListsTheGoodsAndBuysOneWithHonour()
+    {
+        UIShop shop = OpenShop();
+        Toggle honour = shop.transform.Find("ToggleGroup/HonorToggle").GetComponent<Toggle>();
+        honour.OnPointerClick(null);
         Assert.True(Shown("通关第五章解锁荣誉商店"));
         Assert.False(shop.transform.Find("UIHonorShop").gameObject.activeSelf);
 
-        // Chapter five passed, a name set: the server's player state, then today's buy counts.
+        // Chapter five passed, a name set, a PVP player with 60 honour; the server's buy counts for today.
         SaveManager.Instance.ModeGroup[1].LevelStates[24] = 2;
         PlayerPrefs.SetString("NetName", "tester");
-        GameServer.Server.State.BuyNums[107] = 5;
-        GameServer.Server.State.BuyNums[101] = 2;
-        shop.ShowHonorStore();
+        GameServer.GameState state = GameServer.Server.State;
+        pvp.UserInfo me = state.AddPlayer(state.NextUid++, "tester");
+        me.honor = 60;
+        PlayerPrefs.SetInt("UID", me.uid);
+        state.BuyNums[107] = 5;
+        honour.OnPointerClick(null);
         Until(() => shop.transform.Find("UIHonorShop").gameObject.activeSelf);
         Assert.False(shop.transform.Find("shopUi").gameObject.activeSelf);
-        Assert.True(SaveManager.Instance.GetUID() > 0);
 
-        // The honour page's rows: consumables (type 2) show what is left to buy today.
-        foreach (HonorGoods goods in HonorShopManager.Instance.GetGoddsList(2))
-        {
-            UIHonorGoods row = StandIn.Engine.Placeholder("Goods" + goods.GoodsID).AddComponent<UIHonorGoods>();
-            row.Refesh(goods);
-        }
-        Transform pvpCure = GameObject.Find("Goods107").transform;
-        Assert.Equal("今日购买已达上限", pvpCure.Find("buyLimit/Text").GetComponent<Text>().text);
+        // One row per honour good (honorshop table); consumables show what is left to buy today.
+        Transform rows = shop.transform.Find("UIHonorShop/goodsScoll/content");
+        Assert.Equal(5, rows.childCount);
+        Transform pvpCure = Cell(rows, "道具 PVP医疗包");
+        Assert.Equal("今日购买已达上限", TextOf(pvpCure, "buyLimit/Text"));
         Assert.False(pvpCure.Find("buy").gameObject.activeSelf);
-        Transform cure = GameObject.Find("Goods101").transform;
-        Assert.False(cure.Find("buyLimit").gameObject.activeSelf);
-        Assert.Equal("50", cure.Find("moneyNum").GetComponent<Text>().text);
-        Assert.Equal("道具 医疗包", cure.Find("goodName").GetComponent<Text>().text);
-        GameServer.Server.State.BuyNums.Clear();
+        Transform cure = Cell(rows, "道具 医疗包");
+        Assert.Equal("50", TextOf(cure, "moneyNum"));
+
+        // 50 of the 60 honour buys a cure bag (through the server); the 10 left are refused on the device.
+        int cures = ItemManager.instance.getItemNumById(404);
+        Click(cure, "buy");
+        Until(() => ItemManager.instance.getItemNumById(404) == cures + 1);
+        Assert.Equal(10f, me.honor);
+        Click(cure, "buy");
+        Assert.True(Shown("荣誉币不足"));
+        Assert.Equal(cures + 1, ItemManager.instance.getItemNumById(404));
+        state.BuyNums.Clear();
     }
 
     [Fact]
