@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -26,7 +25,9 @@ public class SdkTests : GameTest
     public override void Dispose()
     {
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Unregister(EventName.SDKPAYHANDLE, OnPay);
-        NewPayManager.Instance.GetNewPayConfig(JSON.Parse("{\"count\":9999,\"sum\":9999}"));
+        // the SMS cap as a new run has it
+        AndroidJavaObject.Answers.Clear();
+        typeof(NewPayManager).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         PaySdk.Paid = false;
         TitleMain.isOnClickLogin = false;
         base.Dispose();
@@ -100,15 +101,14 @@ public class SdkTests : GameTest
     public void RealMoneyShopGoodAndReviveFollowTheSdkAnswer()
     {
         ToMenu();
-        GoodModel good = StandIn.Engine.Placeholder("Good").AddComponent<GoodModel>();
-        ShopManager.GoodInfor info = new ShopManager.GoodInfor();
-        info.kindsId = BuyManager.EN_KindType.e_SmallDiamond;
+        // goods 1: 200 diamonds for 2 yuan
+        Button buy = ShopTests.ShopCell(1, "钻石 一堆钻石").Find("buy").GetComponent<Button>();
         int diamonds = Player.Diamonds;
-        good.ShopBuy(info);
+        buy.onClick.Invoke();
         Frames(2);
         Assert.Equal(diamonds, Player.Diamonds);
         PaySdk.Paid = true;
-        good.ShopBuy(info);
+        buy.onClick.Invoke();
         Frames(2);
         Assert.Equal(diamonds + 200, Player.Diamonds);
 
@@ -190,37 +190,16 @@ public class SdkTests : GameTest
     }
 
     [Fact]
-    public void ShopWeaponIsBoughtWithDiamondsAndWhenShortTheCodeOpensItsThemedGift()
+    public void ShopWeaponShortOfDiamondsOpensItsThemedGift()
     {
         ToMenu();
-        GoodModel good = StandIn.Engine.Placeholder("Good").AddComponent<GoodModel>();
-        // the prefab's currency sprites (inspector arrays)
-        typeof(GoodModel).GetField("m_spriteUnit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(good, new Sprite[5]);
-        ShopManager.GoodInfor info = new ShopManager.GoodInfor();
-        info.goodId = 4;
-        info.goodType = GameDefine.EN_GoodType.GoodWeapen;
-        info.kindsId = BuyManager.EN_KindType.e_YellowAK47;
-        info.goodName = "AK47";
-        info.typeName = "-1";
-        info.dataID = "1104";
-        info.price = "880";
-        good.CreateGood(info);
-
-        // goods 4: the golden AK47 for 880 diamonds. With 100 the "best god" gift (e_BestPre) opens instead.
-        good.BuyGood();
+        // goods 4: the golden AK47 for 680 diamonds. With 100 the "best god" gift (e_BestPre) opens instead.
+        Click(ShopTests.ShopCell(3, "突击步枪 黄金AK47"), "buy");
         Assert.Equal(100, Player.Diamonds);
         Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1104));
         Assert.True(PresentModel.m_isDeficiency);
         Assert.Equal(BuyManager.EN_KindType.e_BestPre, BuyManager.GetInstance().CurBuyKindType);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<PresentModel>());
-
-        Player.DiamondsChange(900);
-        good.BuyGood();
-        Assert.Equal(1000 - 880, Player.Diamonds);
-        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
-        good.CreateGood(info);
-        Assert.False(good.transform.Find("buy").gameObject.activeSelf);
-        Assert.True(good.transform.Find("haveImg").gameObject.activeSelf);
     }
 
     [Fact]
@@ -333,8 +312,10 @@ public class SdkTests : GameTest
     [Fact]
     public void SmsPaymentIsRefusedPastTheCountLimit()
     {
+        // the channel's SMS cap (one payment) arrives with the game's start
+        AndroidJavaObject.Answers["request(getnewpayconfig)"] = "{\"count\":1,\"sum\":9999}";
+        StartTitle();
         ToMenu();
-        NewPayManager.Instance.GetNewPayConfig(JSON.Parse("{\"count\":1,\"sum\":9999}"));
         ObscuredPrefs.SetInt("newpay_paycount", 1);
         BuyManager.GetInstance().ShopBuy(BuyManager.EN_KindType.e_SmallDiamond, "11", EN_PAYMENT.SDK);
         Frames(2);

@@ -283,6 +283,14 @@ public class ShopTests : GameTest
         return null;
     }
 
+    // The shop from the menu's shop button, on this tab; the cell showing this name.
+    internal static Transform ShopCell(int tab, string name)
+    {
+        UIShop shop = OpenShop();
+        Click(shop.transform, "shopUi/bottmBg/Icon" + tab);
+        return Cell(shop.transform.Find("shopUi/allScoll/scoll" + tab + "/content"), name);
+    }
+
     [Fact]
     public void ShopTabsSwitchAndAGunBoughtAtItsSalePriceShowsAsOwnedAtOnce()
     {
@@ -433,16 +441,18 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void ShopWeaponTapShowsTheWeaponCardAndHeroIsBoughtThenEquipped()
+    public void ShopWeaponTapShowsTheWeaponCard()
     {
-        GoodModel good = StandIn.Engine.Placeholder("Good").AddComponent<GoodModel>();
-        good.CreateGood(new GoodScollManager().getGoodInforById(4));
-        good.transform.Find("goodIcon").GetComponent<Button>().onClick.Invoke();
+        Click(ShopCell(3, "突击步枪 黄金AK47"), "goodIcon");
         UIWeaponDesBoard card = UnityEngine.Object.FindObjectOfType<UIWeaponDesBoard>();
         Assert.StartsWith("<color=#FFA300>3星品质</color>  AK47", TextOf(card, "PanelBg/shopSuccess/buySuccessText"));
         card.transform.Find("PanelBg/shopSuccess/CloseButton").GetComponent<Button>().onClick.Invoke();
         Assert.Null(UnityEngine.Object.FindObjectOfType<UIWeaponDesBoard>());
+    }
 
+    [Fact]
+    public void HeroIsBoughtThenEquipped()
+    {
         // The hero panel opens on the last hero (303, not owned): buy, paid, then it is the one in use.
         CharacterBuyPanel panel = StandIn.Engine.Placeholder("CharacterBuy").AddComponent<CharacterBuyPanel>();
         panel.m_curIndex = 2;
