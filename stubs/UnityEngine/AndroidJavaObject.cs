@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AndroidJavaObject (Unity engine, the Java device bridge): records calls and answers with defaults.
+// Stand-in for UnityEngine.AndroidJavaObject (Unity engine, the Java device bridge): records calls and answers with defaults (or a test's own Answers).
 using System.Collections.Generic;
 
 namespace UnityEngine
