@@ -49,12 +49,12 @@ public class GuideSystem
     private static EventSystem s_shieldSystem;       //引导中屏蔽点击时停掉的事件系统
 
     /// <summary>
-    /// 引导中屏蔽点击：停掉界面的事件系统，点击到不了按钮，直到 NoShieldTouch（引导进入下一步、界面进场完毕），
-    /// 最多一秒（与打开界面时的遮挡一样长）。
+    /// 引导中（引导已开始且未完成）屏蔽点击：停掉界面的事件系统，点击到不了按钮，直到 NoShieldTouch（引导进入下一步、
+    /// 界面进场完毕），最多一秒（与打开界面时的遮挡一样长）。
     /// </summary>
     public static void ShieldTouch()
     {
-        if (Instance().isGuideIng() && EventSystem.current != null)
+        if (Instance().m_isInit && Instance().isGuideIng() && EventSystem.current != null)
         {
             s_shieldSystem = EventSystem.current;
             s_shieldSystem.enabled = false;

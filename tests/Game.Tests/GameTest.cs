@@ -28,6 +28,8 @@ public abstract class GameTest : IDisposable
         EndProcess();
         // no pause counted (a fail board may have left its pause open); today's activities not yet opened
         typeof(PauseGameManager).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // the guide not started (the title starts it)
+        typeof(GuideSystem).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GlobalData.m_dropRatio = 1f;
     }
 
