@@ -303,6 +303,7 @@ public class TitleMain : MonoBehaviour
 
         PushManager.Instance.GetClosePointConfig(SdkManager.GetInstance().hidePoint);
         PushManager.Instance.GetShowType(SdkManager.GetInstance().showType);
+        SdkManager.GetInstance().GetNewPayConfig();
 
         GlobalData.m_inGame = false;
         GlobalData.m_weaponExchangePop = true;
@@ -313,6 +314,8 @@ public class TitleMain : MonoBehaviour
         GlobalData.m_showDroneBoard = false;
         //初始化轮询
         NoticeBoardData.Instance.NoticeList.Clear();
+        // 公告（回归玩家进主界面时弹出，见 MainUIPanel）
+        NoticeBoardData.Instance.AddNoticeData(SimpleJSON.JSONNode.Parse(((TextAsset)Resources.Load("notice")).ToString()));
 
         //初始化活动时间
         GlobalData.InitializeActTime();
