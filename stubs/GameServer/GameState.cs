@@ -41,7 +41,8 @@ namespace GameServer
         public List<EnterBattleReq> BattleStarts = new List<EnterBattleReq>();
         public List<GoodsInfo> ServerGoods = new List<GoodsInfo>();
         public Dictionary<int, BaseInfo> Bases = new Dictionary<int, BaseInfo>();   // 各玩家的基地
-        public CSVReader EnergyTable;          // 能量石表（Resources/PVP_energy_promote.csv）：各级的升级花费档、最高级
+        public CSVReader EnergyTable;
+        public CSVReader FactorTable;          // 难度系数表（Resources/PVP_factor.csv）：按防守方战力分档          // 能量石表（Resources/PVP_energy_promote.csv）：各级的升级花费档、最高级
         public Dictionary<int, long> RankRewardDays = new Dictionary<int, long>();  // 玩家最近一次领取排名奖励的那天
         public string HeldName = "基地守卫";   // 服务器上只有一名玩家时，由服务器持有的对手
         public int FinancialLevel = 1;
@@ -80,6 +81,7 @@ namespace GameServer
             DebrisTable = new CSVReader("GunDebris", ReadResource("GunDebris"));
             GoodsTable = new CSVReader("goods", ReadResource("goods"));
             EnergyTable = new CSVReader("PVP_energy_promote", ReadResource("PVP_energy_promote"));
+            FactorTable = new CSVReader("PVP_factor", ReadResource("PVP_factor"));
         }
 
         // 玩家的基地：新玩家两块1级能量石（进攻、防守）
@@ -257,7 +259,7 @@ namespace GameServer
                         UserInfo d = Players.Values.Where(x => x.uid != p.uid).OrderByDescending(x => x.score).FirstOrDefault() ?? Held(p, req.clientinfo);
                         if (req.battle_type == (int)PVP_BATTLETYPE.BATTLETYPE_ROB && (p.rob_max >= ROB_MAX || req.robinfo == null || req.robinfo.id == 0))
                             return new EnterLevelRes { status = (int)Status.NET_ERROR };
-                        EnterLevelRes res = new EnterLevelRes { attack = p, defend = d, fortinfo = Fort(), level_config = string.Empty };
+                        EnterLevelRes res = new EnterLevelRes { attack = p, defend = d, fortinfo = Fort(), level_config = LevelConfig(d.power) };
                         res.battle_id = NewBattle(p.uid, d.uid);
                         if (req.battle_type == (int)PVP_BATTLETYPE.BATTLETYPE_ROB)
                         {
@@ -273,7 +275,7 @@ namespace GameServer
                         UserInfo p = Player(req.attack.uid);
                         UserInfo d;
                         if (p == null || !Players.TryGetValue(req.defend.uid, out d)) return new TakeRevengeRes { status = (int)Status.NET_ERROR };
-                        TakeRevengeRes res = new TakeRevengeRes { attack = p, defend = d, fortinfo = Fort(), level_config = string.Empty };
+                        TakeRevengeRes res = new TakeRevengeRes { attack = p, defend = d, fortinfo = Fort(), level_config = LevelConfig(d.power) };
                         res.battle_id = NewBattle(p.uid, d.uid);
                         res.clientinfo = ClientInfoOf(d.uid);
                         return res;
@@ -523,6 +525,16 @@ namespace GameServer
         private FortInfo Fort()
         {
             return new FortInfo { fort_num = 1, fort_level = Pack(FortLevel), fort_level_all = Pack(FortLevelAll), fort_mode = Pack(FortMode) };
+        }
+
+        // 防守方的难度系数（level_config，base64 的 PVP_factor）：战力低于某档 player_ce 取该档，高于末档取末档
+        private string LevelConfig(float power)
+        {
+            int row = 0;
+            while (row + 1 < FactorTable.num() && power >= FactorTable.getInt(row, "player_ce")) row++;
+            dataconfig.PVP_factor factor = new dataconfig.PVP_factor();
+            foreach (System.Reflection.FieldInfo f in typeof(dataconfig.PVP_factor).GetFields()) f.SetValue(factor, FactorTable.getFloat(row, f.Name));
+            return Convert.ToBase64String(PackCodec.Serialize(factor));
         }
 
         private ClientInfo ClientInfoOf(int uid)

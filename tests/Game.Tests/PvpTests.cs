@@ -35,25 +35,30 @@ public class PvpTests : GameTest
         base.Dispose();
     }
 
-    // The menu as the host builds it, for a returning player (no first-login pop-ups) who has cleared level 25 (the
+    // The host's start: the title, its start button, loading, the menu, for a player who has cleared level 25 (the
     // base opens then).
-    static Transform Menu()
+    internal static Transform ToMenu()
     {
-        for (int i = 0; i <= 25; i++) SaveManager.Instance.ModeGroup[1].LevelStates[i] = 2;
-        GlobalLevelData.Instance.m_curScene = "MenuScene";
-        GlobalData.m_isExitFormBattle = false;
-        GlobalData.m_firstLogin = false;
-        GlobalData.InitializeActTime();
         StandIn.Engine.SceneTable = Host.Scenes.Build;
-        Host.Scenes.Build("MenuScene");
-        StandIn.Engine.Tick(0.02f);
+        TitleMain.m_isInit = true;
+        TitleMain.isOnClickLogin = false;
+        EndProcess();
+        Application.LoadLevel("TitleScene");
+        Run(6.5f);
+        for (int i = 0; i <= 25; i++) SaveManager.Instance.ModeGroup[1].LevelStates[i] = 2;
+        // not this run's first menu: the first one's weekday pop-ups read activities 9/10 (UDActMgr.CheckActTask takes
+        // null when they are not open)
+        GlobalData.m_firstLogin = false;
+        TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>().OnPointerClick(null);
+        Until(() => Application.loadedLevelName == "MenuScene");
+        Run(0.5f);
         return GameObject.Find("MainCanvas").transform;
     }
 
     // The menu's base button (Imagefuc5): the base screen once its server chain has answered.
     static Transform EnterBase()
     {
-        Click(Menu(), "PanelBtm/Imagefuc5");
+        Click(ToMenu(), "PanelBtm/Imagefuc5");
         Until(() => MainFunc.m_baseMenu != null && MainFunc.m_baseMenu.activeInHierarchy);
         return MainFunc.m_baseMenu.transform;
     }
@@ -61,7 +66,7 @@ public class PvpTests : GameTest
     // The mode select's PVP button, then the arena's own: the arena once the player's state has answered.
     static Transform EnterArena()
     {
-        Click(Menu(), "SelectMode/Mode/PvpButton");
+        Click(ToMenu(), "SelectMode/Mode/PvpButton");
         Transform arena = MainFunc.m_PVPCanvas.transform;
         Click(arena, "ModeSelectionPanel/PVP_Button");
         Until(() => arena.Find("root").gameObject.activeSelf);
