@@ -14,17 +14,26 @@ namespace Host
 
             // the player: data and damage, his cover and cannon stops; the first-person camera under CameraRoot
             GameObject player = StandIn.Engine.Placeholder("Player", typeof(PlayerData), typeof(PlayerDamage),
-                typeof(CoversManager), typeof(CannonsManager));
+                typeof(CoversManager), typeof(CannonsManager), typeof(PlayerMove), typeof(PlayerShooter));
             player.layer = Layers.Police;
+            player.GetComponent<CoversManager>().m_RoleID = 1;
             GameObject cameraRoot = player.transform.Find("CameraRoot").gameObject;
             GameObject cam = cameraRoot.transform.Find("Main Camera").gameObject;
             cam.tag = "MainCamera";
             cam.AddComponent<Camera>();
             cam.AddComponent<FPSCameraController>();
-            cameraRoot.AddComponent<CameraRootController>();
+            cam.AddComponent<LastBullet>();
+            // the view turns 65 degrees right / 95 left and 15 up / 20 down from where it starts
+            CameraRootController root = cameraRoot.AddComponent<CameraRootController>();
+            root.m_limitAnglesUp = new Vector3(15, 65, 0);
+            root.m_limitAnglesDown = new Vector3(20, 95, 0);
 
-            // spawn points (spawnPoint_N) and stand points are made on first Find
-            StandIn.Engine.Placeholder("bornPoint");
+            // spawn points (spawnPoint_N) behind the enemies' covers; stand points are made on first Find
+            GameObject born = StandIn.Engine.Placeholder("bornPoint");
+            for (int i = 1; i <= COVERS; i++)
+            {
+                born.transform.Find("spawnPoint_" + i).position = new Vector3((i - 2) * 5f, 0, 20);
+            }
             // the enemies' covers (level_all attack_pos 1|2|3), apart: the AI keys its cover slots by position
             GameObject blindage = StandIn.Engine.Placeholder("blindage");
             for (int i = 1; i <= COVERS; i++)

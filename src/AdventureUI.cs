@@ -168,12 +168,17 @@ public class AdventureUI : MonoBehaviour
     }
 
     /// <summary>
-    /// 进入战斗：冒险模式、当前关卡，经读条场景进入关卡场景。
+    /// 进入战斗：花掉关卡的体力（不够则不进），冒险模式、当前关卡，经读条场景进入关卡场景。
     /// </summary>
     private void StartBattle()
     {
         AudioMusicManager.PlayEffectByID("UI_button");
         vp_GlobalEvent<string, string>.Send("GuideSystemEventName", "ClickButton", GuideConst.BtnItemBattleButton);
+        int needNum = level.Instance().getIntById(GlobalLevelData.GetAdventrureLevelId(GlobalLevelData.Instance.levelNum), "energy");
+        if (!EnergyMgr.Instance.UseEnergy(Mathf.Max(needNum, 0), "进入关卡"))
+        {
+            return;
+        }
         GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
         Application.LoadLevel("loading");
     }

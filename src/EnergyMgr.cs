@@ -62,6 +62,23 @@ public class EnergyMgr
         return m_energy;
     }
 
+    /// <summary>
+    /// 花体力（进关卡、重开关卡）：不够时不扣，弹出“体力不足”并返回 false
+    /// </summary>
+    public bool UseEnergy(int num, string reason)
+    {
+        Recover();
+        if (m_energy < num)
+        {
+            PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, "体力不足", false);
+            return false;
+        }
+        m_energy -= num;
+        Save();
+        DataReportManager.instance.useEnergy(reason, num);
+        return true;
+    }
+
     public void AddEnergy(int num, int reason)
     {
         Recover();

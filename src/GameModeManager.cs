@@ -369,6 +369,13 @@ public class GameModeManager : MonoBehaviour
         SaveManager.saveFailNum();
         SaveManager.Instance.SaveTodayFaileNum(1);
         SaveManager.Instance.addDailyDataByType(GameDefine.DailyDataType.e_fightLevel, 1);
+        //竞技场输了也要结算
+        if (GlobalLevelData.Instance.CurModeType == EN_MODETYPE.E_PvpAsyn)
+        {
+            PVP_Manager.Instance.PvpAccount(0);
+        }
+        Transform failBT = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultFail");
+        failBT.Find("resultFailImage").gameObject.SetActive(true);
     }
 
     private void DisableBattleUI(bool disable)

@@ -29,6 +29,7 @@ public class ReBornManager : MonoBehaviour
 	void Awake()
 	{
 	    vp_GlobalEvent.Register(EventName.BUYSTATE, SetBuyState);
+	    vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Register(EventName.SDKPAYHANDLE, PayAnswer);
 
 	    m_rebornTime = transform.Find("PanelBg/ImageBg/rebornClock/clockTime").GetComponent<Text>();
 	    m_button = transform.Find("PanelBg/ImageBg/ButtonReborn").GetComponent<Button>();
@@ -60,6 +61,7 @@ public class ReBornManager : MonoBehaviour
 	void OnDestroy()
 	{
         vp_GlobalEvent.Unregister(EventName.BUYSTATE, SetBuyState);
+        vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Unregister(EventName.SDKPAYHANDLE, PayAnswer);
     }
 
     // Use this for initialization  
@@ -223,5 +225,18 @@ public class ReBornManager : MonoBehaviour
         m_button.enabled = true;
         m_firstButton.enabled = true;
         GameStatistics.PlayerRebornCount++;
+    }
+
+    /// <summary>
+    /// 支付的回答: 没付成（取消、失败）时倒计时继续, 购买按钮恢复; 付成由 BUYSTATE 处理, 复活由 m_isReborn 触发.
+    /// </summary>
+    void PayAnswer(BuyManager.EN_KindType kind, EN_PAYSTATE state)
+    {
+        if (state != EN_PAYSTATE.PAY_SUCCESS)
+        {
+            m_isBuyIng = false;
+            m_button.enabled = true;
+            m_firstButton.enabled = true;
+        }
     }
 }

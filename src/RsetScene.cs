@@ -91,6 +91,10 @@ public class RsetScene : MonoBehaviour {
             // A missing cost (-1) is treated as 0 so it is never used as a negative amount.
             needNum = needNum == -1 ? 0 : needNum;
         }
+        if (!EnergyMgr.Instance.UseEnergy(needNum, "重新开始"))
+        {
+            return;
+        }
         // Must run before the loading scene is entered so that the current mode's data is ready
         // for the reload.
         GlobalLevelData.Instance.SetModeType(GlobalLevelData.Instance.CurModeType);  //读取当前模式需要的数据

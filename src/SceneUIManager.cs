@@ -32,8 +32,8 @@ public class SceneUIManager : MonoBehaviour
         m_rightDirection = transform.Find("rightDirection");
         m_wpChange = transform.Find("wp_change/wp_change_button");
         // Level 1 teaches movement, fire, crouch and reload, so all four stay locked until it is
-        // finished.
-        if (SaveManager.Instance.loadLevelStatusForLevel((ObscuredInt)1) < 2)
+        // finished, while its in-fight guide runs: only that guide unlocks them (unLockUIButton).
+        if (SaveManager.Instance.loadLevelStatusForLevel((ObscuredInt)1) < 2 && GuideSystem.Instance().isFightScene())
         {
             m_joystick.GetComponent<Joystick>().SetButtonStatus(false);
             m_addBulletButton.GetComponent<AddBulletButtonPress>().SetButtonStatus(false);

@@ -16,6 +16,7 @@ public class UIPVPReborn : MonoBehaviour
 	void Awake()
 	{
 	    vp_GlobalEvent.Register(EventName.BUYSTATE, SetBuyState);
+	    vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Register(EventName.SDKPAYHANDLE, PayAnswer);
 
 	    m_rebornTime = transform.Find("PanelBg/ImageBg/rebornClock/clockTime").GetComponent<Text>();
 	    m_buyButton = transform.Find("PanelBg/ImageBg/ButtonReborn").GetComponent<Button>();
@@ -27,6 +28,7 @@ public class UIPVPReborn : MonoBehaviour
 	void OnDestroy()
 	{
         vp_GlobalEvent.Unregister(EventName.BUYSTATE, SetBuyState);
+        vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Unregister(EventName.SDKPAYHANDLE, PayAnswer);
     }
 
     // Use this for initialization  
@@ -150,5 +152,17 @@ public class UIPVPReborn : MonoBehaviour
         m_isBuyIng = false;
         m_buyButton.enabled = true;
         GameStatistics.PlayerRebornCount++;
+    }
+
+    /// <summary>
+    /// 支付的回答: 没付成（取消、失败）时倒计时继续, 购买按钮恢复; 付成由 BUYSTATE 处理, 复活由 m_isReborn 触发.
+    /// </summary>
+    void PayAnswer(BuyManager.EN_KindType kind, EN_PAYSTATE state)
+    {
+        if (state != EN_PAYSTATE.PAY_SUCCESS)
+        {
+            m_isBuyIng = false;
+            m_buyButton.enabled = true;
+        }
     }
 }

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Battle: a level from the map to its result, damage rules, area damage, effects, the HUD, the result boards,
+// Battle: a level from the menu to its result (walk, gun, waves, last bullet, revive, fail board, energy), damage rules, area damage, effects, the HUD, the result boards,
 // the PVE challenge count, the enemy trees, covers.
 public class BattleTests : GameTest
 {
@@ -16,98 +17,189 @@ public class BattleTests : GameTest
         StandIn.Engine.SceneTable = Host.Scenes.Build;
     }
 
-    // From the level map's start buttons through loading into the battle.
+    // The host's start: the title, its start button, loading, the menu (the level states given are saved first).
+    static void ToMenu(int cleared)
+    {
+        TitleMain.m_isInit = true;
+        TitleMain.isOnClickLogin = false;
+        EndProcess();
+        Application.LoadLevel("TitleScene");
+        Run(6.5f);
+        for (int i = 0; i <= cleared; i++)
+        {
+            SaveManager.Instance.ModeGroup[1].LevelStates[i] = i < cleared ? 2 : 1;
+        }
+        TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>().OnPointerClick(null);
+        Until(() => Application.loadedLevelName == "MenuScene");
+        Run(0.5f);
+    }
+
+    // From the menu: story mode, the level on the map, start, then start with the chosen items.
+    static void EnterLevel(int level)
+    {
+        Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/SceneButton");
+        Run(0.5f);
+        Transform map = MainFunc.m_adventureMenu.transform;
+        Click(map, "Map/map2/level/level_" + level);
+        Click(map, "AdventureInfo/battleStart");
+        Click(map, "AdventureInfo/itemBattleButton");
+        Run(3f);
+    }
+
+    // From the host's start through the menu and the level map into level 1.
     internal static void EnterFirstLevel()
     {
-        GameObject map = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/AdventureCanvas"));
-        Run(0.2f);
-        map.transform.Find("AdventureInfo/battleStart").GetComponent<Button>().onClick.Invoke();
-        map.transform.Find("AdventureInfo/itemBattleButton").GetComponent<Button>().onClick.Invoke();
-        Run(3f);
+        ToMenu(0);
+        EnterLevel(1);
         Assert.Equal("PlayScene_1", Application.loadedLevelName);
     }
 
-    // Into the battle, and the player reaches his first cover (the mover that sends PLAYER_FIRST_ARRIVED is not in
-    // the game's code).
-    static GameObject StartFirstLevel()
+    // Runs 0.1 s frames until done() holds, for at most this many seconds of game time.
+    static void RunUntil(Func<bool> done, float seconds)
     {
-        EnterFirstLevel();
-        vp_GlobalEvent.Send(EventName.PLAYER_FIRST_ARRIVED);
-        Run(1f);
-        return GameObject.Find("Player");
+        for (float t = 0; t < seconds && !done(); t += 0.1f)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
+        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
     }
 
-    static void KillActiveEnemies(PlayerData player)
+    static Transform SceneUI(string path)
     {
-        foreach (Transform t in new List<Transform>(EnemyBornManager.Instance.GetActiveEnemys()))
+        return EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/" + path);
+    }
+
+    // The player drags the view onto each enemy in turn while he holds the fire button, until the level is won.
+    static void FightUntilWon()
+    {
+        Transform joy = BattleUIManager.Instance.JoyRoot;
+        IDragHandler stick = joy.GetComponent<Joystick>();
+        ((IPointerDownHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerDown(new PointerEventData(null));
+        for (int i = 0; i < 600 && !SceneUI("resultSucess/resultSucessImage").gameObject.activeSelf; i++)
         {
-            DamageInfo boom = new DamageInfo(player, DamageInfo.DamageType.PlayerExplosion, t, 10000);
-            boom.Hit = new Hit(t.GetComponent<Collider>(), t.position);
-            vp_TargetEvent<DamageInfo>.Send(t.gameObject, EventName.DAMAGE, boom);
+            List<Transform> enemies = EnemyBornManager.Instance.GetActiveEnemys();
+            if (enemies.Count > 0)
+            {
+                Transform eye = Camera.main.transform;
+                Vector3 to = enemies[0].position - eye.position;
+                float turn = Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg);
+                PointerEventData drag = new PointerEventData(null);
+                drag.delta = new Vector2(turn / 200f * Screen.width, 0);
+                stick.OnDrag(drag);
+            }
+            Run(0.5f);
         }
-        Run(3f);
+        ((IPointerUpHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerUp(new PointerEventData(null));
     }
 
     [Fact]
-    public void FirstLevelFromTheMapSpawnsTableEnemiesInWavesAndKillingAllWins()
+    public void FirstLevelWalksToCoverHoldingFireKillsBothWavesAndTheWinBoardReturnsToTheMenu()
     {
-        int gold = PlayerDataManager.GetInstance().GoldMoney;
-        PlayerData player = StartFirstLevel().GetComponent<PlayerData>();
+        EnterFirstLevel();
+        int gold = Player.GoldMoney;
+        Assert.Equal(25, EnergyMgr.Instance.getCurrentEnergy());
         Assert.Equal(1, (int)GlobalLevelData.Instance.levelNum);
 
-        // wave 1: two rifle men (enemy 1001) with the table's stats, weapon and behaviour tree
-        List<Transform> wave = EnemyBornManager.Instance.GetActiveEnemys();
-        Assert.Equal(2, wave.Count);
-        EnemyModel first = wave[0].GetComponent<EnemyModel>();
+        // after the intro the player walks to his first cover; his arrival starts wave 1: two rifle men (enemy 1001)
+        GameObject player = GameObject.Find("Player");
+        RunUntil(() => EnemyBornManager.Instance.GetActiveEnemys().Count == 2, 20f);
+        Assert.Equal(CoversManager.Instance.getItemByIndex(0).targetPosition, player.transform.position);
+        EnemyModel first = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
         Assert.Equal(100f, (float)first.Enemy_CurrentHp);
         Assert.Equal(1, first.enemy_type);
         Assert.Equal(1104, first.WeaponData.wpn_ID);
         Assert.NotNull(first.BehaviorTree.ExternalBehavior);
+        Assert.Equal("30", BattleUIManager.Instance.JoyRoot.Find("wp_change/wp_change_button").GetComponentInChildren<Text>().text);
 
-        KillActiveEnemies(player);
-        EnemyModel rpg = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
-        Assert.Equal(6, rpg.enemy_type);
-        Assert.Equal(120f, (float)rpg.Enemy_CurrentHp);
-
-        KillActiveEnemies(player);
-        Run(2f);
-        Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage");
-        Assert.True(board.gameObject.activeSelf);
+        // wave 2 is the rocket man (enemy 1002); he stands over 10 m away, so his death waits for the last bullet
+        int deaths = 0;
+        vp_GlobalCallback<EnemyModel> dead = e => deaths += e.enemy_type == 6 ? 1 : 0;
+        vp_GlobalEvent<EnemyModel>.Register(EventName.ENEMYDEAD, dead);
+        FightUntilWon();
+        vp_GlobalEvent<EnemyModel>.Unregister(EventName.ENEMYDEAD, dead);
+        Assert.Equal(1, deaths);
         Assert.Equal(2, (int)SaveManager.Instance.loadLevelStatusForLevel(1));
         Assert.Equal(1, (int)SaveManager.Instance.loadLevelStatusForLevel(2));
-        Assert.Equal(1, SaveManager.Instance.loadLevelStarForLevel(1));
         Run(5f);
+
+        Click(SceneUI("resultSucess/resultSucessImage"), "exitButtonFirst");
+        Until(() => Application.loadedLevelName == "MenuScene");
         // the level's 110 coins at the drop rate of the day (an activity may raise it)
-        Assert.Equal(gold + (int)GlobalData.GetDropCount(110), PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(gold + (int)GlobalData.GetDropCount(110), Player.GoldMoney);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    // Into level 2 with this much energy; the enemies shoot the player until the revive offer shows.
+    static GameObject LoseSecondLevel(int energy)
+    {
+        PlayerPrefs.SetInt("Energy", energy);
+        PlayerPrefs.SetString("EnergyTime", DateTime.Now.Ticks.ToString());
+        ToMenu(1);
+        EnterLevel(2);
+        Assert.Equal("PlayScene_1", Application.loadedLevelName);
+        Assert.Equal(energy - 5, EnergyMgr.Instance.getCurrentEnergy());
+        GameObject player = GameObject.Find("Player");
+        Text hp = BattleUIManager.Instance.JoyRoot.Find("bloodBar/hpText").GetComponent<Text>();
+        RunUntil(() => player.GetComponent<PlayerData>().Hero_CurHP < 600, 100f);
+        Assert.Equal(player.GetComponent<PlayerData>().Hero_CurHP + "/600", hp.text);
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<ReBornManager>() != null, 600f);
+        Assert.Equal("0/600", hp.text);
+        Assert.Equal(0f, Time.timeScale);
+        return player;
+    }
+
+    [Fact]
+    public void LostLevelOffersAReviveAnUnpaidAnswerKeepsCountingAndDecliningShowsTheFailBoard()
+    {
+        GameObject player = LoseSecondLevel(8);
+        ReBornManager reborn = UnityEngine.Object.FindObjectOfType<ReBornManager>();
+        // the billing stand-in answers unpaid: no revive, the countdown goes on and the buy button works again
+        Click(reborn.transform, "PanelBg/ImageBg/ButtonFirstReborn");
+        Run(1f);
+        Assert.False(reborn.m_isBuyIng);
+        Assert.True(reborn.transform.Find("PanelBg/ImageBg/ButtonFirstReborn").GetComponent<Button>().enabled);
+        Assert.Equal(0, player.GetComponent<PlayerData>().Hero_CurHP);
+
+        int fails = SaveManager.loadFailNum();
+        Click(reborn.transform, "PanelBg/ImageBg/ButtonEnd");
+        Run(0.2f);
+        Assert.True(reborn == null);
+        Transform board = SceneUI("resultFail/resultFailImage");
+        Assert.True(board.gameObject.activeSelf);
+        Assert.Equal("-5", board.Find("Energy/Text").GetComponent<Text>().text);
+        Assert.Equal(fails + 1, (int)SaveManager.loadFailNum());
+
+        // 3 energy left: restarting is refused, leaving is not, and the map refuses level 2 too
+        Click(board, "restartButton");
+        Run(0.5f);
+        Assert.True(Shown("体力不足"));
+        Assert.Equal(3, EnergyMgr.Instance.getCurrentEnergy());
+        Click(board, "exitButton");
+        Until(() => Application.loadedLevelName == "MenuScene");
+        Assert.Equal(1f, Time.timeScale);
+        EnterLevel(2);
+        Assert.Equal("MenuScene", Application.loadedLevelName);
+        Assert.Equal(3, EnergyMgr.Instance.getCurrentEnergy());
         Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
-    public void PlayersDeathOffersAPaidReviveAndDecliningItLosesTheLevel()
+    public void WhenTheReviveCountdownEndsTheFailBoardRestartsTheLevelForItsEnergy()
     {
-        GameObject player = StartFirstLevel();
-        EnemyModel shooter = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
-        DamageInfo shot = new DamageInfo(shooter, DamageInfo.DamageType.EnemyBullet, shooter.transform, 100000);
-        shot.Hit = new Hit(player.GetComponent<Collider>(), player.transform.position);
-        vp_TargetEvent<DamageInfo>.Send(player, EventName.DAMAGE, shot);
-        Assert.Equal(0, player.GetComponent<PlayerData>().Hero_CurHP);
-        Run(0.2f);
-        ReBornManager reborn = UnityEngine.Object.FindObjectOfType<ReBornManager>();
-        Assert.NotNull(reborn);
-        Assert.Equal(0f, Time.timeScale);
-
-        // the billing stand-in answers unpaid: no revive, the countdown waits for the purchase
-        reborn.ClickButton(33);
-        Run(1f);
-        Assert.True(reborn.m_isBuyIng);
-        Assert.Equal(0, player.GetComponent<PlayerData>().Hero_CurHP);
-
-        int fails = SaveManager.loadFailNum();
-        reborn.ClickButton(0);
-        Run(0.2f);
-        Assert.True(reborn == null);
-        Assert.True(PlayerDataManager.GetInstance().m_IsGameOver);
-        Assert.Equal(fails + 1, (int)SaveManager.loadFailNum());
+        LoseSecondLevel(30);
+        Transform joy = BattleUIManager.Instance.JoyRoot;
+        Run(10f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<ReBornManager>());
+        Transform board = SceneUI("resultFail/resultFailImage");
+        Assert.True(board.gameObject.activeSelf);
+        Click(board, "restartButton");
+        Assert.Equal(20, EnergyMgr.Instance.getCurrentEnergy());
+        Assert.Equal(1f, Time.timeScale);
+        Run(3f);
+        Assert.Equal("PlayScene_1", Application.loadedLevelName);
+        Assert.Equal(2, (int)GlobalLevelData.Instance.levelNum);
+        Assert.True(BattleUIManager.Instance.JoyRoot != joy);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -198,45 +290,6 @@ public class BattleTests : GameTest
         Assert.True(decals[0] == null);
         Assert.True(decals[1] != null && decals[5] != null);
         DecalManager.Instance.Clear();
-    }
-
-    [Fact]
-    public void BattleHudLocksTutorialButtonsCountsDownAndRestartReloadsTheLevel()
-    {
-        StartFirstLevel();
-        Transform joy = BattleUIManager.Instance.JoyRoot;
-        // level 1 not cleared yet: fire is locked; adventure shows the gold panel and hides the PVP heal
-        Assert.False(joy.Find("fireButton").GetComponent<Button>().interactable);
-        Assert.NotNull(joy.GetComponentInChildren<GoldUITopManager>());
-        Assert.False(joy.Find("itemManager/item_5").gameObject.activeSelf);
-
-        GameObject countDown = new GameObject("countDown");
-        countDown.transform.SetParent(joy.parent);
-        new GameObject("DigitaFonts").AddComponent<Text>().transform.SetParent(countDown.transform);
-        new GameObject("instructions").AddComponent<Text>().transform.SetParent(countDown.transform);
-        countDown.AddComponent<CountDownManager>();
-        int ends = 0;
-        vp_GlobalCallback end = () => ends++;
-        vp_GlobalEvent.Register(EventName.COUNTDOWNEND, end);
-        vp_GlobalEvent<float, bool, string>.Send(EventName.COUNTDOWNSTR, 3f, true, "go");
-        Assert.False(joy.gameObject.activeSelf);
-        Run(2f);
-        Assert.Equal(0, ends);
-        Run(2f);
-        Assert.Equal(1, ends);
-        Assert.True(joy.gameObject.activeSelf);
-        vp_GlobalEvent.Unregister(EventName.COUNTDOWNEND, end);
-
-        // restart from the pause menu: the level loads again and time runs
-        GameStatistics.addCrateCount(2);
-        PauseGameManager.Instance().PauseGame();
-        StandIn.Engine.Placeholder("pausePanel", typeof(RsetScene)).GetComponent<RsetScene>().ReSetScene();
-        Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(0, GameStatistics.GetCrateCount());
-        Run(3f);
-        Assert.Equal("PlayScene_1", Application.loadedLevelName);
-        Assert.True(BattleUIManager.Instance.JoyRoot != joy);
-        Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]

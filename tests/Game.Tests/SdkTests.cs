@@ -119,7 +119,7 @@ public class SdkTests : GameTest
         int cures = ItemManager.instance.getItemNumById(403);
         reborn.ClickButton(33);
         Frames(2);
-        Assert.True(reborn.m_isBuyIng);
+        Assert.False(reborn.m_isBuyIng);   // the unpaid answer lets the countdown go on
         Assert.Equal(cures, ItemManager.instance.getItemNumById(403));
         PaySdk.Paid = true;
         reborn.ClickButton(33);

@@ -6,5 +6,8 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public Vector2 position { get; set; }
+
+        // the pointer's move since the last drag event, in pixels
+        public Vector2 delta { get; set; }
     }
 }
