@@ -12,8 +12,9 @@ namespace Host
         {
             StandIn.Engine.Placeholder("UICamera", typeof(Camera));
 
-            // the player: data and damage, his cover and cannon stops; the first-person camera under CameraRoot
-            GameObject player = StandIn.Engine.Placeholder("Player", typeof(PlayerData), typeof(PlayerDamage),
+            // the player: his body, data and damage, his cover and cannon stops, his walk and gun; the first-person
+            // camera under CameraRoot
+            GameObject player = StandIn.Engine.Placeholder("Player", typeof(CapsuleCollider), typeof(PlayerData), typeof(PlayerDamage),
                 typeof(CoversManager), typeof(CannonsManager), typeof(PlayerMove), typeof(PlayerShooter));
             player.layer = Layers.Police;
             player.GetComponent<CoversManager>().m_RoleID = 1;

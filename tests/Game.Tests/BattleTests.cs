@@ -130,6 +130,27 @@ public class BattleTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
+    [Fact]
+    public void DirectionButtonsWalkThePlayerFromCoverToCoverAndHePicksUpWhatLiesOnHisWay()
+    {
+        ToMenu(3);
+        EnterLevel(4);
+        GameObject player = GameObject.Find("Player");
+        // level 4 lays a pickup between two neighbouring covers 10 to 20 s after the start
+        RunUntil(() => SingletonCS<SceneItemManager>.Instance.CurrentItem != null, 30f);
+        Assert.Equal(CoversManager.Instance.getItemByIndex(0).targetPosition, player.transform.position);
+        IPointerClickHandler right = BattleUIManager.Instance.JoyRoot.Find("rightDirection").GetComponent<RightDirectionButtonPress>();
+        for (int cover = 1; cover <= 2; cover++)
+        {
+            right.OnPointerClick(new PointerEventData(null));
+            Run(1.5f);
+            Assert.Equal(CoversManager.Instance.getItemByIndex(cover).targetPosition, player.transform.position);
+        }
+        Assert.Null(SingletonCS<SceneItemManager>.Instance.CurrentItem);
+        Assert.Single(DropItemDataManger.Instance.GetItems());
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
     // Into level 2 with this much energy; the enemies shoot the player until the revive offer shows.
     static GameObject LoseSecondLevel(int energy)
     {
