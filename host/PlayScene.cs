@@ -24,7 +24,7 @@ namespace Host
             cam.AddComponent<Camera>();
             cam.AddComponent<FPSCameraController>();
             cam.AddComponent<LastBullet>();
-            // the view turns 65 degrees right / 95 left and 15 up / 20 down from where it starts
+            // the view turns from where it starts: yaw 95 degrees left to 65 right, pitch -20 to 15
             CameraRootController root = cameraRoot.AddComponent<CameraRootController>();
             root.m_limitAnglesUp = new Vector3(15, 65, 0);
             root.m_limitAnglesDown = new Vector3(20, 95, 0);

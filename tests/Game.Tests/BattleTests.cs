@@ -6,8 +6,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Battle: a level from the menu to its result (walk, gun, waves, last bullet, revive, fail board, energy), damage rules, area damage, effects, the HUD, the result boards,
-// the PVE challenge count, the enemy trees, covers.
+// Battle: a level from the menu to its result (walk, gun, waves, last bullet, revive, fail board, energy), damage
+// rules, area damage, effects, the HUD, the result boards, the PVE challenge count, the enemy trees, covers.
 public class BattleTests : GameTest
 {
     public BattleTests()
