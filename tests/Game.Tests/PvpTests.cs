@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -201,45 +203,48 @@ public class PvpTests : GameTest
         Assert.Equal(foe.uid, PVPData.Instance.DefenderInfo.m_UID);
     }
 
-    // From a start button into the fort battle and through its two waves.
-    static void WinFortBattle(Transform screen, string start)
+    // From a start button into the fort battle, then Fight.
+    static void FortBattle(Transform screen, string start, Func<bool> done, bool fire = true)
     {
         Click(screen, start);
         Until(() => Application.loadedLevelName == "loading_PVP");
         Run(4f);
         Assert.Equal("PlayScene_fort", Application.loadedLevelName);
-        PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
-        vp_GlobalEvent.Send(EventName.PLAYER_FIRST_ARRIVED);   // until the battle lands
-        for (int wave = 1; wave <= 2; wave++)
+        Fight(done, fire);
+    }
+
+    // In a battle the player turns onto each enemy in turn while he holds the fire button (or holds his fire), until
+    // done (at most 300 s of game time).
+    internal static void Fight(Func<bool> done, bool fire = true)
+    {
+        Transform joy = BattleUIManager.Instance.JoyRoot;
+        IDragHandler stick = joy.GetComponent<Joystick>();
+        if (fire) ((IPointerDownHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerDown(new PointerEventData(null));
+        for (int i = 0; i < 600 && !done(); i++)
         {
-            Run(1f);
-            Assert.NotEmpty(EnemyBornManager.Instance.GetActiveEnemys());
-            foreach (Transform t in new List<Transform>(EnemyBornManager.Instance.GetActiveEnemys()))
+            List<Transform> enemies = EnemyBornManager.Instance.GetActiveEnemys();
+            if (enemies.Count > 0)
             {
-                // until the battle lands: the player's shots
-                DamageInfo shot = new DamageInfo(player, DamageInfo.DamageType.PlayerBullet, t, 100000);
-                shot.Hit = new Hit(t.GetComponent<Collider>(), t.position);
-                vp_TargetEvent<DamageInfo>.Send(t.gameObject, EventName.DAMAGE, shot);
+                Transform eye = Camera.main.transform;
+                Vector3 to = enemies[0].position - eye.position;
+                PointerEventData drag = new PointerEventData(null);
+                drag.delta = new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0);
+                stick.OnDrag(drag);
             }
-            Run(3f);
-            if (wave == 1)
-            {
-                vp_GlobalEvent<GameDefine.MessageType, object>.Send(GameDefine.MESSAGE_GLOBAL, GameDefine.MessageType.MSG_MASKSHOWDONE, null);   // until the battle lands
-            }
+            Run(0.5f);
         }
+        ((IPointerUpHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerUp(new PointerEventData(null));
+        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
     }
 
     [Fact]
     public void WonFortBattleIsSettledWithTheRobBoardThenTheCardFlopAndTheSettlement()
     {
-        GameServer.GameState state = GameServer.Server.State;
+        GameServer.GameState state = GameServer.Server.State = new GameServer.GameState();
         pvp.UserInfo foe = state.AddPlayer(state.NextUid++, "settle_foe");
-        foe.score = 100000;
         pvp.UserInfo me = NewPlayer("settle_me", 20);
-        WinFortBattle(EnterArena(), "root/RankPanel/StartButton");
-
         BaseRobSuccessBoard rob = null;
-        Until(() => (rob = UnityEngine.Object.FindObjectOfType<BaseRobSuccessBoard>()) != null);
+        FortBattle(EnterArena(), "root/RankPanel/StartButton", () => (rob = UnityEngine.Object.FindObjectOfType<BaseRobSuccessBoard>()) != null);
         Assert.Equal(GameServer.GameState.ROB_GOLD.ToString(), TextOf(rob.transform, "RobSuccess/GoldText"));
         Assert.Equal(20f + GameServer.GameState.WIN_HONOR + GameServer.GameState.ROB_HONOR, (float)CurrencyManager.Instance.Honor);
         Assert.Equal(1, foe.defend_failed);
@@ -277,6 +282,26 @@ public class PvpTests : GameTest
     }
 
     [Fact]
+    public void LostFortBattleIsSettledAsALossOnTheServer()
+    {
+        GameServer.GameState state = GameServer.Server.State = new GameServer.GameState();
+        pvp.UserInfo foe = state.AddPlayer(state.NextUid++, "loss_foe");
+        foe.power = 10000;   // his defenders hit hard
+        pvp.UserInfo me = NewPlayer("loss_me");
+        // the player holds his fire; the defenders shoot him down and he declines the revive
+        ReBornManager reborn = null;
+        FortBattle(EnterArena(), "root/RankPanel/StartButton", () => (reborn = UnityEngine.Object.FindObjectOfType<ReBornManager>()) != null, false);
+        int battle = PVPData.Instance.BattleID;
+        Assert.True(state.Battles.ContainsKey(battle));
+        Click(reborn.transform, "PanelBg/ImageBg/ButtonEnd");
+        Until(() => !state.Battles.ContainsKey(battle));
+        Assert.Equal(1, me.failed);
+        Assert.Equal(0, me.win);
+        Assert.Equal(1, foe.defend_win);
+        Assert.True(EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultFail/resultFailImage").gameObject.activeSelf);
+    }
+
+    [Fact]
     public void PlunderFromTheFragmentBoardWinsTheFragmentAndItsBoard()
     {
         pvp.UserInfo me = NewPlayer("rob_me");
@@ -285,10 +310,8 @@ public class PvpTests : GameTest
         Click(arena, "root/CompositionButton");
         WeaponCompositionBoard fragments = null;
         Until(() => (fragments = UnityEngine.Object.FindObjectOfType<WeaponCompositionBoard>()) != null);
-        WinFortBattle(fragments.transform, "PlunderButton");
-
         PlunderSuccessBoard board = null;
-        Until(() => (board = UnityEngine.Object.FindObjectOfType<PlunderSuccessBoard>()) != null);
+        FortBattle(fragments.transform, "PlunderButton", () => (board = UnityEngine.Object.FindObjectOfType<PlunderSuccessBoard>()) != null);
         Assert.Equal("青龙碎片*1", TextOf(board.transform, "PlunderSuccess/NameText"));
         Assert.Equal(1, me.rob_max);
         Assert.Equal(2, GameServer.Server.State.DebrisByUid[me.uid][0].num);
