@@ -95,17 +95,22 @@ public class PveTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    // A PVE battle on city/easy entered from the lobby, run until the first group is placed.
+    // From the host's start: the mode select's PVE button, the lobby's enter, matching, into a battle on city/easy, run
+    // past the level start's mask (play resumes three seconds after it).
     static void EnterBattle()
     {
-        StandIn.Engine.SceneTable = Host.Scenes.Build;
-        Click(Lobby(), "Panel/Enter");
+        GameServer.GameState state = GameServer.Server.State;
+        PlayerPrefs.SetInt("UID", state.AddPlayer(state.NextUid++, "pve_me").uid);
+        SaveManager.Instance.SavePlayerNetName("pve_me");
+        Click(PvpTests.ToMenu(), "SelectMode/Mode/PveButton");
+        Run(1f);
+        Click(MainFunc.m_PVECanvas.transform, "Panel/Enter");
         for (int i = 0; i < 300 && Application.loadedLevelName != "PlayScene_pve1"; i++)
         {
             StandIn.Engine.Tick(0.1f);
         }
         Assert.Equal("PlayScene_pve1", Application.loadedLevelName);
-        Run(1f);
+        Run(4f);
     }
 
     static void Hurt(EnemyModel role, float damage)
@@ -167,25 +172,29 @@ public class PveTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
+    static Pve_victoryBoard Board()
+    {
+        return (Pve_victoryBoard)UnityEngine.Object.FindObjectOfType(typeof(Pve_victoryBoard));
+    }
+
     [Fact]
-    public void ResultBoardGrantsTheBeatenBossesPartsOnceSavesAndQuitsToTheMenu()
+    public void AWonRunShowsItsBoardWithThePlayerPaysTheBossPartOnceSavesAndQuitsToTheMenu()
     {
         EnterBattle();
-        Run(1f);
-        // two boss entrances and two boss deaths: the first two bosses are beaten
-        PveManager.Instance.PveWaveIndex = 4;
-        vp_GlobalEvent.Send(EventName.POPSUCESSBOARD);
-        Run(0.5f);
-        Pve_victoryBoard board = (Pve_victoryBoard)UnityEngine.Object.FindObjectOfType(typeof(Pve_victoryBoard));
+        // the team fights through the three levels; the boss (2001) closes the last one
+        PvpTests.Fight(() => Board() != null);
+        Pve_victoryBoard board = Board();
         Assert.True(board.transform.Find("EndBoard/Success").gameObject.activeSelf);
         Assert.False(board.transform.Find("EndBoard/Fail").gameObject.activeSelf);
-        // boss_1_drop + boss_2_drop of mode 11
-        Assert.Equal(3, (int)SaveManager.Instance.GetPVEDebris(8101));
-        Assert.Equal(4, PveManager.Instance.GetProgress());
+        // one boss, beaten: his entrance and his death; boss_1_drop of mode 11
+        Assert.Equal(2, PveManager.Instance.PveWaveIndex);
+        Assert.Equal(1, (int)SaveManager.Instance.GetPVEDebris(8101));
+        Assert.Equal(2, PveManager.Instance.GetProgress());
         Run(2.5f);
         Assert.True(board.transform.Find("VictoryBoard").gameObject.activeSelf);
         Assert.False(board.transform.Find("EndBoard").gameObject.activeSelf);
-        Assert.Equal(3, (int)SaveManager.Instance.GetPVEDebris(8101));
+        Assert.Equal("pve_me", board.transform.Find("VictoryBoard/playerGrid/playerItme0/Name").GetComponent<Text>().text);
+        Assert.Equal(1, (int)SaveManager.Instance.GetPVEDebris(8101));
 
         Click(board.transform, "VictoryBoard/QuitButton");
         Assert.Equal("MenuScene", GlobalLevelData.Instance.m_nextScene);
@@ -194,8 +203,8 @@ public class PveTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
         // kept over a restart
         StandIn.Engine.Reset();
-        Assert.Equal(3, (int)SaveManager.Instance.GetPVEDebris(8101));
-        Assert.Equal(4, PveManager.Instance.GetProgress());
+        Assert.Equal(1, (int)SaveManager.Instance.GetPVEDebris(8101));
+        Assert.Equal(2, PveManager.Instance.GetProgress());
     }
 
     [Fact]
@@ -301,17 +310,52 @@ public class PveTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
+    // An enemy's shot (the level's rifle men would need minutes to bring the whole team down at once: the partners and
+    // the player are back ten seconds after they fall).
+    static void Shoot(EnemyModel shooter, GameObject role, Collider body, float damage)
+    {
+        DamageInfo shot = new DamageInfo(shooter, DamageInfo.DamageType.EnemyBullet, shooter.transform, damage);
+        shot.Hit = new Hit(body, role.transform.position);
+        vp_TargetEvent<DamageInfo>.Send(role, EventName.DAMAGE, shot);
+    }
+
     [Fact]
-    public void ALostRunGrantsOnlyTheBeatenBossesAndKeepsTheBestProgress()
+    public void ThePlayersFallCountsForTheTeamHeIsBackAfterHisCountdownAndAFallenTeamEndsTheRunWithItsBoard()
     {
         SaveManager.Instance.SavePveProgress((int)PveManager.Checkpoint.city, PveManager.Difficulty.simple, 4);
         EnterBattle();
-        PveManager.Instance.PveWaveIndex = 3;
-        vp_GlobalEvent<ObscuredBool>.Send(EventName.END_PVE_BOARD, false);
+        GameObject player = GameObject.Find("Player");
+        Transform countDown = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/CountDown");
+        Transform joy = BattleUIManager.Instance.JoyRoot;
+        EnemyModel shooter = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
+
+        // down: his revive countdown shows (no joystick meanwhile) and he is back, full, ten seconds later
+        Shoot(shooter, player, player.GetComponent<Collider>(), 100000);
+        Assert.Equal(0, player.GetComponent<PlayerData>().Hero_CurHP);
         Run(0.5f);
-        Pve_victoryBoard board = (Pve_victoryBoard)UnityEngine.Object.FindObjectOfType(typeof(Pve_victoryBoard));
+        Assert.Equal("10", countDown.Find("DigitaFonts").GetComponent<Text>().text);
+        Assert.False(joy.gameObject.activeSelf);
+        Run(10f);
+        Assert.Equal(800, player.GetComponent<PlayerData>().Hero_CurHP);
+        Assert.True(joy.gameObject.activeSelf);
+        Assert.Null(Board());
+
+        // both partners down, then the player: the run is lost
+        foreach (EnemyModel partner in EnemyBornManager.Instance.GetPveRobots())
+        {
+            Shoot(shooter, partner.gameObject, partner.GetComponentInChildren<CapsuleCollider>(), 100000);
+        }
+        Shoot(shooter, player, player.GetComponent<Collider>(), 100000);
+        Run(0.5f);
+        Pve_victoryBoard board = Board();
         Assert.True(board.transform.Find("EndBoard/Fail").gameObject.activeSelf);
-        Assert.Equal(1, (int)SaveManager.Instance.GetPVEDebris(8101));
+        Assert.False(countDown.Find("DigitaFonts").gameObject.activeSelf);
+        Run(2.5f);
+        Transform me = board.transform.Find("VictoryBoard/playerGrid/playerItme0");
+        Assert.Equal("pve_me", me.Find("Name").GetComponent<Text>().text);
+        Assert.Equal("2", me.Find("Dead").GetComponent<Text>().text);
+        // no boss beaten: no part, and the best progress stays
+        Assert.Equal(0, (int)SaveManager.Instance.GetPVEDebris(8101));
         Assert.Equal(4, PveManager.Instance.GetProgress());
         Assert.Empty(StandIn.Engine.Errors);
     }
