@@ -304,6 +304,7 @@ public class PvpTests : GameTest
     [Fact]
     public void PlunderFromTheFragmentBoardWinsTheFragmentAndItsBoard()
     {
+        GameServer.Server.State = new GameServer.GameState();
         pvp.UserInfo me = NewPlayer("rob_me");
         GameServer.Server.State.DebrisByUid[me.uid] = new List<pvp.Debris> { new pvp.Debris { id = 8102, num = 1, compound_num = 10 } };
         Transform arena = EnterArena();
