@@ -15,6 +15,8 @@ namespace Host
             // the player: data and damage, his cover and cannon stops; the first-person camera under CameraRoot
             GameObject player = StandIn.Engine.Placeholder("Player", typeof(PlayerData), typeof(PlayerDamage),
                 typeof(CoversManager), typeof(CannonsManager));
+            // the drone skill's effect on the player (DroneSkillEffect's prefabs are blank placeholders)
+            player.AddComponent<DroneSkillEffect>();
             player.layer = Layers.Police;
             GameObject cameraRoot = player.transform.Find("CameraRoot").gameObject;
             GameObject cam = cameraRoot.transform.Find("Main Camera").gameObject;

@@ -1,12 +1,23 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using System.Collections.Generic;
 
 /// <summary>
 /// 换枪按钮上的弹药显示: 各子弹类型的剩余数, 换弹进度条. 第6关通过后解锁.
+/// 点击时主角(角色 1)做换枪动作.
 /// </summary>
-public class ChangeWeapon : BattleButton
+public class ChangeWeapon : BattleButton, IPointerClickHandler
 {
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        if (!m_isEnable)
+        {
+            return;
+        }
+        vp_GlobalEvent<GameDefine.RoleActionType, int>.Send(EventName.ACTIONBYID, GameDefine.RoleActionType.E_SwapWeapon, 1);
+    }
+
     private int m_curBullet;
     private Dictionary<int, int> m_bulletNum = new Dictionary<int, int>();
 

@@ -64,6 +64,21 @@ public class PlayerData : MonoBehaviour, RoleManager.IGetRoleData
         }
     }
 
+    /// <summary>
+    /// 带着当前无人机(uac 表 uac_prefab 的模型)进战斗: 无人机跟在身边, 战斗界面加上它的技能按钮
+    /// </summary>
+    void Start()
+    {
+        int droneID = SaveManager.Instance.CurDrone();
+        if (droneID != 0 && SaveManager.Instance.HaveDrone(droneID))
+        {
+            string droneName = uac.Instance().getById(droneID.ToString(), "uac_prefab");
+            GameObject drone = Instantiate(Resources.Load("actor/player/" + droneName), transform.position, transform.rotation) as GameObject;
+            drone.AddComponent<UACController>();
+            vp_GlobalEvent.Send(EventName.CREATE_DRONE_SKILL);
+        }
+    }
+
     void OnEnable()
     {
         vp_GlobalEventReturn<PlayerData>.Register(EventName.GETPLAYERDATA, GetPlayerData);

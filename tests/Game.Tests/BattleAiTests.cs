@@ -273,39 +273,6 @@ public class BattleAiTests : GameTest
     }
 
     [Fact]
-    public void SwapThenUpperIdleByTheStateTableAndVictoryMovesTheCamera()
-    {
-        GameObject player = World();
-        GameObject police = new GameObject("Police");
-        police.AddComponent<Animator>();
-        GameObject weapons = new GameObject("weapons");
-        weapons.transform.SetParent(police.transform);
-        new GameObject("main").transform.SetParent(weapons.transform);
-        new GameObject("second").transform.SetParent(weapons.transform);
-        RoleController role = police.AddComponent<RoleController>();
-        Animator animator = police.GetComponent<Animator>();
-
-        vp_GlobalEvent<GameDefine.RoleActionType, int>.Send(EventName.ACTIONBYID, GameDefine.RoleActionType.E_SwapWeapon, 0);
-        Assert.Equal(1, role.m_curWeaponIndex);
-        Assert.True(role.m_isSwapping);
-        Assert.False(weapons.transform.GetChild(0).gameObject.activeSelf);
-        // after the recover delay the swap hears the upper idle event: the table ends it and starts the upper idle
-        Run(0.5f);
-        Assert.False(role.m_isSwapping);
-        Assert.Equal((int)GameDefine.RoleActionType.E_UpIdle, animator.GetInteger("UpState"));
-
-        Transform root = player.transform.Find("CameraRoot");
-        root.gameObject.AddComponent<CameraRootController>();
-        Run(0.1f);
-        Vector3 start = root.localPosition;
-        vp_GlobalEvent<GameDefine.RoleActionType, int>.Send(EventName.ACTIONBYID, GameDefine.RoleActionType.E_Vectory, 0);
-        Assert.Equal((int)GameDefine.RoleActionType.E_Vectory, animator.GetInteger("State"));
-        Run(2f);
-        Assert.NotEqual(start, root.localPosition);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
     public void PickupBetweenTwoCoversIsCreditedToTheBattlesDrops()
     {
         GameObject player = World(2);

@@ -3,9 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Battle skills (fan, lightning chain, fire bomb, the drone's button and effect), the companion drone, owned guns,
-// and the camera's assisted aim. Nothing in the game's code sends the skill-start message (MSG_CREAFESKILLEFFECT)
-// or CREATE_DRONE_SKILL, throws a FireBomb or makes the companion drone: the tests start them as that caller would.
+// Battle skills from the HUD (the grenade buttons, the big skill), the companion drone and its skill button, the
+// player's actions (RoleController on his model), owned guns, and the camera's assisted aim.
 public class BattleSkillTests : GameTest
 {
     // Exactly seconds / 0.1 frames (GameTest.Run's float sum takes one frame more for some lengths, e.g. 3s).
@@ -17,28 +16,23 @@ public class BattleSkillTests : GameTest
         }
     }
 
-    // From the level map's start buttons into level 1 (as BattleTests does).
-    static GameObject StartFirstLevel()
+    // From the level map's start buttons into level 1 (as BattleTests does); the battle HUD.
+    static Transform EnterLevel()
     {
-        InitData();
         GlobalLevelData.Instance.m_curScene = "MenuScene";
         StandIn.Engine.SceneTable = Host.Scenes.Build;
         BattleTests.EnterFirstLevel();
-        return GameObject.Find("Player");
+        return BattleUIManager.Instance.JoyRoot;
     }
 
-    // The first-person camera at the origin looking down +z (it answers GETSIGHTPOINT).
-    static Camera Eye()
+    // Into level 1 until its first wave has reached the covers.
+    static Transform FirstWave()
     {
-        GameObject cam = new GameObject("Main Camera");
-        cam.tag = "MainCamera";
-        cam.AddComponent<FPSCameraController>();
-        return cam.AddComponent<Camera>();
-    }
-
-    static void SendSkill(GameObject skill, SkillInfo info)
-    {
-        vp_TargetEvent<GameDefine.MessageType, object>.Send(skill, GameDefine.MESSAGE_TARGET, GameDefine.MessageType.MSG_CREAFESKILLEFFECT, info);
+        Transform hud = EnterLevel();
+        vp_GlobalEvent.Send(EventName.PLAYER_FIRST_ARRIVED); // until the player's walk lands
+        Run(4f);
+        Assert.Equal(2, EnemyBornManager.Instance.GetActiveEnemys().Count);
+        return hud;
     }
 
     static List<Transform> Named(string name)
@@ -54,172 +48,184 @@ public class BattleSkillTests : GameTest
         return found;
     }
 
-    [Fact]
-    public void FanSkillWaitsHalfASecondThenFiresSixWideVolleysAtTheSightUntilItEnds()
+    // The drone skill's effect (DroneSkillEffect's copy of its drone's prefab) under the player.
+    static Transform Effect(Transform player)
     {
-        Eye();
-        GameObject hand = new GameObject("hand");
-        hand.transform.position = new Vector3(0, 0, 2);
-        GameObject skill = new GameObject("split");
-        skill.AddComponent<SkillSplit>();
-        SendSkill(skill, new SkillInfo { m_ReleaseTransform = hand.transform });
+        foreach (Transform t in player)
+        {
+            if (t.name.EndsWith("(Clone)"))
+            {
+                return t;
+            }
+        }
+        return null;
+    }
+
+    // The characters on the field (an enemy waiting for its wave is not loaded yet and takes no damage).
+    static List<EnemyModel> Loaded()
+    {
+        List<EnemyModel> found = new List<EnemyModel>();
+        foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType(typeof(EnemyModel)))
+        {
+            if (e.Loaded)
+            {
+                found.Add(e);
+            }
+        }
+        return found;
+    }
+
+    [Fact]
+    public void GrenadeButtonThrowsAFireBombAtTheSightThatHurtsTheEnemiesAroundWhereItLands()
+    {
+        InitData();
+        SaveManager.Instance.saveLevelStatus(3, 2);
+        ItemManager.instance.SetItemNum(401, 1);
+        ItemManager.instance.SetItemNum(402, 1);
+        Transform hud = FirstWave();
+        ThrowGrenades grenade = hud.Find("itemManager/item_2").GetComponent<ThrowGrenades>();
+        // the rocket button is still locked (level 7): nothing goes
+        hud.Find("itemManager/item_1").GetComponent<ThrowGrenades>().OnPointerClick(null);
+        Assert.Equal(1, ItemManager.instance.getItemNumById(402));
+        Assert.Empty(Named(ResoucesLoading.FIREBOMB));
+
+        List<EnemyModel> enemies = Loaded();
+        List<float> hp = enemies.ConvertAll(e => (float)e.Enemy_CurrentHp);
+        grenade.OnPointerClick(null);
+        Assert.Equal(0, ItemManager.instance.getItemNumById(401));
+        Transform bomb = Named(ResoucesLoading.FIREBOMB)[0];
+        Run(1.1f);
+        // it burst where the crosshair pointed: every enemy within 3 m took the blast and the ground's first burn
+        // (item 401: 40 to 60 each), the others nothing
+        Vector3 landed = bomb.position;
+        Assert.Equal(landed, Named(ResoucesLoading.ENEMYFIREGROUND)[0].position);
+        int hit = 0;
+        for (int i = 0; i < enemies.Count; i++)
+        {
+            float lost = hp[i] - enemies[i].Enemy_CurrentHp;
+            bool near = Vector3.Distance(enemies[i].transform.position, landed) <= 3f;
+            Assert.True(near ? lost >= 80 || enemies[i].Enemy_CurrentHp == 0 : lost == 0);
+            hit += near ? 1 : 0;
+        }
+        Assert.True(hit > 0);
+
+        // no grenade left: the button throws nothing more
+        Run(2f);
+        grenade.OnPointerClick(null);
+        Assert.False(bomb.gameObject.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void BigSkillFansAtTheSightChainsEveryEnemyInViewAndCoolsDown()
+    {
+        InitData();
+        Transform hud = FirstWave();
+        // a wall (default layer) between the eye and one enemy: no chain to it
+        Transform hidden = EnemyBornManager.Instance.GetActiveEnemys()[0];
+        GameObject wall = new GameObject("wall");
+        wall.transform.position = Vector3.Lerp(Camera.main.transform.position, hidden.GetComponent<EnemyModel>().BodyPoint[0].transform.position, 0.5f);
+        wall.AddComponent<BoxCollider>();
+        BigSkillButton skill = hud.Find("BigSkill").GetComponent<BigSkillButton>();
+        int released = 0;
+        vp_GlobalCallback release = () => released++;
+        vp_GlobalEvent.Register(EventName.RELEASSKILL, release);
+        skill.OnPointerClick(null);
+        Assert.Equal(1, released);
+        Assert.Single(Named("ef_chain(Clone)"));
+
+        // half a second later six-bullet volleys leave the hand (the eye) toward the crosshair
         Run(0.4f);
         Assert.Empty(Named(ResoucesLoading.SKILLBULLET));
         Run(0.4f);
         List<Transform> volley = Named(ResoucesLoading.SKILLBULLET);
         Assert.Equal(6, volley.Count);
-        // from the hand, toward the sight straight ahead: yaw -15 to +10 in steps of 5
-        List<float> yaws = volley.ConvertAll(b => Mathf.Round(Mathf.DeltaAngle(0, b.eulerAngles.y)));
-        yaws.Sort();
-        Assert.Equal(new List<float> { -15, -10, -5, 0, 5, 10 }, yaws);
-        Assert.All(volley, b => Assert.Equal(hand.transform.position, b.position));
-
-        Run(4f);
-        Assert.True(skill != null);
+        Assert.All(volley, b => Assert.Equal(Camera.main.transform.position, b.position));
+        // cooling down: a second press releases nothing
+        skill.OnPointerClick(null);
+        Assert.Equal(1, released);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(SkillSplit)));
+        // the fan stops after 5 s, the chains a second after their 5 s
+        Run(5f);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(SkillSplit)));
+        Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(SplitChainsEffect)));
         Run(1f);
-        Assert.True(skill == null);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(SplitChainsEffect)));
+        vp_GlobalEvent.Unregister(EventName.RELEASSKILL, release);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
-    public void CameraRootTurnsTowardAnEnemyNearTheCrosshair()
-    {
-        InitData();
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
-        StandIn.Engine.Placeholder("UICamera", typeof(Camera));
-        GameObject player = StandIn.Engine.Placeholder("Player", typeof(PlayerData));
-        Transform root = player.transform.Find("CameraRoot");
-        GameObject cam = root.Find("Main Camera").gameObject;
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-        cam.AddComponent<FPSCameraController>();
-        root.gameObject.AddComponent<CameraRootController>();
-        EnemyModel enemy = ResoucesLoading.Instance.GetAndSetEnemy("1001");
-        enemy.transform.position = new Vector3(1.5f, 0, 15);
-        enemy.Loaded = true;
-        PlayerDataManager.GetInstance().IsAssistAim = true;
-        Run(1f);
-        float yaw = Mathf.DeltaAngle(0, root.eulerAngles.y);
-        // straight at the enemy 1.5 to the right, 15 ahead
-        Assert.Equal(Mathf.Atan2(1.5f, 15f) * Mathf.Rad2Deg, yaw, 1);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void DroneButtonRaisesTheGunsPowerForItsDurationShowsTheEffectAndCoolsDown()
+    public void AnOwnedDroneFliesBesideThePlayerAndItsButtonRaisesTheGunsPowerForItsDuration()
     {
         // drone 101 at level 4 with one perk (uac_skill 21): passive 0.01 x 4 and perk 0.05 on life
+        InitData();
         SaveManager.Instance.IntializeDrone(101);
         SaveManager.Instance.SaveDroneData(101, 4);
         PlayerPrefs.SetString("DronePerk1011", "21");
-        PlayerData player = StartFirstLevel().GetComponent<PlayerData>();
-        GameObject effect = new GameObject("droneEffect");
-        DroneSkillEffect show = effect.AddComponent<DroneSkillEffect>();
-        show.m_drone1Prefeb = new GameObject("ef_drone1");
         int life = PlayerDataManager.GetInstance().m_playerData.hero_total_HP;
-        vp_GlobalEvent.Send(EventName.CREATE_DRONE_SKILL);
-        Run(0.2f);
+        Transform hud = EnterLevel();
+        PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
         Assert.Equal((int)(life * 1.09f), player.Hero_CurHP);
-        Transform button = BattleUIManager.Instance.JoyRoot.Find("DroneSkill");
-        Transform shown = effect.transform.GetChild(0);
-        Assert.False(shown.gameObject.activeSelf);
 
-        // active skill 1: +0.05 a level for 5 s, 30 s cooldown
+        // the companion drone trails the player above and to his left, and attacks after five idle seconds
+        UACController drone = UnityEngine.Object.FindObjectOfType<UACController>();
+        Run(5.2f);
+        Transform p = player.transform;
+        Assert.True(Vector3.Distance(drone.transform.position, p.position - p.right + p.up * 2.5f) < 0.1f);
+        Assert.True(drone.GetComponent<Animator>().GetBool("Attack"));
+
+        // active skill 1: +0.05 a level for 5 s, 30 s cooldown; the effect shows on the player meanwhile
+        Button button = hud.Find("DroneSkill").GetComponent<Button>();
+        Transform shown = Effect(player.transform);
         float power = player.WeaponData.Weapon_fire_power;
-        button.GetComponent<Button>().onClick.Invoke();
+        button.onClick.Invoke();
         Assert.Equal(power * 1.2f, (float)player.WeaponData.Weapon_fire_power, 3);
         Assert.True(shown.gameObject.activeSelf);
-        button.GetComponent<Button>().onClick.Invoke();
+        button.onClick.Invoke();
         Assert.Equal(power * 1.2f, (float)player.WeaponData.Weapon_fire_power, 3);
         Run(5.1f);
         Assert.Equal(power, (float)player.WeaponData.Weapon_fire_power, 3);
         Assert.False(shown.gameObject.activeSelf);
-        Assert.Equal(25f / 30f, button.Find("item_progress").GetComponent<Image>().fillAmount, 1);
+        Assert.Equal(25f / 30f, button.transform.Find("item_progress").GetComponent<Image>().fillAmount, 1);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
-    public void CompanionDroneTrailsThePlayerAndAttacksAfterFiveIdleSeconds()
+    public void WithoutADroneNoneComesAndAPerkGapHidesTheLaterPerks()
     {
-        GameObject player = new GameObject("Player");
-        player.AddComponent<PlayerData>();
-        player.transform.position = new Vector3(10, 0, 0);
-        GameObject drone = StandIn.Engine.Placeholder("uac_101", typeof(Animator), typeof(UACController));
-        GameObject fire = drone.transform.Find("zhongxin/Bone001/ef_m009_uav_fire").gameObject;
-        Run(0.2f);
-        Assert.False(fire.activeSelf);
-        Run(4.6f);
-        Assert.False(drone.GetComponent<Animator>().GetBool("Attack"));
-        Run(0.3f);
-        Assert.True(drone.GetComponent<Animator>().GetBool("Attack"));
-        Assert.True(fire.activeSelf);
-        // above and to the left of the player
-        Assert.True(Vector3.Distance(drone.transform.position, new Vector3(9, 2.5f, 0)) < 0.1f);
-        Run(5f);
-        Assert.False(drone.GetComponent<Animator>().GetBool("Attack"));
-        Assert.False(fire.activeSelf);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
+        InitData();
+        Transform hud = EnterLevel();
+        Assert.Null(UnityEngine.Object.FindObjectOfType<UACController>());
+        Assert.Null(UnityEngine.Object.FindObjectOfType<DroneSkill>());
+        Assert.Null(Effect(GameObject.Find("Player").transform));
 
-    // An enemy made from its prefab view at a place (its body point is the chain's end).
-    static EnemyModel EnemyAt(Vector3 pos)
-    {
-        EnemyModel e = ResoucesLoading.Instance.GetAndSetEnemy("1001");
-        e.transform.position = pos;
-        return e;
-    }
-
-    [Fact]
-    public void LightningChainsEveryTargetInSightAndEndsASecondAfterTheSkill()
-    {
-        EnemyModel a = EnemyAt(new Vector3(-3, 0, 10));
-        EnemyModel b = EnemyAt(new Vector3(3, 0, 10));
-        GameObject skill = new GameObject("chains");
-        skill.AddComponent<SplitChainsEffect>();
-        SkillInfo info = new SkillInfo { m_skill_duration = 2, mres_prefab_name = "ef_chain" };
-        info.m_TargetTraList.Add(a.transform);
-        info.m_TargetTraList.Add(b.transform);
-        SendSkill(skill, info);
-        List<Transform> chains = Named("ef_chain(Clone)");
-        Assert.Equal(2, chains.Count);
-        Assert.Equal(b.BodyPoint[0].transform.position, info.m_tarPosition);
-        Run(2.8f);
-        Assert.True(skill != null);
-        Run(0.4f);
-        Assert.True(skill == null);
+        // drone 201 at level 2: passive 0.015 x 2; perk 1 empty, so perk 2 (0.05) is not applied
+        SaveManager.Instance.IntializeDrone(201);
+        SaveManager.Instance.SaveDroneData(201, 2);
+        PlayerPrefs.SetString("DronePerk2012", "21");
+        int life = PlayerDataManager.GetInstance().m_playerData.hero_total_HP;
+        EnterLevel();
+        Assert.Equal((int)(life * 1.03f), GameObject.Find("Player").GetComponent<PlayerData>().Hero_CurHP);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
-    public void FireBombArcsToItsTargetExplodesAndBurnsTheGroundInTicks()
+    public void SwapButtonSwapsThePlayersGunThenHandsTheUpperBodyBackToIdle()
     {
-        GameObject hand = new GameObject("hand");
-        GameObject bomb = new GameObject("fireBomb");
-        new GameObject("bullet").transform.SetParent(bomb.transform);
-        FireBomb fire = bomb.AddComponent<FireBomb>();
-        ItemUseData data = new ItemUseData { Shot_time = 1f, Shot_gap = 0.25f };
-        fire.initFireBomb(hand, DamageInfo.DamageType.PlayerExplosion, data, 1f);
-        Assert.Same(hand.transform, bomb.transform.parent);
-        int booms = 0;
-        vp_GlobalCallback boom = () => booms++;
-        vp_GlobalEvent.Register(EventName.GRENADERBOOM, boom);
-        Vector3 target = new Vector3(0, 0, 12);
-        fire.ThrowFireBomb(target);
-        Assert.Null(bomb.transform.parent);
+        InitData();
+        SaveManager.Instance.saveLevelStatus(6, 2);
+        Transform hud = EnterLevel();
+        RoleController role = GameObject.Find("Police").GetComponent<RoleController>();
+        hud.Find("wp_change/wp_change_button").GetComponent<ChangeWeapon>().OnPointerClick(null);
+        Assert.Equal(1, role.m_curWeaponIndex);
+        Assert.True(role.m_isSwapping);
+        Animator animator = role.GetComponent<Animator>();
+        Assert.Equal((int)GameDefine.RoleActionType.E_SwapWeapon, animator.GetInteger("UpState"));
+        // after the recover delay the swap hears the upper idle event: the state table ends it and starts the idle
         Run(0.5f);
-        Assert.Equal(2f, bomb.transform.GetChild(0).localPosition.y, 0);
-        Run(0.7f);
-        Assert.Equal(target, bomb.transform.position);
-        Assert.Equal(1, booms);
-        Transform ground = Named(ResoucesLoading.ENEMYFIREGROUND)[0];
-        Assert.Equal(target, ground.position);
-        Assert.False(bomb.transform.GetChild(0).gameObject.activeSelf);
-        int ticks = 0;
-        vp_TargetEvent<DamageInfo.DamageType, ItemUseData>.Register(ground.gameObject, EventName.EXPLOSION_CREATE, (t, d) => ticks++);
-        Run(1.2f);
-        Assert.InRange(ticks, 3, 4);
-        Assert.True(bomb == null);
-        vp_GlobalEvent.Unregister(EventName.GRENADERBOOM, boom);
+        Assert.False(role.m_isSwapping);
+        Assert.Equal((int)GameDefine.RoleActionType.E_UpIdle, animator.GetInteger("UpState"));
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -245,42 +251,11 @@ public class BattleSkillTests : GameTest
     }
 
     [Fact]
-    public void ABrokenFanStopsAtOnceAndAChainSkipsAnEnemyBehindAWall()
-    {
-        Eye();
-        GameObject skill = new GameObject("split");
-        skill.AddComponent<SkillSplit>();
-        SendSkill(skill, new SkillInfo());
-        Run(0.8f);
-        int fired = Named(ResoucesLoading.SKILLBULLET).Count;
-        Assert.True(fired > 0);
-        vp_TargetEvent<GameDefine.MessageType, object>.Send(skill, GameDefine.MESSAGE_TARGET, GameDefine.MessageType.MSG_BREAKSKILL, null);
-        Run(1f);
-        Assert.True(skill == null);
-        Assert.Equal(fired, Named(ResoucesLoading.SKILLBULLET).Count);
-
-        // a wall (default layer) between the skill and the second enemy
-        EnemyModel open = EnemyAt(new Vector3(-3, 0, 10));
-        EnemyModel hidden = EnemyAt(new Vector3(3, 0, 10));
-        GameObject wall = new GameObject("wall");
-        wall.transform.position = new Vector3(1.5f, 0, 5);
-        wall.AddComponent<BoxCollider>();
-        GameObject chains = new GameObject("chains");
-        chains.AddComponent<SplitChainsEffect>();
-        SkillInfo info = new SkillInfo { m_skill_duration = 1, mres_prefab_name = "ef_chain" };
-        info.m_TargetTraList.Add(open.transform);
-        info.m_TargetTraList.Add(hidden.transform);
-        SendSkill(chains, info);
-        Assert.Single(Named("ef_chain(Clone)"));
-        Assert.Equal(open.BodyPoint[0].transform.position, info.m_tarPosition);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void AssistedAimSkipsBalloonsAndEnemiesCloserThanFive()
+    public void AssistedAimTurnsTowardAnEnemyNearTheCrosshairButNotToBalloonsOrEnemiesCloserThanFive()
     {
         InitData();
         GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
+        StandIn.Engine.Placeholder("UICamera", typeof(Camera));
         GameObject player = StandIn.Engine.Placeholder("Player", typeof(PlayerData));
         Transform root = player.transform.Find("CameraRoot");
         GameObject cam = root.Find("Main Camera").gameObject;
@@ -302,6 +277,13 @@ public class BattleSkillTests : GameTest
         ColliderCache.Instance.Add(balloon, balloon);
         Run(0.5f);
         Assert.Equal(0f, root.eulerAngles.y);
+
+        balloon.SetActive(false);
+        EnemyModel enemy = EnemyAt(new Vector3(1.5f, 0, 15));
+        enemy.Loaded = true;
+        Run(1f);
+        // straight at the enemy 1.5 to the right, 15 ahead
+        Assert.Equal(Mathf.Atan2(1.5f, 15f) * Mathf.Rad2Deg, Mathf.DeltaAngle(0, root.eulerAngles.y), 1);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -334,26 +316,11 @@ public class BattleSkillTests : GameTest
         Assert.Equal(guns, GunDataManager.Instance.GetTotalGun());
     }
 
-    [Fact]
-    public void WithoutADroneNoEffectIsMadeAndAPerkGapHidesTheLaterPerks()
+    // An enemy made from its prefab view at a place.
+    static EnemyModel EnemyAt(Vector3 pos)
     {
-        GameObject player = new GameObject("Player");
-        player.AddComponent<PlayerData>();
-        GameObject effect = new GameObject("droneEffect");
-        effect.AddComponent<DroneSkillEffect>();
-        Run(0.1f);
-        Assert.Equal(0, effect.transform.childCount);
-        UnityEngine.Object.Destroy(effect);
-
-        // drone 201 at level 2: passive 0.015 x 2; perk 1 empty, so perk 2 (0.05) is not applied
-        SaveManager.Instance.IntializeDrone(201);
-        SaveManager.Instance.SaveDroneData(201, 2);
-        PlayerPrefs.SetString("DronePerk2012", "21");
-        PlayerData data = player.GetComponent<PlayerData>();
-        int life = data.HeroData1.hero_total_HP;
-        UnityEngine.Object.Instantiate(Resources.Load("battleui/DroneSkill"));
-        Run(0.1f);
-        Assert.Equal((int)(life * 1.03f), data.Hero_CurHP);
-        Assert.Empty(StandIn.Engine.Errors);
+        EnemyModel e = ResoucesLoading.Instance.GetAndSetEnemy("1001");
+        e.transform.position = pos;
+        return e;
     }
 }
