@@ -15,8 +15,6 @@ namespace Host
             // the player: data and damage, his cover and cannon stops; the first-person camera under CameraRoot
             GameObject player = StandIn.Engine.Placeholder("Player", typeof(PlayerData), typeof(PlayerDamage),
                 typeof(CoversManager), typeof(CannonsManager));
-            // the drone skill's effect on the player (DroneSkillEffect's prefabs are blank placeholders)
-            player.AddComponent<DroneSkillEffect>();
             player.layer = Layers.Police;
             GameObject cameraRoot = player.transform.Find("CameraRoot").gameObject;
             GameObject cam = cameraRoot.transform.Find("Main Camera").gameObject;
@@ -40,6 +38,9 @@ namespace Host
                 cover.transform.position = new Vector3((i - 2) * 4f, 0, 0);
                 cover.AddComponent<SceneCover>().m_tag = i;
             }
+
+            // the drone skill's effect on the player (DroneSkillEffect's prefabs are blank placeholders)
+            player.AddComponent<DroneSkillEffect>();
 
             // last: its Awake finds the player and the scene UI
             StandIn.Engine.Placeholder("EnemyBornManager", typeof(EnemyBornManager));
