@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 分裂技能的子弹(SkillSplit 每一排打出的 SkillBullet): 收到 MSG_INITDAMAGEDATA 后沿自身前方飞, 打中的第一个角色
-/// 受一次技能伤害(放技能的主角手上枪的威力), 打中东西或飞满射程后回对象池.
+/// 中一发主角的子弹(威力是他手上的枪的), 打中东西或飞满射程后回对象池.
 /// </summary>
 public class SkillBullet : MonoBehaviour
 {
@@ -45,7 +45,7 @@ public class SkillBullet : MonoBehaviour
             if (root != null)
             {
                 PlayerData player = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
-                DamageInfo damage = new DamageInfo(player, DamageInfo.DamageType.SkillBuffDamage, transform, player.WeaponData.Weapon_fire_power);
+                DamageInfo damage = new DamageInfo(player, DamageInfo.DamageType.PlayerBullet, transform, player.WeaponData.Weapon_fire_power);
                 damage.Hit = new Hit(hit.collider, hit.point);
                 vp_TargetEvent<DamageInfo>.Send(root, EventName.DAMAGE, damage, vp_TargetEventOptions.DontRequireReceiver);
             }
