@@ -21,7 +21,7 @@ public class ActModeEight : UIActMode
         this.m_describeText = m_trans.Find("DescribeText").GetComponent<Text>();
     }
 
-    public void Refresh(UDAct act)
+    public override void Refresh(UDAct act)
     {
         m_tipText.text = act.m_tips;
         m_titleText.text = act.m_title;

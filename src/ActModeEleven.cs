@@ -54,7 +54,7 @@ public class ActModeEleven : UIActMode
         m_taskList.Add(ee);
     }
 
-    public void Refresh(UDAct act)
+    public override void Refresh(UDAct act)
     {
         m_timeText.text = string.Format("{0:yyyy-MM-dd} - {1:yyyy-MM-dd}", Convert.ToDateTime(act.m_beginTime), Convert.ToDateTime(act.m_endTime));
         for (int i = 0; i < m_taskList.Count; i++)

@@ -58,6 +58,35 @@ public class GlobalData
           m_actTime.Add(GameDefine.PHONE_CHANNEL.P_AdDraw, new ActTimeControl());
           m_actTime.Add(GameDefine.PHONE_CHANNEL.P_XuanWu, new ActTimeControl());
     }
+
+    /// <summary>
+    /// 按渠道向服务器要各活动的状态（同收集、转盘活动），填入它的时间窗口；有活动开启时打开活动开关
+    /// </summary>
+    public static void RequestActTime()
+    {
+        m_ActiveSwitch = m_collectionActivityIsOpen || m_turnActivityIsOpen;
+        foreach (KeyValuePair<GameDefine.PHONE_CHANNEL, ActTimeControl> pair in m_actTime)
+        {
+            ActTimeControl act = pair.Value;
+            NetUtil.Instance.GetActivityState((cmd, content) => OnGetActTime(act, content), (int)pair.Key, 3, false);
+        }
+    }
+
+    static void OnGetActTime(ActTimeControl act, byte[] content)
+    {
+        pvp.GetActiveInfoRes res = Network.PackCodec.Deserialize<pvp.GetActiveInfoRes>(content);
+        if (res != null && res.status == 0)
+        {
+            act.m_isOpen = res.turntable_info.state == 1;
+            act.m_startTime = HttpUtility.StrToDateTime(res.turntable_info.start_time_stamp.ToString());
+            act.m_endTime = HttpUtility.StrToDateTime(res.turntable_info.end_time_stamp.ToString());
+            act.m_rule = res.turntable_info.rule;
+            if (act.m_isOpen)
+            {
+                m_ActiveSwitch = true;
+            }
+        }
+    }
     
    
     public static ObscuredString m_playername = string.Empty;

@@ -19,6 +19,7 @@ public class MainUIPopGift : MonoBehaviour {
     private Button m_PresentVipB;
     private Button m_PresentCenterB;
     private Button m_PresentAttendanceB;
+    private Button m_PresentMoneyB;
     private Button m_CatDogBigFightItmeB;
     private Button m_TurnTableItmeB;
     private Button m_ValentineItmeB;
@@ -35,6 +36,7 @@ public class MainUIPopGift : MonoBehaviour {
     private GameObject m_actTipGo;
     private GameObject signInGo;
     private GameObject m_presentAttendPoint;
+    private GameObject m_presentMoneyPoint;
 
     /// <summary>
     /// Order matters: init finds the child objects that allRegister and executeInit use, and a
@@ -82,6 +84,7 @@ public class MainUIPopGift : MonoBehaviour {
 		m_PresentVipB = (Button)m_PanelPresentG.Find("PresentVip").GetComponent(typeof(Button));
 		m_PresentCenterB = (Button)m_PanelPresentG.Find("PresentCenter").GetComponent(typeof(Button));
 		m_PresentAttendanceB = (Button)m_PanelPresentG.Find("PresentAttendance").GetComponent(typeof(Button));
+		m_PresentMoneyB = (Button)m_PanelPresentG.Find("PresentMoney").GetComponent(typeof(Button));
 		m_CatDogBigFightItmeB = (Button)m_GridaLayoutG.Find("CatDogBigFightItme").GetComponent(typeof(Button));
 		m_TurnTableItmeB = (Button)m_GridaLayoutG.Find("TurnTableItme").GetComponent(typeof(Button));
 		m_ValentineItmeB = (Button)m_GridaLayoutG.Find("ValentineItme").GetComponent(typeof(Button));
@@ -98,6 +101,7 @@ public class MainUIPopGift : MonoBehaviour {
         m_actTipGo = m_PresentCenterB.transform.Find("TipImg").gameObject;
 
         m_presentAttendPoint = m_PresentAttendanceB.transform.transform.Find("TipImg").gameObject; ;
+        m_presentMoneyPoint = m_PresentMoneyB.transform.Find("TipImg").gameObject;
 
     }
 	
@@ -117,6 +121,7 @@ public class MainUIPopGift : MonoBehaviour {
         m_PresentVipB.onClick.AddListener(ResponsePresentVip);
 		m_PresentCenterB.onClick.AddListener(ResponsePresentCenter);
 		m_PresentAttendanceB.onClick.AddListener(ResponsePresentAttendance);
+		m_PresentMoneyB.onClick.AddListener(ResponsePresentMoney);
 		m_CatDogBigFightItmeB.onClick.AddListener(ResponseCatDogBigFightItme);
 		m_TurnTableItmeB.onClick.AddListener(ResponseTurnTableItme);
 		m_ValentineItmeB.onClick.AddListener(ResponseValentineItme);
@@ -128,6 +133,8 @@ public class MainUIPopGift : MonoBehaviour {
         vp_GlobalEvent.Register(EventName.CLOSE_XUANWU, RefreshXuanWuButton);
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Register(EventName.SDKPAYHANDLE, OnPayCallBack);
         vp_GlobalEvent.Register(EventName.ATTENDMONTHDAY, AttendMonthHand);
+        vp_GlobalEvent.Register(EventName.UPDATE_SIGNIN_IMG, AttendMonthHand);
+        vp_GlobalEvent.Register(EventName.CHANGE_MONEY_ACTIVITY_TIPS, MoneyTipHand);
         vp_GlobalEvent.Register(EventName.PLAYERDATACHANGE, UIReset);
     }
 	
@@ -143,6 +150,7 @@ public class MainUIPopGift : MonoBehaviour {
         m_PresentVipB.onClick.RemoveAllListeners();
 		m_PresentCenterB.onClick.RemoveAllListeners();
 		m_PresentAttendanceB.onClick.RemoveAllListeners();
+		m_PresentMoneyB.onClick.RemoveAllListeners();
 		m_CatDogBigFightItmeB.onClick.RemoveAllListeners();
 		m_TurnTableItmeB.onClick.RemoveAllListeners();
 		m_ValentineItmeB.onClick.RemoveAllListeners();
@@ -154,6 +162,8 @@ public class MainUIPopGift : MonoBehaviour {
         vp_GlobalEvent.Unregister(EventName.CLOSE_XUANWU, RefreshXuanWuButton);
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Unregister(EventName.SDKPAYHANDLE, OnPayCallBack);
         vp_GlobalEvent.Unregister(EventName.ATTENDMONTHDAY, AttendMonthHand);
+        vp_GlobalEvent.Unregister(EventName.UPDATE_SIGNIN_IMG, AttendMonthHand);
+        vp_GlobalEvent.Unregister(EventName.CHANGE_MONEY_ACTIVITY_TIPS, MoneyTipHand);
         vp_GlobalEvent.Unregister(EventName.PLAYERDATACHANGE, UIReset);
     }
 
@@ -443,6 +453,17 @@ public class MainUIPopGift : MonoBehaviour {
     private void AttendMonthHand()
     {
         m_presentAttendPoint.gameObject.SetActive(!SaveManager.Instance.IsAttToday());
+    }
+    //理财活动（财富基金、成长基金）
+    private void ResponsePresentMoney()
+    {
+        AudioMusicManager.PlayEffectByID("UI_button");
+        MoneyActivityChange.OpenMoneyActivity();
+    }
+    //理财气泡提示
+    private void MoneyTipHand()
+    {
+        m_presentMoneyPoint.SetActive(WealthChange.IsShowTips() || GrowUpActivity.IsShowTips());
     }
 	//猫狗大战
     private void ResponseCatDogBigFightItme()

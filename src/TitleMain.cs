@@ -449,6 +449,7 @@ public class TitleMain : MonoBehaviour
             }
         }
 
+        GlobalData.RequestActTime(); //猫狗、视频抽卡、玄武的活动时间
         PopGiftManager.Internals.GetActiveControl(str => { });
     }
 }

@@ -46,6 +46,7 @@ namespace GameServer
         public int NewestActiveId = 1;
         public CollectActiveInfo Collect;
         public TurntableActiveInfo Turntable;
+        public Dictionary<int, TurntableActiveInfo> ActTimes = new Dictionary<int, TurntableActiveInfo>();   // 其他渠道活动（3 猫狗、4 视频抽卡、5 玄武）的时间表：状态、起止、规则
         public string RankName = "PVP排行榜";
         public string FortLevel = string.Empty, FortLevelAll = string.Empty, FortMode = string.Empty;
         public string ActConfig;
@@ -69,6 +70,10 @@ namespace GameServer
             for (int i = 1; i <= 8; i++)
             {
                 Turntable.jockpots.Add(new JackpotGoodsInfo { grid_id = i, goods_type = i % 2 == 0 ? 1 : 2, goods_id = i % 2 == 0 ? 1 : 2, goods_num = 10 * i, goods_name = (i % 2 == 0 ? "钻石x" : "金币x") + (10 * i), pic_id = string.Empty });
+            }
+            foreach (int type in new[] { 3, 4, 5 })
+            {
+                ActTimes[type] = new TurntableActiveInfo { state = 1, start_time_stamp = now - 86400, end_time_stamp = now + 7 * 86400, rule = "活动" + type };
             }
             ActConfig = ReadResource("act") ?? "{}";
             FortLevel = ReadResource("server/fort_level") ?? string.Empty;
@@ -396,6 +401,7 @@ namespace GameServer
                         GetActiveInfoRes res = new GetActiveInfoRes { newest_active_id = NewestActiveId };
                         if (req.active_type == 1) res.collect_info = Collect;
                         else if (req.active_type == 2) res.turntable_info = Turntable;
+                        else if (ActTimes.ContainsKey(req.active_type)) res.turntable_info = ActTimes[req.active_type];
                         else res.status = (int)Status.NET_ERROR;
                         return res;
                     }

@@ -192,7 +192,8 @@ namespace UnityEngine
             unityEvent.AddPersistentListener(component, method, argument == "" ? null : argument);
         }
 
-        // "field=value; field=value": inspector values of plain fields (numbers, strings, bools, enums).
+        // "field=value; field=value": inspector values of plain fields (numbers, strings, bools, enums); an object field
+        // (GameObject or component) takes the Resources path of the prefab it refers to, as Unity's inspector holds one.
         private static void SetValues(Component c, string values)
         {
             if (string.IsNullOrEmpty(values))
@@ -208,7 +209,7 @@ namespace UnityEngine
                 }
                 FieldInfo f = c.GetType().GetField(pair.Substring(0, eq).Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 string v = pair.Substring(eq + 1).Trim();
-                f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, v)
+                f.SetValue(c, typeof(Object).IsAssignableFrom(f.FieldType) ? Load(v, f.FieldType) : f.FieldType.IsEnum ? Enum.Parse(f.FieldType, v)
                     : Convert.ChangeType(v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }
         }

@@ -1,39 +1,51 @@
 using System;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Activities, tasks, collection and lucky wheel (area act), driven through the game's own code
-// against the game-server stand-in.
+// Activities, tasks, event windows, collection, lucky wheel and money activities (area act), reached from the
+// title's start and the menu's buttons against the game-server stand-in.
 public class ActTests : GameTest
 {
     public ActTests()
     {
-        InitData();
-        GlobalLevelData.Instance.m_curScene = "MenuScene";
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
     }
 
     public override void Dispose()
     {
         Assert.Empty(StandIn.Engine.Errors);
+        PaySdk.Paid = false;
+        GameServer.Server.State.Collect.state = GameServer.Server.State.Turntable.state = 1;
+        foreach (pvp.TurntableActiveInfo window in GameServer.Server.State.ActTimes.Values) window.state = 1;
         base.Dispose();
     }
 
-    // What TitleMain does with Resources/act: load, open the activities whose window holds today, init task states.
-    static void LoadAct()
+    // The title (it loads the day's activities and asks the server for its activity states and windows), then the menu.
+    static Transform Menu()
     {
-        TextAsset txt = (TextAsset)Resources.Load("act");
-        UDActMgr.Instance.RequestAct(JSONNode.Parse(txt.ToString().Replace("\\", "")));
-        UDActMgr.Instance.OpenAct();
-        UDActMgr.Instance.InitTaskState();
-        UDActMgr.Instance.RefreshTaskState();
+        StartTitle();
+        Until(() => GlobalData.m_actTime[GameDefine.PHONE_CHANNEL.P_XuanWu].m_endTime != default(DateTime));
+        Application.LoadLevel("MenuScene");
+        StandIn.Engine.Tick(0.02f);
+        return GameObject.Find("MainCanvas").transform;
+    }
+
+    static string TextOf(Transform t, string path)
+    {
+        return t.Find(path).GetComponent<Text>().text;
+    }
+
+    static void ClickAndWait(Button button)
+    {
+        button.onClick.Invoke();
+        Until(() => button.interactable);
     }
 
     [Fact]
-    public void ActLoadsOpensTodaysActivitiesAndCountsTaskProgress()
+    public void TitleOpensTodaysActivitiesAndCountsTaskProgress()
     {
-        LoadAct();
+        StartTitle();
         UDAct act = UDActMgr.GetActByMode(1);
         Assert.NotNull(act);
         Assert.Equal(1001, act.m_id);
@@ -56,136 +68,183 @@ public class ActTests : GameTest
     }
 
     [Fact]
-    public void ChapterAwardIsClaimedOnceAgainstTheServerDate()
+    public void ActivityCentreShowsTheActivitiesAndPaysAFinishedChapterOnce()
     {
-        LoadAct();
-        UDAct act = UDActMgr.GetActByMode(1);
-        UDActMgr.Instance.StatisticsData(EN_CDTYPE.Act_Chapter, 3);
-        UDActMgr.Instance.StatisticsData(EN_CDTYPE.KillEnemy, 50);
-        UIChapterItem item = StandIn.Engine.Placeholder("ChapterItem").AddComponent<UIChapterItem>();
-        item.Refresh(act, 0);
-        Button get = item.transform.Find("GetButton").GetComponent<Button>();
-        Assert.True(get.gameObject.activeSelf);
-        int diamonds = PlayerDataManager.GetInstance().Diamonds;
-        int tickets = ItemManager.instance.getItemNumById(7002);
+        // Earlier battles finished chapter 1 of act 1001: three levels passed, fifty enemies killed.
+        PlayerPrefs.SetInt("1001taskCount0", 3);
+        PlayerPrefs.SetInt("1001taskCount1", 50);
+        Transform menu = Menu();
+        Click(menu, "PopGift/PanelPresent/PresentCenter");
+        StandIn.Engine.Tick(0.02f);
+        Transform centre = MainFunc.m_activityMenu.transform;
+        // One tab an open activity (after the hidden template): the chapters, the weekend and the Monday logins.
+        Transform tabs = centre.Find("ActList/Grid");
+        Assert.Equal(4, tabs.childCount);
+        Assert.Equal("七日狂欢", TextOf(tabs.GetChild(1), "Text"));
+        Assert.Equal("周末登录", TextOf(tabs.GetChild(2), "Text"));
+        Transform chapters = centre.Find("Pages/ActModeOne/ScrollRect/Grid");
+        Assert.True(chapters.gameObject.activeInHierarchy);
+        Assert.Equal(4, chapters.childCount);
 
-        get.onClick.Invoke();
-        Until(() => act.m_mission.TasksStates[0] == UDTask.GOT_STATE);
-        // Reward1 of act 1001: 50 diamonds and one wheel ticket.
-        Assert.Equal(diamonds + 50, PlayerDataManager.GetInstance().Diamonds);
+        // Reward1 of act 1001: 50 diamonds and one wheel ticket, paid once.
+        Button get = chapters.GetChild(1).Find("GetButton").GetComponent<Button>();
+        Assert.True(get.gameObject.activeSelf);
+        int diamonds = Player.Diamonds;
+        int tickets = ItemManager.instance.getItemNumById(7002);
+        ClickAndWait(get);
+        Assert.Equal(diamonds + 50, Player.Diamonds);
         Assert.Equal(tickets + 1, ItemManager.instance.getItemNumById(7002));
         Assert.False(get.gameObject.activeSelf);
-
-        get.onClick.Invoke();
-        Until(() => get.interactable);
+        Assert.True(chapters.GetChild(1).Find("GotButton").gameObject.activeSelf);
+        ClickAndWait(get);
+        // Chapter 2 is not finished: no claim button, and its claim pays nothing.
+        Button next = chapters.GetChild(2).Find("GetButton").GetComponent<Button>();
+        Assert.False(next.gameObject.activeSelf);
+        ClickAndWait(next);
+        Assert.Equal(diamonds + 50, Player.Diamonds);
         Assert.Equal(tickets + 1, ItemManager.instance.getItemNumById(7002));
-    }
 
-    [Fact]
-    public void DayTaskIsRefusedWhenTheServerDateDiffersFromTheDevice()
-    {
+        // The weekend page: one row a weekday task; its claim is refused when the server's Friday is not the device's day.
         DateTime friday = DateTime.Today.AddDays(((int)DayOfWeek.Friday - (int)DateTime.Today.DayOfWeek + 7) % 7);
         if (friday == DateTime.Today) friday = friday.AddDays(7);
         GameServer.Server.Clock = () => friday.AddHours(12).ToUniversalTime();
-        UDAct act = new UDAct();
-        act.m_beginTime = "2020-01-01 00:00:00";
-        act.m_endTime = "2099-12-31 23:59:59";
-        act.m_mission.m_tasks = new ST_ACTTASK[] { new ST_ACTTASK { m_cdtType = 17, m_cdtCount = 1, m_Name = "周五登录" } };
-        act.m_mission.m_taskCount = new CodeStage.AntiCheat.ObscuredTypes.ObscuredInt[] { 1 };
-        act.m_mission.TasksStates = new CodeStage.AntiCheat.ObscuredTypes.ObscuredInt[] { UDTask.COMPLETE_STATE };
-        UIDayTaskItem item = StandIn.Engine.Placeholder("DayTaskItem").AddComponent<UIDayTaskItem>();
-        item.Refresh(act, 0);
-
-        item.transform.Find("GetButton").GetComponent<Button>().onClick.Invoke();
+        tabs.GetChild(2).GetComponent<Button>().onClick.Invoke();
+        Assert.False(chapters.gameObject.activeInHierarchy);
+        Transform days = centre.Find("Pages/ActModeNine/ScrollRect/Grid");
+        Assert.Equal(4, days.childCount);
+        Assert.Equal("周五登录", TextOf(days.GetChild(1), "TitleText"));
+        days.GetChild(1).Find("GetButton").GetComponent<Button>().onClick.Invoke();
         Until(() => Shown("本地时间和服务器时间不同步\n\n请修改本地时间后重试"));
-        Assert.True(act.m_mission.TasksStates[0] == UDTask.COMPLETE_STATE);
+        Assert.Equal(diamonds + 50, Player.Diamonds);
+
+        // Closed and opened again, it shows the same activities.
+        Click(centre, "CloseButton");
+        Assert.False(centre.gameObject.activeSelf);
+        Click(menu, "PopGift/PanelPresent/PresentCenter");
+        Assert.True(centre.gameObject.activeSelf);
+        Assert.True(days.gameObject.activeInHierarchy);
     }
 
     [Fact]
-    public void ActModePagesShowTheActivityAndOneRowPerTask()
+    public void ServerScheduleOpensTheEventWindowsTheCatDogBoardShowsItsDates()
     {
-        UDAct act = new UDAct();
-        act.m_tips = "tips";
-        act.m_title = "标题";
-        act.m_description = "说明";
-        act.m_beginTime = "2024-02-01 00:00:00";
-        act.m_endTime = "2024-02-15 23:59:59";
-        ActModeEight eight = StandIn.Engine.Placeholder("ActModeEight").AddComponent<ActModeEight>();
-        eight.Refresh(act);
-        Assert.Equal(8, eight.m_modeID);
-        Assert.Equal("标题", eight.transform.Find("TitleText").GetComponent<Text>().text);
-        Assert.Equal("2024-02-01 - 2024-02-15", eight.transform.Find("TimeText").GetComponent<Text>().text);
-        ActModeFive five = StandIn.Engine.Placeholder("ActModeFive").AddComponent<ActModeFive>();
-        five.Refresh(act);
-        Assert.Equal("说明", five.transform.Find("ScrollRect/DescribeText").GetComponent<Text>().text);
+        // The server's schedule closed: no draw or XuanWu button, the cat-dog board reads that the event is over.
+        foreach (pvp.TurntableActiveInfo window in GameServer.Server.State.ActTimes.Values) window.state = 2;
+        Transform pop = Menu().Find("PopGift");
+        Assert.False(pop.Find("SBGift/XuanwuButton").gameObject.activeSelf);
+        Assert.False(pop.Find("ActivityManage/scrollRect/GridaLayout/AdvantureDrawItme").gameObject.activeSelf);
+        Click(pop, "ActivityManageButton");
+        Click(pop, "ActivityManage/scrollRect/GridaLayout/CatDogBigFightItme");
+        Until(() => UnityEngine.Object.FindObjectOfType<CatDogUI>() != null);
+        Assert.Equal("活动已结束", TextOf(UnityEngine.Object.FindObjectOfType<CatDogUI>().transform, "panel/TimeInterval/TimeIntervalT"));
 
-        // Mode 11 makes one row per active_mission row of that mode (plus the template row).
-        CSVReader old = active_mission.Instance();
-        ConfigManager.CsvCache["active_mission"] = new CSVReader("active_mission",
-            "id,active_mode,active_days,active_mission_type,active_mission_describe,mission_complete_type,active_mission_complete,active_mission_complete_number,beizhu,mission_complete_condition\n" +
-            "1,11,1,1,爆头10次,2,6,10,爆头,0\n2,11,1,2,投掷手雷5次,2,7,5,手雷,0\n");
-        try
-        {
-            ActModeEleven eleven = StandIn.Engine.Placeholder("ActModeEleven").AddComponent<ActModeEleven>();
-            Assert.Equal(3, eleven.transform.Find("ScrollRect/Grid").childCount);
-        }
-        finally
-        {
-            ConfigManager.CsvCache["active_mission"] = old;
-        }
+        // Next start with the schedule open: the buttons show and the board shows the server's dates.
+        StandIn.Engine.Reset();
+        foreach (pvp.TurntableActiveInfo window in GameServer.Server.State.ActTimes.Values) window.state = 1;
+        pop = Menu().Find("PopGift");
+        Assert.True(pop.Find("SBGift/XuanwuButton").gameObject.activeSelf);
+        Assert.True(pop.Find("ActivityManage/scrollRect/GridaLayout/AdvantureDrawItme").gameObject.activeSelf);
+        Assert.True(pop.Find("ActivityManageButton").gameObject.activeSelf);
+        Click(pop, "ActivityManageButton");
+        Click(pop, "ActivityManage/scrollRect/GridaLayout/CatDogBigFightItme");
+        Until(() => UnityEngine.Object.FindObjectOfType<CatDogUI>() != null);
+        Transform board = UnityEngine.Object.FindObjectOfType<CatDogUI>().transform;
+        pvp.TurntableActiveInfo catDog = GameServer.Server.State.ActTimes[(int)GameDefine.PHONE_CHANNEL.P_CatDog];
+        Assert.Equal(HttpUtility.StrToDateTime(catDog.start_time_stamp.ToString()).ToString("MM月dd日") + " - " +
+            HttpUtility.StrToDateTime(catDog.end_time_stamp.ToString()).ToString("MM月dd日"), TextOf(board, "panel/TimeInterval/TimeIntervalT"));
+        Assert.Equal("今日剩余挑战次数：3", TextOf(board, "panel/start/count"));
     }
 
     [Fact]
-    public void CollectionTierIsExchangedWithEnoughTokensAndRefusedWithout()
+    public void XuanwuOfferShowsInItsWindowBuysTheGunThenTakesThePhoneForTheDraw()
+    {
+        Button entry = Menu().Find("PopGift/SBGift/XuanwuButton").GetComponent<Button>();
+        Assert.True(entry.gameObject.activeSelf);
+        entry.onClick.Invoke();
+        XuanwuBoard board = UnityEngine.Object.FindObjectOfType<XuanwuBoard>();
+        Button buy = board.transform.Find("BuyButton").GetComponent<Button>();
+        Button draw = board.transform.Find("DrawButton").GetComponent<Button>();
+        Assert.True(buy.gameObject.activeSelf);
+        Assert.False(draw.gameObject.activeSelf);
+        PaySdk.Paid = true;
+        buy.onClick.Invoke();
+        Until(() => draw.gameObject.activeSelf);
+        Assert.Equal(1, GunDataManager.Instance.GetSameGun(1308));
+        Assert.False(buy.gameObject.activeSelf);
+
+        draw.onClick.Invoke();
+        PhoneBoard phone = UnityEngine.Object.FindObjectOfType<PhoneBoard>();
+        phone.transform.Find("PanelBg/Main/InputField/Text").GetComponent<Text>().text = "13800000000";
+        phone.transform.Find("PanelBg/Main/commitButton").GetComponent<Button>().onClick.Invoke();
+        Until(() => Shown("提交成功！"));
+        Assert.True(SaveManager.Instance.IsXuanWuDrew());
+        Assert.False(entry.gameObject.activeSelf);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<XuanwuBoard>());
+    }
+
+    [Fact]
+    public void CollectionExchangeLeavesTheTokensLeftAndTheNextTierStaysOpen()
     {
         GameServer.Server.State.Collect.state = 1;
-        pvp.CollectRewardInfo tier = GameServer.Server.State.Collect.reward_info.Find(t => t.reward_level == 1);
-        int left = tier.surplus_award_people;
-        SaveManager.Instance.SaveCollectDropID(7001);
-        ItemManager.instance.SetItemNum(7001, 5);
-        CollectionItem item = StandIn.Engine.Placeholder("Award1").AddComponent<CollectionItem>();
-        Button exchange = item.transform.Find("ExchangeButton").GetComponent<Button>();
-        item.transform.Find("Exchanged").gameObject.SetActive(false);   // as the prefab has it
-        item.GetData(tier);
-        Assert.False(exchange.interactable);
+        Transform pop = Menu().Find("PopGift");
+        // Level 10 passed (the collection opens after chapter two); 35 tokens from earlier battles.
+        SaveManager.Instance.ModeGroup[1].LevelStates[9] = 2;
+        ItemManager.instance.SetItemNum(SaveManager.Instance.GetCollectDropID(), 35);
+        Click(pop, "ActivityManageButton");
+        Click(pop, "ActivityManage/scrollRect/GridaLayout/CollectionItme");
+        Until(() => UnityEngine.Object.FindObjectOfType<CollectionActivity>() != null);
+        Transform screen = UnityEngine.Object.FindObjectOfType<CollectionActivity>().transform;
+        Assert.Equal("35", TextOf(screen, "CollecBG/CollectText"));
+        Transform tier1 = screen.Find("AwardScroll/grid/Award1");
+        Assert.False(tier1.Find("Exchanged").gameObject.activeSelf);
+        Assert.False(screen.Find("AwardScroll/grid/Award4/ExchangeButton").gameObject.activeSelf);
+        int diamonds = Player.Diamonds;
 
-        ItemManager.instance.SetItemNum(7001, tier.consume_collect_num + 2);
-        item.GetData(tier);
-        Assert.True(exchange.interactable);
-        int diamonds = PlayerDataManager.GetInstance().Diamonds;
-        exchange.onClick.Invoke();
-        Until(() => PlayerPrefs.GetInt("CollectReward1") == 1);
-        Assert.Equal(2, ItemManager.instance.getItemNumById(7001));
-        Assert.Equal(diamonds + 100, PlayerDataManager.GetInstance().Diamonds);
-        Assert.Equal(left - 1, tier.surplus_award_people);
+        // Tier 1 costs 10 and pays 100 diamonds; tier 2 costs 20 and is exchanged from what is left.
+        tier1.Find("ExchangeButton").GetComponent<Button>().onClick.Invoke();
+        Until(() => TextOf(screen, "CollecBG/CollectText") == "25");
+        Assert.True(tier1.Find("Exchanged").gameObject.activeSelf);
+        Assert.Equal(diamonds + 100, Player.Diamonds);
+        Button tier2 = screen.Find("AwardScroll/grid/Award2/ExchangeButton").GetComponent<Button>();
+        Assert.True(tier2.interactable);
+        tier2.onClick.Invoke();
+        Until(() => TextOf(screen, "CollecBG/CollectText") == "5");
+        Assert.Equal(5, ItemManager.instance.getItemNumById(SaveManager.Instance.GetCollectDropID()));
+        Assert.Equal(diamonds + 300, Player.Diamonds);
+        Assert.False(Shown("网络异常"));
+        Assert.False(screen.Find("AwardScroll/grid/Award3/ExchangeButton").GetComponent<Button>().interactable);
     }
 
     [Fact]
-    public void WheelSpinsOnlyWithATicketAndShowsTheReward()
+    public void WheelOpensFromTheMenuAndSpinsOnlyWithATicket()
     {
         GameServer.Server.State.Turntable.state = 1;
-        GameObject root = StandIn.Engine.Placeholder("TurnActCanvas");
-        root.transform.Find("Canvas").GetComponent<Canvas>();
-        MainFunc.m_turnActCanvas = root;
-        TurnActUI ui = root.AddComponent<TurnActUI>();
-        Button none = root.transform.Find("Root/TurnTable/AwardButtonNone").GetComponent<Button>();
-        ItemManager.instance.SetItemNum(7002, 0);
-        none.onClick.Invoke();
-        StandIn.Engine.Tick(0.1f);
-        Assert.Null(TurnActManager.Instance.AwardInfo);
-
-        SaveManager.Instance.SaveTurnActID(GameServer.Server.State.NewestActiveId);
+        Transform pop = Menu().Find("PopGift");
         ItemManager.instance.SetItemNum(7002, 1);
-        root.transform.Find("Root/TurnTable/AwardButtonHave").GetComponent<Button>().onClick.Invoke();
+        Click(pop, "ActivityManageButton");
+        Click(pop, "ActivityManage/scrollRect/GridaLayout/TurnActItme");
+        Until(() => MainFunc.m_turnActCanvas != null && MainFunc.m_turnActCanvas.activeSelf);
+        Transform table = MainFunc.m_turnActCanvas.transform.Find("Root/TurnTable");
+        // the hidden template, then the server's eight prizes
+        Assert.Equal(9, table.Find("AwardGrid").childCount);
+        Assert.Equal("1", TextOf(MainFunc.m_turnActCanvas.transform, "Root/NumText"));
+
+        Click(table, "AwardButtonHave");
         Until(() => TurnActManager.Instance.AwardInfo != null);
         Assert.Equal(0, ItemManager.instance.getItemNumById(7002));
         Assert.True(Shown("恭喜获得" + TurnActManager.Instance.AwardInfo.goods_name));
         TurnActManager.Instance.AwardInfo = null;
+        Until(() => table.Find("AwardButtonNone").gameObject.activeSelf);
+        // No ticket left: the buy offer instead of a spin.
+        Click(table, "AwardButtonNone");
+        Run(0.5f);
+        Assert.Null(TurnActManager.Instance.AwardInfo);
     }
 
     [Fact]
     public void NewWheelRoundClearsLeftoverTickets()
     {
+        InitData();
         SaveManager.Instance.SaveTurnActID(1);
         ItemManager.instance.SetItemNum(7002, 3);
         TurnActManager.Instance.NewActJudge(new pvp.GetActiveInfoRes { newest_active_id = 1 });
@@ -196,25 +255,63 @@ public class ActTests : GameTest
     }
 
     [Fact]
-    public void WealthFundTakesDiamondsForARandomReturnOnlyWhenAffordable()
+    public void MoneyActivityOpensBothFundsThatTakeDiamondsOnlyWhenAffordableAndPayEachMilestoneOnce()
     {
-        WealthChange.m_wealthIndex = 0;
-        MoneyActivityChange.m_rmb = 6;
-        PlayerDataManager player = PlayerDataManager.GetInstance();
-        player.DiamondsChange(50 - player.Diamonds);
-        WealthChange fund = StandIn.Engine.Placeholder("wealthActivity").AddComponent<WealthChange>();
+        PlayerPrefs.SetInt("activity_rmb", 6);     // paid through the channel before
+        Transform present = Menu().Find("PopGift/PanelPresent/PresentMoney");
+        // 6 yuan paid and the 100 diamonds the wealth fund's first row asks: the menu marks it.
+        Assert.True(present.Find("TipImg").gameObject.activeSelf);
+        present.GetComponent<Button>().onClick.Invoke();
+        GameObject money = GameObject.Find("moneyActivity");
+        Click(money.transform, "wealthButton");
         StandIn.Engine.Tick(0.02f);
-        Assert.True(WealthChange.IsCanJoin());
-        Assert.False(WealthChange.IsShowTips());
+        Assert.False(money.activeSelf);
+        Transform wealth = GameObject.Find("wealthActivity").transform;
+        // WealthActivity row 1: 6 yuan paid to join, 100 diamonds in, up to 200 back.
+        Assert.Equal("6", TextOf(wealth, "growUpCanvas/moneyBoard/needConsumeBG/needConsume2"));
+        Assert.Equal("100", TextOf(wealth, "growUpCanvas/moneyBoard/getDiamondBG/getDiamond"));
+        Assert.Equal("200", TextOf(wealth, "growUpCanvas/moneyBoard/needInvestBG/needInvest"));
+        Button enter = wealth.Find("growUpCanvas/moneyBoard/btnImage/enter").GetComponent<Button>();
+        Assert.True(enter.gameObject.activeSelf);
 
-        // WealthActivity row 1: 100 diamonds in, 110 to 200 back.
-        player.DiamondsChange(250);
-        fund.JoinWealth();
+        // 99 diamonds: refused, the big diamond offer opens instead.
+        Player.DiamondsChange(-1);
+        enter.onClick.Invoke();
+        Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
+        Assert.Equal(0, WealthChange.m_wealthIndex);
+        Assert.Equal(99, Player.Diamonds);
+        Player.DiamondsChange(1201);
+        enter.onClick.Invoke();
         Assert.Equal(1, WealthChange.m_wealthIndex);
         Assert.InRange(WealthChange.m_getDiamonds[0], 110, 200);
-        Assert.Equal(300 - 100 + WealthChange.m_getDiamonds[0], player.Diamonds);
-        Assert.Equal(300, (int)WealthChange.m_diamond_cost);
-        WealthChange.m_wealthIndex = 0;
-        MoneyActivityChange.m_rmb = 0;
+        Assert.Equal(1300 - 100 + WealthChange.m_getDiamonds[0], Player.Diamonds);
+        // row 2 asks 30 yuan paid: no more joining
+        Assert.False(enter.gameObject.activeSelf);
+        Click(wealth, "growUpCanvas/moneyBoard/closeButton");
+        StandIn.Engine.Tick(0.02f);
+        Assert.True(money.activeSelf);
+
+        // The growth fund: one row a growUp level; 1000 diamonds to join, then level 5 (reached) pays 100 diamonds once.
+        Player.P_playerData.m_level = 5;
+        Click(money.transform, "growUpButton");
+        Transform grow = GameObject.Find("growUpActivity").transform;
+        Transform rows = grow.Find("growUpCanvas/moneyBoard/Scoll/Content");
+        Assert.Equal(growUp.Instance().num(), rows.childCount);
+        Assert.Equal("达到10级即可领取", TextOf(rows.GetChild(1), "info"));
+        int diamonds = Player.Diamonds;
+        Click(grow, "growUpCanvas/moneyBoard/btnImage/enter");
+        Assert.Equal(1, GrowUpActivity.m_yet_join);
+        Assert.Equal(diamonds - 1000, Player.Diamonds);
+        Button claim = rows.GetChild(0).Find("enter").GetComponent<Button>();
+        Assert.True(claim.gameObject.activeSelf);
+        claim.onClick.Invoke();
+        Assert.Equal(diamonds - 900, Player.Diamonds);
+        Assert.False(claim.gameObject.activeSelf);
+        Assert.True(rows.GetChild(0).Find("enter_gray/enterTextImg_yes").gameObject.activeSelf);
+        Assert.False(rows.GetChild(1).Find("enter").gameObject.activeSelf);
+        Click(grow, "growUpCanvas/moneyBoard/closeButton");
+        Click(money.transform, "closeButton");
+        StandIn.Engine.Tick(0.02f);
+        Assert.Null(GameObject.Find("moneyActivity"));
     }
 }

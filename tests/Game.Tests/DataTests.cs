@@ -47,50 +47,64 @@ public class DataTests : GameTest
     }
 
     [Fact]
-    public void SignInBoardPaysTheCumulativeAwardOnceAndTheMenuKeepsTodaySigned()
+    public void SignInClaimsTodayOnceAndLaterDaysCountTowardTheCumulativeAwardPaidOnce()
     {
+        // Played this version yesterday and signed in then.
+        SaveManager.Instance.saveGameVersion(FunctionSwitch.VERSION);
+        PlayerPrefs.SetString("AttMonthDay", DateTime.Now.AddDays(-1).ToShortDateString());
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
         StartTitle();
-        // Three days signed in (the board's day counter); the menu's sign-in button opens the board.
-        AttendanceManager manager = StandIn.Engine.Placeholder("Attendance", typeof(AttendanceManager)).GetComponent<AttendanceManager>();
-        manager.OpenAttendance();
+        Application.LoadLevel("MenuScene");
         StandIn.Engine.Tick(0.02f);
+        Transform present = GameObject.Find("MainCanvas").transform.Find("PopGift/PanelPresent/PresentAttendance");
+        Assert.True(present.Find("TipImg").gameObject.activeSelf);
+        present.GetComponent<Button>().onClick.Invoke();
         StandIn.Engine.Tick(0.02f);
-        AttendanceAdd add = UnityEngine.Object.FindObjectOfType<AttendanceAdd>();
-        Transform panel = add.transform.parent.parent;
-        for (int i = 0; i < 3; i++)
-        {
-            add.SetAttendanceAddDay();
-        }
-        Assert.Equal("3", panel.Find("addTitle/addText").GetComponent<Text>().text);
+        Transform board = GameObject.Find("attendanceSystem").transform;
+        Transform days = board.Find("panel/monthPanel/grid");
+        Button sign = board.Find("panel/signButton").GetComponent<Button>();
+        Text counted = board.Find("panel/addPanel/addTitle/addText").GetComponent<Text>();
 
-        // sign_in_total row 1 (3 days): 2000 gold, 20 diamonds and 3 grenades (401), claimed once.
-        InFrame(() => add.transform.Find("addAward_1").GetComponent<AttendanceAddAward>().OnPointerClick(null));
-        GameObject button = panel.Find("addGetAward/addGetAwardButton").gameObject;
-        GameObject finish = panel.Find("addGetAward/addGetAwardFinish").gameObject;
+        // sign_in day 1: 1000 gold; the day is marked on the board and the menu's mark clears.
+        sign.onClick.Invoke();
+        Until(() => Player.GoldMoney == 5000 + 1000);
+        Assert.True(days.Find("item_1/finishPanel").gameObject.activeSelf);
+        Assert.False(days.Find("item_2/finishPanel").gameObject.activeSelf);
+        Assert.False(present.Find("TipImg").gameObject.activeSelf);
+        Assert.Equal("1", counted.text);
+        // A second claim the same (server) day is refused.
+        sign.onClick.Invoke();
+        Until(() => Shown("今日已签到"));
+        Assert.Equal(5000 + 1000, Player.GoldMoney);
+        Assert.Equal(1, PlayerPrefs.GetInt("attendanceMonthDays"));
+
+        // The next two server days count toward the cumulative board.
+        Transform add = board.Find("panel/addPanel");
+        GameObject button = add.Find("addGetAward/addGetAwardButton").gameObject;
+        Assert.False(button.activeSelf);
+        for (int day = 1; day <= 2; day++)
+        {
+            DateTime later = DateTime.UtcNow.AddDays(day);
+            GameServer.Server.Clock = () => later;
+            sign.onClick.Invoke();
+            Until(() => counted.text == (day + 1).ToString());
+        }
+        Assert.Equal(3, SignInManager.m_signDay);
+        Assert.Equal(DateTime.Now.AddDays(2).Day, SaveManager.Instance.GetLastDays());
+
+        // sign_in_total row 1 (3 days): 2000 gold, 20 diamonds and 3 grenades (401), paid once.
         Assert.True(button.activeSelf);
-        int grenades = ItemManager.instance.getItemNumById(401);
-        InFrame(add.GetAward);
-        Assert.Equal(5000 + 2000, Player.GoldMoney);
-        Assert.Equal(100 + 20, Player.Diamonds);
+        int gold = Player.GoldMoney, diamonds = Player.Diamonds, grenades = ItemManager.instance.getItemNumById(401);
+        InFrame(button.GetComponent<Button>().onClick.Invoke);
+        Assert.Equal(gold + 2000, Player.GoldMoney);
+        Assert.Equal(diamonds + 20, Player.Diamonds);
         Assert.Equal(grenades + 3, ItemManager.instance.getItemNumById(401));
         Assert.False(button.activeSelf);
-        Assert.True(finish.activeSelf);
-        // row 2 (7 days) is not reached: no button either
-        InFrame(() => add.transform.Find("addAward_2").GetComponent<AttendanceAddAward>().OnPointerClick(null));
+        Assert.True(add.Find("addGetAward/addGetAwardFinish").gameObject.activeSelf);
+        // row 2 (7 days) is not reached yet
+        InFrame(() => add.Find("addScroll/addContent/addAward_2").GetComponent<AttendanceAddAward>().OnPointerClick(null));
         Assert.False(button.activeSelf);
-        Assert.True(panel.Find("addGetAward/addGetAwardUnFinish").gameObject.activeSelf);
-
-        // Signed today (saved sign date): the menu asks the server date and keeps today signed, the streak kept.
-        DateTime today = DateTime.Now;
-        PlayerPrefs.SetInt("m_lastYear", today.Year);
-        PlayerPrefs.SetInt("m_lastMonth", today.Month);
-        PlayerPrefs.SetInt("m_lastDay", today.Day);
-        PlayerPrefs.SetInt("m_signDay", 3);
-        PlayerPrefs.SetInt("m_isSignDay", 0);
-        StandIn.Engine.Placeholder("MainCanvas", typeof(AnimationPosition), typeof(MainFunc), typeof(MainUi));
-        Until(() => PlayerPrefs.GetInt("m_isSignDay") == 1);
-        Assert.Equal(1, SignInManager.m_isSignDay);
-        Assert.Equal(3, SignInManager.m_signDay);
+        Assert.True(add.Find("addGetAward/addGetAwardUnFinish").gameObject.activeSelf);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -140,42 +154,5 @@ public class DataTests : GameTest
         Assert.Equal(1105, Player.m_weaponData[0].wpn_ID);
         Assert.Equal(1105, PlayerPrefs.GetInt("WeaponData_m_weaponID0"));
         Assert.Equal(2, GunDataManager.Instance.GetTotalGun());
-    }
-
-    [Fact]
-    public void GrowthFundJoinsFor1000DiamondsAndPaysEachMilestoneOnce()
-    {
-        StartTitle();
-        GrowUpActivity.m_yet_join = 0;
-        GrowUpActivity.m_reward_id = 0;
-        Array.Clear(GrowUpActivity.m_isGetReward, 0, GrowUpActivity.m_isGetReward.Length);
-        GameObject board = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("MoneyActivity/growUpActivity"));
-        GrowUpActivity activity = board.GetComponent<GrowUpActivity>();
-
-        // 100 diamonds: joining is refused and nothing is taken.
-        activity.JoinBtn();
-        Assert.Equal(0, GrowUpActivity.m_yet_join);
-        Assert.Equal(100, Player.Diamonds);
-
-        Player.DiamondsChange(1000);
-        activity.JoinBtn();
-        Assert.Equal(1, GrowUpActivity.m_yet_join);
-        Assert.Equal(100, Player.Diamonds);
-
-        // growUp row 1: level 5 pays 100 diamonds, once.
-        Assert.False(GrowUpActivity.IsShowTips());
-        Player.P_playerData.m_level = 5;
-        Assert.True(GrowUpActivity.IsShowTips());
-        GrowUpCell cell = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("MoneyActivity/growUpCell"))).GetComponent<GrowUpCell>();
-        cell.SetData(5, 100);
-        cell.UpdateUI(0);
-        Assert.True(cell.transform.Find("enter").gameObject.activeSelf);
-        cell.GetReward();
-        Assert.Equal(200, Player.Diamonds);
-        Assert.Equal(1, GrowUpActivity.m_isGetReward[0]);
-        Assert.False(GrowUpActivity.IsShowTips());
-        // claimed: the claim button gives way to the claimed mark
-        Assert.False(cell.transform.Find("enter").gameObject.activeSelf);
-        Assert.True(cell.transform.Find("enter_gray/enterTextImg_yes").gameObject.activeSelf);
     }
 }

@@ -134,65 +134,6 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void CatDogShowsItsWindowAndTriesAndTheResultUploadsTheScoreWithThePhone()
-    {
-        ActTimeControl window = GlobalData.m_actTime[GameDefine.PHONE_CHANNEL.P_CatDog];
-        GameObject board = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("common/CatDogBoard"));
-        CatDogUI ui = board.GetComponentInChildren<CatDogUI>();
-        Assert.Equal("活动已结束", TextOf(ui, "panel/TimeInterval/TimeIntervalT"));
-        Assert.Equal("今日剩余挑战次数：3", TextOf(ui, "panel/start/count"));
-
-        window.m_isOpen = true;
-        window.m_startTime = new DateTime(2024, 3, 1);
-        window.m_endTime = new DateTime(2024, 3, 15);
-        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
-        Assert.Equal("03月01日 - 03月15日", TextOf(ui, "panel/TimeInterval/TimeIntervalT"));
-
-        GameStatistics.addCatDogScore(120 - GameStatistics.GetCatDogScore());
-        SaveManager.Instance.SaveCatDogPhone("13800000000");
-        SucessBoardManager4 result = StandIn.Engine.Placeholder("CatDogSuccess").AddComponent<SucessBoardManager4>();
-        result.SetCatDog();
-        Assert.Equal("当前得分：120", TextOf(result, "GoldenSuccessImage/ScorePanel/CurrentScore"));
-        Assert.Equal(120, SaveManager.Instance.GetCatDogScore());
-        result.transform.Find("GoldenSuccessImage/UploadScoreButton").GetComponent<Button>().onClick.Invoke();
-        Until(() => Shown("提交成功！"));
-        Assert.Equal(120, GameServer.Server.State.Points[FunctionSwitch.UID + "/1"]);
-    }
-
-    [Fact]
-    public void MoneyActivityOpensTheWealthAndGrowthFundsAndComesBackOnClose()
-    {
-        PlayerPrefs.SetInt("activity_rmb", 6);
-        MoneyActivityChange.OpenMoneyActivity();
-        MoneyActivityChange money = MoneyActivityChange.m_moneyActivity.GetComponent<MoneyActivityChange>();
-        Assert.Equal(6, (int)MoneyActivityChange.m_rmb);
-
-        money.OpenWealth();
-        WealthChange wealth = GameObject.Find("wealthActivity").GetComponent<WealthChange>();
-        StandIn.Engine.Tick(0.02f);
-        Assert.False(MoneyActivityChange.m_moneyActivity.activeSelf);
-        // WealthActivity row 1: 6 yuan paid to join, 100 diamonds in, up to 200 back.
-        Assert.Equal("6", TextOf(wealth, "growUpCanvas/moneyBoard/needConsumeBG/needConsume2"));
-        Assert.Equal("100", TextOf(wealth, "growUpCanvas/moneyBoard/getDiamondBG/getDiamond"));
-        Assert.Equal("200", TextOf(wealth, "growUpCanvas/moneyBoard/needInvestBG/needInvest"));
-        Assert.True(wealth.transform.Find("growUpCanvas/moneyBoard/btnImage/enter").gameObject.activeSelf);
-        wealth.CloseWealthActivity();
-        StandIn.Engine.Tick(0.02f);
-        Assert.True(MoneyActivityChange.m_moneyActivity.activeSelf);
-
-        // The growth fund lists one row per growUp level, each with its award.
-        money.OpenGrowUp();
-        GrowUpActivity grow = GameObject.Find("growUpActivity").GetComponent<GrowUpActivity>();
-        Transform rows = grow.transform.Find("growUpCanvas/moneyBoard/Scoll/Content");
-        Assert.Equal(growUp.Instance().num(), rows.childCount);
-        Assert.Equal("达到10级即可领取", rows.GetChild(1).Find("info").GetComponent<Text>().text);
-        grow.CloseWealthActivity();
-        money.CloseMoneyActivity();
-        StandIn.Engine.Tick(0.02f);
-        Assert.Null(GameObject.Find("moneyActivity"));
-    }
-
-    [Fact]
     public void OnlineRewardOpensAfterItsTimeOnTheMenuAndIsClaimedOnce()
     {
         SaveManager.Instance.LoadOnlineData();
@@ -335,7 +276,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void DiamondOfferFollowsThePriceTierAndTheGetBoardLeadsToTheBigOffer()
+    public void DiamondOfferFollowsThePriceTier()
     {
         PopUiManager.GetInstance().ShowDiamondGift(500);
         Assert.Equal(BuyManager.EN_KindType.e_BigDiamond, BuyManager.GetInstance().CurBuyKindType);
@@ -344,51 +285,6 @@ public class ShopTests : GameTest
         PopUiManager.GetInstance().ShowDiamondGift(2000);
         Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
         Assert.Equal(3, UnityEngine.Object.FindObjectsOfType(typeof(PresentModel)).Length);
-
-        // A "you got" board asked to lead on: closing it opens the big diamond offer (through the wealth fund's listener).
-        BuyManager.GetInstance().CurBuyKindType = BuyManager.EN_KindType.e_Null;
-        WealthChange fund = StandIn.Engine.Placeholder("wealthActivity").AddComponent<WealthChange>();
-        PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomGet, "恭喜您获得100钻石", true);
-        Assert.True(Shown("恭喜您获得100钻石"));
-        UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>().RemoveSelf();
-        Assert.False(Shown("恭喜您获得100钻石"));
-        Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
-    }
-
-    [Fact]
-    public void XuanwuOfferShowsInItsWindowBuysTheGunThenTakesThePhoneForTheDraw()
-    {
-        GameObject canvas = StandIn.Engine.Placeholder("MainCanvas");
-        bool firstLogin = GlobalData.m_firstLogin;
-        GlobalData.m_firstLogin = false;
-        MainUIPopGift pop = canvas.transform.Find("PopGift").gameObject.AddComponent<MainUIPopGift>();
-        GlobalData.m_firstLogin = firstLogin;
-        Button entry = pop.transform.Find("SBGift/XuanwuButton").GetComponent<Button>();
-        Assert.False(entry.gameObject.activeSelf);
-        GlobalData.m_actTime[GameDefine.PHONE_CHANNEL.P_XuanWu].m_isOpen = true;
-        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
-        Assert.True(entry.gameObject.activeSelf);
-
-        entry.onClick.Invoke();
-        XuanwuBoard board = UnityEngine.Object.FindObjectOfType<XuanwuBoard>();
-        Button buy = board.transform.Find("BuyButton").GetComponent<Button>();
-        Button draw = board.transform.Find("DrawButton").GetComponent<Button>();
-        Assert.True(buy.gameObject.activeSelf);
-        Assert.False(draw.gameObject.activeSelf);
-        PaySdk.Paid = true;
-        buy.onClick.Invoke();
-        Until(() => draw.gameObject.activeSelf);
-        Assert.Equal(1, GunDataManager.Instance.GetSameGun(1308));
-        Assert.False(buy.gameObject.activeSelf);
-
-        draw.onClick.Invoke();
-        PhoneBoard phone = UnityEngine.Object.FindObjectOfType<PhoneBoard>();
-        phone.transform.Find("PanelBg/Main/InputField/Text").GetComponent<Text>().text = "13800000000";
-        phone.transform.Find("PanelBg/Main/commitButton").GetComponent<Button>().onClick.Invoke();
-        Until(() => Shown("提交成功！"));
-        Assert.True(SaveManager.Instance.IsXuanWuDrew());
-        Assert.False(entry.gameObject.activeSelf);
-        Assert.Null(UnityEngine.Object.FindObjectOfType<XuanwuBoard>());
     }
 
     [Fact]

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Event page for mode 9 (周五到周日登录): one UIDayTaskItem row for each task.
+/// </summary>
+public class ActModeNine : UIActMode
+{
+    List<UIDayTaskItem> m_taskList = new List<UIDayTaskItem>();//已生成的任务
+    public override void Awake()
+    {
+        base.Awake();
+        this.m_modeID = 9;
+    }
+
+    public override void Refresh(UDAct act)
+    {
+        ShowRows(m_taskList, m_trans.Find("ScrollRect/Grid/UIDayTaskItem").GetComponent<UIDayTaskItem>(), act.m_mission.m_tasks.Length, (item, i) => item.Refresh(act, i));
+    }
+}
