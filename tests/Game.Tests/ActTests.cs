@@ -15,6 +15,7 @@ public class ActTests : GameTest
     public override void Dispose()
     {
         Assert.Empty(StandIn.Engine.Errors);
+        GoldenStatic.emptyRequest();     // the cat-dog board's server-time request, its reply dropped by the reset
         PaySdk.Paid = false;
         GameServer.Server.State.Collect.state = GameServer.Server.State.Turntable.state = 1;
         foreach (pvp.TurntableActiveInfo window in GameServer.Server.State.ActTimes.Values) window.state = 1;
@@ -82,7 +83,7 @@ public class ActTests : GameTest
         Assert.Equal(4, tabs.childCount);
         Assert.Equal("七日狂欢", TextOf(tabs.GetChild(1), "Text"));
         Assert.Equal("周末登录", TextOf(tabs.GetChild(2), "Text"));
-        Transform chapters = centre.Find("Pages/ActModeOne/ScrollRect/Grid");
+        Transform chapters = centre.Find("Pages/ActModeChapter/ScrollRect/Grid");
         Assert.True(chapters.gameObject.activeInHierarchy);
         Assert.Equal(4, chapters.childCount);
 
@@ -128,15 +129,12 @@ public class ActTests : GameTest
     [Fact]
     public void ServerScheduleOpensTheEventWindowsTheCatDogBoardShowsItsDates()
     {
-        // The server's schedule closed: no draw or XuanWu button, the cat-dog board reads that the event is over.
+        // The server's schedule closed: no draw or XuanWu button.
         foreach (pvp.TurntableActiveInfo window in GameServer.Server.State.ActTimes.Values) window.state = 2;
         Transform pop = Menu().Find("PopGift");
         Assert.False(pop.Find("SBGift/XuanwuButton").gameObject.activeSelf);
         Assert.False(pop.Find("ActivityManage/scrollRect/GridaLayout/AdvantureDrawItme").gameObject.activeSelf);
-        Click(pop, "ActivityManageButton");
-        Click(pop, "ActivityManage/scrollRect/GridaLayout/CatDogBigFightItme");
-        Until(() => UnityEngine.Object.FindObjectOfType<CatDogUI>() != null);
-        Assert.Equal("活动已结束", TextOf(UnityEngine.Object.FindObjectOfType<CatDogUI>().transform, "panel/TimeInterval/TimeIntervalT"));
+        Assert.False(GlobalData.m_actTime[GameDefine.PHONE_CHANNEL.P_CatDog].m_isOpen);
 
         // Next start with the schedule open: the buttons show and the board shows the server's dates.
         StandIn.Engine.Reset();

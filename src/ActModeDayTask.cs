@@ -1,16 +1,11 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Event page for mode 9 (周五到周日登录): one UIDayTaskItem row for each task.
+/// Event page for the weekday login modes (9: 周五到周日, 10: 周一; set in the view): one UIDayTaskItem row for each task.
 /// </summary>
-public class ActModeNine : UIActMode
+public class ActModeDayTask : UIActMode
 {
     List<UIDayTaskItem> m_taskList = new List<UIDayTaskItem>();//已生成的任务
-    public override void Awake()
-    {
-        base.Awake();
-        this.m_modeID = 9;
-    }
 
     public override void Refresh(UDAct act)
     {

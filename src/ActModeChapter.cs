@@ -1,16 +1,11 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Event page for mode 1 (限时章节): one chapter card (UIChapterItem) for each two tasks.
+/// Event page for the chapter mode (限时章节, mode 1 set in the view): one chapter card (UIChapterItem) for each two tasks.
 /// </summary>
-public class ActModeOne : UIActMode
+public class ActModeChapter : UIActMode
 {
     List<UIChapterItem> m_chapterList = new List<UIChapterItem>();//已生成的章节
-    public override void Awake()
-    {
-        base.Awake();
-        this.m_modeID = 1;
-    }
 
     public override void Refresh(UDAct act)
     {
