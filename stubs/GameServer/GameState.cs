@@ -42,10 +42,12 @@ namespace GameServer
         public int FinancialLevel = 1;
         public List<CSGetActiveControlRes.ActiveControlInfo> ActiveControls = new List<CSGetActiveControlRes.ActiveControlInfo>();
         public Dictionary<int, int> ActiveRankScores = new Dictionary<int, int>();
+        public Dictionary<int, List<RankInfo>> ActiveRankOthers = new Dictionary<int, List<RankInfo>>();   // 活动排行里其他玩家的名字和分数
         public Dictionary<int, int> ActiveFightNums = new Dictionary<int, int>();
         public int NewestActiveId = 1;
         public CollectActiveInfo Collect;
         public TurntableActiveInfo Turntable;
+        public Dictionary<int, TurntableActiveInfo> ActTimes = new Dictionary<int, TurntableActiveInfo>();   // 其他渠道活动（3 猫狗、4 视频抽卡、5 玄武）的时间表：状态、起止、规则
         public string RankName = "PVP排行榜";
         public string FortLevel = string.Empty, FortLevelAll = string.Empty, FortMode = string.Empty;
         public string ActConfig;
@@ -69,6 +71,10 @@ namespace GameServer
             for (int i = 1; i <= 8; i++)
             {
                 Turntable.jockpots.Add(new JackpotGoodsInfo { grid_id = i, goods_type = i % 2 == 0 ? 1 : 2, goods_id = i % 2 == 0 ? 1 : 2, goods_num = 10 * i, goods_name = (i % 2 == 0 ? "钻石x" : "金币x") + (10 * i), pic_id = string.Empty });
+            }
+            foreach (int type in new[] { 3, 4, 5 })
+            {
+                ActTimes[type] = new TurntableActiveInfo { state = 1, start_time_stamp = now - 86400, end_time_stamp = now + 7 * 86400, rule = "活动" + type };
             }
             ActConfig = ReadResource("act") ?? "{}";
             FortLevel = ReadResource("server/fort_level") ?? string.Empty;
@@ -368,12 +374,25 @@ namespace GameServer
                         CSQueryRankReq req = Req<CSQueryRankReq>(content);
                         CSQueryRankRes res = new CSQueryRankRes();
                         int score;
+                        List<RankInfo> ranks = new List<RankInfo>();
+                        List<RankInfo> others;
+                        if (ActiveRankOthers.TryGetValue(req.rank_id, out others))
+                        {
+                            ranks.AddRange(others.Select(o => new RankInfo { name = o.name, score = o.score }));
+                        }
                         if (ActiveRankScores.TryGetValue(req.rank_id, out score))
                         {
                             RankInfo mine = new RankInfo { rank = 0, name = NameOf(CurrentUid), score = score };
-                            if (req.start <= 0) res.query_rank_list.Add(mine);
+                            ranks.Add(mine);
                             res.my_rank = mine;
                         }
+                        // 名次从 1 起，按分数从高到低；应答第 start 到 end 名
+                        ranks = ranks.OrderByDescending(r => r.score).ToList();
+                        for (int i = 0; i < ranks.Count; i++)
+                        {
+                            ranks[i].rank = i + 1;
+                        }
+                        res.query_rank_list.AddRange(ranks.Where(r => r.rank >= req.start && r.rank <= req.end));
                         CSGetActiveControlRes.ActiveControlInfo act = ActiveControls.FirstOrDefault(a => a.active_id == req.rank_id);
                         if (req.is_detail && act != null)
                             res.rank_detail = new RankDetailInfo { rank_name = RankName, rule = string.Empty, reward_rule = string.Empty, start_timestamp = act.start_timestamp, end_timestamp = act.end_timestamp };
@@ -396,6 +415,7 @@ namespace GameServer
                         GetActiveInfoRes res = new GetActiveInfoRes { newest_active_id = NewestActiveId };
                         if (req.active_type == 1) res.collect_info = Collect;
                         else if (req.active_type == 2) res.turntable_info = Turntable;
+                        else if (ActTimes.ContainsKey(req.active_type)) res.turntable_info = ActTimes[req.active_type];
                         else res.status = (int)Status.NET_ERROR;
                         return res;
                     }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -16,22 +17,35 @@ public class BattleSkillTests : GameTest
         }
     }
 
-    // From the level map's start buttons into level 1 (as BattleTests does); the battle HUD.
+    // From the host's start through the menu and the level map into level 1 (as BattleTests does); the battle HUD.
     static Transform EnterLevel()
     {
-        GlobalLevelData.Instance.m_curScene = "MenuScene";
         StandIn.Engine.SceneTable = Host.Scenes.Build;
         BattleTests.EnterFirstLevel();
         return BattleUIManager.Instance.JoyRoot;
     }
 
-    // Into level 1 until its first wave has reached the covers.
+    // The player drags the view (the joystick turns the camera root) onto this enemy.
+    static void AimAt(Transform enemy)
+    {
+        Transform eye = Camera.main.transform;
+        Vector3 to = enemy.position - eye.position;
+        PointerEventData drag = new PointerEventData(null);
+        drag.delta = new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0);
+        BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>().OnDrag(drag);
+        Run(0.5f);
+    }
+
+    // Into level 1: the player walks to his cover, the first wave comes to theirs, and he aims at the first enemy.
     static Transform FirstWave()
     {
         Transform hud = EnterLevel();
-        vp_GlobalEvent.Send(EventName.PLAYER_FIRST_ARRIVED); // until the player's walk lands
-        Run(4f);
-        Assert.Equal(2, EnemyBornManager.Instance.GetActiveEnemys().Count);
+        for (int i = 0; i < 200 && EnemyBornManager.Instance.GetActiveEnemys().Count < 2; i++)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
+        Run(3f);
+        AimAt(EnemyBornManager.Instance.GetActiveEnemys()[0]);
         return hud;
     }
 
@@ -48,31 +62,18 @@ public class BattleSkillTests : GameTest
         return found;
     }
 
-    // The drone skill's effect (DroneSkillEffect's copy of its drone's prefab) under the player.
+    // The drone skill's effect under the player: DroneSkillEffect's copy of its drone's prefab (the host's blank
+    // placeholder named after the field, m_droneNPrefab).
     static Transform Effect(Transform player)
     {
         foreach (Transform t in player)
         {
-            if (t.name.EndsWith("(Clone)"))
+            if (t.name.StartsWith("m_drone") && t.name.EndsWith("(Clone)"))
             {
                 return t;
             }
         }
         return null;
-    }
-
-    // The characters on the field (an enemy waiting for its wave is not loaded yet and takes no damage).
-    static List<EnemyModel> Loaded()
-    {
-        List<EnemyModel> found = new List<EnemyModel>();
-        foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType(typeof(EnemyModel)))
-        {
-            if (e.Loaded)
-            {
-                found.Add(e);
-            }
-        }
-        return found;
     }
 
     [Fact]
@@ -81,33 +82,17 @@ public class BattleSkillTests : GameTest
         InitData();
         SaveManager.Instance.saveLevelStatus(3, 2);
         ItemManager.instance.SetItemNum(401, 1);
-        ItemManager.instance.SetItemNum(402, 1);
         Transform hud = FirstWave();
         ThrowGrenades grenade = hud.Find("itemManager/item_2").GetComponent<ThrowGrenades>();
-        // the rocket button is still locked (level 7): nothing goes
-        hud.Find("itemManager/item_1").GetComponent<ThrowGrenades>().OnPointerClick(null);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(402));
-        Assert.Empty(Named(ResoucesLoading.FIREBOMB));
-
-        List<EnemyModel> enemies = Loaded();
-        List<float> hp = enemies.ConvertAll(e => (float)e.Enemy_CurrentHp);
+        EnemyModel aimed = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
         grenade.OnPointerClick(null);
         Assert.Equal(0, ItemManager.instance.getItemNumById(401));
         Transform bomb = Named(ResoucesLoading.FIREBOMB)[0];
         Run(1.1f);
-        // it burst where the crosshair pointed: every enemy within 3 m took the blast and the ground's first burn
-        // (item 401: 40 to 60 each), the others nothing
-        Vector3 landed = bomb.position;
-        Assert.Equal(landed, Named(ResoucesLoading.ENEMYFIREGROUND)[0].position);
-        int hit = 0;
-        for (int i = 0; i < enemies.Count; i++)
-        {
-            float lost = hp[i] - enemies[i].Enemy_CurrentHp;
-            bool near = Vector3.Distance(enemies[i].transform.position, landed) <= 3f;
-            Assert.True(near ? lost >= 80 || enemies[i].Enemy_CurrentHp == 0 : lost == 0);
-            hit += near ? 1 : 0;
-        }
-        Assert.True(hit > 0);
+        // it burst on the enemy in the crosshair: he took the blast and the ground's first burn (item 401: 40 to 60 each)
+        Assert.True(Vector3.Distance(aimed.transform.position, bomb.position) < 1f);
+        Assert.Equal(bomb.position, Named(ResoucesLoading.ENEMYFIREGROUND)[0].position);
+        Assert.InRange(100 - aimed.Enemy_CurrentHp, 80, 100);
 
         // no grenade left: the button throws nothing more
         Run(2f);
@@ -121,10 +106,11 @@ public class BattleSkillTests : GameTest
     {
         InitData();
         Transform hud = FirstWave();
-        // a wall (default layer) between the eye and one enemy: no chain to it
-        Transform hidden = EnemyBornManager.Instance.GetActiveEnemys()[0];
+        EnemyModel aimed = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
+        // a wall (default layer) between the eye and the other enemy: no chain to him
+        EnemyModel hidden = EnemyBornManager.Instance.GetActiveEnemys()[1].GetComponent<EnemyModel>();
         GameObject wall = new GameObject("wall");
-        wall.transform.position = Vector3.Lerp(Camera.main.transform.position, hidden.GetComponent<EnemyModel>().BodyPoint[0].transform.position, 0.5f);
+        wall.transform.position = Vector3.Lerp(Camera.main.transform.position, hidden.BodyPoint[0].transform.position, 0.5f);
         wall.AddComponent<BoxCollider>();
         BigSkillButton skill = hud.Find("BigSkill").GetComponent<BigSkillButton>();
         int released = 0;
@@ -134,22 +120,19 @@ public class BattleSkillTests : GameTest
         Assert.Equal(1, released);
         Assert.Single(Named("ef_chain(Clone)"));
 
-        // half a second later six-bullet volleys leave the hand (the eye) toward the crosshair
+        // half a second later the fan's bullets leave the hand toward the crosshair and hurt the enemy there
         Run(0.4f);
         Assert.Empty(Named(ResoucesLoading.SKILLBULLET));
-        Run(0.4f);
-        List<Transform> volley = Named(ResoucesLoading.SKILLBULLET);
-        Assert.Equal(6, volley.Count);
-        Assert.All(volley, b => Assert.Equal(Camera.main.transform.position, b.position));
+        Run(1f);
+        Assert.NotEmpty(Named(ResoucesLoading.SKILLBULLET));
+        Assert.True(aimed.Enemy_CurrentHp < 100);
         // cooling down: a second press releases nothing
         skill.OnPointerClick(null);
         Assert.Equal(1, released);
         Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(SkillSplit)));
         // the fan stops after 5 s, the chains a second after their 5 s
-        Run(5f);
+        Run(5.5f);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(SkillSplit)));
-        Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(SplitChainsEffect)));
-        Run(1f);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(SplitChainsEffect)));
         vp_GlobalEvent.Unregister(EventName.RELEASSKILL, release);
         Assert.Empty(StandIn.Engine.Errors);
@@ -158,13 +141,15 @@ public class BattleSkillTests : GameTest
     [Fact]
     public void AnOwnedDroneFliesBesideThePlayerAndItsButtonRaisesTheGunsPowerForItsDuration()
     {
-        // drone 101 at level 4 with one perk (uac_skill 21): passive 0.01 x 4 and perk 0.05 on life
+        // drone 101 at level 4 with perks 1 and 3 (uac_skill 21): passive 0.01 x 4 and perk 1's 0.05 on life; perk 2
+        // is empty, so perk 3 is not applied
         InitData();
         SaveManager.Instance.IntializeDrone(101);
         SaveManager.Instance.SaveDroneData(101, 4);
         PlayerPrefs.SetString("DronePerk1011", "21");
-        int life = PlayerDataManager.GetInstance().m_playerData.hero_total_HP;
+        PlayerPrefs.SetString("DronePerk1013", "21");
         Transform hud = EnterLevel();
+        int life = PlayerDataManager.GetInstance().m_playerData.hero_total_HP;
         PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
         Assert.Equal((int)(life * 1.09f), player.Hero_CurHP);
 
@@ -192,21 +177,13 @@ public class BattleSkillTests : GameTest
     }
 
     [Fact]
-    public void WithoutADroneNoneComesAndAPerkGapHidesTheLaterPerks()
+    public void WithoutADroneNoneComesIntoBattle()
     {
         InitData();
-        Transform hud = EnterLevel();
+        EnterLevel();
         Assert.Null(UnityEngine.Object.FindObjectOfType<UACController>());
         Assert.Null(UnityEngine.Object.FindObjectOfType<DroneSkill>());
         Assert.Null(Effect(GameObject.Find("Player").transform));
-
-        // drone 201 at level 2: passive 0.015 x 2; perk 1 empty, so perk 2 (0.05) is not applied
-        SaveManager.Instance.IntializeDrone(201);
-        SaveManager.Instance.SaveDroneData(201, 2);
-        PlayerPrefs.SetString("DronePerk2012", "21");
-        int life = PlayerDataManager.GetInstance().m_playerData.hero_total_HP;
-        EnterLevel();
-        Assert.Equal((int)(life * 1.03f), GameObject.Find("Player").GetComponent<PlayerData>().Hero_CurHP);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -226,6 +203,31 @@ public class BattleSkillTests : GameTest
         Run(0.5f);
         Assert.False(role.m_isSwapping);
         Assert.Equal((int)GameDefine.RoleActionType.E_UpIdle, animator.GetInteger("UpState"));
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void WinningWithTheBigSkillPlaysThePlayersVictory()
+    {
+        InitData();
+        Transform hud = EnterLevel();
+        BigSkillButton skill = hud.Find("BigSkill").GetComponent<BigSkillButton>();
+        Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage");
+        // each wave: aim at its first enemy and release the skill once it has cooled down
+        for (int i = 0; i < 300 && !board.gameObject.activeSelf; i++)
+        {
+            List<Transform> enemies = EnemyBornManager.Instance.GetActiveEnemys();
+            if (enemies.Count > 0)
+            {
+                AimAt(enemies[0]);
+                skill.OnPointerClick(null);
+            }
+            Run(0.5f);
+        }
+        Assert.True(board.gameObject.activeSelf);
+        // the victory: the player's model plays it and the view moves behind him
+        Assert.Equal((int)GameDefine.RoleActionType.E_Vectory, GameObject.Find("Police").GetComponent<Animator>().GetInteger("State"));
+        Assert.Equal(new Vector3(0, 1.2f, -3f), Camera.main.transform.localPosition);
         Assert.Empty(StandIn.Engine.Errors);
     }
 

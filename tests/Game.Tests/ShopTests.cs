@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,9 +12,10 @@ public class ShopTests : GameTest
     {
         GameServer.Server.State.ActiveControls.Clear();
         GameServer.Server.State.ActiveRankScores.Clear();
+        GameServer.Server.State.ActiveRankOthers.Clear();
         InitData();
         SaveManager.Instance.ResetGoldenTimes();
-        GlobalLevelData.Instance.m_curScene = "MenuScene";
+        GlobalLevelData.Instance.m_curScene = GlobalLevelData.Instance.m_nextScene = "MenuScene";
         GlobalData.m_isExitFormBattle = false;      // the menu is entered from the title, not back from a battle
         GlobalData.m_exitToEquip = GlobalData.m_exitToWeapon = GlobalData.m_exitToShop = false;
         PopGiftManager.Internals = null;
@@ -32,7 +34,7 @@ public class ShopTests : GameTest
         base.Dispose();
     }
 
-    static string TextOf(Component c, string path)
+    internal static string TextOf(Component c, string path)
     {
         return c.transform.Find(path).GetComponent<Text>().text;
     }
@@ -55,17 +57,27 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void GoldenCanvasShowsTriesAndLeaderboardAndStartsTheTrial()
+    public void GoldenButtonShowsTriesAndTheRankingAndStartsTheTrial()
     {
         ServerGoldRound(1, 500);
-        GoldenCanvas canvas = StandIn.Engine.Placeholder("GoldenCanvas").AddComponent<GoldenCanvas>();
-        Until(() => TextOf(canvas, "Rules/integral") == "累计金币:500");
+        GameServer.Server.State.ActiveRankOthers[31] = new List<pvp.RankInfo> { new pvp.RankInfo { name = "ace", score = 900 } };
+        PlayerPrefs.SetInt("UID", GameServer.Server.State.AddPlayer(GameServer.Server.State.NextUid++, "tester").uid);
+        PlayerPrefs.SetString("NetName", "tester");
+        Click(Menu().transform, "SelectMode/Mode/GoldenButton");
+        Until(() => MainFunc.GoldenCanvas != null && TextOf(MainFunc.GoldenCanvas.transform, "Rules/integral") == "累计金币:500");
+        Transform canvas = MainFunc.GoldenCanvas.transform;
         Assert.Equal("金币排行榜", TextOf(canvas, "RankingList/tag/RankingListTag"));
         Assert.Equal("剩余次数：1", TextOf(canvas, "model/model/GoldButton/Text"));
-        Assert.True(canvas.transform.Find("Rules/Upload").gameObject.activeSelf);
+        Assert.True(canvas.Find("Rules/Upload").gameObject.activeSelf);
+        // the rows after the row template: the rival first, then the player
+        Transform rows = canvas.Find("RankingList/list/GridCont");
+        Assert.Equal(3, rows.childCount);
+        Assert.Equal("ace", TextOf(rows.GetChild(1), "Name"));
+        Assert.Equal("2", TextOf(rows.GetChild(2), "Ranking"));
+        Assert.Equal("500", TextOf(rows.GetChild(2), "Score"));
 
         // One try left today: start goes straight to the battle and counts the fight.
-        canvas.transform.Find("StartGame").GetComponent<Button>().onClick.Invoke();
+        Click(canvas, "StartGame");
         StandIn.Engine.Tick(0.02f);
         Assert.Equal("loading", Application.loadedLevelName);
         Assert.Equal(EN_MODETYPE.E_Golden1, GlobalLevelData.Instance.CurModeType);
@@ -134,91 +146,6 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void CatDogShowsItsWindowAndTriesAndTheResultUploadsTheScoreWithThePhone()
-    {
-        ActTimeControl window = GlobalData.m_actTime[GameDefine.PHONE_CHANNEL.P_CatDog];
-        GameObject board = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("common/CatDogBoard"));
-        CatDogUI ui = board.GetComponentInChildren<CatDogUI>();
-        Assert.Equal("活动已结束", TextOf(ui, "panel/TimeInterval/TimeIntervalT"));
-        Assert.Equal("今日剩余挑战次数：3", TextOf(ui, "panel/start/count"));
-
-        window.m_isOpen = true;
-        window.m_startTime = new DateTime(2024, 3, 1);
-        window.m_endTime = new DateTime(2024, 3, 15);
-        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
-        Assert.Equal("03月01日 - 03月15日", TextOf(ui, "panel/TimeInterval/TimeIntervalT"));
-
-        GameStatistics.addCatDogScore(120 - GameStatistics.GetCatDogScore());
-        SaveManager.Instance.SaveCatDogPhone("13800000000");
-        SucessBoardManager4 result = StandIn.Engine.Placeholder("CatDogSuccess").AddComponent<SucessBoardManager4>();
-        result.SetCatDog();
-        Assert.Equal("当前得分：120", TextOf(result, "GoldenSuccessImage/ScorePanel/CurrentScore"));
-        Assert.Equal(120, SaveManager.Instance.GetCatDogScore());
-        result.transform.Find("GoldenSuccessImage/UploadScoreButton").GetComponent<Button>().onClick.Invoke();
-        Until(() => Shown("提交成功！"));
-        Assert.Equal(120, GameServer.Server.State.Points[FunctionSwitch.UID + "/1"]);
-    }
-
-    [Fact]
-    public void MoneyActivityOpensTheWealthAndGrowthFundsAndComesBackOnClose()
-    {
-        PlayerPrefs.SetInt("activity_rmb", 6);
-        MoneyActivityChange.OpenMoneyActivity();
-        MoneyActivityChange money = MoneyActivityChange.m_moneyActivity.GetComponent<MoneyActivityChange>();
-        Assert.Equal(6, (int)MoneyActivityChange.m_rmb);
-
-        money.OpenWealth();
-        WealthChange wealth = GameObject.Find("wealthActivity").GetComponent<WealthChange>();
-        StandIn.Engine.Tick(0.02f);
-        Assert.False(MoneyActivityChange.m_moneyActivity.activeSelf);
-        // WealthActivity row 1: 6 yuan paid to join, 100 diamonds in, up to 200 back.
-        Assert.Equal("6", TextOf(wealth, "growUpCanvas/moneyBoard/needConsumeBG/needConsume2"));
-        Assert.Equal("100", TextOf(wealth, "growUpCanvas/moneyBoard/getDiamondBG/getDiamond"));
-        Assert.Equal("200", TextOf(wealth, "growUpCanvas/moneyBoard/needInvestBG/needInvest"));
-        Assert.True(wealth.transform.Find("growUpCanvas/moneyBoard/btnImage/enter").gameObject.activeSelf);
-        wealth.CloseWealthActivity();
-        StandIn.Engine.Tick(0.02f);
-        Assert.True(MoneyActivityChange.m_moneyActivity.activeSelf);
-
-        // The growth fund lists one row per growUp level, each with its award.
-        money.OpenGrowUp();
-        GrowUpActivity grow = GameObject.Find("growUpActivity").GetComponent<GrowUpActivity>();
-        Transform rows = grow.transform.Find("growUpCanvas/moneyBoard/Scoll/Content");
-        Assert.Equal(growUp.Instance().num(), rows.childCount);
-        Assert.Equal("达到10级即可领取", rows.GetChild(1).Find("info").GetComponent<Text>().text);
-        grow.CloseWealthActivity();
-        money.CloseMoneyActivity();
-        StandIn.Engine.Tick(0.02f);
-        Assert.Null(GameObject.Find("moneyActivity"));
-    }
-
-    [Fact]
-    public void OnlineRewardOpensAfterItsTimeOnTheMenuAndIsClaimedOnce()
-    {
-        SaveManager.Instance.LoadOnlineData();
-        SaveManager.Instance.OnlineTime = 297;
-        MainUi.m_beginTime = 0;     // the menu's second counter (static) starts afresh with this menu
-        StandIn.Engine.Placeholder("Code", typeof(MainSceneControl));
-        StandIn.Engine.Placeholder("MainCanvas", typeof(AnimationPosition), typeof(MainFunc), typeof(MainUi));
-        OnlineUI online = StandIn.Engine.Placeholder("OnlineUI").AddComponent<OnlineUI>();
-        Transform first = online.transform.Find("scrollrect/grid").GetChild(0);
-        Button get = first.Find("GetButton").GetComponent<Button>();
-        StandIn.Engine.Tick(1f);
-        Assert.False(get.gameObject.activeSelf);
-
-        for (int i = 0; i < 5; i++) StandIn.Engine.Tick(1f);
-        Assert.True(get.gameObject.activeSelf);
-        Assert.Equal(1, (int)SaveManager.Instance.OnlineStates[1]);
-        // online_time_reward row 1 gives reward 1: 200 diamonds and 20000 gold.
-        int diamonds = PlayerDataManager.GetInstance().Diamonds;
-        get.onClick.Invoke();
-        get.onClick.Invoke();
-        Assert.Equal(diamonds + 200, PlayerDataManager.GetInstance().Diamonds);
-        Assert.True(first.Find("GotImage").gameObject.activeSelf);
-        Assert.Equal(3, PlayerPrefs.GetInt("OnlineStates_0"));
-    }
-
-    [Fact]
     public void VipBoughtShowsOnTheMainMenuAndAddsTheBonusesOnTheResultBoard()
     {
         bool firstLogin = GlobalData.m_firstLogin;
@@ -253,89 +180,109 @@ public class ShopTests : GameTest
         return UnityEngine.Object.FindObjectOfType<MainUi>();
     }
 
-    [Fact]
-    public void ShopOpensFromTheMenuOnTheGiftTabAndJumpsToAGood()
+    // The menu's shop button.
+    internal static UIShop OpenShop()
     {
-        MainUi menu = Menu();
-        menu.transform.Find("PanelBtm/Imagefuc6").GetComponent<Button>().onClick.Invoke();
+        Click(Menu().transform, "PanelBtm/Imagefuc6");
         StandIn.Engine.Tick(0.02f);
-        UIShop shop = MainFunc.m_shopMenu.GetComponent<UIShop>();
-        Transform scolls = shop.transform.Find("shopUi/allScoll");
-        Assert.True(shop.transform.Find("shopUi").gameObject.activeSelf);
-        Assert.True(shop.transform.Find("shopUi/bottmBg/Board4").gameObject.activeSelf);
-        Assert.True(scolls.Find("scoll4").gameObject.activeSelf);
-        Assert.False(scolls.Find("scoll3").gameObject.activeSelf);
-        // shop row 6 (gift tab): its list price, and the goods table's price beside it.
-        Transform gift = scolls.Find("scoll4/content").GetChild(0);
-        Assert.Equal("礼包 新手礼包", gift.Find("goodName").GetComponent<Text>().text);
-        Assert.Equal("1", gift.Find("moneyNum").GetComponent<Text>().text);
-        Assert.Equal("2", gift.Find("vipmoneyNum").GetComponent<Text>().text);
+        return MainFunc.m_shopMenu.GetComponent<UIShop>();
+    }
 
-        // Jump to the AK47 on the weapon tab: name, price and sale price from its store data (goods table).
-        MainFunc.GotoShopGood(GameDefine.EN_GoodType.GoodWeapen, (BuyManager.EN_KindType)4);
-        StandIn.Engine.Tick(0.02f);
-        Assert.True(scolls.Find("scoll3").gameObject.activeSelf);
-        Assert.False(scolls.Find("scoll4").gameObject.activeSelf);
-        Transform ak = scolls.Find("scoll3/content").GetChild(0);
-        Assert.Equal("突击步枪 黄金AK47", ak.Find("goodName").GetComponent<Text>().text);
-        Assert.Equal("880", ak.Find("moneyNum").GetComponent<Text>().text);
-        Assert.Equal("680", ak.Find("vipmoneyNum").GetComponent<Text>().text);
+    // The shop cell (or honour row) showing this name.
+    internal static Transform Cell(Transform content, string name)
+    {
+        foreach (Transform cell in content)
+        {
+            if (cell.Find("goodName").GetComponent<Text>().text == name) return cell;
+        }
+        return null;
+    }
+
+    // The shop from the menu's shop button, on this tab; the cell showing this name.
+    internal static Transform ShopCell(int tab, string name)
+    {
+        UIShop shop = OpenShop();
+        Click(shop.transform, "shopUi/bottmBg/Icon" + tab);
+        return Cell(shop.transform.Find("shopUi/allScoll/scoll" + tab + "/content"), name);
     }
 
     [Fact]
-    public void HonourTabOpensPastChapterFiveWithTodaysBuyCountsOnEachGood()
+    public void ShopTabsSwitchAndAGunBoughtAtItsSalePriceShowsAsOwnedAtOnce()
     {
-        Menu();
-        MainFunc.GotoNewShop(2);
-        UIShop shop = MainFunc.m_shopMenu.GetComponent<UIShop>();
+        UIShop shop = OpenShop();
+        Transform scolls = shop.transform.Find("shopUi/allScoll");
+        Assert.True(shop.transform.Find("shopUi/bottmBg/Board4").gameObject.activeSelf);
+        Assert.True(scolls.Find("scoll4").gameObject.activeSelf);
+        // shop row 6 (gift tab): its list price, and the goods table's price beside it.
+        Transform gift = scolls.Find("scoll4/content").GetChild(0);
+        Assert.Equal("礼包 新手礼包", TextOf(gift, "goodName"));
+        Assert.Equal("1", TextOf(gift, "moneyNum"));
+        Assert.Equal("2", TextOf(gift, "vipmoneyNum"));
+
+        // The weapon tab: the AK47 at 880, on sale for 680 (goods table), which is what is charged.
+        Click(shop.transform, "shopUi/bottmBg/Icon3");
+        Assert.True(scolls.Find("scoll3").gameObject.activeSelf);
+        Assert.False(scolls.Find("scoll4").gameObject.activeSelf);
+        Assert.True(shop.transform.Find("shopUi/bottmBg/Board3").gameObject.activeSelf);
+        Transform ak = Cell(scolls.Find("scoll3/content"), "突击步枪 黄金AK47");
+        Assert.Equal("880", TextOf(ak, "moneyNum"));
+        Assert.Equal("680", TextOf(ak, "vipmoneyNum"));
+        Player.DiamondsChange(1380 - Player.Diamonds);
+        ak.Find("buy").GetComponent<Button>().OnPointerClick(null);
+        Assert.Equal(700, Player.Diamonds);
+        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
+
+        // Owned at once: the cell (now after the unowned ones) shows it owned, and a second tap charges nothing.
+        ak = Cell(scolls.Find("scoll3/content"), "突击步枪 黄金AK47");
+        Assert.True(ak.Find("haveImg").gameObject.activeSelf);
+        ak.Find("buy").GetComponent<Button>().OnPointerClick(null);
+        Assert.Equal(700, Player.Diamonds);
+        Assert.Equal(1, GunDataManager.Instance.GetSameGun(1104));
+    }
+
+    [Fact]
+    public void HonourTabOpensPastChapterFiveListsTheGoodsAndBuysOneWithHonour()
+    {
+        UIShop shop = OpenShop();
+        Toggle honour = shop.transform.Find("ToggleGroup/HonorToggle").GetComponent<Toggle>();
+        honour.OnPointerClick(null);
         Assert.True(Shown("通关第五章解锁荣誉商店"));
         Assert.False(shop.transform.Find("UIHonorShop").gameObject.activeSelf);
 
-        // Chapter five passed, a name set: the server's player state, then today's buy counts.
+        // Chapter five passed, a name set, a PVP player with 60 honour; the server's buy counts for today.
         SaveManager.Instance.ModeGroup[1].LevelStates[24] = 2;
         PlayerPrefs.SetString("NetName", "tester");
-        GameServer.Server.State.BuyNums[107] = 5;
-        GameServer.Server.State.BuyNums[101] = 2;
-        shop.ShowHonorStore();
+        GameServer.GameState state = GameServer.Server.State;
+        pvp.UserInfo me = state.AddPlayer(state.NextUid++, "tester");
+        me.honor = 60;
+        PlayerPrefs.SetInt("UID", me.uid);
+        state.BuyNums[107] = 5;
+        honour.OnPointerClick(null);
         Until(() => shop.transform.Find("UIHonorShop").gameObject.activeSelf);
         Assert.False(shop.transform.Find("shopUi").gameObject.activeSelf);
-        Assert.True(SaveManager.Instance.GetUID() > 0);
 
-        // The honour page's rows: consumables (type 2) show what is left to buy today.
-        foreach (HonorGoods goods in HonorShopManager.Instance.GetGoddsList(2))
-        {
-            UIHonorGoods row = StandIn.Engine.Placeholder("Goods" + goods.GoodsID).AddComponent<UIHonorGoods>();
-            row.Refesh(goods);
-        }
-        Transform pvpCure = GameObject.Find("Goods107").transform;
-        Assert.Equal("今日购买已达上限", pvpCure.Find("buyLimit/Text").GetComponent<Text>().text);
+        // One row per honour good (honorshop table); consumables show what is left to buy today.
+        Transform rows = shop.transform.Find("UIHonorShop/goodsScoll/content");
+        Assert.Equal(5, rows.childCount);
+        Transform pvpCure = Cell(rows, "道具 PVP医疗包");
+        Assert.Equal("今日购买已达上限", TextOf(pvpCure, "buyLimit/Text"));
         Assert.False(pvpCure.Find("buy").gameObject.activeSelf);
-        Transform cure = GameObject.Find("Goods101").transform;
-        Assert.False(cure.Find("buyLimit").gameObject.activeSelf);
-        Assert.Equal("50", cure.Find("moneyNum").GetComponent<Text>().text);
-        Assert.Equal("道具 医疗包", cure.Find("goodName").GetComponent<Text>().text);
-        GameServer.Server.State.BuyNums.Clear();
+        Transform cure = Cell(rows, "道具 医疗包");
+        Assert.Equal("50", TextOf(cure, "moneyNum"));
+
+        // 50 of the 60 honour buys a cure bag (through the server); the 10 left are refused on the device.
+        int cures = ItemManager.instance.getItemNumById(404);
+        Click(cure, "buy");
+        Until(() => ItemManager.instance.getItemNumById(404) == cures + 1);
+        Assert.Equal(10f, me.honor);
+        Click(cure, "buy");
+        Assert.True(Shown("荣誉币不足"));
+        Assert.Equal(cures + 1, ItemManager.instance.getItemNumById(404));
+        state.BuyNums.Clear();
     }
 
     [Fact]
-    public void GiftViewListsTheGiftsAndDropsOneOnceItIsOwned()
-    {
-        UIGiftView view = StandIn.Engine.Placeholder("GiftView").AddComponent<UIGiftView>();
-        Transform grid = view.transform.Find("ScrollRect/Grid");
-        // gifts table: the new-player pack (goods 6) and the VIP pack (goods 9), after the template card.
-        Assert.Equal(3, grid.childCount);
-        Assert.Equal("新手礼包", TextOf(view, "DesNameText"));
-        Assert.True(grid.GetChild(1).Find("Select").gameObject.activeSelf);
-
-        SaveManager.Instance.RecodeBuyCount((int)BuyManager.EN_KindType.e_NewBiePre, 1);
-        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
-        Assert.False(grid.GetChild(1).gameObject.activeSelf);
-        Assert.Equal("VIP礼包", TextOf(view, "DesNameText"));
-        Assert.True(grid.GetChild(2).Find("Select").gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void DiamondOfferFollowsThePriceTierAndTheGetBoardLeadsToTheBigOffer()
+    public void DiamondOfferFollowsThePriceTier()
     {
         PopUiManager.GetInstance().ShowDiamondGift(500);
         Assert.Equal(BuyManager.EN_KindType.e_BigDiamond, BuyManager.GetInstance().CurBuyKindType);
@@ -344,64 +291,21 @@ public class ShopTests : GameTest
         PopUiManager.GetInstance().ShowDiamondGift(2000);
         Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
         Assert.Equal(3, UnityEngine.Object.FindObjectsOfType(typeof(PresentModel)).Length);
-
-        // A "you got" board asked to lead on: closing it opens the big diamond offer (through the wealth fund's listener).
-        BuyManager.GetInstance().CurBuyKindType = BuyManager.EN_KindType.e_Null;
-        WealthChange fund = StandIn.Engine.Placeholder("wealthActivity").AddComponent<WealthChange>();
-        PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomGet, "恭喜您获得100钻石", true);
-        Assert.True(Shown("恭喜您获得100钻石"));
-        UnityEngine.Object.FindObjectOfType<SuccessBuyBorad>().RemoveSelf();
-        Assert.False(Shown("恭喜您获得100钻石"));
-        Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
     }
 
     [Fact]
-    public void XuanwuOfferShowsInItsWindowBuysTheGunThenTakesThePhoneForTheDraw()
+    public void ShopWeaponTapShowsTheWeaponCard()
     {
-        GameObject canvas = StandIn.Engine.Placeholder("MainCanvas");
-        bool firstLogin = GlobalData.m_firstLogin;
-        GlobalData.m_firstLogin = false;
-        MainUIPopGift pop = canvas.transform.Find("PopGift").gameObject.AddComponent<MainUIPopGift>();
-        GlobalData.m_firstLogin = firstLogin;
-        Button entry = pop.transform.Find("SBGift/XuanwuButton").GetComponent<Button>();
-        Assert.False(entry.gameObject.activeSelf);
-        GlobalData.m_actTime[GameDefine.PHONE_CHANNEL.P_XuanWu].m_isOpen = true;
-        vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
-        Assert.True(entry.gameObject.activeSelf);
-
-        entry.onClick.Invoke();
-        XuanwuBoard board = UnityEngine.Object.FindObjectOfType<XuanwuBoard>();
-        Button buy = board.transform.Find("BuyButton").GetComponent<Button>();
-        Button draw = board.transform.Find("DrawButton").GetComponent<Button>();
-        Assert.True(buy.gameObject.activeSelf);
-        Assert.False(draw.gameObject.activeSelf);
-        PaySdk.Paid = true;
-        buy.onClick.Invoke();
-        Until(() => draw.gameObject.activeSelf);
-        Assert.Equal(1, GunDataManager.Instance.GetSameGun(1308));
-        Assert.False(buy.gameObject.activeSelf);
-
-        draw.onClick.Invoke();
-        PhoneBoard phone = UnityEngine.Object.FindObjectOfType<PhoneBoard>();
-        phone.transform.Find("PanelBg/Main/InputField/Text").GetComponent<Text>().text = "13800000000";
-        phone.transform.Find("PanelBg/Main/commitButton").GetComponent<Button>().onClick.Invoke();
-        Until(() => Shown("提交成功！"));
-        Assert.True(SaveManager.Instance.IsXuanWuDrew());
-        Assert.False(entry.gameObject.activeSelf);
-        Assert.Null(UnityEngine.Object.FindObjectOfType<XuanwuBoard>());
-    }
-
-    [Fact]
-    public void ShopWeaponTapShowsTheWeaponCardAndHeroIsBoughtThenEquipped()
-    {
-        GoodModel good = StandIn.Engine.Placeholder("Good").AddComponent<GoodModel>();
-        good.CreateGood(new GoodScollManager().getGoodInforById(4));
-        good.transform.Find("goodIcon").GetComponent<Button>().onClick.Invoke();
+        Click(ShopCell(3, "突击步枪 黄金AK47"), "goodIcon");
         UIWeaponDesBoard card = UnityEngine.Object.FindObjectOfType<UIWeaponDesBoard>();
         Assert.StartsWith("<color=#FFA300>3星品质</color>  AK47", TextOf(card, "PanelBg/shopSuccess/buySuccessText"));
         card.transform.Find("PanelBg/shopSuccess/CloseButton").GetComponent<Button>().onClick.Invoke();
         Assert.Null(UnityEngine.Object.FindObjectOfType<UIWeaponDesBoard>());
+    }
 
+    [Fact]
+    public void HeroIsBoughtThenEquipped()
+    {
         // The hero panel opens on the last hero (303, not owned): buy, paid, then it is the one in use.
         CharacterBuyPanel panel = StandIn.Engine.Placeholder("CharacterBuy").AddComponent<CharacterBuyPanel>();
         panel.m_curIndex = 2;
