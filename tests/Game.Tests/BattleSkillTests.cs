@@ -77,7 +77,7 @@ public class BattleSkillTests : GameTest
     }
 
     [Fact]
-    public void GrenadeButtonThrowsAFireBombAtTheSightThatHurtsTheEnemiesAroundWhereItLands()
+    public void GrenadeButtonThrowsAFireBombAtTheSightThatHurtsTheEnemyThere()
     {
         InitData();
         SaveManager.Instance.saveLevelStatus(3, 2);
@@ -130,7 +130,7 @@ public class BattleSkillTests : GameTest
         skill.OnPointerClick(null);
         Assert.Equal(1, released);
         Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(SkillSplit)));
-        // the fan stops after 5 s, the chains a second after their 5 s
+        // the fan stops after its 5 s, the chains a second after theirs
         Run(5.5f);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(SkillSplit)));
         Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(SplitChainsEffect)));
@@ -154,11 +154,15 @@ public class BattleSkillTests : GameTest
         Assert.Equal((int)(life * 1.09f), player.Hero_CurHP);
 
         // the companion drone trails the player above and to his left, and attacks after five idle seconds
-        UACController drone = UnityEngine.Object.FindObjectOfType<UACController>();
-        Run(5.2f);
+        Animator drone = UnityEngine.Object.FindObjectOfType<UACController>().GetComponent<Animator>();
+        Assert.False(drone.GetBool("Attack"));
+        for (int i = 0; i < 50 && !drone.GetBool("Attack"); i++)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
+        Assert.True(drone.GetBool("Attack"));
         Transform p = player.transform;
         Assert.True(Vector3.Distance(drone.transform.position, p.position - p.right + p.up * 2.5f) < 0.1f);
-        Assert.True(drone.GetComponent<Animator>().GetBool("Attack"));
 
         // active skill 1: +0.05 a level for 5 s, 30 s cooldown; the effect shows on the player meanwhile
         Button button = hud.Find("DroneSkill").GetComponent<Button>();
