@@ -150,6 +150,10 @@ public class PveManager
     public void PlayerDead()
     {
         PlayerTeam[0].m_dead += 1;
+        if (FunctionSwitch.m_isDebug)
+        {
+            vp_GlobalEvent<PveRoleData>.Send(EventName.REFRESH_PVE_DEBUG, PlayerTeam[0]);
+        }
         vp_GlobalEvent<float, bool, string>.Send(EventName.COUNTDOWNSTR, PLAYER_REBORN_TIME, true, "等待复活");
         CountTotalDieNum(1);
     }

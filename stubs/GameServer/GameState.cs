@@ -41,8 +41,8 @@ namespace GameServer
         public List<EnterBattleReq> BattleStarts = new List<EnterBattleReq>();
         public List<GoodsInfo> ServerGoods = new List<GoodsInfo>();
         public Dictionary<int, BaseInfo> Bases = new Dictionary<int, BaseInfo>();   // 各玩家的基地
-        public CSVReader EnergyTable;
-        public CSVReader FactorTable;          // 难度系数表（Resources/PVP_factor.csv）：按防守方战力分档          // 能量石表（Resources/PVP_energy_promote.csv）：各级的升级花费档、最高级
+        public CSVReader EnergyTable;          // 能量石表（Resources/PVP_energy_promote.csv）：各级的升级花费档、最高级
+        public CSVReader FactorTable;          // 难度系数表（Resources/PVP_factor.csv）：按防守方战力分档
         public Dictionary<int, long> RankRewardDays = new Dictionary<int, long>();  // 玩家最近一次领取排名奖励的那天
         public string HeldName = "基地守卫";   // 服务器上只有一名玩家时，由服务器持有的对手
         public int FinancialLevel = 1;
