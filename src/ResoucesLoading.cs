@@ -16,6 +16,7 @@ public class ResoucesLoading : MonoBehaviour
     public static string ENEMY_SCORE = "EnemyScore";                     //击杀得分
     public static string ENEMYFIREGROUND = "ef_fire_ground";             //燃烧弹地面火
     public static string ENEMYGRENADE = "EnemyGrenade";                  //敌人手雷
+    public static string GOLDEFFECTIN2D = "GoldEffectIn2D";              //掉落金币（飞向金币栏）
     public static string GRENADE_WARNING_GREEN = "ef_grenade_warning_green"; //落点预警
     public static string RPG_BOMB = "ef_rpg_bomb";                       //火箭弹爆炸
     public static string SHBOSSHiTBOMB = "ef_shboss_hit_bomb";           //Boss 砸地爆炸

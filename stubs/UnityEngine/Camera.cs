@@ -34,5 +34,15 @@ namespace UnityEngine
             float ny = z != 0f ? local.y / (z * halfHeight) : 0f;
             return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, z);
         }
+
+        // The world point under a screen point at depth z in front of the camera (the inverse of WorldToScreenPoint).
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float halfHeight = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float nx = position.x / Screen.width * 2f - 1f;
+            float ny = position.y / Screen.height * 2f - 1f;
+            Vector3 local = new Vector3(nx * position.z * halfHeight * aspect, ny * position.z * halfHeight, position.z);
+            return transform.position + transform.rotation * local;
+        }
     }
 }

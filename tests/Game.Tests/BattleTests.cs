@@ -70,7 +70,7 @@ public class BattleTests : GameTest
     }
 
     // The player drags the view onto each enemy in turn while he holds the fire button, until the level is won.
-    static void FightUntilWon()
+    internal static void FightUntilWon()
     {
         Transform joy = BattleUIManager.Instance.JoyRoot;
         IDragHandler stick = joy.GetComponent<Joystick>();

@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Enemy drops (DropHand, table drop): a killed enemy's gold flies to the battle's gold counter, the rest waits for the
+// win board.
+public class BattleDropTests : GameTest
+{
+    public BattleDropTests()
+    {
+        InitData();
+        GlobalLevelData.Instance.m_curScene = "MenuScene";
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
+    }
+
+    [Fact]
+    public void EachKillMovesTheGoldTallyByItsDropAndTheWinBoardShowsItBesideTheLevelsGold()
+    {
+        BattleTests.EnterFirstLevel();
+        int gold = Player.GoldMoney;
+        int mithril = ItemManager.instance.getItemNumById(8001);
+        // the tally after each coin reaches the counter
+        List<int> tallies = new List<int>();
+        vp_GlobalCallback<int> coin = n => tallies.Add(BattleUIManager.Instance.GetGoldNum());
+        vp_GlobalEvent<int>.Register(EventName.GOLDEFFECTADD, coin);
+        // a dropped item is told on the HUD as its enemy dies (the last one's, while the last bullet hides the HUD)
+        int told = 0;
+        vp_GlobalCallback<EnemyModel> dead = e => told += System.Array.FindAll(BattleUIManager.Instance.JoyRoot.GetComponentsInChildren<Text>(true), t => t.text == "获得 秘银*1").Length;
+        vp_GlobalEvent<EnemyModel>.Register(EventName.ENEMYDEAD, dead);
+        BattleTests.FightUntilWon();
+        Run(5f);
+        vp_GlobalEvent<int>.Unregister(EventName.GOLDEFFECTADD, coin);
+        vp_GlobalEvent<EnemyModel>.Unregister(EventName.ENEMYDEAD, dead);
+
+        // two rifle men drop 10 each, the rocket man 20 and a mithril (8001)
+        Assert.Equal(new[] { 10, 20, 40 }, tallies);
+        Assert.Equal(1, told);
+        Assert.Equal("40", BattleUIManager.Instance.JoyRoot.GetComponentInChildren<GoldUITopManager>(true).transform.Find("Gold/num").GetComponent<Text>().text);
+        Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage");
+        Assert.Equal(GlobalData.GetDropCount(150).ToString(), board.Find("passImg/goldImg/coin_value").GetComponent<Text>().text);
+        Click(board, "exitButtonFirst");
+        Until(() => Application.loadedLevelName == "MenuScene");
+        // at the day's drop rate the board pays the level's 110 coins (its battle gold is shown, not paid) and the mithril
+        Assert.Equal(gold + (int)GlobalData.GetDropCount(110), Player.GoldMoney);
+        Assert.Equal(mithril + (int)GlobalData.GetDropCount(1), ItemManager.instance.getItemNumById(8001));
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+}
