@@ -49,6 +49,9 @@ namespace Host
                 cover.AddComponent<SceneCover>().m_tag = i;
             }
 
+            // the drone skill's effect on the player (DroneSkillEffect's prefabs are blank placeholders)
+            player.AddComponent<DroneSkillEffect>();
+
             // last: its Awake finds the player and the scene UI
             StandIn.Engine.Placeholder("EnemyBornManager", typeof(EnemyBornManager));
         }
