@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Enemy drops (DropHand, table drop): a killed enemy's gold flies to the battle's gold counter, the rest waits for the
+// Enemy drops (EnemyDrop on the enemy views, table drop): a killed enemy's gold flies to the battle's gold counter, the rest waits for the
 // win board.
 public class BattleDropTests : GameTest
 {
