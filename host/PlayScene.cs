@@ -12,9 +12,9 @@ namespace Host
         {
             StandIn.Engine.Placeholder("UICamera", typeof(Camera));
 
-            // the player: data and damage, his cover and cannon stops; the first-person camera under CameraRoot
+            // the player: data and damage, his cover and cannon stops, his body (area damage finds him); the first-person camera under CameraRoot
             GameObject player = StandIn.Engine.Placeholder("Player", typeof(PlayerData), typeof(PlayerDamage),
-                typeof(CoversManager), typeof(CannonsManager));
+                typeof(CoversManager), typeof(CannonsManager), typeof(CapsuleCollider));
             player.layer = Layers.Police;
             GameObject cameraRoot = player.transform.Find("CameraRoot").gameObject;
             GameObject cam = cameraRoot.transform.Find("Main Camera").gameObject;
@@ -38,6 +38,11 @@ namespace Host
                 cover.transform.position = new Vector3((i - 2) * 4f, 0, 0);
                 cover.AddComponent<SceneCover>().m_tag = i;
             }
+
+            // the player's running teammate (role id 2: AI): its path over the covers above, its navigation and its tree
+            GameObject role = StandIn.Engine.Placeholder("Role", typeof(NavMeshAgent), typeof(PathManager),
+                typeof(BehaviorDesigner.Runtime.BehaviorTree), typeof(RoleBehave));
+            role.GetComponent<RoleBehave>().m_RoleID = 2;
 
             // last: its Awake finds the player and the scene UI
             StandIn.Engine.Placeholder("EnemyBornManager", typeof(EnemyBornManager));

@@ -59,6 +59,12 @@ public class Shooter : MonoBehaviour
         {
             return;
         }
+        // 手上举着火箭筒(火箭兵, 牛仔, 换上火箭筒的伙伴)时这一发是火箭弹, 落到目标处爆炸
+        if (model.RpgGun != null && model.RpgGun.gameObject.activeSelf)
+        {
+            model.RpgGun.Fire(model, m_partner, target.position);
+            return;
+        }
         // 命中率 hit_probability, 0~1
         if (Random.value > model.Enemy_HitRate)
         {

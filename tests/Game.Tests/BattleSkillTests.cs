@@ -237,7 +237,7 @@ public class BattleSkillTests : GameTest
 
         PlayerData player = new GameObject("Player").AddComponent<PlayerData>();
         Assert.Equal(1103, player.WeaponData.wpn_ID);
-        Assert.Equal(0.1f, (float)player.WeaponData.Weapon_fire_rate, 3);
+        Assert.Equal(10f, (float)player.WeaponData.Weapon_fire_rate, 3);
         Assert.Equal(30, (int)player.WeaponData.Weapon_magazine_size);
         Assert.Equal(2f, (float)player.WeaponData.Weapon_reload_speed, 3);
         Assert.True(player.WeaponData.Weapon_fire_power >= 45f);

@@ -26,6 +26,12 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
         }
         public override TaskStatus OnUpdate()
         {
+            // Until the drone is placed (loaded) it has no attack_pos: the task fails and the tree
+            // runs it again later, as SetAiAllTarget does for soldiers.
+            if (!m_enemyModel.Loaded)
+            {
+                return TaskStatus.Failure;
+            }
             InitAllPoints();
             m_enemyModel.Animator.enabled = true;
             return TaskStatus.Success;
