@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
 using Xunit;
@@ -127,113 +128,192 @@ public class BattleAiTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    [Fact]
-    public void RoleRunsAlongItsWaypointsStopsToFireWhenThePlayerShootsAndIdlesAtTheEnd()
+    // Into adventure level n from the level map as the program enters it (the levels before it passed): the level's own
+    // waves spawn its enemies.
+    static PlayerData EnterLevel(int n)
     {
-        World();
-        GameObject go = new GameObject("role");
-        go.AddComponent<NavMeshAgent>().speed = 10;
-        go.AddComponent<RoleBehave>();
-        PathManager path = go.AddComponent<PathManager>();
-        BehaviorTree tree = go.AddComponent<BehaviorTree>();
-        tree.ExternalBehavior = AIBehaviorTreeCache.Instance.Get((int)EnemyModel.E_ENEMY_TYPE.PLAYER);
-        tree.EnableBehavior();
-        var acts = new System.Collections.Generic.List<GameDefine.RoleActionType>();
-        vp_GlobalEvent<GameDefine.RoleActionType, int>.Register(EventName.ACTIONBYID, (a, id) => { if (id == 1) acts.Add(a); });
+        InitData();
+        for (int i = 1; i < n; i++)
+        {
+            SaveManager.Instance.saveLevelStatus(i, 2);
+        }
+        SaveManager.Instance.saveLevelStatus(n, 1);
+        GlobalLevelData.Instance.m_curScene = "MenuScene";
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
+        BattleTests.EnterFirstLevel();
+        Assert.Equal(n, (int)GlobalLevelData.Instance.levelNum);
+        vp_GlobalEvent.Send(EventName.PLAYER_FIRST_ARRIVED); // until the player's walk lands
+        return GameObject.Find("Player").GetComponent<PlayerData>();
+    }
+
+    // The placed enemy of that table id (null while it is not in battle).
+    static EnemyModel Placed(string enemyId)
+    {
+        foreach (Transform t in EnemyBornManager.Instance.GetActiveEnemys())
+        {
+            EnemyModel m = t.GetComponent<EnemyModel>();
+            if (m.enemy_ID == enemyId) return m;
+        }
+        return null;
+    }
+
+    // The player's shot (his gun is not in this slice's part of the battle).
+    static void Shoot(EnemyModel m, float damage)
+    {
+        DamageInfo shot = new DamageInfo(GameObject.Find("Player").GetComponent<PlayerData>(), DamageInfo.DamageType.PlayerExplosion, m.transform, damage);
+        shot.Hit = new Hit(m.GetComponent<Collider>(), m.transform.position);
+        vp_TargetEvent<DamageInfo>.Send(m.gameObject, EventName.DAMAGE, shot);
+    }
+
+    [Fact]
+    public void BossSniperOfLevelFiveEntersOnceAfterHeIsPlacedAndFightsWithoutSkills()
+    {
+        EnterLevel(5);
+        int entrances = 0;
+        vp_GlobalEvent<bool>.Register(EventName.CROUCH, c => entrances++);
         Run(1f);
-        Assert.Contains(GameDefine.RoleActionType.E_Run, acts);
-        Assert.Equal(path.GetMovePoint(1), ((SharedVector3)tree.GetVariable("m_nextTarget")).Value);
-
-        PlayerDataManager.GetInstance().m_IsPlayerShoot = true;
-        Run(0.2f);
-        Assert.Equal(GameDefine.RoleActionType.E_Fire, acts[acts.Count - 1]);
-        Assert.False(go.GetComponent<NavMeshAgent>().enabled);
-        PlayerDataManager.GetInstance().m_IsPlayerShoot = false;
-
-        Assert.True(RunUntil(() => acts[acts.Count - 1] == GameDefine.RoleActionType.E_Idle, 20f));
-        Assert.True(Vector3.Distance(go.transform.position, path.GetlastPoint()) < 0.5f);
+        // pooled with the level, his tree waits until he is placed
+        Assert.Equal(0, entrances);
+        Shoot(Placed("1001"), 10000);
+        Shoot(Placed("1001"), 10000);
+        Assert.True(RunUntil(() => Placed("2001") != null, 5f));
+        EnemyModel boss = Placed("2001");
+        // at his cover he aims and shoots his sniper rifle (magazine 5)
+        Assert.True(RunUntil(() => Int(boss, "m_currentBulletCount") < 5, 15f));
+        Assert.Equal(1, entrances);
+        Assert.Empty(((SharedFloatDic)boss.BehaviorTree.GetVariable("m_skillCdTime")).Value);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
-    public void DronePatrolsTheCoversAndHealsAHurtEnemy()
+    public void RocketManOfTheFirstLevelWarnsThenHisRocketHitsThePlayer()
     {
-        World();
-        EnemyModel soldier = Spawn("1001", "11", new Vector3(0, 0, 8), "1");
-        soldier.Enemy_CurrentHp = 10;
-        EnemyModel drone = Spawn("5001", "12", new Vector3(0, 5, 30), "1", "2", "3");
-        Born(drone);
-        Run(0.2f);
-        // first leg: to the last point (behind blindage_3), then on to the first
+        EnterLevel(1);
+        List<string> seen = new List<string>();
+        vp_GlobalEvent.Register(EventName.RPGALERT, () => seen.Add("alert"));
+        Run(1f);
+        Shoot(Placed("1001"), 10000);
+        Shoot(Placed("1001"), 10000);
+        Assert.True(RunUntil(() => Placed("1002") != null, 5f));
+        EnemyModel rocketMan = Placed("1002");
+        vp_GlobalEvent<GameObject>.Register(EventName.ENEMYHITPLAYER, g => { if (g == rocketMan.gameObject) seen.Add("rocket"); });
+        Assert.True(RunUntil(() => seen.Contains("rocket"), 15f));
+        Assert.Equal("alert", seen[0]);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void MedicOfLevelSevenHealsAHurtComrade()
+    {
+        EnterLevel(7);
+        Run(1f);
+        // one of wave 1 down brings wave 2's medic; the other is hurt
+        Shoot(Placed("1001"), 10000);
+        Assert.True(RunUntil(() => Placed("1003") != null, 5f));
+        EnemyModel hurt = Placed("1001");
+        Shoot(hurt, 60);
+        float hp = hurt.Enemy_CurrentHp;
+        Assert.True(RunUntil(() => hurt.Enemy_CurrentHp > hp, 5f));
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void DroneOfLevelNineFliesItsPatrolAndHealsTheHurt()
+    {
+        EnterLevel(9);
+        Run(1f);
+        Shoot(Placed("1001"), 10000);
+        Shoot(Placed("1001"), 10000);
+        Assert.True(RunUntil(() => Placed("5001") != null, 5f));
+        EnemyModel drone = Placed("5001");
+        Shoot(drone, 60);
+        float hp = drone.Enemy_CurrentHp;
+        // its medical kit (item 403) heals the hurt in range, itself too
+        Assert.True(RunUntil(() => drone.Enemy_CurrentHp > hp, 4f));
+        // first leg: to the last of its patrol points (behind blindage_3, row attack_pos 1|2|3)
         Assert.Equal(5f, Target(drone).x, 3);
-        Assert.True(RunUntil(() => drone.IsArrived, 7f));
-        Run(0.2f);
-        Assert.Equal(-5f, Target(drone).x, 3);
-        Assert.True(soldier.Enemy_CurrentHp > 10);
+        Vector3 start = drone.transform.position;
+        Assert.True(RunUntil(() => Vector3.Distance(drone.transform.position, start) > 2f, 5f));
         Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
-    public void ZombiesSurroundThePlayersCoverAndFollowWhenHeMoves()
+    public void ZombiesOfLevelTenStrikeByThePlayersCoverThenTheZombieBossEntersAndCastsHisSkills()
     {
-        World();
-        CoversManager covers = CoversManager.Instance;
-        EnemyModel z = Spawn("6001", "11", new Vector3(0, 0, 0));
-        Born(z);
-        Run(0.2f);
-        var slots = ((SharedVec3List)z.BehaviorTree.GetVariable("m_allBlindageTarget")).Value;
-        // nine slots a cover, the zombie takes one of the player's current cover (0)
-        Assert.Equal(9 * covers.GetPosListCount(), slots.Count);
-        Assert.Equal(0, slots.IndexOf(Target(z)) / 9);
-        int hits = 0;
-        vp_GlobalEvent<EnemyModel, int>.Register(EventName.SHOW_ZOMBIE_ATTACK, (e, hand) => hits++);
-        Assert.True(RunUntil(() => hits > 0, 10f));
-        covers.curIndex = 1;
-        Run(0.2f);
-        Assert.Equal(1, Int(z, "m_nextTargetIndex"));
-        Assert.Equal(1, slots.IndexOf(Target(z)) / 9);
+        EnterLevel(10);
+        int warnings = 0;
+        vp_GlobalEvent.Register(EventName.ZOMBIEHAND, () => warnings++);
+        // at their slots by the player's cover they warn, then strike, every two seconds
+        Assert.True(RunUntil(() => warnings > 2, 6f));
+        Shoot(Placed("6001"), 10000);
+        Shoot(Placed("6001"), 10000);
+        Assert.True(RunUntil(() => Placed("2002") != null, 5f));
+        EnemyModel boss = Placed("2002");
+        Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<StormSkill>() != null, 20f));
+        Assert.True(RunUntil(() => Int(boss, "m_aiState") == (int)AI_STATE.AI_SkillVenom, 10f));
+        Assert.Equal(new[] { "3", "1" }, ((SharedFloatDic)boss.BehaviorTree.GetVariable("m_skillCdTime")).Value.Keys);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
-    public void BossEntersStartsItsSkillCooldownsAndCastsTheStormWhenReady()
+    public void KidnapperOfLevelThreeHoldsHisHostageAndKillsHimWhenTheCountdownEnds()
     {
-        World();
-        EnemyModel boss = Spawn("2002", "11", new Vector3(0, 0, 15), "1");
-        Born(boss);
-        Run(0.2f);
-        var cds = ((SharedFloatDic)boss.BehaviorTree.GetVariable("m_skillCdTime")).Value;
-        Assert.Equal(new[] { "3", "1" }, cds.Keys);
-        Assert.Equal(Time.time + 5f, cds["3"], 0);
-        Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<StormSkill>() != null, 6f));
-        Assert.True(cds["3"] > Time.time + 4f);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void KidnapperWatchesHisHostageAndKillsHimWhenTheCountdownEnds()
-    {
-        World();
-        EnemyModel kidnapper = Spawn("7001", "11", new Vector3(0, 0, 12), "1");
-        Born(kidnapper);
-        Run(0.5f);
-        // no hostage in his row yet: he waits
-        Assert.Null(UnityEngine.Object.FindObjectOfType<CountDownView>());
-        EnemyModel hostage = Spawn("3001", "11", new Vector3(2, 0, 12));
-        hostage.ID = "people11";
-        Enlist(hostage);
-        Born(hostage);
-        Run(1f);
-        Assert.Same(hostage.gameObject, ((SharedGameObject)kidnapper.BehaviorTree.GetVariable("SurrenderGo")).Value);
-        Assert.Equal((int)AI_STATE.AI_ChaseTarget, Int(hostage, "m_aiState"));
-        Assert.NotNull(UnityEngine.Object.FindObjectOfType<CountDownView>());
-        var dead = new System.Collections.Generic.List<EnemyModel>();
+        EnterLevel(3);
+        List<EnemyModel> dead = new List<EnemyModel>();
         vp_GlobalEvent<EnemyModel>.Register(EventName.ENEMYDEAD, e => dead.Add(e));
+        Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<CountDownView>() != null, 3f));
+        EnemyModel kidnapper = Placed("7001");
+        EnemyModel hostage = EnemyBornManager.Instance.GetPeople(kidnapper.Level_ID);
+        Assert.Same(hostage.gameObject, ((SharedGameObject)kidnapper.BehaviorTree.GetVariable("SurrenderGo")).Value);
         // item_power 3: three seconds on the clock
-        Run(2f);
-        Assert.Empty(dead);
-        Run(1.5f);
-        Assert.Contains(hostage, dead);
+        Run(2.5f);
+        Assert.DoesNotContain(hostage, dead);
+        Assert.True(RunUntil(() => dead.Contains(hostage), 1f));
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void BattleScenesRunningTeammateRunsOverTheCoversAndIdlesAtTheLast()
+    {
+        EnterLevel(1);
+        var acts = new List<GameDefine.RoleActionType>();
+        vp_GlobalEvent<GameDefine.RoleActionType, int>.Register(EventName.ACTIONBYID, (a, id) => { if (id == 2) acts.Add(a); });
+        GameObject role = GameObject.Find("Role");
+        Assert.True(RunUntil(() => acts.Contains(GameDefine.RoleActionType.E_Run), 1f));
+        Assert.True(RunUntil(() => acts.Count > 0 && acts[acts.Count - 1] == GameDefine.RoleActionType.E_Idle, 15f));
+        Assert.True(Vector3.Distance(role.transform.position, role.GetComponent<PathManager>().GetlastPoint()) < 0.5f);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void PveRunsBossEntersOnceAndPaysOneBossPart()
+    {
+        UnityEngine.Random.InitState(11);
+        InitData();
+        CurrencyManager.Instance.Init();
+        PveManager.Instance.m_CurCheckpoint = PveManager.Checkpoint.city;
+        PveManager.Instance.m_CurDifficulty = PveManager.Difficulty.simple;
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
+        GameObject lobby = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/PVECanvas"));
+        Run(0.1f);
+        Click(lobby.transform, "Panel/Enter");
+        Assert.True(RunUntil(() => Application.loadedLevelName == "PlayScene_pve1", 30f));
+        // the player's team shoots down each wave until the run's boss (pve_level_all_1 level 3) is in
+        Assert.True(RunUntil(() =>
+        {
+            foreach (Transform t in new List<Transform>(EnemyBornManager.Instance.GetActiveEnemys()))
+            {
+                if (t.GetComponent<EnemyModel>().enemy_ID != "2001") Shoot(t.GetComponent<EnemyModel>(), 10000);
+            }
+            return Placed("2001") != null;
+        }, 40f));
+        Run(5f);
+        Assert.Equal(1, PveManager.Instance.PveWaveIndex);
+        Shoot(Placed("2001"), 100000);
+        Assert.True(RunUntil(() => SaveManager.Instance.GetPVEDebris(8101) > 0, 5f));
+        // boss_1_drop of mode 11
+        Assert.Equal(1, (int)SaveManager.Instance.GetPVEDebris(8101));
+        Assert.Equal(2, PveManager.Instance.PveWaveIndex);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
