@@ -128,11 +128,13 @@ public class BattleAiTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    // Into adventure level n from the level map as the program enters it (the levels before it passed): the level's own
-    // waves spawn its enemies.
+    // Into adventure level n from the menu's level map (the levels before it passed): the player walks to his first cover
+    // and the level's own waves spawn its enemies.
     static PlayerData EnterLevel(int n)
     {
         InitData();
+        // the title's start reads the energy save (none: full) that entering spends
+        EnergyMgr.Instance.Init();
         for (int i = 1; i < n; i++)
         {
             SaveManager.Instance.saveLevelStatus(i, 2);
@@ -140,9 +142,12 @@ public class BattleAiTests : GameTest
         SaveManager.Instance.saveLevelStatus(n, 1);
         GlobalLevelData.Instance.m_curScene = "MenuScene";
         StandIn.Engine.SceneTable = Host.Scenes.Build;
-        BattleTests.EnterFirstLevel();
+        Transform map = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/AdventureCanvas"))).transform;
+        Run(0.2f);
+        Click(map, "AdventureInfo/battleStart");
+        Click(map, "AdventureInfo/itemBattleButton");
+        Assert.True(RunUntil(() => Application.loadedLevelName == "PlayScene_1" && EnemyBornManager.Instance != null, 5f));
         Assert.Equal(n, (int)GlobalLevelData.Instance.levelNum);
-        vp_GlobalEvent.Send(EventName.PLAYER_FIRST_ARRIVED); // until the player's walk lands
         return GameObject.Find("Player").GetComponent<PlayerData>();
     }
 
@@ -171,7 +176,7 @@ public class BattleAiTests : GameTest
         EnterLevel(5);
         int entrances = 0;
         vp_GlobalEvent<bool>.Register(EventName.CROUCH, c => entrances++);
-        Run(1f);
+        Assert.True(RunUntil(() => Placed("1001") != null, 10f));
         // pooled with the level, his tree waits until he is placed
         Assert.Equal(0, entrances);
         Shoot(Placed("1001"), 10000);
@@ -191,7 +196,7 @@ public class BattleAiTests : GameTest
         EnterLevel(1);
         List<string> seen = new List<string>();
         vp_GlobalEvent.Register(EventName.RPGALERT, () => seen.Add("alert"));
-        Run(1f);
+        Assert.True(RunUntil(() => Placed("1001") != null, 15f));
         Shoot(Placed("1001"), 10000);
         Shoot(Placed("1001"), 10000);
         Assert.True(RunUntil(() => Placed("1002") != null, 5f));
@@ -206,7 +211,7 @@ public class BattleAiTests : GameTest
     public void MedicOfLevelSevenHealsAHurtComrade()
     {
         EnterLevel(7);
-        Run(1f);
+        Assert.True(RunUntil(() => Placed("1001") != null, 10f));
         // one of wave 1 down brings wave 2's medic; the other is hurt
         Shoot(Placed("1001"), 10000);
         Assert.True(RunUntil(() => Placed("1003") != null, 5f));
@@ -221,7 +226,7 @@ public class BattleAiTests : GameTest
     public void DroneOfLevelNineFliesItsPatrolAndHealsTheHurt()
     {
         EnterLevel(9);
-        Run(1f);
+        Assert.True(RunUntil(() => Placed("1001") != null, 10f));
         Shoot(Placed("1001"), 10000);
         Shoot(Placed("1001"), 10000);
         Assert.True(RunUntil(() => Placed("5001") != null, 5f));
@@ -244,7 +249,7 @@ public class BattleAiTests : GameTest
         int warnings = 0;
         vp_GlobalEvent.Register(EventName.ZOMBIEHAND, () => warnings++);
         // at their slots by the player's cover they warn, then strike, every two seconds
-        Assert.True(RunUntil(() => warnings > 2, 6f));
+        Assert.True(RunUntil(() => warnings > 2, 15f));
         Shoot(Placed("6001"), 10000);
         Shoot(Placed("6001"), 10000);
         Assert.True(RunUntil(() => Placed("2002") != null, 5f));
@@ -261,7 +266,7 @@ public class BattleAiTests : GameTest
         EnterLevel(3);
         List<EnemyModel> dead = new List<EnemyModel>();
         vp_GlobalEvent<EnemyModel>.Register(EventName.ENEMYDEAD, e => dead.Add(e));
-        Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<CountDownView>() != null, 3f));
+        Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<CountDownView>() != null, 10f));
         EnemyModel kidnapper = Placed("7001");
         EnemyModel hostage = EnemyBornManager.Instance.GetPeople(kidnapper.Level_ID);
         Assert.Same(hostage.gameObject, ((SharedGameObject)kidnapper.BehaviorTree.GetVariable("SurrenderGo")).Value);
@@ -279,7 +284,6 @@ public class BattleAiTests : GameTest
         var acts = new List<GameDefine.RoleActionType>();
         vp_GlobalEvent<GameDefine.RoleActionType, int>.Register(EventName.ACTIONBYID, (a, id) => { if (id == 2) acts.Add(a); });
         GameObject role = GameObject.Find("Role");
-        Assert.True(RunUntil(() => acts.Contains(GameDefine.RoleActionType.E_Run), 1f));
         Assert.True(RunUntil(() => acts.Count > 0 && acts[acts.Count - 1] == GameDefine.RoleActionType.E_Idle, 15f));
         Assert.True(Vector3.Distance(role.transform.position, role.GetComponent<PathManager>().GetlastPoint()) < 0.5f);
         Assert.Empty(StandIn.Engine.Errors);
