@@ -162,7 +162,7 @@ public class BattleAiTests : GameTest
         return null;
     }
 
-    // The player's shot (his gun is not in this slice's part of the battle).
+    // A hit of the player's on this enemy, as his gun's bullet sends it (aimed at one enemy of the wave).
     static void Shoot(EnemyModel m, float damage)
     {
         DamageInfo shot = new DamageInfo(GameObject.Find("Player").GetComponent<PlayerData>(), DamageInfo.DamageType.PlayerExplosion, m.transform, damage);
