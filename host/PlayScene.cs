@@ -49,6 +49,9 @@ namespace Host
                 cover.AddComponent<SceneCover>().m_tag = i;
             }
 
+            // the drone skill's effect on the player (DroneSkillEffect's prefabs are blank placeholders)
+            player.AddComponent<DroneSkillEffect>();
+
             // the player's running teammate (role id 2: AI): its path over the covers above, its navigation and its tree
             GameObject role = StandIn.Engine.Placeholder("Role", typeof(NavMeshAgent), typeof(PathManager),
                 typeof(BehaviorDesigner.Runtime.BehaviorTree), typeof(RoleBehave));
