@@ -54,6 +54,11 @@ namespace Host
             // the drone skill's effect on the player (DroneSkillEffect's prefabs are blank placeholders)
             player.AddComponent<DroneSkillEffect>();
 
+            // the player's running teammate (role id 2: AI): its path over the covers above, its navigation and its tree
+            GameObject role = StandIn.Engine.Placeholder("Role", typeof(NavMeshAgent), typeof(PathManager),
+                typeof(BehaviorDesigner.Runtime.BehaviorTree), typeof(RoleBehave));
+            role.GetComponent<RoleBehave>().m_RoleID = 2;
+
             // last: its Awake finds the player and the scene UI
             StandIn.Engine.Placeholder("EnemyBornManager", typeof(EnemyBornManager));
         }

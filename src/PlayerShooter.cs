@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 玩家的开枪(挂在玩家身上): 开火按钮按下(UPACTIONBYID E_Fire)后每隔 wpn_fire_rate 秒向准星所指的点
+/// 玩家的开枪(挂在玩家身上): 开火按钮按下(UPACTIONBYID E_Fire)后每秒 wpn_fire_rate 发(同敌人的 SetAttackTimeBegin)向准星所指的点
 /// (GETSIGHTPOINT)打一发, 打中的角色收到 PlayerBullet 的 DAMAGE; 松开(FIREUP)或放弃开火(GIVEUPFIRE)停火.
 /// 弹药记在战斗界面的换枪按钮(ChangeWeapon)上: 每发一颗 BattleUIManager.Fire 减一, 打空后换弹
 /// wpn_reload_speed 秒再装满 wpn_magazine_size 发.
@@ -75,7 +75,7 @@ public class PlayerShooter : MonoBehaviour
         {
             return;
         }
-        m_nextFireTime = Time.time + weapon.Weapon_fire_rate;
+        m_nextFireTime = Time.time + 1.0f / weapon.Weapon_fire_rate;
         if (m_clip.GetBulletNum(m_addBullet.getCurrentBullet()) <= 0)
         {
             // 打空了: 换弹
