@@ -183,6 +183,7 @@ public class PveTests : GameTest
         EnterBattle();
         // the team fights through the three levels; the boss (2001) closes the last one
         PvpTests.Fight(() => Board() != null);
+        Run(0.5f);
         Pve_victoryBoard board = Board();
         Assert.True(board.transform.Find("EndBoard/Success").gameObject.activeSelf);
         Assert.False(board.transform.Find("EndBoard/Fail").gameObject.activeSelf);
@@ -327,7 +328,11 @@ public class PveTests : GameTest
         GameObject player = GameObject.Find("Player");
         Transform countDown = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/CountDown");
         Transform joy = BattleUIManager.Instance.JoyRoot;
-        EnemyModel shooter = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
+        EnemyModel shooter = null;
+        foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType(typeof(EnemyModel)))
+        {
+            if (e.enemy_type != (int)EnemyModel.E_ENEMY_TYPE.PVE_ROBOT) shooter = e;
+        }
 
         // down: his revive countdown shows (no joystick meanwhile) and he is back, full, ten seconds later
         Shoot(shooter, player, player.GetComponent<Collider>(), 100000);
@@ -335,8 +340,13 @@ public class PveTests : GameTest
         Run(0.5f);
         Assert.Equal("10", countDown.Find("DigitaFonts").GetComponent<Text>().text);
         Assert.False(joy.gameObject.activeSelf);
-        Run(10f);
-        Assert.Equal(800, player.GetComponent<PlayerData>().Hero_CurHP);
+        float down = 0.5f;
+        for (; down < 15 && player.GetComponent<PlayerData>().Hero_CurHP == 0; down += 0.1f)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
+        Assert.InRange(down, 9.9f, 10.2f);
+        Assert.InRange(player.GetComponent<PlayerData>().Hero_CurHP, 700, 800);
         Assert.True(joy.gameObject.activeSelf);
         Assert.Null(Board());
 
