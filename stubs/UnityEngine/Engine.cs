@@ -125,10 +125,12 @@ namespace StandIn
         }
 
         // A live root object that behaves as a placeholder (see design.md); the components are all added before
-        // any of them wakes, as when a scene loads.
+        // any of them wakes, as when a scene loads. The game components it is given are all it holds, as a prefab view
+        // lists them (GetComponent of another game type finds none).
         public static GameObject Placeholder(string name, params Type[] components)
         {
             GameObject go = new GameObject(name, true, false, null);
+            go.m_listed = components.Length > 0;
             if (components.Length > 0)
             {
                 go.m_activeSelf = false;

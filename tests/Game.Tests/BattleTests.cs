@@ -72,10 +72,15 @@ public class BattleTests : GameTest
     // The player drags the view onto each enemy in turn while he holds the fire button, until the level is won.
     internal static void FightUntilWon()
     {
+        FightUntil(() => SceneUI("resultSucess/resultSucessImage").gameObject.activeSelf);
+    }
+
+    static void FightUntil(Func<bool> done)
+    {
         Transform joy = BattleUIManager.Instance.JoyRoot;
         IDragHandler stick = joy.GetComponent<Joystick>();
         ((IPointerDownHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerDown(new PointerEventData(null));
-        for (int i = 0; i < 600 && !SceneUI("resultSucess/resultSucessImage").gameObject.activeSelf; i++)
+        for (int i = 0; i < 600 && !done(); i++)
         {
             List<Transform> enemies = EnemyBornManager.Instance.GetActiveEnemys();
             if (enemies.Count > 0)
@@ -133,11 +138,16 @@ public class BattleTests : GameTest
     [Fact]
     public void DirectionButtonsWalkThePlayerFromCoverToCoverAndHePicksUpWhatLiesOnHisWay()
     {
-        ToMenu(3);
-        EnterLevel(4);
+        ToMenu(5);
+        // a seasoned player: hero level 10 (1500 HP)
+        Player.P_playerData.m_level = 10;
+        Player.RefreshHeroData();
+        EnterLevel(6);
         GameObject player = GameObject.Find("Player");
-        // level 4 lays a pickup between two neighbouring covers 10 to 20 s after the start
-        RunUntil(() => SingletonCS<SceneItemManager>.Instance.CurrentItem != null, 30f);
+        // level 6 lays a pickup between two neighbouring covers 10 to 20 s after the start; he shoots one of the two
+        // rifle men and waits, so that the level goes on
+        FightUntil(() => SingletonCS<SceneItemManager>.Instance.CurrentItem != null || EnemyBornManager.Instance.GetActiveEnemys().Count == 1);
+        RunUntil(() => SingletonCS<SceneItemManager>.Instance.CurrentItem != null, 20f);
         Assert.Equal(CoversManager.Instance.getItemByIndex(0).targetPosition, player.transform.position);
         IPointerClickHandler right = BattleUIManager.Instance.JoyRoot.Find("rightDirection").GetComponent<RightDirectionButtonPress>();
         for (int cover = 1; cover <= 2; cover++)
