@@ -75,11 +75,12 @@ public class BattleTests : GameTest
         FightUntil(() => SceneUI("resultSucess/resultSucessImage").gameObject.activeSelf);
     }
 
-    static void FightUntil(Func<bool> done)
+    // The player drags the view onto the first enemy in turn while he holds the fire button (when fire), until done.
+    internal static void FightUntil(Func<bool> done, bool fire = true)
     {
         Transform joy = BattleUIManager.Instance.JoyRoot;
         IDragHandler stick = joy.GetComponent<Joystick>();
-        ((IPointerDownHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerDown(new PointerEventData(null));
+        if (fire) ((IPointerDownHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerDown(new PointerEventData(null));
         for (int i = 0; i < 600 && !done(); i++)
         {
             List<Transform> enemies = EnemyBornManager.Instance.GetActiveEnemys();
@@ -87,14 +88,14 @@ public class BattleTests : GameTest
             {
                 Transform eye = Camera.main.transform;
                 Vector3 to = enemies[0].position - eye.position;
-                float turn = Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg);
                 PointerEventData drag = new PointerEventData(null);
-                drag.delta = new Vector2(turn / 200f * Screen.width, 0);
+                drag.delta = new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0);
                 stick.OnDrag(drag);
             }
             Run(0.5f);
         }
         ((IPointerUpHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerUp(new PointerEventData(null));
+        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
     }
 
     [Fact]

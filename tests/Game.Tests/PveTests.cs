@@ -182,7 +182,7 @@ public class PveTests : GameTest
     {
         EnterBattle();
         // the team fights through the three levels; the boss (2001) closes the last one
-        PvpTests.Fight(() => Board() != null);
+        BattleTests.FightUntil(() => Board() != null);
         Run(0.5f);
         Pve_victoryBoard board = Board();
         Assert.True(board.transform.Find("EndBoard/Success").gameObject.activeSelf);

@@ -203,38 +203,14 @@ public class PvpTests : GameTest
         Assert.Equal(foe.uid, PVPData.Instance.DefenderInfo.m_UID);
     }
 
-    // From a start button into the fort battle, then Fight.
+    // From a start button into the fort battle, then the fight (BattleTests.FightUntil).
     static void FortBattle(Transform screen, string start, Func<bool> done, bool fire = true)
     {
         Click(screen, start);
         Until(() => Application.loadedLevelName == "loading_PVP");
         Run(4f);
         Assert.Equal("PlayScene_fort", Application.loadedLevelName);
-        Fight(done, fire);
-    }
-
-    // In a battle the player turns onto each enemy in turn while he holds the fire button (or holds his fire), until
-    // done (at most 300 s of game time).
-    internal static void Fight(Func<bool> done, bool fire = true)
-    {
-        Transform joy = BattleUIManager.Instance.JoyRoot;
-        IDragHandler stick = joy.GetComponent<Joystick>();
-        if (fire) ((IPointerDownHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerDown(new PointerEventData(null));
-        for (int i = 0; i < 600 && !done(); i++)
-        {
-            List<Transform> enemies = EnemyBornManager.Instance.GetActiveEnemys();
-            if (enemies.Count > 0)
-            {
-                Transform eye = Camera.main.transform;
-                Vector3 to = enemies[0].position - eye.position;
-                PointerEventData drag = new PointerEventData(null);
-                drag.delta = new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0);
-                stick.OnDrag(drag);
-            }
-            Run(0.5f);
-        }
-        ((IPointerUpHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerUp(new PointerEventData(null));
-        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
+        BattleTests.FightUntil(done, fire);
     }
 
     [Fact]
