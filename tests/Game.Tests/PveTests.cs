@@ -181,8 +181,13 @@ public class PveTests : GameTest
     public void AWonRunShowsItsBoardWithThePlayerPaysTheBossPartOnceSavesAndQuitsToTheMenu()
     {
         EnterBattle();
-        // the team fights through the three levels; the boss (2001) closes the last one
-        BattleTests.FightUntil(() => Board() != null);
+        // the team fights through the three levels; the boss (2001) closes the last one. His entrance and the player's
+        // own fall stop the player's fire (GIVEUPFIRE): he presses the button again
+        for (int i = 0; i < 30 && Board() == null; i++)
+        {
+            float end = Time.time + 10;
+            BattleTests.FightUntil(() => Board() != null || Time.time >= end);
+        }
         Run(0.5f);
         Pve_victoryBoard board = Board();
         Assert.True(board.transform.Find("EndBoard/Success").gameObject.activeSelf);
