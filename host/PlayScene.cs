@@ -37,17 +37,21 @@ namespace Host
             }
             // the level's set pieces (a fort battle shows pvpbase or pvpbase2 by wave)
             StandIn.Engine.Placeholder("scene");
-            // the enemies' covers (level_all attack_pos 1|2|3), apart: the AI keys its cover slots by position
+            // the enemies' covers (level_all attack_pos 1|2|3), apart: the AI keys its cover slots by position; each faces the
+            // player (its back, where SetAiAllTarget puts the slots, away from him)
             GameObject blindage = StandIn.Engine.Placeholder("blindage");
             for (int i = 1; i <= COVERS; i++)
             {
                 blindage.transform.Find("blindage_" + i).position = new Vector3((i - 2) * 5f, 0, 10);
+                blindage.transform.Find("blindage_" + i).rotation = Quaternion.Euler(0, 180, 0);
             }
             GameObject barrier = StandIn.Engine.Placeholder("barrier");
             for (int i = 1; i <= COVERS; i++)
             {
                 GameObject cover = barrier.transform.Find("cover_" + i).gameObject;
                 cover.transform.position = new Vector3((i - 2) * 4f, 0, 0);
+                // faces the player's side (CoversManager stands him in front of it; the zombies' slots are behind it)
+                cover.transform.rotation = Quaternion.Euler(0, 180, 0);
                 cover.AddComponent<SceneCover>().m_tag = i;
             }
 

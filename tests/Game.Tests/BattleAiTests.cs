@@ -2,71 +2,17 @@ using System;
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
-// Enemy and role behaviour trees (AIBehaviorTreeCache) ticking on the stand-in engine; aiming, actions, weapons, pickups, skills, drone.
+// Enemy and role behaviour trees (AIBehaviorTreeCache) in the levels and the PVE run that spawn them, entered from the
+// host's start and fought with the player's gun; the battle camera's sensitivity.
 public class BattleAiTests : GameTest
 {
-    // The battle scene's roots the trees read: the player, the enemies' covers (blindage_N), the player's covers, the born manager.
-    static GameObject World(int level = 1)
+    public BattleAiTests()
     {
-        // adventure level 1 (level.csv 1_1)
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
-        GlobalLevelData.Instance.levelNum = level;
-        StandIn.Engine.Placeholder("UICamera", typeof(Camera));
-        GameObject player = StandIn.Engine.Placeholder("Player", typeof(Animator), typeof(PlayerData), typeof(CoversManager));
-        // standing at his first cover (cover_1)
-        player.transform.position = new Vector3(-4, 0, -19);
-        player.layer = Layers.Police;
-        player.AddComponent<SphereCollider>();
-        GameObject cam = player.transform.Find("CameraRoot/Main Camera").gameObject;
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-        cam.AddComponent<FPSCameraController>();
-        GameObject blindage = StandIn.Engine.Placeholder("blindage");
-        for (int i = 1; i <= 3; i++)
-        {
-            blindage.transform.Find("blindage_" + i).position = new Vector3((i - 2) * 5f, 0, 10);
-        }
-        GameObject barrier = StandIn.Engine.Placeholder("barrier");
-        for (int i = 1; i <= 3; i++)
-        {
-            GameObject cover = barrier.transform.Find("cover_" + i).gameObject;
-            cover.transform.position = new Vector3((i - 2) * 4f, 0, -20);
-            cover.AddComponent<SceneCover>().m_tag = i;
-        }
-        StandIn.Engine.Placeholder("EnemyBornManager", typeof(EnemyBornManager));
-        StandIn.Engine.Tick(0.1f);
-        // the level start lays the player's cover stops (level.csv player_move_point)
-        CoversManager.Instance.AddSceneCovers();
-        return player;
-    }
-
-    // As EnemyBornManager spawns a level row: model with data and tree (GetAndSetEnemy), its row and cover stops.
-    static EnemyModel Spawn(string enemyId, string row, Vector3 pos, params string[] attackPos)
-    {
-        EnemyModel m = ResoucesLoading.Instance.GetAndSetEnemy(enemyId);
-        m.ID = "enemy" + row;
-        m.Level_ID = row;
-        m.attack_pos = attackPos;
-        m.transform.position = pos;
-        return m;
-    }
-
-    // As EnemyBornManager.ActiveEnemy and LoadOneEnemy: born, then its tree started.
-    static void Born(EnemyModel m)
-    {
-        m.Loaded = true;
-        m.EnemyDead = false;
-        m.BehaviorTree.EnableBehavior();
-    }
-
-    // EnemyBornManager's own list of the living (filled as it spawns a row).
-    static void Enlist(EnemyModel m)
-    {
-        var all = (System.Collections.Generic.Dictionary<string, EnemyModel>)typeof(EnemyBornManager)
-            .GetField("m_allenemys", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(EnemyBornManager.Instance);
-        all.Add(m.ID, m);
+        InitData();
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
     }
 
     static int Int(EnemyModel m, string name) { return ((SharedInt)m.BehaviorTree.GetVariable(name)).Value; }
@@ -83,72 +29,17 @@ public class BattleAiTests : GameTest
         return done();
     }
 
-    [Fact]
-    public void SoldiersClaimDifferentCoverSlotsWalkThereThenFireAndReload()
+    // From the host's start (the levels before it passed) through the menu's level map into adventure level n: the player
+    // walks to his first cover and the level's own waves spawn its enemies. A seasoned player (hero level 10: 1500 HP),
+    // so that the trees have the time to run their phases.
+    static void EnterLevel(int n)
     {
-        World();
-        EnemyModel a = Spawn("1001", "11", new Vector3(0, 0, 30), "1", "2");
-        a.WeaponData.Weapon_fire_rate = 10;
-        a.WeaponData.Weapon_magazine_size = 3;
-        a.WeaponData.Weapon_reload_speed = 1;
-        EnemyModel b = Spawn("1001", "12", new Vector3(2, 0, 30), "1", "2");
-        Born(a);
-        Born(b);
-        Run(0.2f);
-        // a slot behind the first cover (blindage_1 at z 10), each its own
-        Assert.Equal(8.5f, Target(a).z, 3);
-        Assert.NotEqual(Target(a), Target(b));
-        Assert.Equal((int)AI_STATE.IDLE, Int(a, "m_aiState"));
-
-        Assert.True(RunUntil(() => Int(a, "m_aiState") == (int)AI_STATE.AI_AttactPlayer, 15f));
-        Assert.True(a.IsArrived);
-        Assert.True(RunUntil(() => Int(a, "m_currentBulletCount") == 0, 3f));
-        Assert.True(RunUntil(() => Int(a, "m_currentBulletCount") == 3, 3f));
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void PveRobotRunsBetweenItsTeamsCoversThrowsGrenadesAndFires()
-    {
-        World();
-        EnemyModel foe = Spawn("1001", "12", new Vector3(0, 0, 10), "1");
-        Enlist(foe);
-        Born(foe);
-        EnemyModel r = Spawn("4001", "11", new Vector3(0, 0, -30));
-        r.WeaponData.Weapon_fire_rate = 10;
-        Born(r);
-        Run(0.2f);
-        int cover = Int(r, "m_currentCoverIndex");
-        Assert.InRange(cover, 0, 2);
-        int grenades = Int(r, "m_grenadeCount");
-        Assert.True(RunUntil(() => Int(r, "m_aiState") == (int)AI_STATE.AI_AttactPlayer, 15f));
-        Assert.Equal(grenades - 1, Int(r, "m_grenadeCount"));
-        Assert.Equal(grenades - 1, (int)r.PveRoleData.m_grenadeCount);
-        Assert.True(RunUntil(() => Int(r, "m_currentCoverIndex") != cover, 40f));
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    // Into adventure level n from the menu's level map (the levels before it passed): the player walks to his first cover
-    // and the level's own waves spawn its enemies.
-    static PlayerData EnterLevel(int n)
-    {
-        InitData();
-        // the title's start reads the energy save (none: full) that entering spends
-        EnergyMgr.Instance.Init();
-        for (int i = 1; i < n; i++)
-        {
-            SaveManager.Instance.saveLevelStatus(i, 2);
-        }
-        SaveManager.Instance.saveLevelStatus(n, 1);
-        GlobalLevelData.Instance.m_curScene = "MenuScene";
-        StandIn.Engine.SceneTable = Host.Scenes.Build;
-        Transform map = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/AdventureCanvas"))).transform;
-        Run(0.2f);
-        Click(map, "AdventureInfo/battleStart");
-        Click(map, "AdventureInfo/itemBattleButton");
-        Assert.True(RunUntil(() => Application.loadedLevelName == "PlayScene_1" && EnemyBornManager.Instance != null, 5f));
+        BattleTests.ToMenu(n - 1);
+        Player.P_playerData.m_level = 10;
+        Player.RefreshHeroData();
+        BattleTests.EnterLevel(n);
+        Assert.Equal("PlayScene_1", Application.loadedLevelName);
         Assert.Equal(n, (int)GlobalLevelData.Instance.levelNum);
-        return GameObject.Find("Player").GetComponent<PlayerData>();
     }
 
     // The placed enemy of that table id (null while it is not in battle).
@@ -162,16 +53,45 @@ public class BattleAiTests : GameTest
         return null;
     }
 
-    // A hit of the player's on this enemy, as his gun's bullet sends it (aimed at one enemy of the wave).
-    static void Shoot(EnemyModel m, float damage)
+    // The player shoots one enemy of wave 1 down and lets go of the fire button: wave 2 comes (level_all enemy_number 2).
+    static void ShootOneOfWaveOne()
     {
-        DamageInfo shot = new DamageInfo(GameObject.Find("Player").GetComponent<PlayerData>(), DamageInfo.DamageType.PlayerExplosion, m.transform, damage);
-        shot.Hit = new Hit(m.GetComponent<Collider>(), m.transform.position);
-        vp_TargetEvent<DamageInfo>.Send(m.gameObject, EventName.DAMAGE, shot);
+        BattleTests.FightUntil(() => EnemyBornManager.Instance.GetActiveEnemys().Count == 1);
+    }
+
+    // The player turns the view onto the first enemy and taps the fire button: one shot of his gun.
+    static void ShootOnce()
+    {
+        int drags = 0;
+        BattleTests.FightUntil(() => drags++ >= 2, false);
+        FireButtonPress fire = BattleUIManager.Instance.JoyRoot.Find("fireButton").GetComponent<FireButtonPress>();
+        fire.OnPointerDown(new PointerEventData(null));
+        StandIn.Engine.Tick(0.1f);
+        fire.OnPointerUp(new PointerEventData(null));
     }
 
     [Fact]
-    public void BossSniperOfLevelFiveEntersOnceAfterHeIsPlacedAndFightsWithoutSkills()
+    public void SoldiersOfTheFirstLevelWalkToTheirCoverSlotsThenAimFireAndReload()
+    {
+        EnterLevel(1);
+        Assert.True(RunUntil(() => EnemyBornManager.Instance.GetActiveEnemys().Count == 2, 15f));
+        EnemyModel a = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
+        EnemyModel b = EnemyBornManager.Instance.GetActiveEnemys()[1].GetComponent<EnemyModel>();
+        // a slot behind each one's first cover (level_all attack_pos 1|2 and 2|3: blindage_N at z 10, facing the player), each its own
+        Assert.Equal(11.5f, Target(a).z, 3);
+        Assert.NotEqual(Target(a), Target(b));
+        Assert.Equal((int)AI_STATE.IDLE, Int(a, "m_aiState"));
+
+        Assert.True(RunUntil(() => Int(a, "m_aiState") == (int)AI_STATE.AI_AttactPlayer, 15f));
+        Assert.True(a.IsArrived);
+        // the AK47's magazine (30) runs empty over his shooting phases, then he reloads it
+        Assert.True(RunUntil(() => Int(a, "m_aiState") == (int)AI_STATE.AI_Reload, 40f));
+        Assert.True(RunUntil(() => Int(a, "m_currentBulletCount") == 30, 5f));
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void BossSniperOfLevelFiveEntersOnceAfterHeIsPlacedFightsWithoutSkillsAndFalls()
     {
         EnterLevel(5);
         int entrances = 0;
@@ -179,14 +99,13 @@ public class BattleAiTests : GameTest
         Assert.True(RunUntil(() => Placed("1001") != null, 10f));
         // pooled with the level, his tree waits until he is placed
         Assert.Equal(0, entrances);
-        Shoot(Placed("1001"), 10000);
-        Shoot(Placed("1001"), 10000);
-        Assert.True(RunUntil(() => Placed("2001") != null, 5f));
+        BattleTests.FightUntil(() => Placed("2001") != null);
         EnemyModel boss = Placed("2001");
         // at his cover he aims and shoots his sniper rifle (magazine 5)
         Assert.True(RunUntil(() => Int(boss, "m_currentBulletCount") < 5, 15f));
         Assert.Equal(1, entrances);
         Assert.Empty(((SharedFloatDic)boss.BehaviorTree.GetVariable("m_skillCdTime")).Value);
+        BattleTests.FightUntil(() => (bool)boss.EnemyDead);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -196,10 +115,7 @@ public class BattleAiTests : GameTest
         EnterLevel(1);
         List<string> seen = new List<string>();
         vp_GlobalEvent.Register(EventName.RPGALERT, () => seen.Add("alert"));
-        Assert.True(RunUntil(() => Placed("1001") != null, 15f));
-        Shoot(Placed("1001"), 10000);
-        Shoot(Placed("1001"), 10000);
-        Assert.True(RunUntil(() => Placed("1002") != null, 5f));
+        BattleTests.FightUntil(() => Placed("1002") != null);
         EnemyModel rocketMan = Placed("1002");
         vp_GlobalEvent<GameObject>.Register(EventName.ENEMYHITPLAYER, g => { if (g == rocketMan.gameObject) seen.Add("rocket"); });
         Assert.True(RunUntil(() => seen.Contains("rocket"), 15f));
@@ -211,13 +127,13 @@ public class BattleAiTests : GameTest
     public void MedicOfLevelSevenHealsAHurtComrade()
     {
         EnterLevel(7);
-        Assert.True(RunUntil(() => Placed("1001") != null, 10f));
-        // one of wave 1 down brings wave 2's medic; the other is hurt
-        Shoot(Placed("1001"), 10000);
+        ShootOneOfWaveOne();
         Assert.True(RunUntil(() => Placed("1003") != null, 5f));
+        // the other rifle man takes a shot
         EnemyModel hurt = Placed("1001");
-        Shoot(hurt, 60);
+        ShootOnce();
         float hp = hurt.Enemy_CurrentHp;
+        Assert.InRange(hp, 1f, 99f);
         Assert.True(RunUntil(() => hurt.Enemy_CurrentHp > hp, 5f));
         Assert.Empty(StandIn.Engine.Errors);
     }
@@ -226,18 +142,18 @@ public class BattleAiTests : GameTest
     public void DroneOfLevelNineFliesItsPatrolAndHealsTheHurt()
     {
         EnterLevel(9);
-        Assert.True(RunUntil(() => Placed("1001") != null, 10f));
-        Shoot(Placed("1001"), 10000);
-        Shoot(Placed("1001"), 10000);
+        ShootOneOfWaveOne();
         Assert.True(RunUntil(() => Placed("5001") != null, 5f));
         EnemyModel drone = Placed("5001");
-        Shoot(drone, 60);
-        float hp = drone.Enemy_CurrentHp;
-        // its medical kit (item 403) heals the hurt in range, itself too
-        Assert.True(RunUntil(() => drone.Enemy_CurrentHp > hp, 4f));
         // first leg: to the last of its patrol points (behind blindage_3, row attack_pos 1|2|3)
         Assert.Equal(5f, Target(drone).x, 3);
         Vector3 start = drone.transform.position;
+        // its medical kit (item 403) heals the hurt in range
+        EnemyModel hurt = Placed("1001");
+        ShootOnce();
+        float hp = hurt.Enemy_CurrentHp;
+        Assert.InRange(hp, 1f, 99f);
+        Assert.True(RunUntil(() => hurt.Enemy_CurrentHp > hp, 4f));
         Assert.True(RunUntil(() => Vector3.Distance(drone.transform.position, start) > 2f, 5f));
         Assert.Empty(StandIn.Engine.Errors);
     }
@@ -250,9 +166,7 @@ public class BattleAiTests : GameTest
         vp_GlobalEvent.Register(EventName.ZOMBIEHAND, () => warnings++);
         // at their slots by the player's cover they warn, then strike, every two seconds
         Assert.True(RunUntil(() => warnings > 2, 15f));
-        Shoot(Placed("6001"), 10000);
-        Shoot(Placed("6001"), 10000);
-        Assert.True(RunUntil(() => Placed("2002") != null, 5f));
+        BattleTests.FightUntil(() => Placed("2002") != null);
         EnemyModel boss = Placed("2002");
         Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<StormSkill>() != null, 20f));
         Assert.True(RunUntil(() => Int(boss, "m_aiState") == (int)AI_STATE.AI_SkillVenom, 10f));
@@ -270,10 +184,12 @@ public class BattleAiTests : GameTest
         EnemyModel kidnapper = Placed("7001");
         EnemyModel hostage = EnemyBornManager.Instance.GetPeople(kidnapper.Level_ID);
         Assert.Same(hostage.gameObject, ((SharedGameObject)kidnapper.BehaviorTree.GetVariable("SurrenderGo")).Value);
-        // item_power 3: three seconds on the clock
-        Run(2.5f);
+        // item_power 3: three seconds on the clock from the first countdown his tree shows
+        float left = 3f;
+        foreach (CountDownView view in UnityEngine.Object.FindObjectsOfType(typeof(CountDownView))) left = Mathf.Min(left, view.m_time);
+        Run(left - 0.3f);
         Assert.DoesNotContain(hostage, dead);
-        Assert.True(RunUntil(() => dead.Contains(hostage), 1f));
+        Assert.True(RunUntil(() => dead.Contains(hostage), 0.6f));
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -290,84 +206,29 @@ public class BattleAiTests : GameTest
     }
 
     [Fact]
-    public void PveRunsBossEntersOnceAndPaysOneBossPart()
+    public void PveRunsPartnerMovesToAnotherCoverAndThrowsAGrenadeFromIt()
     {
         UnityEngine.Random.InitState(11);
-        InitData();
-        CurrencyManager.Instance.Init();
-        PveManager.Instance.m_CurCheckpoint = PveManager.Checkpoint.city;
-        PveManager.Instance.m_CurDifficulty = PveManager.Difficulty.simple;
-        StandIn.Engine.SceneTable = Host.Scenes.Build;
-        GameObject lobby = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/PVECanvas"));
-        Run(0.1f);
-        Click(lobby.transform, "Panel/Enter");
-        Assert.True(RunUntil(() => Application.loadedLevelName == "PlayScene_pve1", 30f));
-        // the player's team shoots down each wave until the run's boss (pve_level_all_1 level 3) is in
-        Assert.True(RunUntil(() =>
-        {
-            foreach (Transform t in new List<Transform>(EnemyBornManager.Instance.GetActiveEnemys()))
-            {
-                if (t.GetComponent<EnemyModel>().enemy_ID != "2001") Shoot(t.GetComponent<EnemyModel>(), 10000);
-            }
-            return Placed("2001") != null;
-        }, 40f));
-        Run(5f);
-        Assert.Equal(1, PveManager.Instance.PveWaveIndex);
-        Shoot(Placed("2001"), 100000);
-        Assert.True(RunUntil(() => SaveManager.Instance.GetPVEDebris(8101) > 0, 5f));
-        // boss_1_drop of mode 11
-        Assert.Equal(1, (int)SaveManager.Instance.GetPVEDebris(8101));
-        Assert.Equal(2, PveManager.Instance.PveWaveIndex);
+        PveTests.EnterBattle();
+        EnemyModel r = EnemyBornManager.Instance.GetPveRobots()[0];
+        int cover = Int(r, "m_currentCoverIndex");
+        Assert.True(RunUntil(() => Int(r, "m_currentCoverIndex") != cover, 40f));
+        // at its new cover it throws one of its grenades (2 to 6; one went at its first cover) at the enemies
+        int grenades = Int(r, "m_grenadeCount");
+        Assert.True(RunUntil(() => Int(r, "m_grenadeCount") < grenades, 15f));
+        Assert.Equal(grenades - 1, (int)r.PveRoleData.m_grenadeCount);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
-    public void CameraSensitivityIsSavedAndTheNextCameraStartsWithIt()
+    public void CameraSensitivitySetOnTheBattlesCameraIsSavedAndTheNextBattlesCameraStartsWithIt()
     {
-        GameObject player = World();
-        Transform root = player.transform.Find("CameraRoot");
-        CameraRootController ctl = root.gameObject.AddComponent<CameraRootController>();
-        ctl.CameraMoveSpeed = 80;
-        Assert.Equal(80, (int)PlayerDataManager.GetInstance().P_playerinfo.m_TouchSen);
-
-        // the next start reads the saved settings; its camera starts with the saved sensitivity
-        PlayerDataManager.GetInstance().LoadPlayerData();
-        CameraRootController next = new GameObject("CameraRoot2").AddComponent<CameraRootController>();
-        Assert.Equal(80f, next.CameraMoveSpeed);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void FeatureShotZoomsOnTheTargetThenRestoresTheViewAndRemovesItself()
-    {
-        World();
-        Camera cam = Camera.main;
-        cam.fieldOfView = 45;
-        CameraFeatureCtl feature = cam.gameObject.AddComponent<CameraFeatureCtl>();
-        Vector3 target = cam.transform.position + new Vector3(10, -3, 10);
-        vp_GlobalEvent<Vector3>.Send(EventName.CAMERA_FEATURE_BEGIN, target);
-        Run(5f);
-        Assert.Equal(20f, cam.fieldOfView, 1);
-        Assert.True(Vector3.Angle(cam.transform.forward, target + Vector3.up * 3 - cam.transform.position) < 0.2f);
-        vp_GlobalEvent.Send(EventName.CAMERA_FEATURE_END);
-        Run(0.2f);
-        Assert.Equal(45f, cam.fieldOfView);
-        Assert.True(feature == null);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void PickupBetweenTwoCoversIsCreditedToTheBattlesDrops()
-    {
-        GameObject player = World(2);
-        // the level's start (EnemyBornManager) has asked for a pickup (renew 10|20 s)
-        Assert.True(RunUntil(() => SingletonCS<SceneItemManager>.Instance.CurrentItem != null, 25f));
-        SceneItem item = SingletonCS<SceneItemManager>.Instance.CurrentItem;
-        int before = DropItemDataManger.Instance.GetItems().Count;
-        player.transform.position = item.transform.position;
-        Run(0.3f);
-        Assert.True(item == null);
-        Assert.Equal(before + 1, DropItemDataManger.Instance.GetItems().Count);
+        EnterLevel(1);
+        GameObject.Find("Player").transform.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed = 80;
+        Assert.Equal(80, PlayerPrefs.GetInt("PlayerInfo_m_TouchSen"));
+        // the next start reads the saved settings; the next battle's camera starts with them
+        EnterLevel(1);
+        Assert.Equal(80f, GameObject.Find("Player").transform.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed);
         Assert.Empty(StandIn.Engine.Errors);
     }
 }

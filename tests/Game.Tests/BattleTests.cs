@@ -18,7 +18,7 @@ public class BattleTests : GameTest
     }
 
     // The host's start: the title, its start button, loading, the menu (the level states given are saved first).
-    static void ToMenu(int cleared)
+    internal static void ToMenu(int cleared)
     {
         TitleMain.m_isInit = true;
         TitleMain.isOnClickLogin = false;
@@ -35,7 +35,7 @@ public class BattleTests : GameTest
     }
 
     // From the menu: story mode, the level on the map, start, then start with the chosen items.
-    static void EnterLevel(int level)
+    internal static void EnterLevel(int level)
     {
         Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/SceneButton");
         Run(0.5f);
@@ -123,10 +123,10 @@ public class BattleTests : GameTest
         vp_GlobalEvent<EnemyModel>.Register(EventName.ENEMYDEAD, dead);
         FightUntilWon();
         vp_GlobalEvent<EnemyModel>.Unregister(EventName.ENEMYDEAD, dead);
+        Run(5f);
         Assert.Equal(1, deaths);
         Assert.Equal(2, (int)SaveManager.Instance.loadLevelStatusForLevel(1));
         Assert.Equal(1, (int)SaveManager.Instance.loadLevelStatusForLevel(2));
-        Run(5f);
 
         Click(SceneUI("resultSucess/resultSucessImage"), "exitButtonFirst");
         Until(() => Application.loadedLevelName == "MenuScene");

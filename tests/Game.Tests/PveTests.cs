@@ -97,7 +97,7 @@ public class PveTests : GameTest
 
     // From the host's start: the mode select's PVE button, the lobby's enter, matching, into a battle on city/easy, run
     // past the level start's mask (play resumes three seconds after it).
-    static void EnterBattle()
+    internal static void EnterBattle()
     {
         GameServer.GameState state = GameServer.Server.State;
         PlayerPrefs.SetInt("UID", state.AddPlayer(state.NextUid++, "pve_me").uid);
