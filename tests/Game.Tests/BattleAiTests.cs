@@ -226,8 +226,9 @@ public class BattleAiTests : GameTest
         EnterLevel(1);
         GameObject.Find("Player").transform.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed = 80;
         Assert.Equal(80, PlayerPrefs.GetInt("PlayerInfo_m_TouchSen"));
-        // the next start reads the saved settings; the next battle's camera starts with them
-        EnterLevel(1);
+        // the level again: its camera starts with the saved setting
+        Application.LoadLevel("PlayScene_1");
+        Run(0.2f);
         Assert.Equal(80f, GameObject.Find("Player").transform.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed);
         Assert.Empty(StandIn.Engine.Errors);
     }
