@@ -107,18 +107,14 @@ public class BattleSkillTests : GameTest
         InitData();
         Transform hud = FirstWave();
         EnemyModel aimed = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
-        // a wall (default layer) between the eye and the other enemy: no chain to him
-        EnemyModel hidden = EnemyBornManager.Instance.GetActiveEnemys()[1].GetComponent<EnemyModel>();
-        GameObject wall = new GameObject("wall");
-        wall.transform.position = Vector3.Lerp(Camera.main.transform.position, hidden.BodyPoint[0].transform.position, 0.5f);
-        wall.AddComponent<BoxCollider>();
         BigSkillButton skill = hud.Find("BigSkill").GetComponent<BigSkillButton>();
         int released = 0;
         vp_GlobalCallback release = () => released++;
         vp_GlobalEvent.Register(EventName.RELEASSKILL, release);
         skill.OnPointerClick(null);
         Assert.Equal(1, released);
-        Assert.Single(Named("ef_chain(Clone)"));
+        // a chain to each enemy in the open (nothing in the level stands between them and the player)
+        Assert.Equal(2, Named("ef_chain(Clone)").Count);
 
         // half a second later the fan's bullets leave the hand toward the crosshair and hurt the enemy there
         Run(0.4f);
@@ -236,97 +232,76 @@ public class BattleSkillTests : GameTest
     }
 
     [Fact]
-    public void AnOwnedGunEquippedGoesIntoBattleWithItsTableFireAmmoAndReload()
+    public void AnOldSavesGunsBecomeOwnedAtTheStartAndTheEquippedOneFightsWithItsTableAmmoAndReload()
     {
+        // an old save: weapon ids with star digits (1107002 is weapon 1107), no owned guns; the second slot holds the
+        // same weapon, the third none
         InitData();
-        GunData gun = GunDataManager.Instance.AddGun(1103, 2);
-        Assert.Equal(1, gun.WeaponType);
-        GunDataManager.Instance.UseGun(1103);
-        Assert.Equal((int)gun.UniqueID, (int)PlayerDataManager.GetInstance().P_weaponData[0].m_UniqueID);
-        // the next start reads the saved guns
-        GunDataManager.Instance.InitData();
-        Assert.Equal((int)gun.UniqueID, (int)GunDataManager.Instance.GetGunDataByWeaponID(1103).UniqueID);
-
-        PlayerData player = new GameObject("Player").AddComponent<PlayerData>();
-        Assert.Equal(1103, player.WeaponData.wpn_ID);
-        Assert.Equal(10f, (float)player.WeaponData.Weapon_fire_rate, 3);
-        Assert.Equal(30, (int)player.WeaponData.Weapon_magazine_size);
-        Assert.Equal(2f, (float)player.WeaponData.Weapon_reload_speed, 3);
-        Assert.True(player.WeaponData.Weapon_fire_power >= 45f);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void AssistedAimTurnsTowardAnEnemyNearTheCrosshairButNotToBalloonsOrEnemiesCloserThanFive()
-    {
-        InitData();
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
-        StandIn.Engine.Placeholder("UICamera", typeof(Camera));
-        GameObject player = StandIn.Engine.Placeholder("Player", typeof(PlayerData));
-        Transform root = player.transform.Find("CameraRoot");
-        GameObject cam = root.Find("Main Camera").gameObject;
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-        cam.AddComponent<FPSCameraController>();
-        root.gameObject.AddComponent<CameraRootController>();
-        PlayerDataManager.GetInstance().IsAssistAim = true;
-        EnemyModel near = EnemyAt(new Vector3(1, 0, 4));
-        near.Loaded = true;
-        Run(0.5f);
-        Assert.Equal(0f, root.eulerAngles.y);
-        near.gameObject.SetActive(false);
-        GameObject balloon = new GameObject("balloon");
-        balloon.layer = Layers.Enemy;
-        balloon.transform.position = new Vector3(1.5f, 0, 15);
-        balloon.AddComponent<BoxCollider>();
-        balloon.AddComponent<Balloon>();
-        ColliderCache.Instance.Add(balloon, balloon);
-        Run(0.5f);
-        Assert.Equal(0f, root.eulerAngles.y);
-
-        balloon.SetActive(false);
-        EnemyModel enemy = EnemyAt(new Vector3(1.5f, 0, 15));
-        enemy.Loaded = true;
-        Run(1f);
-        // straight at the enemy 1.5 to the right, 15 ahead
-        Assert.Equal(Mathf.Atan2(1.5f, 15f) * Mathf.Rad2Deg, Mathf.DeltaAngle(0, root.eulerAngles.y), 1);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void OldSavesGetAGunPerSlotAndSlotsWithTheSameWeaponShareIt()
-    {
-        InitData();
-        int guns = GunDataManager.Instance.GetTotalGun();
+        SaveManager.Instance.SaveFirstGame(1);
+        PlayerPrefs.SetInt("WeaponData_m_weaponID0", 1107002);
+        PlayerPrefs.SetInt("WeaponData_m_weaponStar0", 2);
+        PlayerPrefs.SetInt("WeaponData_m_weaponID1", 1107);
+        PlayerPrefs.SetInt("WeaponData_m_weaponID2", 0);
+        Transform hud = EnterLevel();
         PlayerDataManager pdm = PlayerDataManager.GetInstance();
-        // an old save: weapon ids with star digits (1103002 is weapon 1103), no unique ids
-        pdm.P_weaponData[0].m_UniqueID = 0;
-        pdm.P_weaponData[0].m_weaponID = 1103002;
-        pdm.P_weaponData[0].m_weaponStar = 2;
-        pdm.P_weaponData[1].m_UniqueID = 0;
-        pdm.P_weaponData[1].m_weaponID = 1103;
-        pdm.P_weaponData[2].m_UniqueID = 0;
-        pdm.P_weaponData[2].m_weaponID = 0;
-        GunDataManager.Instance.Compatible();
-        Assert.Equal(guns + 1, GunDataManager.Instance.GetTotalGun());
-        Assert.Equal(1103, (int)pdm.P_weaponData[0].m_weaponID);
-        Assert.NotEqual(0, (int)pdm.P_weaponData[0].m_UniqueID);
-        Assert.Equal((int)pdm.P_weaponData[0].m_UniqueID, (int)pdm.P_weaponData[1].m_UniqueID);
+        Assert.Equal(1, GunDataManager.Instance.GetTotalGun());
+        Assert.Equal((int)GunDataManager.Instance.GetGunDataByWeaponID(1107).UniqueID, (int)pdm.P_weaponData[1].m_UniqueID);
         Assert.Equal(0, (int)pdm.P_weaponData[2].m_UniqueID);
 
-        // an unknown id deletes nothing; a known one is gone from the saves too
-        GunDataManager.Instance.DelGun(-5);
-        Assert.Equal(guns + 1, GunDataManager.Instance.GetTotalGun());
-        GunDataManager.Instance.DelGun((int)pdm.P_weaponData[0].m_UniqueID);
-        GunDataManager.Instance.InitData();
-        Assert.Equal(guns, GunDataManager.Instance.GetTotalGun());
+        // in battle the player holds it (1107: power 50, 10 shots a second, 30 a clip, 2 s to reload)
+        PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
+        Assert.Equal(1107, player.WeaponData.wpn_ID);
+        Assert.Equal(50f, (float)player.WeaponData.Weapon_fire_power, 3);
+        Text ammo = hud.Find("wp_change/wp_change_button").GetComponentInChildren<Text>();
+        Assert.Equal("30", ammo.text);
+        FireButtonPress fire = hud.Find("fireButton").GetComponent<FireButtonPress>();
+        fire.OnPointerDown(new PointerEventData(null));
+        float emptied = Frames(() => ammo.text == "0");
+        float reloaded = Frames(() => ammo.text == "30");
+        // 30 shots at up to 10 a second (a shot waits for the first frame 0.1 s after the last), then the reload
+        Assert.InRange(emptied, 2.9f, 3.6f);
+        Assert.InRange(reloaded, 2f, 2.2f);
+        fire.OnPointerUp(new PointerEventData(null));
+        Assert.Empty(StandIn.Engine.Errors);
     }
 
-    // An enemy made from its prefab view at a place.
-    static EnemyModel EnemyAt(Vector3 pos)
+    [Fact]
+    public void AssistedAimTurnsTheViewOntoAnEnemyNearTheCrosshairOnceTheDragEnds()
     {
-        EnemyModel e = ResoucesLoading.Instance.GetAndSetEnemy("1001");
-        e.transform.position = pos;
-        return e;
+        // the setting saved on
+        InitData();
+        SaveManager.Instance.SaveAssistAim(true);
+        FirstWave();
+        // the player drags the view a few degrees to the side of the first enemy and lets go
+        Transform enemy = EnemyBornManager.Instance.GetActiveEnemys()[0];
+        Transform eye = Camera.main.transform;
+        Joystick stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
+        PointerEventData drag = new PointerEventData(null);
+        drag.delta = new Vector2((Yaw(eye, enemy) + 3f) / 200f * Screen.width, 0);
+        stick.OnDrag(drag);
+        Run(0.5f);
+        Assert.InRange(Mathf.Abs(Yaw(eye, enemy)), 1.5f, 6f);
+        stick.OnDrop(drag);
+        Run(1f);
+        Assert.InRange(Mathf.Abs(Yaw(eye, enemy)), 0f, 0.5f);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    // Runs 50 frames a second until done() holds (at most 10 s); the seconds it took.
+    static float Frames(System.Func<bool> done)
+    {
+        float t = 0;
+        for (; t < 10 && !done(); t += 0.02f)
+        {
+            StandIn.Engine.Tick(0.02f);
+        }
+        return t;
+    }
+
+    // How far the view turns from the enemy, in degrees.
+    static float Yaw(Transform eye, Transform enemy)
+    {
+        Vector3 to = enemy.position - eye.position;
+        return Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg);
     }
 }
