@@ -272,12 +272,14 @@ public class BattleSkillTests : GameTest
         InitData();
         SaveManager.Instance.SaveAssistAim(true);
         FirstWave();
-        // the player drags the view a few degrees to the side of the first enemy and lets go
+        // the player drags the view a few degrees to the side of the first enemy (away from the other) and lets go
         Transform enemy = EnemyBornManager.Instance.GetActiveEnemys()[0];
+        Transform other = EnemyBornManager.Instance.GetActiveEnemys()[1];
         Transform eye = Camera.main.transform;
         Joystick stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
         PointerEventData drag = new PointerEventData(null);
-        drag.delta = new Vector2((Yaw(eye, enemy) + 3f) / 200f * Screen.width, 0);
+        float side = Yaw(eye, other) > Yaw(eye, enemy) ? 3f : -3f;
+        drag.delta = new Vector2((Yaw(eye, enemy) - side) / 200f * Screen.width, 0);
         stick.OnDrag(drag);
         Run(0.5f);
         Assert.InRange(Mathf.Abs(Yaw(eye, enemy)), 1.5f, 6f);
