@@ -28,10 +28,8 @@ public class BattleSkillTests : GameTest
     // The player drags the view (the joystick turns the camera root) onto this enemy.
     static void AimAt(Transform enemy)
     {
-        Transform eye = Camera.main.transform;
-        Vector3 to = enemy.position - eye.position;
         PointerEventData drag = new PointerEventData(null);
-        drag.delta = new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0);
+        drag.delta = new Vector2(Yaw(Camera.main.transform, enemy) / 200f * Screen.width, 0);
         BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>().OnDrag(drag);
         Run(0.5f);
     }
