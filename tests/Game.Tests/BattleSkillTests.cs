@@ -18,8 +18,13 @@ public class BattleSkillTests : GameTest
     }
 
     // From the host's start through the menu and the level map into level 1 (as BattleTests does); the battle HUD.
+    // A returning player's save, read by the title (hero level 10, 1500 HP: the first wave's fire can't kill him while
+    // a test waits).
     static Transform EnterLevel()
     {
+        PlayerDataManager.GetInstance().P_playerData.m_level = 10;
+        SaveManager.Instance.SavePlayerData(PlayerDataManager.GetInstance().P_playerData);
+        SaveManager.Instance.SaveFirstGame(1);
         StandIn.Engine.SceneTable = Host.Scenes.Build;
         BattleTests.EnterFirstLevel();
         return BattleUIManager.Instance.JoyRoot;
@@ -235,7 +240,6 @@ public class BattleSkillTests : GameTest
         // an old save: weapon ids with star digits (1107002 is weapon 1107), no owned guns; the second slot holds the
         // same weapon, the third none
         InitData();
-        SaveManager.Instance.SaveFirstGame(1);
         PlayerPrefs.SetInt("WeaponData_m_weaponID0", 1107002);
         PlayerPrefs.SetInt("WeaponData_m_weaponStar0", 2);
         PlayerPrefs.SetInt("WeaponData_m_weaponID1", 1107);
