@@ -127,6 +127,23 @@ public class ActTests : GameTest
     }
 
     [Fact]
+    public void FirstMenuOfARunOpensTheCentreOnTheLoginDaysActivity()
+    {
+        // A returning player past level 16, the run's first menu: Monday looks up the mode 10 activity, Friday to
+        // Sunday mode 9 (MainUIPopGift.UIReset); both are open whatever the device's day.
+        SaveManager.Instance.SaveFirstGame(1);
+        for (int j = 0; j < 16; j++) PlayerPrefs.SetInt("Mode0LevelStates" + j, 2);
+        GlobalData.m_firstLogin = true;
+        Menu();
+        StandIn.Engine.Tick(0.02f);
+        Assert.NotNull(UDActMgr.GetActByMode(9));
+        Assert.NotNull(UDActMgr.GetActByMode(10));
+        DayOfWeek day = DateTime.Now.DayOfWeek;
+        string page = day == DayOfWeek.Monday ? "ActModeTen" : day >= DayOfWeek.Friday || day == DayOfWeek.Sunday ? "ActModeNine" : null;
+        if (page != null) Assert.True(MainFunc.m_activityMenu.transform.Find("Pages/" + page).gameObject.activeInHierarchy);
+    }
+
+    [Fact]
     public void ServerScheduleOpensTheEventWindowsTheCatDogBoardShowsItsDates()
     {
         // The server's schedule closed: no draw or XuanWu button.
