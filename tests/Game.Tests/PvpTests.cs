@@ -48,9 +48,6 @@ public class PvpTests : GameTest
         Application.LoadLevel("TitleScene");
         Run(6.5f);
         for (int i = 0; i <= 25; i++) SaveManager.Instance.ModeGroup[1].LevelStates[i] = 2;
-        // not this run's first menu: the first one's weekday pop-ups read activities 9/10 (UDActMgr.CheckActTask takes
-        // null when they are not open)
-        GlobalData.m_firstLogin = false;
         TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>().OnPointerClick(null);
         Until(() => Application.loadedLevelName == "MenuScene");
         Run(0.5f);
