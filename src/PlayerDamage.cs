@@ -101,11 +101,13 @@ public class PlayerDamage : MonoBehaviour
             m_playerData.Hero_CurHP = (int)m_CurrentHealth;
         }
         vp_GlobalEvent<float>.Send(EventName.UPDATEPROGRESS, m_playerData.Hero_CurHP);
-        // 倒下: 合作模式计入全队倒地人数、等复活倒计时; 其余弹出复活板（不复活则本关失败）
+        // 倒下: 合作模式计入全队倒地人数、等复活倒计时; 竞技场弹出竞技场复活板; 其余弹出复活板（不复活则本关失败）
         if (m_CurrentHealth <= 0)
         {
             if (GlobalLevelData.Instance.CurModeType == EN_MODETYPE.E_Pve)
                 PveManager.Instance.PlayerDead();
+            else if (GlobalLevelData.Instance.CurModeType == EN_MODETYPE.E_PvpAsyn)
+                PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_PVPRebon);
             else
                 PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_ReBorn);
         }

@@ -258,19 +258,31 @@ public class PvpTests : GameTest
     }
 
     [Fact]
-    public void LostFortBattleIsSettledAsALossOnTheServer()
+    public void ShotDownInAFortBattleTheArenasReviveIsNotGrantedUnpaidAndItsDeclineIsSettledAsALoss()
     {
         GameServer.GameState state = GameServer.Server.State = new GameServer.GameState();
         pvp.UserInfo foe = state.AddPlayer(state.NextUid++, "loss_foe");
         foe.power = 10000;   // his defenders hit hard
         pvp.UserInfo me = NewPlayer("loss_me");
-        // the player holds his fire; the defenders shoot him down and he declines the revive
-        ReBornManager reborn = null;
-        FortBattle(EnterArena(), "root/RankPanel/StartButton", () => (reborn = UnityEngine.Object.FindObjectOfType<ReBornManager>()) != null, false);
+        bool revived = false;
+        vp_GlobalEvent.Register(EventName.RESURGENCE, () => revived = true);
+        // the player holds his fire; the defenders shoot him down: the arena's revive offer
+        UIPVPReborn reborn = null;
+        FortBattle(EnterArena(), "root/RankPanel/StartButton", () => (reborn = UnityEngine.Object.FindObjectOfType<UIPVPReborn>()) != null, false);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<ReBornManager>());
         int battle = PVPData.Instance.BattleID;
         Assert.True(state.Battles.ContainsKey(battle));
+        // the billing answers unpaid: no revive, the offer stays with its buy button back
+        Click(reborn.transform, "PanelBg/ImageBg/ButtonReborn");
+        Run(1f);
+        Assert.False(revived);
+        Assert.True(reborn != null);
+        Assert.True(reborn.transform.Find("PanelBg/ImageBg/ButtonReborn").GetComponent<Button>().enabled);
+
+        // declined: the fail board, and the battle is settled as a loss
         Click(reborn.transform, "PanelBg/ImageBg/ButtonEnd");
         Until(() => !state.Battles.ContainsKey(battle));
+        Assert.False(revived);
         Assert.Equal(1, me.failed);
         Assert.Equal(0, me.win);
         Assert.Equal(1, foe.defend_win);
@@ -293,30 +305,6 @@ public class PvpTests : GameTest
         Assert.Equal(1, me.rob_max);
         Assert.Equal(2, GameServer.Server.State.DebrisByUid[me.uid][0].num);
         Assert.True(GlobalData.m_haveNewFrag);
-    }
-
-    [Fact]
-    public void PaidReviveIsNotGrantedByTheUnpaidBilling()
-    {
-        NewPlayer("revive_me");
-        Click(EnterArena(), "root/RankPanel/StartButton");
-        Until(() => Application.loadedLevelName == "loading_PVP");
-        Run(4f);
-        bool revived = false, failed = false;
-        vp_GlobalEvent.Register(EventName.RESURGENCE, () => revived = true);
-        vp_GlobalEvent.Register(EventName.POPFAILBOARD, () => failed = true);
-        // the arena's revive offer (nothing in the game opens it yet)
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_PVPRebon, false);
-        Run(0.2f);
-        UIPVPReborn reborn = UnityEngine.Object.FindObjectOfType<UIPVPReborn>();
-        Click(reborn.transform, "PanelBg/ImageBg/ButtonReborn");
-        Run(1f);
-        Assert.False(revived);
-        Assert.False(PopUiManager.GetInstance().m_isReborn);
-
-        Click(reborn.transform, "PanelBg/ImageBg/ButtonEnd");
-        Assert.True(failed);
-        Assert.False(revived);
     }
 
     [Fact]
