@@ -183,7 +183,17 @@ public class PvpTests : GameTest
         Assert.NotEqual(uid, PVPData.Instance.DefenderInfo.m_UID);
         Assert.True(PVPData.Instance.AttackerInfo.m_combatPower > 0);
         Assert.Equal(PVPData.Instance.AttackerInfo.m_combatPower, PVPData.Instance.DefenderInfo.m_combatPower);
-        Run(4f);
+        // the versus screen shows both players for three seconds, then the fort battle loads
+        Run(0.2f);
+        Transform panel = GameObject.Find("loading_PVP").transform.Find("Panel");
+        Assert.Equal("arena_me", TextOf(panel, "AttackerImage/AttackerPanel/Name"));
+        Assert.Equal(GameServer.Server.State.HeldName, TextOf(panel, "DefenderImage/DefenderPanel/Name"));
+        Assert.Equal(PVPData.Instance.AttackerInfo.m_combatPower.ToString(), TextOf(panel, "AttackerImage/AttackerPanel/CombatPower"));
+        Assert.Equal(PVPData.Instance.DefenderInfo.m_combatPower.ToString(), TextOf(panel, "DefenderImage/DefenderPanel/CombatPower"));
+        Assert.False(string.IsNullOrEmpty(TextOf(panel, "TextTip")));
+        Run(2.5f);
+        Assert.Equal("loading_PVP", Application.loadedLevelName);
+        Run(1.5f);
         Assert.Equal("PlayScene_fort", Application.loadedLevelName);
         Assert.Empty(StandIn.Engine.Errors);
     }

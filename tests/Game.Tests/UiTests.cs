@@ -231,27 +231,6 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void PvpLoadingShowsBothPlayersForThreeSecondsThenLoadsTheNextScene()
-    {
-        PVPData.Instance.AttackerInfo.m_name = "me";
-        PVPData.Instance.AttackerInfo.m_combatPower = 1200;
-        PVPData.Instance.DefenderInfo.m_name = "rival";
-        PVPData.Instance.DefenderInfo.m_combatPower = 900;
-        GlobalLevelData.Instance.m_nextScene = "PvpArena";   // a scene the test's table leaves empty
-        Application.LoadLevel("loading_PVP");
-        Run(0.2f);
-        Transform panel = GameObject.Find("loading_PVP").transform.Find("Panel");
-        Assert.Equal("me", panel.Find("AttackerImage/AttackerPanel/Name").GetComponent<Text>().text);
-        Assert.Equal("900", panel.Find("DefenderImage/DefenderPanel/CombatPower").GetComponent<Text>().text);
-        Assert.False(string.IsNullOrEmpty(panel.Find("TextTip").GetComponent<Text>().text));
-        Run(2.5f);
-        Assert.Equal("loading_PVP", Application.loadedLevelName);
-        Run(1f);
-        Assert.Equal("PvpArena", Application.loadedLevelName);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
     public void MapSwipesToTheNextChapterAndStartGoesThroughItemChoiceToBattle()
     {
         Click(EnterMenu(6), "SelectMode/Mode/SceneButton");
