@@ -291,7 +291,8 @@ public class PvpTests : GameTest
 
         // declined: the fail board, and the battle is settled as a loss
         Click(reborn.transform, "PanelBg/ImageBg/ButtonEnd");
-        Until(() => !state.Battles.ContainsKey(battle));
+        // (read under the server's lock: it settles the whole battle at once)
+        Until(() => { lock (state) return !state.Battles.ContainsKey(battle); });
         Assert.False(revived);
         Assert.Equal(1, me.failed);
         Assert.Equal(0, me.win);
