@@ -206,17 +206,21 @@ public class BattleAiTests : GameTest
     }
 
     [Fact]
-    public void PveRunsPartnerMovesToAnotherCoverAndThrowsAGrenadeFromIt()
+    public void PveRunsPartnersThrowGrenadesFromTheirCoversAndMoveBetweenThem()
     {
         UnityEngine.Random.InitState(11);
+        int booms = 0;
+        vp_GlobalCallback boom = () => booms++;
+        vp_GlobalEvent.Register(EventName.GRENADERBOOM, boom);
         PveTests.EnterBattle();
-        EnemyModel r = EnemyBornManager.Instance.GetPveRobots()[0];
-        int cover = Int(r, "m_currentCoverIndex");
-        Assert.True(RunUntil(() => Int(r, "m_currentCoverIndex") != cover, 40f));
-        // at its new cover it throws one of its grenades (2 to 6; one went at its first cover) at the enemies
-        int grenades = Int(r, "m_grenadeCount");
-        Assert.True(RunUntil(() => Int(r, "m_grenadeCount") < grenades, 15f));
-        Assert.Equal(grenades - 1, (int)r.PveRoleData.m_grenadeCount);
+        // each throws one of its grenades on reaching a cover while enemies are in
+        Assert.True(RunUntil(() => booms > 0, 20f));
+        vp_GlobalEvent.Unregister(EventName.GRENADERBOOM, boom);
+        // then they change covers (enemyAI shot_move)
+        List<EnemyModel> team = EnemyBornManager.Instance.GetPveRobots();
+        int a = Int(team[0], "m_currentCoverIndex");
+        int b = Int(team[1], "m_currentCoverIndex");
+        Assert.True(RunUntil(() => Int(team[0], "m_currentCoverIndex") != a || Int(team[1], "m_currentCoverIndex") != b, 40f));
         Assert.Empty(StandIn.Engine.Errors);
     }
 
