@@ -366,20 +366,24 @@ public class PvpTests : GameTest
         pvp.UserInfo me = NewPlayer("frag_me");
         GameServer.GameState state = GameServer.Server.State;
         state.DebrisByUid[me.uid] = new List<pvp.Debris> { new pvp.Debris { id = 8101, num = 13, compound_num = 10 } };
-        WeaponCompositionManager.Instance.InitData(new pvp.GetGunDebrisRes { debris = new List<pvp.Debris> { new pvp.Debris { id = 8101, num = 13, compound_num = 10 } } });
-
-        WeaponCompositionItem item = StandIn.Engine.Placeholder("item", typeof(WeaponCompositionItem)).GetComponent<WeaponCompositionItem>();
-        item.RefreshData(WeaponCompositionManager.Instance.debrisList[0]);
-        Click(item.transform, "CPSButton");
-        UICompositionSuccess success = null;
-        Until(() => (success = UnityEngine.Object.FindObjectOfType<UICompositionSuccess>()) != null);
+        Click(EnterArena(), "root/CompositionButton");
+        WeaponCompositionBoard board = null;
+        Until(() => (board = UnityEngine.Object.FindObjectOfType<WeaponCompositionBoard>()) != null);
+        Transform item = board.transform.Find("ContentBG/ScrollRect/Grid").GetChild(0);
+        Assert.Equal("13/10", TextOf(item, "Progress"));
+        Click(item, "CPSButton");
+        Until(() => UnityEngine.Object.FindObjectOfType<UICompositionSuccess>() != null);
         Assert.Equal(3, state.DebrisByUid[me.uid][0].num);
+        Assert.NotEqual(0, GunDataManager.Instance.GetSameGun(1106));
+        // the board asks the server again and shows what is left
+        Until(() => TextOf(item, "Progress") == "3/10");
 
-        UISell sell = StandIn.Engine.Placeholder("UISell", typeof(UISell)).GetComponent<UISell>();
-        sell.UpdateUI("出售碎片", 8101, 3);
-        Click(sell.transform, "Panel/Panel/Panel/ButtonSellMax");
-        Assert.Equal("6", sell.transform.Find("Panel/Panel/Panel/Price/TextItemPrice").GetComponent<Text>().text);
-        Click(sell.transform, "Panel/Panel/ButtonSell");
+        // the three left, sold from the board's sell button for 2 honour each
+        Click(board.transform, "SellButton");
+        Transform sell = board.transform.Find("UISell");
+        Click(sell, "Panel/Panel/Panel/ButtonSellMax");
+        Assert.Equal("6", TextOf(sell, "Panel/Panel/Panel/Price/TextItemPrice"));
+        Click(sell, "Panel/Panel/ButtonSell");
         Until(() => !sell.gameObject.activeSelf);
         Assert.Equal(0, state.DebrisByUid[me.uid][0].num);
         Assert.Equal(6f, (float)CurrencyManager.Instance.Honor);
