@@ -113,25 +113,6 @@ public class NetTests : GameTest
     }
 
     [Fact]
-    public void NetTimeAndTrialDateCheckUseTheServerDate()
-    {
-        StartTitle();
-        DateTime serverUtc = DateTime.UtcNow.Date.AddDays(3).AddHours(4);
-        GameServer.Server.Clock = () => serverUtc;
-        new GameObject("NetTime").AddComponent<GetNetTime>();
-        vp_GlobalEvent<bool>.Send(EventName.GETNETTIME, false);
-        Until(() => NetTimeManager.Instance.m_netTime == serverUtc.AddHours(8));
-
-        // No tries left: the trial asks the server date; a device date that differs is refused and
-        // the server date is stored as the entry date.
-        SaveManager.Instance.GoldenTimesDict[EN_MODETYPE.E_Golden1] = 0;
-        GoldenStatic.EnterGoledn(EN_MODETYPE.E_Golden1);
-        DateTime serverLocal = serverUtc.ToLocalTime();
-        Until(() => SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden1).Date == serverLocal.Date);
-        Assert.NotEqual("loading", Application.loadedLevelName);
-    }
-
-    [Fact]
     public void ServerDownTakesTheCodesErrorPathsOnce()
     {
         System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);

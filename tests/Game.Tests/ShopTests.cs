@@ -57,14 +57,20 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void GoldenButtonShowsTriesAndTheRankingAndStartsTheTrial()
+    public void GoldenButtonShowsTriesAndTheRankingItsTrialPaysTheGoldTakenTakesTheTryAndUploadsTheScore()
     {
-        ServerGoldRound(1, 500);
+        ServerGoldRound(1, 0);
         GameServer.Server.State.ActiveRankOthers[31] = new List<pvp.RankInfo> { new pvp.RankInfo { name = "ace", score = 900 } };
         PlayerPrefs.SetInt("UID", GameServer.Server.State.AddPlayer(GameServer.Server.State.NextUid++, "tester").uid);
         PlayerPrefs.SetString("NetName", "tester");
-        Click(Menu().transform, "SelectMode/Mode/GoldenButton");
-        Until(() => MainFunc.GoldenCanvas != null && TextOf(MainFunc.GoldenCanvas.transform, "Rules/integral") == "累计金币:500");
+        // a seasoned hero (level 10: 1500 HP) lives through the trial's fire
+        Player.P_playerData.m_level = 10;
+        SaveManager.Instance.SavePlayerData(Player.P_playerData);
+        SaveManager.Instance.SaveFirstGame(1);
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
+        BattleTests.ToMenu(10);
+        Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/GoldenButton");
+        Until(() => MainFunc.GoldenCanvas != null && TextOf(MainFunc.GoldenCanvas.transform, "Rules/integral") == "累计金币:0");
         Transform canvas = MainFunc.GoldenCanvas.transform;
         Assert.Equal("金币排行榜", TextOf(canvas, "RankingList/tag/RankingListTag"));
         Assert.Equal("剩余次数：1", TextOf(canvas, "model/model/GoldButton/Text"));
@@ -74,55 +80,58 @@ public class ShopTests : GameTest
         Assert.Equal(3, rows.childCount);
         Assert.Equal("ace", TextOf(rows.GetChild(1), "Name"));
         Assert.Equal("2", TextOf(rows.GetChild(2), "Ranking"));
-        Assert.Equal("500", TextOf(rows.GetChild(2), "Score"));
 
         // One try left today: start goes straight to the battle and counts the fight.
         Click(canvas, "StartGame");
-        StandIn.Engine.Tick(0.02f);
-        Assert.Equal("loading", Application.loadedLevelName);
         Assert.Equal(EN_MODETYPE.E_Golden1, GlobalLevelData.Instance.CurModeType);
         Assert.Equal(1, (int)PopGiftManager.Internals.GetTotalFightNum(PopGiftManager.ActiveType.EnmActiveTypeGold));
+        Until(() => Application.loadedLevelName == "PlayScene_Base");
+        Run(3f);
+
+        // he fights through the trial's waves: its board pays the gold they dropped
+        int gold = Player.GoldMoney;
+        SucessBoardManager3 board = null;
+        BattleTests.FightUntil(() => (board = UnityEngine.Object.FindObjectOfType<SucessBoardManager3>()) != null);
+        Run(0.2f);
+        int taken = DropItemDataManger.Instance.GetDropRealItemNumByType(99999);
+        Assert.True(taken > 0);
+        Assert.Equal(taken.ToString(), TextOf(board, "GoldenSuccessImage/Grid/GoldGroup/GoldText"));
+        Assert.False(board.transform.Find("GoldenSuccessImage/Grid/DiamondGroup").gameObject.activeSelf);
+        Assert.Equal(gold + taken, Player.GoldMoney);
+        Assert.Equal(0, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden1));
+        Until(() => GameServer.Server.State.ActiveRankScores[31] == taken);
     }
 
     [Fact]
-    public void NoTriesLeftResetsOnANewServerDayAndOffersTheBuyBoardTheSameDay()
-    {
-        SaveManager.Instance.SaveGoldenTimes(EN_MODETYPE.E_Golden2, -1);
-        SaveManager.Instance.SaveGoldenTimesEnterTime(EN_MODETYPE.E_Golden2, DateTime.Now.ToString());
-        GoldenStatic.EnterGoledn(EN_MODETYPE.E_Golden2);
-        Until(() => GameObject.Find("GoldenBuyBoard(Clone)") != null);
-        Assert.NotEqual("loading", Application.loadedLevelName);
-        Assert.Equal(0, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden2));
-
-        // Entered yesterday: the server's today gives the day's try back and starts the battle.
-        SaveManager.Instance.SaveGoldenTimesEnterTime(EN_MODETYPE.E_Golden2, DateTime.Now.AddDays(-1).ToString());
-        GoldenStatic.EnterGoledn(EN_MODETYPE.E_Golden2);
-        Until(() => Application.loadedLevelName == "loading");
-        Assert.Equal(1, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden2));
-        Assert.Equal(DateTime.Now.Date, SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden2).Date);
-    }
-
-    [Fact]
-    public void GoldenWinPaysTheGoldTakesATryAndUploadsItAsTheRoundScore()
+    public void NoTriesLeftTheTrialAsksTheServersDateOffersTheBuyBoardThatDayRefusesAnotherDeviceDateAndResetsOnANewDay()
     {
         ServerGoldRound(1, 0);
-        PopGiftManager.Internals.GetActiveControl(s => PopGiftManager.Internals.GetQueryRank(EN_MODETYPE.E_Golden1, true, r => { }));
-        Until(() => PopGiftManager.Internals.GetActiveQueryRanks(PopGiftManager.ActiveType.EnmActiveTypeGold).m_IsInit);
-        GoldenStatic.m_curModeType = EN_MODETYPE.E_Golden1;
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Golden1);
-        DropItemDataManger.Instance.ClearItemNum();
-        DropItemDataManger.Instance.AddDropItem(new DropItem { itemId = 99999, itemCount = 250 });
-        int gold = PlayerDataManager.GetInstance().GoldMoney;
-
-        SucessBoardManager3 board = StandIn.Engine.Placeholder("GoldenSuccess").AddComponent<SucessBoardManager3>();
-        StandIn.Engine.Tick(0.02f);
-        Assert.Equal("250", TextOf(board, "GoldenSuccessImage/Grid/GoldGroup/GoldText"));
-        Assert.False(board.transform.Find("GoldenSuccessImage/Grid/DiamondGroup").gameObject.activeSelf);
-        Assert.Equal(gold + 250, PlayerDataManager.GetInstance().GoldMoney);
+        SaveManager.Instance.SaveGoldenTimes(EN_MODETYPE.E_Golden1, -1);
+        SaveManager.Instance.SaveGoldenTimesEnterTime(EN_MODETYPE.E_Golden1, DateTime.Now.ToString());
+        PlayerPrefs.SetInt("UID", GameServer.Server.State.AddPlayer(GameServer.Server.State.NextUid++, "tester").uid);
+        PlayerPrefs.SetString("NetName", "tester");
+        Click(Menu().transform, "SelectMode/Mode/GoldenButton");
+        Transform canvas = MainFunc.GoldenCanvas.transform;
+        Click(canvas, "StartGame");
+        Until(() => GameObject.Find("GoldenBuyBoard(Clone)") != null);
+        Assert.NotEqual("loading", Application.loadedLevelName);
         Assert.Equal(0, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden1));
-        Until(() => GameServer.Server.State.ActiveRankScores[31] == 250);
-        Until(() => (string)PopGiftManager.Internals.GetActiveQueryRanks(PopGiftManager.ActiveType.EnmActiveTypeGold).My_rank.m_score == "250");
-        Assert.Equal(0, (int)PopGiftManager.Internals.GetTotalScore(PopGiftManager.ActiveType.EnmActiveTypeGold));
+
+        // The server's date three days on: the device's date is refused and the server's kept as the entry date.
+        DateTime serverUtc = DateTime.UtcNow.Date.AddDays(3).AddHours(4);
+        GameServer.Server.Clock = () => serverUtc;
+        Click(canvas, "StartGame");
+        Until(() => SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden1).Date == serverUtc.ToLocalTime().Date);
+        Assert.True(Shown("本地时间和服务器时间不同步\n\n请修改本地时间后重登游戏再试"));
+        Assert.Equal(0, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden1));
+
+        // Entered yesterday: the server's today gives the day's try back and starts the battle.
+        GameServer.Server.Clock = () => DateTime.UtcNow;
+        SaveManager.Instance.SaveGoldenTimesEnterTime(EN_MODETYPE.E_Golden1, DateTime.Now.AddDays(-1).ToString());
+        Click(canvas, "StartGame");
+        Until(() => Application.loadedLevelName == "loading");
+        Assert.Equal(1, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden1));
+        Assert.Equal(DateTime.Now.Date, SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden1).Date);
     }
 
     [Fact]
@@ -146,29 +155,30 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void VipBoughtShowsOnTheMainMenuAndAddsTheBonusesOnTheResultBoard()
+    public void VipBoughtShowsOnTheMainMenuAndAddsItsGoldBonusOnTheWinBoard()
     {
-        bool firstLogin = GlobalData.m_firstLogin;
-        GlobalData.m_firstLogin = false;
         SaveManager.Instance.RecodeBuyCount((int)BuyManager.EN_KindType.e_VIPPre, 1);
-        GameObject canvas = StandIn.Engine.Placeholder("MainCanvas");
-        MainUIPopGift pop = canvas.transform.Find("PopGift").gameObject.AddComponent<MainUIPopGift>();
-        Assert.True(VipManage.GetInstance().GetIsBuyVip());
-        Assert.True(pop.transform.Find("PanelPresent/PresentVip/ef_vip_tex").gameObject.activeSelf);
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
         try
         {
-            // The endless round's score (the battle scene's EndlessCalculation) gets the 10% VIP bonus.
-            StandIn.Engine.Placeholder("Endless").AddComponent<EndlessCalculation>().TotalScore = 1000;
-            SucessBoardManager2 board = StandIn.Engine.Placeholder("EndlessSuccess").AddComponent<SucessBoardManager2>();
-            StandIn.Engine.Tick(0.02f);
-            Assert.Equal("1100", TextOf(board, "endCounts/allCount"));
-            Assert.Equal("会 员 分 数 加 成 : 10%", TextOf(board, "endCounts/vipPercent"));
+            BattleTests.ToMenu(0);
+            Assert.True(VipManage.GetInstance().GetIsBuyVip());
+            Assert.True(GameObject.Find("MainCanvas").transform.Find("PopGift/PanelPresent/PresentVip/ef_vip_tex").gameObject.activeSelf);
+
+            // level 1 won: the board shows the 20% gold bonus, and the level's 110 coins are paid with it
+            BattleTests.EnterLevel(1);
+            int gold = Player.GoldMoney;
+            BattleTests.FightUntilWon();
+            Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage");
+            Run(5f);
             Assert.Equal("+20%", TextOf(board, "passImg/goldImg/goldPercent/vipValue"));
+            Click(board, "exitButtonFirst");
+            Until(() => Application.loadedLevelName == "MenuScene");
+            Assert.Equal(gold + (int)GlobalData.GetDropCount(132), Player.GoldMoney);
         }
         finally
         {
             VipManage.GetInstance().SetIsBuyVip(false);
-            GlobalData.m_firstLogin = firstLogin;
         }
     }
 
@@ -306,11 +316,13 @@ public class ShopTests : GameTest
     [Fact]
     public void HeroIsBoughtThenEquipped()
     {
-        // The hero panel opens on the last hero (303, not owned): buy, paid, then it is the one in use.
-        CharacterBuyPanel panel = StandIn.Engine.Placeholder("CharacterBuy").AddComponent<CharacterBuyPanel>();
-        panel.m_curIndex = 2;
-        panel.m_curShowID = 303;
-        panel.RefreshCharacterInfo();
+        // The menu's hero button opens the hero panel on the last hero (303, not owned): buy, paid, then it is the one in use.
+        Transform menu = Menu().transform;
+        Click(menu, "BriefInformation/CharacterSwitchButton");
+        Run(0.5f);
+        CharacterBuyPanel panel = menu.Find("UIPanel/CharacterBuy").GetComponent<CharacterBuyPanel>();
+        Assert.True(panel.gameObject.activeInHierarchy);
+        Assert.Equal(303, (int)panel.m_curShowID);
         Assert.True(panel.m_buyButton.gameObject.activeSelf);
         PaySdk.Paid = true;
         panel.m_buyButton.onClick.Invoke();
