@@ -182,7 +182,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void LostLevelOffersAReviveAnUnpaidAnswerKeepsCountingAndDecliningShowsTheFailBoard()
+    public void LostLevelOffersAReviveThatOnlyAPaidAnswerGrantsAndDecliningTheNextShowsTheFailBoard()
     {
         GameObject player = LoseSecondLevel(8);
         ReBornManager reborn = UnityEngine.Object.FindObjectOfType<ReBornManager>();
@@ -192,6 +192,20 @@ public class BattleTests : GameTest
         Assert.False(reborn.m_isBuyIng);
         Assert.True(reborn.transform.Find("PanelBg/ImageBg/ButtonFirstReborn").GetComponent<Button>().enabled);
         Assert.Equal(0, player.GetComponent<PlayerData>().Hero_CurHP);
+
+        // paid, the first (0.1 yuan) revive: back at full HP with two cure bags more; the next offer is the 2 yuan one
+        int cures = ItemManager.instance.getItemNumById(403);
+        PaySdk.Paid = true;
+        Click(reborn.transform, "PanelBg/ImageBg/ButtonFirstReborn");
+        Run(0.5f);
+        PaySdk.Paid = false;
+        Assert.True(reborn == null);
+        Assert.Equal(600, player.GetComponent<PlayerData>().Hero_CurHP);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(cures + 2, ItemManager.instance.getItemNumById(403));
+        RunUntil(() => (reborn = UnityEngine.Object.FindObjectOfType<ReBornManager>()) != null, 600f);
+        Assert.False(reborn.transform.Find("PanelBg/ImageBg/ButtonFirstReborn").gameObject.activeSelf);
+        Assert.True(reborn.transform.Find("PanelBg/ImageBg/ButtonReborn").gameObject.activeSelf);
 
         int fails = SaveManager.loadFailNum();
         Click(reborn.transform, "PanelBg/ImageBg/ButtonEnd");

@@ -247,11 +247,22 @@ public class PvpTests : GameTest
         Assert.Equal(22f, (float)CurrencyManager.Instance.Honor);
         Assert.Equal(22f, me.honor);
 
-        // opening the other three costs 45: short of honour, the board offers the honour pack and flips nothing
+        // opening the other three costs 45: short of honour, the board offers the big honour pack (goods 108) and flips nothing
         Click(board.transform, "AllOpenButton");
-        Until(() => board.m_goodType == BuyManager.EN_KindType.e_HonorBig);
+        PresentModel offer = null;
+        Until(() => (offer = UnityEngine.Object.FindObjectOfType<PresentModel>()) != null);
+        Assert.Equal(BuyManager.EN_KindType.e_HonorBig, BuyManager.GetInstance().CurBuyKindType);
         Assert.Equal(2, board.m_flipTimes);
         Assert.Equal(22f, me.honor);
+        // paid: the server confirms the order and the pack's 3000 honour is granted once, then the offer closes
+        PaySdk.Paid = true;
+        Click(offer.transform, "CurUi/GiftBoard/BuyButton");
+        Until(() => (float)CurrencyManager.Instance.Honor > 22f);
+        Run(0.5f);
+        PaySdk.Paid = false;
+        Assert.Equal(3022f, (float)CurrencyManager.Instance.Honor);
+        Assert.Equal(1u, state.BuyNums[108u]);
+        Assert.True(offer == null);
 
         // leaving the board shows the settlement with the honour, score and exp of the win
         PvpBoardData shown = null;

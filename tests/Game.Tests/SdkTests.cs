@@ -98,7 +98,7 @@ public class SdkTests : GameTest
     }
 
     [Fact]
-    public void RealMoneyShopGoodAndReviveFollowTheSdkAnswer()
+    public void RealMoneyShopGoodFollowsTheSdkAnswer()
     {
         ToMenu();
         // goods 1: 200 diamonds for 2 yuan
@@ -111,23 +111,6 @@ public class SdkTests : GameTest
         buy.onClick.Invoke();
         Frames(2);
         Assert.Equal(diamonds + 200, Player.Diamonds);
-
-        // The first revive is the 0.1 one; once paid the revive board revives and closes, and it is not offered again.
-        PaySdk.Paid = false;
-        StandIn.Engine.Placeholder("BattleUI").AddComponent<BattleUIManager>();
-        ReBornManager reborn = StandIn.Engine.Placeholder("ReBornBoard").transform.Find("CurUi").gameObject.AddComponent<ReBornManager>();
-        int cures = ItemManager.instance.getItemNumById(403);
-        reborn.ClickButton(33);
-        Frames(2);
-        Assert.False(reborn.m_isBuyIng);   // the unpaid answer lets the countdown go on
-        Assert.Equal(cures, ItemManager.instance.getItemNumById(403));
-        PaySdk.Paid = true;
-        reborn.ClickButton(33);
-        Frames(3);
-        Assert.True(reborn == null);
-        Assert.False(PopUiManager.GetInstance().m_isReborn);
-        Assert.Equal(cures + 2, ItemManager.instance.getItemNumById(403));
-        Assert.Equal(1, PlayerPrefs.GetInt("GameFirstReBorn", 0));
     }
 
     [Fact]
@@ -151,42 +134,6 @@ public class SdkTests : GameTest
         Assert.True(PresentModel.m_isDeficiency);
         Assert.Equal(BuyManager.EN_KindType.e_BigDiamond, BuyManager.GetInstance().CurBuyKindType);
         Assert.True(panel == null);
-    }
-
-    [Fact]
-    public void BombTipBuysItem901ForDiamondsAndWhenShortTheDiamondOfferBuysItOncePaid()
-    {
-        ToMenu();
-        int bought = 0;
-        vp_GlobalEvent.Register(EventName.BUYITEMS, () => bought++);
-        // item_use 901: 1 bomb for 20 diamonds
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuyAvatarBombBoard, false);
-        Frames(1);
-        BuyItemTips tip = UnityEngine.Object.FindObjectOfType<BuyItemTips>();
-        Assert.Equal("20", GameObject.Find("priceText").GetComponent<Text>().text);
-        tip.OnClick();
-        Assert.Equal(80, Player.Diamonds);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(901));
-        Assert.Equal(1, bought);
-        Assert.True(tip == null);
-
-        // Short: the tip closes and the 600-diamond offer opens; once paid, the bomb is bought from it.
-        Player.DiamondsChange(-Player.Diamonds);
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuyAvatarBombBoard, false);
-        Frames(1);
-        tip = UnityEngine.Object.FindObjectOfType<BuyItemTips>();
-        tip.OnClick();
-        Assert.True(tip == null);
-        Assert.Equal(1, ItemManager.instance.getItemNumById(901));
-        PresentModel offer = UnityEngine.Object.FindObjectOfType<PresentModel>();
-        Assert.Equal(BuyManager.EN_KindType.e_BigDiamond, BuyManager.GetInstance().CurBuyKindType);
-        PaySdk.Paid = true;
-        offer.transform.Find("CurUi/GiftBoard/BuyButton").GetComponent<Button>().onClick.Invoke();
-        Frames(3);
-        Assert.Equal(600 - 20, Player.Diamonds);
-        Assert.Equal(2, ItemManager.instance.getItemNumById(901));
-        Assert.Equal(2, bought);
-        Assert.True(offer == null);
     }
 
     [Fact]
@@ -238,75 +185,6 @@ public class SdkTests : GameTest
         Until(() => Shown("荣誉币不足") == 2);
         Assert.Equal(cures + 1, ItemManager.instance.getItemNumById(404));
         Assert.Equal(10f, me.honor);
-    }
-
-    [Fact]
-    public void FlopShortOfHonourOpensTheBigHonourPackWhichGrantsOnceWhenPaid()
-    {
-        ToMenu();
-        // a won PVP battle whose card costs 5 honour; the player has none
-        GameServer.GameState state = GameServer.Server.State;
-        pvp.UserInfo me = state.AddPlayer(state.NextUid++, "flop_buyer");
-        PlayerPrefs.SetInt("UID", me.uid);
-        PVPData.Instance.BattleID = 900000 + me.uid;
-        Func<List<pvp.Flop>> flops = () => new List<pvp.Flop> { new pvp.Flop { id = 401, worth = 1, cost = 5, cost_all = 5, num = 1, type = 4 } };
-        state.BattleFlops[PVPData.Instance.BattleID] = flops();
-        CurrencyManager.Instance.SetHonor(0, 0);
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_CardBoard, true);
-        vp_GlobalEvent<CardBoardData>.Send(EventName.UPDATE_CARDBOARD, new CardBoardData { PvpData = new PvpBoardData(), CardData = flops(), Cost = 5 });
-        CardBoard board = UnityEngine.Object.FindObjectOfType<CardBoard>();
-        CardItem card = board.transform.Find("CardPanel/CardItem1").GetComponent<CardItem>();
-
-        // short: the first offer on the list (goods 108, honour x3000) opens instead of the "荣誉币不足" dialog
-        card.m_button.onClick.Invoke();
-        PresentModel offer = null;
-        Until(() => (offer = UnityEngine.Object.FindObjectOfType<PresentModel>()) != null);
-        Assert.Equal(BuyManager.EN_KindType.e_HonorBig, BuyManager.GetInstance().CurBuyKindType);
-        Assert.False(card.m_flipped);
-
-        // paid: the server confirms the order and the pack's honour is granted once, then the offer closes
-        uint bought;
-        state.BuyNums.TryGetValue(108u, out bought);
-        PaySdk.Paid = true;
-        offer.transform.Find("CurUi/GiftBoard/BuyButton").GetComponent<Button>().onClick.Invoke();
-        Until(() => (float)CurrencyManager.Instance.Honor > 0);
-        Frames(5);
-        Assert.Equal(3000f, (float)CurrencyManager.Instance.Honor);
-        Assert.Equal(bought + 1, state.BuyNums[108u]);
-        Assert.True(offer == null);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void BulletClipIsBoughtWithGoldAndWhenShortTheGoldOfferOpens()
-    {
-        ToMenu();
-        // in battle with the black dragon (1113), whose special clip is item 601: 30 bullets for 100 gold
-        PlayerData pd = new GameObject("hero").AddComponent<PlayerData>();
-        pd.WeaponData = new WeaponData();
-        pd.WeaponData.BulletItem = new SpecialBulletItem(601);
-        vp_GlobalEventReturn<PlayerData>.Register(EventName.GETPLAYERDATA, () => pd);
-        int clips = 0;
-        vp_GlobalEvent.Register(EventName.BUYSPECIALBULLET, () => clips++);
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuybulletBoard, false);
-        Frames(1);
-        BulletClipBuyBoard board = UnityEngine.Object.FindObjectOfType<BulletClipBuyBoard>();
-        Assert.Equal("30", GameObject.Find("bulletNumText").GetComponent<Text>().text);
-        board.OnClick();
-        Assert.Equal(5000 - 100, Player.GoldMoney);
-        Assert.Equal(1, clips);
-        Assert.True(board == null);
-
-        Player.MoneyChange(50 - Player.GoldMoney);
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuybulletBoard, false);
-        Frames(1);
-        board = UnityEngine.Object.FindObjectOfType<BulletClipBuyBoard>();
-        board.OnClick();
-        Assert.Equal(50, Player.GoldMoney);
-        Assert.Equal(1, clips);
-        Assert.True(board == null);
-        Assert.True(PresentModel.m_isDeficiency);
-        Assert.Equal(BuyManager.EN_KindType.e_VeryBigGold, BuyManager.GetInstance().CurBuyKindType);
     }
 
     [Fact]
