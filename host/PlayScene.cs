@@ -17,6 +17,8 @@ namespace Host
             GameObject player = StandIn.Engine.Placeholder("Player", typeof(CapsuleCollider), typeof(PlayerData), typeof(PlayerDamage),
                 typeof(CoversManager), typeof(CannonsManager), typeof(PlayerMove), typeof(PlayerShooter));
             player.layer = Layers.Police;
+            // the enemies aim at his head (HitPoint) or at his model's root, the body that takes their other shots
+            player.GetComponent<PlayerData>().PlayerRoot = player;
             player.GetComponent<CoversManager>().m_RoleID = 1;
             GameObject cameraRoot = player.transform.Find("CameraRoot").gameObject;
             GameObject cam = cameraRoot.transform.Find("Main Camera").gameObject;

@@ -49,8 +49,9 @@ public class BigSkillButton : BattleButton, IPointerClickHandler
         split.m_ReleaseTransform = hand;
         CreateSkill("effect/SkillSplit", hand, split);
 
+        // 光链的目标: 每个敌人的胸口(受击部位, 由它找回敌人)
         SkillInfo chains = new SkillInfo();
-        chains.m_TargetTraList.AddRange(EnemyBornManager.Instance.GetActiveEnemys());
+        chains.m_TargetTraList.AddRange(EnemyBornManager.Instance.GetActiveEnemysBodyPoint());
         chains.m_skill_duration = m_skillDuration;
         chains.mres_prefab_name = m_chainPrefab;
         CreateSkill("effect/SplitChains", hand, chains);

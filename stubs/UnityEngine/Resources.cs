@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     // .txt/.csv/.json/.bytes files are TextAssets. A prefab view <path>.prefab is plain text, one line per object,
     // "child/path: Component, Component" (the root's path empty; '#' starts a comment line; "Component(field=value; …)"
-    // sets inspector values, "layer=N" the object's layer, "onClick=target/path:Component.Method(argument)" a persistent
+    // sets inspector values, "layer=N" the object's layer, "position=x y z" its local position, "onClick=target/path:Component.Method(argument)" a persistent
     // call on an event of the object's components; a path starting with '-' marks an object saved inactive), and
     // loads as a template GameObject. A path with no file gives a blank placeholder of the asked type, named after the path.
     public sealed class Resources
@@ -126,7 +126,7 @@ namespace UnityEngine
                 {
                     string typeName = part.Trim();
                     int eq = typeName.IndexOf('=');
-                    if (eq > 0 && !typeName.StartsWith("layer=") && (typeName.IndexOf('(') < 0 || eq < typeName.IndexOf('(')))
+                    if (eq > 0 && !typeName.StartsWith("layer=") && !typeName.StartsWith("position=") && (typeName.IndexOf('(') < 0 || eq < typeName.IndexOf('(')))
                     {
                         events.Add(new KeyValuePair<GameObject, string>(line.Key, typeName));
                         continue;
@@ -141,6 +141,12 @@ namespace UnityEngine
                     if (typeName.StartsWith("layer="))
                     {
                         line.Key.layer = int.Parse(typeName.Substring(6));
+                        continue;
+                    }
+                    if (typeName.StartsWith("position="))
+                    {
+                        float[] xyz = typeName.Substring(9).Split(' ').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                        line.Key.transform.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
                         continue;
                     }
                     if (typeName.Length == 0)

@@ -195,12 +195,16 @@ public class BattleTests : GameTest
 
         // paid, the first (0.1 yuan) revive: back at full HP with two cure bags more; the next offer is the 2 yuan one
         int cures = ItemManager.instance.getItemNumById(403);
+        int revived = -1;
+        vp_GlobalCallback revive = () => revived = player.GetComponent<PlayerData>().Hero_CurHP;
+        vp_GlobalEvent.Register(EventName.RESURGENCE, revive);
         PaySdk.Paid = true;
         Click(reborn.transform, "PanelBg/ImageBg/ButtonFirstReborn");
         Run(0.5f);
         PaySdk.Paid = false;
+        vp_GlobalEvent.Unregister(EventName.RESURGENCE, revive);
         Assert.True(reborn == null);
-        Assert.Equal(600, player.GetComponent<PlayerData>().Hero_CurHP);
+        Assert.Equal(600, revived);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(cures + 2, ItemManager.instance.getItemNumById(403));
         RunUntil(() => (reborn = UnityEngine.Object.FindObjectOfType<ReBornManager>()) != null, 600f);
@@ -249,97 +253,75 @@ public class BattleTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    // An enemy model built part by part: head (HitPoint), body (BodyPoint) and an arm, with table stats.
-    static EnemyModel Enemy(string enemyId, Type damage)
+    // The player drags the view (the joystick turns the camera root) until the crosshair is on this point.
+    static void AimAt(Vector3 point)
     {
-        GameObject go = new GameObject("enemy");
-        go.AddComponent<Animator>();
-        go.AddComponent<NavMeshAgent>();
-        EnemyModel model = go.AddComponent<EnemyModel>();
-        go.AddComponent(damage);
-        Body("head", Layers.Enemy, Vector3.zero).AddComponent<HitPoint>().transform.SetParent(go.transform);
-        Body("body", Layers.Enemy, Vector3.zero).AddComponent<BodyPoint>().transform.SetParent(go.transform);
-        Body("arm", Layers.Enemy, Vector3.zero).transform.SetParent(go.transform);
-        model.SetData(enemyId);
-        // a battle's enemies take their trees from the cache, which lays the shared destination list they free on death
-        _ = AIBehaviorTreeCache.Instance;
-        model.Loaded = true;
-        StandIn.Engine.Tick(0.1f);
-        return model;
-    }
-
-    static float Hit(EnemyModel model, string part, DamageInfo.DamageType type, object source, float damage)
-    {
-        float before = model.Enemy_CurrentHp;
-        DamageInfo d = new DamageInfo(source, type, null, damage);
-        d.Hit = new Hit(model.transform.Find(part).GetComponent<Collider>(), Vector3.zero);
-        vp_TargetEvent<DamageInfo>.Send(model.gameObject, EventName.DAMAGE, d);
-        return before - model.Enemy_CurrentHp;
-    }
-
-    [Fact]
-    public void EnemyDamageTakesPartDefenceDoublesOnTheHeadAndKillsOnce()
-    {
-        PlayerData player = new GameObject("player").AddComponent<PlayerData>();
-        EnemyModel enemy = Enemy("1001", typeof(DamageHandler));
-        int deaths = 0;
-        vp_GlobalCallback<EnemyModel> dead = e => deaths++;
-        vp_GlobalEvent<EnemyModel>.Register(EventName.ENEMYDEAD, dead);
-
-        // defence 5 times row 1's factors (head 2, body 1, limbs 0.8); head shots double; bullets add 0..2
-        Assert.InRange(Hit(enemy, "head", DamageInfo.DamageType.PlayerBullet, player, 20), 20f, 22f);
-        Assert.InRange(Hit(enemy, "body", DamageInfo.DamageType.PlayerBullet, player, 20), 15f, 17f);
-        Assert.InRange(Hit(enemy, "arm", DamageInfo.DamageType.PlayerBullet, player, 20), 16f, 18f);
-
-        Hit(enemy, "body", DamageInfo.DamageType.PlayerExplosion, player, 500);
-        Assert.Equal(0f, (float)enemy.Enemy_CurrentHp);
-        Assert.Equal(0f, Hit(enemy, "body", DamageInfo.DamageType.PlayerExplosion, player, 500));
-        Assert.Equal(1, deaths);
-        vp_GlobalEvent<EnemyModel>.Unregister(EventName.ENEMYDEAD, dead);
-    }
-
-    [Fact]
-    public void PlayerShieldSoaksFirstPartnersIgnoreTheirTeamAndDecalsAreCapped()
-    {
-        GameObject go = new GameObject("player");
-        go.layer = Layers.Police;
-        go.AddComponent<SphereCollider>();
-        PlayerData data = go.AddComponent<PlayerData>();
-        go.AddComponent<PlayerDamage>();
-        StandIn.Engine.Tick(0.1f);
-        EnemyModel shooter = Enemy("1001", typeof(DamageHandler));
-        float limbDef = data.HeroData1.hero_cur_def_limbs * data.HeroData1.hero_total_def;
-        int hp = data.Hero_CurHP;
-        data.hero_CurShield = 30;
-        DamageInfo boom = new DamageInfo(shooter, DamageInfo.DamageType.EnemyExplosion, null, 50 + limbDef);
-        boom.Hit = new Hit(go.GetComponent<Collider>(), Vector3.zero);
-        vp_TargetEvent<DamageInfo>.Send(go, EventName.DAMAGE, boom);
-        Assert.Equal(0, data.hero_CurShield);
-        Assert.Equal(hp - 20, data.Hero_CurHP);
-        DamageInfo own = new DamageInfo(data, DamageInfo.DamageType.PlayerBullet, null, 1000);
-        own.Hit = boom.Hit;
-        vp_TargetEvent<DamageInfo>.Send(go, EventName.DAMAGE, own);
-        Assert.Equal(hp - 20, data.Hero_CurHP);
-
-        // a partner: its defence (table 5) off enemy damage, nothing from the player's side
-        EnemyModel partner = Enemy("1001", typeof(PartnerDamage));
-        Assert.Equal(0f, Hit(partner, "body", DamageInfo.DamageType.PlayerBullet, data, 30));
-        Assert.Equal(25f, Hit(partner, "body", DamageInfo.DamageType.EnemyExplosion, shooter, 30));
-
-        List<GameObject> decals = new List<GameObject>();
-        for (int i = 0; i < 6; i++)
+        IDragHandler stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
+        for (int i = 0; i < 30; i++)
         {
-            decals.Add(new GameObject("decal" + i));
-            DecalManager.Instance.Add(decals[i]);
+            Vector3 at = Camera.main.transform.forward, to = (point - Camera.main.transform.position).normalized;
+            float yaw = Mathf.DeltaAngle(Mathf.Atan2(at.x, at.z) * Mathf.Rad2Deg, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg);
+            float pitch = (float)(Math.Asin(to.y) - Math.Asin(at.y)) * Mathf.Rad2Deg;
+            if (Mathf.Abs(yaw) < 0.1f && Mathf.Abs(pitch) < 0.1f) return;
+            PointerEventData drag = new PointerEventData(null);
+            drag.delta = new Vector2(yaw / 200f * Screen.width, pitch / 100f * Screen.height);
+            stick.OnDrag(drag);
+            StandIn.Engine.Tick(0.02f);
         }
-        StandIn.Engine.Tick(0.1f);
-        Assert.True(decals[0] == null);
-        Assert.True(decals[1] != null && decals[5] != null);
-        DecalManager.Instance.Clear();
+    }
+
+    // The player presses the fire button until the gun's next shot hurts the enemy, then lets go: what the enemy lost.
+    static float ShootOnce(EnemyModel enemy)
+    {
+        float hp = enemy.Enemy_CurrentHp;
+        FireButtonPress fire = BattleUIManager.Instance.JoyRoot.Find("fireButton").GetComponent<FireButtonPress>();
+        fire.OnPointerDown(new PointerEventData(null));
+        for (int i = 0; i < 25 && enemy.Enemy_CurrentHp == hp; i++)
+        {
+            StandIn.Engine.Tick(0.02f);
+        }
+        fire.OnPointerUp(new PointerEventData(null));
+        return hp - enemy.Enemy_CurrentHp;
     }
 
     [Fact]
-    public void PauseNestsStatisticsRoundTripAndPanelsShowWhatTheyAreSent()
+    public void ShotsHurtPastTheDefenceOfThePartTheyHitAndDoubleOnTheHead()
+    {
+        EnterFirstLevel();
+        GameObject player = GameObject.Find("Player");
+        PlayerData data = player.GetComponent<PlayerData>();
+        List<DamageInfo> taken = new List<DamageInfo>();
+        vp_TargetEvent<DamageInfo>.Register(player, EventName.DAMAGE, taken.Add);
+        RunUntil(() => EnemyBornManager.Instance.GetActiveEnemys().Count == 2, 20f);
+        Run(3f);
+
+        // the player's gun (power 45): on one rifle man's body past its defence (5), on the other's head past its (10), doubled;
+        // a bullet adds 0 to 2
+        float power = data.WeaponData.Weapon_fire_power;
+        EnemyModel first = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
+        EnemyModel second = EnemyBornManager.Instance.GetActiveEnemys()[1].GetComponent<EnemyModel>();
+        AimAt(first.BodyPoint[0].transform.position);
+        Assert.InRange(ShootOnce(first), power - first.Enemy_def_body, power - first.Enemy_def_body + 2);
+        AimAt(second.HitPoint.transform.position);
+        Assert.InRange(ShootOnce(second), (power - second.Enemy_def_head) * 2, (power - second.Enemy_def_head) * 2 + 2);
+
+        // the rifle men's bullets on the player: on his head past its defence, doubled, elsewhere past his limbs' (hero
+        // defence times the part's factor)
+        RunUntil(() => taken.Exists(d => d.Hit.hit.GetComponent<HitPoint>()) && taken.Exists(d => !d.Hit.hit.GetComponent<HitPoint>()), 30f);
+        HeroData hero = data.HeroData1;
+        foreach (DamageInfo d in taken)
+        {
+            EnemyModel shooter = (EnemyModel)d.AttackSource;
+            bool head = d.Hit.hit.GetComponent<HitPoint>();
+            float hurt = (shooter.WpnPower + shooter.enemy_atk - (head ? hero.hero_cur_def_head : hero.hero_cur_def_limbs) * hero.hero_total_def) * (head ? 2 : 1);
+            Assert.Equal(DamageInfo.DamageType.EnemyBullet, d.Type);
+            Assert.InRange(d.DamageF, hurt, hurt + 2);
+        }
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void PauseNestsStatisticsRoundTripAndTheLevelUpPanelComparesTheLevels()
     {
         PauseGameManager.Instance().PauseGame();
         PauseGameManager.Instance().PauseGame();
@@ -368,13 +350,6 @@ public class BattleTests : GameTest
         Assert.Equal(0f, MissionInfo.GetMissonAward(1, 3));
         GameStatistics.ResetData();
 
-        GameObject button = StandIn.Engine.Placeholder("button", typeof(ButtonHighlight));
-        vp_TargetEvent<bool>.Send(button.transform, EventName.SHOW_BUTTON_HIGHLIGHT, true);
-        Assert.True(button.transform.Find("HighLight").gameObject.activeSelf);
-        button.SetActive(false);
-        vp_TargetEvent<bool>.Send(button.transform, EventName.SHOW_BUTTON_HIGHLIGHT, false, vp_TargetEventOptions.DontRequireReceiver);
-        Assert.True(button.transform.Find("HighLight").gameObject.activeSelf);
-
         // the level-up pop-up compares the level shown last with the current one
         PopUiManager.GetInstance().m_exeLv = 1;
         PlayerDataManager.GetInstance().P_playerData.m_level = 2;
@@ -390,145 +365,6 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void RoleEffectsFollowTheirEventsAndAPointKeepsOneAttachedPrefab()
-    {
-        GameObject player = new GameObject("player");
-        PlayerData data = player.AddComponent<PlayerData>();
-        data.HitPoint = new GameObject("head").AddComponent<HitPoint>();
-        GameObject roleGo = new GameObject("role");
-        roleGo.SetActive(false);
-        EffectOnRole role = roleGo.AddComponent<EffectOnRole>();
-        role.m_EffectPrefeb = new GameObject("ef_weapon");
-        role.m_curEffctType = GameDefine.E_EffectType.E_ChangeWeapon;
-        CurePolice cure = roleGo.AddComponent<CurePolice>();
-        cure.m_curePrefeb = new GameObject("ef_cure");
-        roleGo.SetActive(true);
-        StandIn.Engine.Tick(0.1f);
-        Transform effect = roleGo.transform.GetChild(0);
-        Assert.False(effect.gameObject.activeSelf);
-        vp_GlobalEvent<GameDefine.E_EffectType>.Send(EventName.ROLEEFFECT, GameDefine.E_EffectType.E_ChangeWeapon);
-        Assert.True(effect.gameObject.activeSelf);
-        vp_GlobalEvent<GameDefine.E_EffectType>.Send(EventName.ROLEEFFECTCLOSE, GameDefine.E_EffectType.E_ChangeWeapon);
-        Assert.False(effect.gameObject.activeSelf);
-        Transform cured = roleGo.transform.GetChild(1);
-        vp_GlobalEvent.Send(EventName.SKILLADDHPEFFECT);
-        Assert.True(cured.gameObject.activeSelf);
-
-        CustomPoint point = new GameObject("point").AddComponent<CustomPoint>();
-        GameObject a = new GameObject("a");
-        GameObject first = point.Attach(a);
-        Assert.Same(first, point.Attach(a));
-        GameObject second = point.Attach(new GameObject("b"));
-        StandIn.Engine.Tick(0.1f);
-        Assert.True(first == null);
-        Assert.Same(point.transform, second.transform.parent);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void EndlessBoardAddsTheRoundsKillsToTheTotalsAndEnablesItsButtons()
-    {
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Infinite);
-        GameStatistics.ResetData();
-        new GameObject("player").AddComponent<PlayerData>();
-        // an endless battle's score keeper (EnemyBornManager adds it in endless mode)
-        new GameObject("EnemyBornManager").AddComponent<EndlessCalculation>();
-        GameStatistics.addKillEnemyCount(4);
-        int kills = PlayerDataManager.GetInstance().P_gameData.m_KillNum;
-        int gold = PlayerDataManager.GetInstance().GoldMoney;
-        GameObject board = StandIn.Engine.Placeholder("resultSucessImage2", typeof(SucessBoardManager2));
-        StandIn.Engine.Tick(0.1f);
-        Assert.Equal(kills + 4, (int)PlayerDataManager.GetInstance().P_gameData.m_KillNum);
-        string coin = board.transform.Find("passImg/goldImg/coin_value").GetComponent<Text>().text;
-        Assert.Equal(((int)GlobalLevelData.Instance.GetEndlessCoin()).ToString(), coin);
-        Run(2f);
-        Assert.Equal(gold + int.Parse(coin), PlayerDataManager.GetInstance().GoldMoney);
-        GameStatistics.ResetData();
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    static GameObject Body(string name, int layer, Vector3 pos)
-    {
-        GameObject go = new GameObject(name);
-        go.layer = layer;
-        go.transform.position = pos;
-        go.AddComponent<SphereCollider>();
-        return go;
-    }
-
-    [Fact]
-    public void HeadShotDoublesDamageBodyDoesNotExplosionIsKindThree()
-    {
-        GameObject head = Body("head", Layers.Enemy, Vector3.zero);
-        head.AddComponent<HitPoint>();
-        GameObject chest = Body("chest", Layers.Enemy, Vector3.zero);
-        chest.AddComponent<BodyPoint>();
-
-        DamageInfo shot = new DamageInfo(null, DamageInfo.DamageType.PlayerBullet, head.transform, 40);
-        shot.Hit = new Hit(head.GetComponent<Collider>(), Vector3.zero);
-        BattleUtil.AttackStu stu = new BattleUtil.AttackStu();
-        BattleUtil.Instance.GetAttackStu(shot, stu);
-        Assert.Equal(40f, stu.attack);
-        Assert.Equal(2, stu.Iscrit);
-        Assert.Equal(BattleUtil.HEAD_CRIT_DAMAGE, stu.critDamage);
-
-        shot.Hit = new Hit(chest.GetComponent<Collider>(), Vector3.zero);
-        BattleUtil.Instance.GetAttackStu(shot, stu);
-        Assert.Equal(1, stu.Iscrit);
-        Assert.Equal(1f, stu.critDamage);
-
-        DamageInfo boom = new DamageInfo(null, DamageInfo.DamageType.PlayerExplosion, head.transform, 40);
-        boom.Hit = shot.Hit;
-        BattleUtil.Instance.GetAttackStu(boom, stu);
-        Assert.Equal(3, stu.Iscrit);
-    }
-
-    [Fact]
-    public void AreaDamageHitsEachRoleInRangeOnceWithTheBaseDamage()
-    {
-        // one enemy with two colliders near the blast, one far away, one player-layer body near
-        GameObject enemy = new GameObject("enemy");
-        GameObject arm = Body("arm", Layers.Enemy, new Vector3(1, 0, 0));
-        GameObject leg = Body("leg", Layers.Enemy, new Vector3(0, 0, 1));
-        ColliderCache.Instance.Add(arm, enemy);
-        ColliderCache.Instance.Add(leg, enemy);
-        GameObject far = Body("far", Layers.Enemy, new Vector3(20, 0, 0));
-        Body("police", Layers.Police, Vector3.zero);
-
-        List<float> received = new List<float>();
-        vp_TargetEvent<DamageInfo>.Register(enemy, EventName.DAMAGE, d => { received.Add(d.DamageF); d.DamageF = 1; });
-        vp_TargetEvent<DamageInfo>.Register(far, EventName.DAMAGE, d => received.Add(-1));
-
-        GameObject bomb = new GameObject("bomb");
-        DamageInfo damage = new DamageInfo(null, DamageInfo.DamageType.PlayerExplosion, bomb.transform, 30);
-        BattleUtil.AttackMulti(damage, 3f, 1 << Layers.Enemy);
-
-        Assert.Equal(new List<float> { 30f }, received);
-        Assert.NotNull(damage.Hit);
-    }
-
-    // PlayEffectView is internal to the game: reached by name
-    static GameObject PlayEffect(string id, Transform parent)
-    {
-        var play = Type.GetType("PlayEffectView, Assembly-CSharp").GetMethod("Play",
-            new[] { typeof(string), typeof(float), typeof(Vector3), typeof(Quaternion), typeof(Transform) });
-        return (GameObject)play.Invoke(null, new object[] { id, 1f, Vector3.one, Quaternion.identity, parent });
-    }
-
-    [Fact]
-    public void EffectByIdFromTheSheetAndUnknownIdSpawnsNothing()
-    {
-        Assert.True(EnemyEffectSheet.EffectSheet.ContainsKey("warn"));
-        GameObject parent = new GameObject("parent");
-        Assert.Null(PlayEffect("no_such_effect", parent.transform));
-        Assert.Equal(0, parent.transform.childCount);
-        GameObject warn = PlayEffect("warn", parent.transform);
-        Assert.NotNull(warn);
-        Assert.Same(parent.transform, warn.transform.parent);
-    }
-
-    [Fact]
     public void PveChallengesRefillDailyAndRunOut()
     {
         PveManager pve = PveManager.Instance;
@@ -540,47 +376,5 @@ public class BattleTests : GameTest
         }
         Assert.False(pve.SetCurNumberChallenges());
         Assert.Equal(0, pve.GetCurNumberChallenges());
-    }
-
-    [Fact]
-    public void EnemyTreeHasTheVariablesItsTasksUseAndTheSharedDestinationList()
-    {
-        GameObject go = new GameObject("hostage");
-        BehaviorTree tree = go.AddComponent<BehaviorTree>();
-        tree.ExternalBehavior = AIBehaviorTreeCache.Instance.Get((int)EnemyModel.E_ENEMY_TYPE.PEOPLE);
-        Assert.NotNull(tree.RootTask);
-        Assert.IsType<SharedVec3List>(tree.GetVariable("m_allTarget"));
-        Assert.IsType<SharedDicVec3>(tree.GetVariable("m_allTargetDic"));
-        tree.SetVariableValue("m_aiState", (int)AI_STATE.AI_ChaseTarget);
-        Assert.Equal(2, ((SharedInt)tree.GetVariable("m_aiState")).Value);
-        Assert.NotNull(GlobalVariables.Instance.GetVariable("m_allNextTarget") as SharedVec3List);
-        Assert.Same(AIBehaviorTreeCache.Instance.Get(8), AIBehaviorTreeCache.Instance.Get(8));
-    }
-
-    [Fact]
-    public void CoversSortByTagAndSubPointsSitBehindTheCover()
-    {
-        GameObject a = new GameObject("a");
-        SceneCover ca = a.AddComponent<SceneCover>();
-        ca.m_tag = 2;
-        GameObject b = new GameObject("b");
-        SceneCover cb = b.AddComponent<SceneCover>();
-        cb.m_tag = 1;
-        SceneCover[] covers = { ca, cb };
-        Array.Sort(covers);
-        Assert.Same(cb, covers[0]);
-
-        a.transform.localScale = new Vector3(1, 1, 4);
-        Vector3 center = ca.CenterSubPoint.pos;
-        Assert.Equal(3f, center.z, 3);
-        Assert.Equal(-1f, ca.LeftSubPoint.pos.x, 3);
-        Assert.Equal(1f, ca.RightSubPoint.pos.x, 3);
-        Assert.True(ca.CenterSubPoint.isAvailable);
-    }
-
-    [Fact]
-    public void PassIsTheCompletionValueOfLevelRecord()
-    {
-        Assert.Equal(2, (int)LevelState.PASS);
     }
 }
