@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using BehaviorDesigner.Runtime;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Battle: a level from the menu to its result (walk, gun, waves, last bullet, revive, fail board, energy), damage
-// rules, area damage, effects, the HUD, the result boards, the PVE challenge count, the enemy trees, covers.
+// Battle: a level from the menu to its result (walk, gun, waves, last bullet, revive, fail board, energy), the damage
+// rules of the shots by part, pause nesting, statistics, the level-up pop-up, the PVE challenge count.
 public class BattleTests : GameTest
 {
     public BattleTests()

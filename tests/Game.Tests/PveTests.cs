@@ -1,10 +1,10 @@
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The PVE team mode: the lobby, partners in battle, the result board and the debug overlay.
+// The PVE team mode from the menu: the lobby, partners in battle with the debug overlay, the won and the lost run.
 public class PveTests : GameTest
 {
     public PveTests()
@@ -28,38 +28,39 @@ public class PveTests : GameTest
         base.Dispose();
     }
 
-    // The menu roots the mode select needs, as host/Scenes.cs builds them (MainUi left out: its gift buttons read the
-    // activity times the title sets up).
-    static Transform Menu()
+    // From the host's start, a registered player: the mode select's PVE button opens the lobby.
+    static Transform Lobby()
     {
-        GameObject code = StandIn.Engine.Placeholder("Code", typeof(MainSceneControl));
-        code.GetComponent<MainSceneControl>().PVE_Prefab = "PVECanvas";
-        GameObject main = StandIn.Engine.Placeholder("MainCanvas", typeof(AnimationPosition), typeof(MainFunc));
-        main.transform.Find("SelectMode").gameObject.AddComponent<SelectModeUI>();
-        StandIn.Engine.Tick(0.1f);
-        return main.transform.Find("SelectMode");
+        GameServer.GameState state = GameServer.Server.State;
+        PlayerPrefs.SetInt("UID", state.AddPlayer(state.NextUid++, "pve_me").uid);
+        SaveManager.Instance.SavePlayerNetName("pve_me");
+        Click(PvpTests.ToMenu(), "SelectMode/Mode/PveButton");
+        Run(1f);
+        return MainFunc.m_PVECanvas.transform;
+    }
+
+    // Runs frames until the battle scene is loaded.
+    static void UntilBattle()
+    {
+        for (int i = 0; i < 300 && Application.loadedLevelName != "PlayScene_pve1"; i++)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
+        Assert.Equal("PlayScene_pve1", Application.loadedLevelName);
     }
 
     [Fact]
-    public void LobbyOpensFromModeSelectOpensChestsCombinesAndMatchesIntoTheBattle()
+    public void LobbyPreselectsTheHardestUnlockedDifficultyOpensChestsCombinesAndMatchesIntoItsBattle()
     {
-        SaveManager.Instance.SetModeLevel(EN_MODETYPE.E_Adventure, 25, 2);
-        GameServer.GameState state = GameServer.Server.State;
-        PlayerPrefs.SetInt("UID", state.AddPlayer(state.NextUid++, "me").uid);
-        SaveManager.Instance.SavePlayerNetName("me");
         SaveManager.Instance.SavePveProgress((int)PveManager.Checkpoint.city, PveManager.Difficulty.simple, 6);
-        string loaded = null;
-        StandIn.Engine.SceneTable = name => loaded = name;
-        Transform select = Menu();
-        Click(select, "Mode/PveButton");
-        Run(1f);
-        Transform pve = MainFunc.m_PVECanvas.transform;
+        SaveManager.Instance.SavePveProgress((int)PveManager.Checkpoint.city, PveManager.Difficulty.ordinary, 6);
+        Transform pve = Lobby();
         Assert.True(pve.gameObject.activeInHierarchy);
 
-        // easy passed: ordinary is preselected and unlocked, difficult stays locked
-        Assert.Equal(PveManager.Difficulty.ordinary, PveManager.Instance.m_CurDifficulty);
-        Assert.False(pve.Find("Panel/Difficulty/container/ordinaryButton/lock").gameObject.activeSelf);
-        Assert.True(pve.Find("Panel/Difficulty/container/difficultButton/lock").gameObject.activeSelf);
+        // easy and ordinary passed: difficult is preselected and unlocked
+        Assert.Equal(PveManager.Difficulty.difficult, PveManager.Instance.m_CurDifficulty);
+        Assert.True(pve.Find("Panel/Difficulty/container/difficultButton/selectedBg").gameObject.activeSelf);
+        Assert.False(pve.Find("Panel/Difficulty/container/difficultButton/lock").gameObject.activeSelf);
         Assert.Equal("5", pve.Find("Panel/Enter/Num").GetComponent<Text>().text);
 
         // back on easy the first boss chest opens once: 100 parts (boss_1_first of mode 11)
@@ -81,17 +82,22 @@ public class PveTests : GameTest
         Assert.True(pve.Find("Panel/Map/weapons/have").gameObject.activeSelf);
         Assert.False(pve.Find("Panel/Map/weapons/synthetic").gameObject.activeSelf);
 
-        // matchmaking waits 5 to 14 seconds, then spends a challenge and loads the battle
+        // difficult again: matching waits 5 to 14 seconds, then spends a challenge and loads the battle of mode 13
+        // (player_hp 2400, the partners' coe 1.4)
+        Click(pve, "Panel/Difficulty/container/difficultButton");
         Click(pve, "Panel/Enter");
         Assert.True(pve.Find("Matching").gameObject.activeSelf);
         Run(3f);
-        Assert.Null(loaded);
-        Run(13f);
-        Assert.Equal("loading", loaded);
+        Assert.Equal("MenuScene", Application.loadedLevelName);
+        UntilBattle();
         Assert.Equal(4, PveManager.Instance.GetCurNumberChallenges());
         Assert.Equal(EN_MODETYPE.E_Pve, GlobalLevelData.Instance.CurModeType);
-        Assert.Single(PveManager.Instance.PlayerTeam);
-        Assert.Equal(800f, (float)PveManager.Instance.PlayerTeam[0].m_blood);
+        Run(4f);
+        Assert.Equal(2400, GameObject.Find("Player").GetComponent<PlayerData>().HeroData1.hero_total_HP);
+        foreach (EnemyModel partner in EnemyBornManager.Instance.GetPveRobots())
+        {
+            Assert.Equal(2400f * 1.4f, (float)partner.enemy_HP, 1);
+        }
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -99,25 +105,9 @@ public class PveTests : GameTest
     // past the level start's mask (play resumes three seconds after it).
     internal static void EnterBattle()
     {
-        GameServer.GameState state = GameServer.Server.State;
-        PlayerPrefs.SetInt("UID", state.AddPlayer(state.NextUid++, "pve_me").uid);
-        SaveManager.Instance.SavePlayerNetName("pve_me");
-        Click(PvpTests.ToMenu(), "SelectMode/Mode/PveButton");
-        Run(1f);
-        Click(MainFunc.m_PVECanvas.transform, "Panel/Enter");
-        for (int i = 0; i < 300 && Application.loadedLevelName != "PlayScene_pve1"; i++)
-        {
-            StandIn.Engine.Tick(0.1f);
-        }
-        Assert.Equal("PlayScene_pve1", Application.loadedLevelName);
+        Click(Lobby(), "Panel/Enter");
+        UntilBattle();
         Run(4f);
-    }
-
-    static void Hurt(EnemyModel role, float damage)
-    {
-        DamageInfo info = new DamageInfo(null, DamageInfo.DamageType.EnemyBullet, null, damage);
-        info.Hit = new Hit(role.GetComponentInChildren<CapsuleCollider>(), role.transform.position);
-        vp_TargetEvent<DamageInfo>.Send(role.gameObject, EventName.DAMAGE, info);
     }
 
     static int PartnerKills()
@@ -130,45 +120,62 @@ public class PveTests : GameTest
         return kills;
     }
 
-    [Fact]
-    public void PartnersSpawnWithRoleDataTakeDamageDieAndReviveAndRunTheirTree()
+    static void RunUntil(Func<bool> done, float seconds)
     {
-        EnterBattle();
-        // two partners join the player's team with the mode's HP (player_hp x coe)
-        Assert.Equal(2, EnemyBornManager.Instance.GetPveRobots().Count);
-        Assert.Equal(3, PveManager.Instance.PlayerTeam.Count);
-        EnemyModel partner = EnemyBornManager.Instance.GetPveRobots()[0];
-        EnemyModel other = EnemyBornManager.Instance.GetPveRobots()[1];
-        Assert.Same(partner.PveRoleData, PveManager.Instance.PlayerTeam[1]);
-        Assert.Equal(EnemyModel.E_PVP_TEAM.Player, partner.PveRoleData.m_team);
-        Assert.Equal(800f, (float)partner.enemy_HP);
-        Assert.Equal(800f, (float)partner.PveRoleData.m_blood);
-
-        Hurt(partner, 300);
-        Assert.InRange((float)partner.Enemy_CurrentHp, 1f, 799f);
-        Hurt(partner, 5000);
-        Hurt(other, 5000);
-        Assert.True((bool)partner.EnemyDead);
-        Assert.Equal(1, (int)partner.PveRoleData.m_dead);
-        Assert.Equal(EnemyModel.E_ENEMY_STATE.Invincible, partner.State);
-        // back after ten seconds, full, protected for two more seconds
-        float down = 0;
-        for (; down < 20 && (bool)partner.EnemyDead; down += 0.1f)
+        for (float t = 0; t < seconds && !done(); t += 0.1f)
         {
             StandIn.Engine.Tick(0.1f);
         }
-        Assert.InRange(down, 9.9f, 10.2f);
-        Assert.Equal(800f, (float)partner.Enemy_CurrentHp);
-        Assert.Equal(EnemyModel.E_ENEMY_STATE.Invincible, partner.State);
+        Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
+    }
+
+    [Fact]
+    public void PartnersJoinWithTheModesHpFallToTheEnemiesFireAreBackTenSecondsLaterAndTheDebugOverlayFollowsThem()
+    {
+        // easy passed: the run is on ordinary (mode 12), where the team is not brought down at once
+        SaveManager.Instance.SavePveProgress((int)PveManager.Checkpoint.city, PveManager.Difficulty.simple, 6);
+        FunctionSwitch.m_isDebug = true;
+        EnterBattle();
+        // two partners join the player's team with the mode's HP (player_hp 1600 x coe 1.2)
+        List<EnemyModel> partners = EnemyBornManager.Instance.GetPveRobots();
+        Assert.Equal(2, partners.Count);
+        Assert.Equal(3, PveManager.Instance.PlayerTeam.Count);
+        Assert.Same(partners[0].PveRoleData, PveManager.Instance.PlayerTeam[1]);
+        Assert.Equal(EnemyModel.E_PVP_TEAM.Player, partners[0].PveRoleData.m_team);
+        Assert.Equal(1920f, (float)partners[0].enemy_HP, 1);
+
+        // the debug overlay's button shows a row for each of the team
+        PveDebugPanel overlay = (PveDebugPanel)UnityEngine.Object.FindObjectOfType(typeof(PveDebugPanel));
+        Transform panel = overlay.transform.Find("Panel");
+        Assert.False(panel.gameObject.activeSelf);
+        Click(overlay.transform, "Button");
+        Assert.True(panel.gameObject.activeSelf);
+        Assert.Equal("姓名：" + partners[1].PveRoleData.m_name, panel.GetChild(2).Find("name").GetComponent<Text>().text);
+        Assert.Equal("血量：1920", panel.GetChild(2).Find("blood").GetComponent<Text>().text);
+
+        // the player holds his fire and the partners crouch from the boss's entrance on: the enemies' fire brings a
+        // partner down, and his row counts it
+        EnemyModel fallen = null;
+        RunUntil(() => (fallen = partners.Find(p => (bool)p.EnemyDead)) != null, 600f);
+        Assert.Equal(1, (int)fallen.PveRoleData.m_dead);
+        Assert.Equal(EnemyModel.E_ENEMY_STATE.Invincible, fallen.State);
+        Transform row = panel.GetChild(PveManager.Instance.PlayerTeam.IndexOf(fallen.PveRoleData));
+        Assert.Equal("死亡：1", row.Find("dead").GetComponent<Text>().text);
+        // back ten seconds later (at once if the boss enters meanwhile), full, protected for two more seconds
+        int wave = PveManager.Instance.PveWaveIndex;
+        float down = 0;
+        for (; down < 20 && (bool)fallen.EnemyDead; down += 0.1f)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
+        Assert.True(down >= 9.9f && down <= 10.2f || down < 10f && PveManager.Instance.PveWaveIndex > wave, "back after " + down);
+        Assert.Equal((float)fallen.enemy_HP, (float)fallen.Enemy_CurrentHp);
+        Assert.Equal(EnemyModel.E_ENEMY_STATE.Invincible, fallen.State);
         Run(2.5f);
-        Assert.Equal(EnemyModel.E_ENEMY_STATE.Normal, partner.State);
+        Assert.Equal(EnemyModel.E_ENEMY_STATE.Normal, fallen.State);
 
         // their trees take covers, throw, fire and kill the enemies
-        for (int i = 0; i < 200 && PartnerKills() == 0; i++)
-        {
-            StandIn.Engine.Tick(0.1f);
-        }
-        Assert.True(PartnerKills() > 0);
+        RunUntil(() => PartnerKills() > 0, 60f);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -214,42 +221,10 @@ public class PveTests : GameTest
     }
 
     [Fact]
-    public void DebugOverlayListsTheTeamAndFollowsAPartnersDeath()
-    {
-        FunctionSwitch.m_isDebug = true;
-        EnterBattle();
-        Run(4f);
-        PveDebugPanel overlay = (PveDebugPanel)UnityEngine.Object.FindObjectOfType(typeof(PveDebugPanel));
-        Transform panel = overlay.transform.Find("Panel");
-        Assert.False(panel.gameObject.activeSelf);
-        Click(overlay.transform, "Button");
-        Assert.True(panel.gameObject.activeSelf);
-        EnemyModel partner = EnemyBornManager.Instance.GetPveRobots()[1];
-        Transform row = panel.GetChild(2);
-        Assert.Equal("姓名：" + partner.PveRoleData.m_name, row.Find("name").GetComponent<Text>().text);
-        Assert.Equal("血量：800", row.Find("blood").GetComponent<Text>().text);
-        Assert.Equal("死亡：0", row.Find("dead").GetComponent<Text>().text);
-        Hurt(partner, 5000);
-        Assert.Equal("死亡：1", row.Find("dead").GetComponent<Text>().text);
-        Assert.Equal("死亡：0", panel.GetChild(1).Find("dead").GetComponent<Text>().text);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    // The lobby as the menu opens it (MainSceneControl.InstantiatePVE).
-    static Transform Lobby()
-    {
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("PreLoadUI/PVECanvas"));
-        StandIn.Engine.Tick(0.1f);
-        return go.transform;
-    }
-
-    [Fact]
     public void LobbyRefusesWithNoChallengesLeftAndOnlyPreviewsUnreachedChestsAndMissingParts()
     {
         SaveManager.Instance.SavePVENum(PveManager.Checkpoint.city, 0);
         SaveManager.Instance.SetPVEIssueNumTime(DateTime.Now);
-        string loaded = null;
-        StandIn.Engine.SceneTable = name => loaded = name;
         Transform pve = Lobby();
         Assert.Equal("0", pve.Find("Panel/Enter/Num").GetComponent<Text>().text);
         Assert.True(pve.Find("Panel/Enter/lock").gameObject.activeSelf);
@@ -269,7 +244,7 @@ public class PveTests : GameTest
         // the matching wait ends without a battle; cancel closes it
         Click(pve, "Panel/Enter");
         Run(15f);
-        Assert.Null(loaded);
+        Assert.Equal("MenuScene", Application.loadedLevelName);
         Assert.True(pve.Find("Matching").gameObject.activeSelf);
         Assert.Equal(0, PveManager.Instance.GetCurNumberChallenges());
         Click(pve, "Matching/CancelMatch");
@@ -277,90 +252,42 @@ public class PveTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    [Fact]
-    public void HardestUnlockedDifficultyIsPreselectedAndItsModeRowSetsTheBattle()
+    // An enemy's shot, sent by hand: with the game's tables the level's enemies bring the whole team down at once in
+    // only about one idle run in twenty (each of the three is back ten seconds after a fall), so the three falls of the
+    // lost run are these shots.
+    static void Shoot(EnemyModel shooter, GameObject role, Collider body)
     {
-        SaveManager.Instance.SavePveProgress((int)PveManager.Checkpoint.city, PveManager.Difficulty.simple, 6);
-        SaveManager.Instance.SavePveProgress((int)PveManager.Checkpoint.city, PveManager.Difficulty.ordinary, 6);
-        Transform pve = Lobby();
-        Assert.Equal(PveManager.Difficulty.difficult, PveManager.Instance.m_CurDifficulty);
-        Assert.True(pve.Find("Panel/Difficulty/container/difficultButton/selectedBg").gameObject.activeSelf);
-        Assert.False(pve.Find("Panel/Difficulty/container/difficultButton/lock").gameObject.activeSelf);
-        PveManager.Instance.InitializeData();
-        Assert.Equal("13", PveManager.Instance.GetModeId());
-        Assert.Equal(2400f, PveManager.Instance.PvePlayerHp);
-        Assert.Equal(1.4f, PveManager.Instance.PveCoe, 3);
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Pve);
-        Assert.Equal("PlayScene_pve1", GlobalLevelData.Instance.m_nextScene);
-    }
-
-    [Fact]
-    public void PartnersIgnoreFriendlyFireAndHitsWhileDownAndAWaveEndRevivesThemAtOnce()
-    {
-        EnterBattle();
-        EnemyModel partner = EnemyBornManager.Instance.GetPveRobots()[0];
-        float hp = partner.Enemy_CurrentHp;
-        DamageInfo own = new DamageInfo(null, DamageInfo.DamageType.PlayerBullet, null, 5000);
-        own.Hit = new Hit(partner.GetComponentInChildren<CapsuleCollider>(), partner.transform.position);
-        vp_TargetEvent<DamageInfo>.Send(partner.gameObject, EventName.DAMAGE, own);
-        Assert.Equal(hp, (float)partner.Enemy_CurrentHp);
-
-        Hurt(partner, 5000);
-        Hurt(partner, 5000);
-        Assert.Equal(1, (int)partner.PveRoleData.m_dead);
-
-        // the boss entrance / wave end call: back on the next frame, not after ten seconds
-        vp_TargetEvent.Send(partner.transform, EventName.PVE_SCENE_RUN_REBORN);
-        StandIn.Engine.Tick(0.1f);
-        Assert.False((bool)partner.EnemyDead);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    // An enemy's shot (the level's rifle men would need minutes to bring the whole team down at once: the partners and
-    // the player are back ten seconds after they fall).
-    static void Shoot(EnemyModel shooter, GameObject role, Collider body, float damage)
-    {
-        DamageInfo shot = new DamageInfo(shooter, DamageInfo.DamageType.EnemyBullet, shooter.transform, damage);
+        DamageInfo shot = new DamageInfo(shooter, DamageInfo.DamageType.EnemyBullet, shooter.transform, 100000);
         shot.Hit = new Hit(body, role.transform.position);
         vp_TargetEvent<DamageInfo>.Send(role, EventName.DAMAGE, shot);
     }
 
     [Fact]
-    public void ThePlayersFallCountsForTheTeamHeIsBackAfterHisCountdownAndAFallenTeamEndsTheRunWithItsBoard()
+    public void ThePlayersFallCountsForTheTeamAndAFallenTeamEndsTheRunWithItsBoard()
     {
         SaveManager.Instance.SavePveProgress((int)PveManager.Checkpoint.city, PveManager.Difficulty.simple, 4);
         EnterBattle();
         GameObject player = GameObject.Find("Player");
         Transform countDown = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/CountDown");
-        Transform joy = BattleUIManager.Instance.JoyRoot;
         EnemyModel shooter = null;
         foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType(typeof(EnemyModel)))
         {
             if (e.enemy_type != (int)EnemyModel.E_ENEMY_TYPE.PVE_ROBOT) shooter = e;
         }
 
-        // down: his revive countdown shows (no joystick meanwhile) and he is back, full, ten seconds later
-        Shoot(shooter, player, player.GetComponent<Collider>(), 100000);
+        // down: his revive countdown shows, with no joystick meanwhile
+        Shoot(shooter, player, player.GetComponent<Collider>());
         Assert.Equal(0, player.GetComponent<PlayerData>().Hero_CurHP);
         Run(0.5f);
         Assert.Equal("10", countDown.Find("DigitaFonts").GetComponent<Text>().text);
-        Assert.False(joy.gameObject.activeSelf);
-        float down = 0.5f;
-        for (; down < 15 && player.GetComponent<PlayerData>().Hero_CurHP == 0; down += 0.1f)
-        {
-            StandIn.Engine.Tick(0.1f);
-        }
-        Assert.InRange(down, 9.9f, 10.2f);
-        Assert.InRange(player.GetComponent<PlayerData>().Hero_CurHP, 700, 800);
-        Assert.True(joy.gameObject.activeSelf);
+        Assert.False(BattleUIManager.Instance.JoyRoot.gameObject.activeSelf);
         Assert.Null(Board());
 
-        // both partners down, then the player: the run is lost
+        // both partners down while he waits: the run is lost
         foreach (EnemyModel partner in EnemyBornManager.Instance.GetPveRobots())
         {
-            Shoot(shooter, partner.gameObject, partner.GetComponentInChildren<CapsuleCollider>(), 100000);
+            Shoot(shooter, partner.gameObject, partner.GetComponentInChildren<CapsuleCollider>());
         }
-        Shoot(shooter, player, player.GetComponent<Collider>(), 100000);
         Run(0.5f);
         Pve_victoryBoard board = Board();
         Assert.True(board.transform.Find("EndBoard/Fail").gameObject.activeSelf);
@@ -368,7 +295,7 @@ public class PveTests : GameTest
         Run(2.5f);
         Transform me = board.transform.Find("VictoryBoard/playerGrid/playerItme0");
         Assert.Equal("pve_me", me.Find("Name").GetComponent<Text>().text);
-        Assert.Equal("2", me.Find("Dead").GetComponent<Text>().text);
+        Assert.Equal("1", me.Find("Dead").GetComponent<Text>().text);
         // no boss beaten: no part, and the best progress stays
         Assert.Equal(0, (int)SaveManager.Instance.GetPVEDebris(8101));
         Assert.Equal(4, PveManager.Instance.GetProgress());

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
