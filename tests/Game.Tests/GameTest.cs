@@ -43,15 +43,15 @@ public abstract class GameTest : IDisposable
         try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
     }
 
-    // A start of the game as the host makes it: the title scene's roots; TitleMain.Awake runs initGameData.
+    // A start of the game as the host makes it: the title scene's roots from the host's scene table; TitleMain.Awake
+    // runs initGameData.
     protected static TitleMain StartTitle()
     {
         EndProcess();
         TitleMain.m_isInit = true;
-        StandIn.Engine.Placeholder("AudioPlayer", typeof(AudioSource));
-        TitleMain title = StandIn.Engine.Placeholder("TitleMain", typeof(TitleMain)).GetComponent<TitleMain>();
+        Host.Scenes.Build("TitleScene");
         Assert.False(TitleMain.m_isInit, string.Join("\n", StandIn.Engine.Errors));
-        return title;
+        return TitleMain.Instance;
     }
 
     // The title runs once per process (GlobalLevelData.Init and GlobalData.InitializeActTime add their keys once):
