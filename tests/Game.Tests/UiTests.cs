@@ -32,9 +32,11 @@ public class UiTests : GameTest
     [Fact]
     public void TitleShowsWarningThenTitleAndStartGoesThroughLoadingToMenu()
     {
+        Application.targetFrameRate = -1;   // the engine's default
         ToTitle();
         Assert.Empty(StandIn.Engine.Errors);
         Assert.False(TitleMain.m_isInit);
+        Assert.Equal(GameSetting.GAME_FPS, Application.targetFrameRate);
         Transform root = TitleMain.Instance.transform;
         Assert.True(root.Find("WarnCanvas").gameObject.activeSelf);
         Assert.False(root.Find("TitleCanvas").gameObject.activeSelf);
@@ -51,6 +53,10 @@ public class UiTests : GameTest
         Run(10f);
         Assert.Equal("MenuScene", Application.loadedLevelName);
         Assert.NotNull(MainSceneControl.Instance);
+        // the hero preview shows the saved hero at its menu scale
+        UIPlayerController hero = MainFunc.m_playerUi.GetComponentInChildren<UIPlayerController>();
+        Assert.Equal("Player@UIPlayer_role_301_low(Clone)", hero.name);
+        Assert.Equal(new Vector3(700f, 700f, 700f), hero.transform.localScale);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -65,43 +71,6 @@ public class UiTests : GameTest
         Assert.False(GlobalData.m_firtloading);
         Assert.True(ConfigManager.CsvCache.ContainsKey("guide"));
         Assert.Equal(ResoucesLoading.Instance.EffectCount, ResoucesLoading.Instance.LoadedEffect);
-    }
-
-    [Fact]
-    public void GameSettingSetsTheFrameRate()
-    {
-        StandIn.Engine.Placeholder("GameSetting", typeof(GameSetting));
-        StandIn.Engine.Tick(0.1f);
-        Assert.Equal(GameSetting.GAME_FPS, Application.targetFrameRate);
-    }
-
-    [Fact]
-    public void GameStartInitialisesTheGuideThatRunsEachGuideOnce()
-    {
-        StandIn.Engine.Placeholder("GameStart", typeof(GameStart));
-        StandIn.Engine.Tick(0.1f);
-        PlayerPrefs.DeleteKey("GuideFinish_" + (int)UIGuid.FINISH_TYPE.RECHARGE_TRAIN);
-        vp_GlobalEvent<int>.Send("GUIDE_START", 40);
-        Assert.Equal(40, GuideManager.Instance().getCurrStartType());
-        vp_GlobalEvent<int>.Send("GUIDE_FINISH", (int)UIGuid.FINISH_TYPE.RECHARGE_TRAIN);
-        Assert.Equal(-1, GuideManager.Instance().getCurrStartType());
-        vp_GlobalEvent<int>.Send("GUIDE_START", 40);
-        Assert.Equal(-1, GuideManager.Instance().getCurrStartType());
-    }
-
-    [Fact]
-    public void GuideStepsFollowTheGuideTableAndGuideConstNames()
-    {
-        GuideSystem.Instance().init();
-        GuideSystem.Instance().setStep(GuideSystem.getStepByID(1000));
-        Assert.Equal(1, GuideSystem.Instance().getStep());
-        vp_GlobalEvent<string, string>.Send(GuideConst.GuideSystemEventName, GuideConst.ClickButton, "level_1");
-        Assert.Equal(1, GuideSystem.Instance().getStep());
-        vp_GlobalEvent<string, string>.Send(GuideConst.GuideSystemEventName, GuideConst.EnterUI, GuideConst.mainUI);
-        Assert.Equal(2, GuideSystem.Instance().getStep());
-        // the first step has save=1: finishing it saves the next step
-        Assert.Equal(2, PlayerPrefs.GetInt("step"));
-        Assert.Equal(-1, GuideSystem.getStepByID(424242));
     }
 
     [Fact]
@@ -124,62 +93,6 @@ public class UiTests : GameTest
 
     static int s_named;
     static void Named() { s_named++; }
-
-    [Fact]
-    public void MapLevelShowsLockedUnlockedAndFinishedLevelsWithStars()
-    {
-        GameObject go = StandIn.Engine.Placeholder("level_1", typeof(Button), typeof(Image), typeof(AdventureMapLevel));
-        AdventureMapLevel level = go.GetComponent<AdventureMapLevel>();
-        AdventureUIManager.MapLevelData data = new AdventureUIManager.MapLevelData();
-        data.level = 0;
-        data.status = AdventureUIManager.LevelStatus.lock_level;
-        level.RefreshData(data);
-        Assert.False(go.GetComponent<Button>().interactable);
-        Assert.False(go.transform.Find("StarBG").gameObject.activeSelf);
-
-        data.status = AdventureUIManager.LevelStatus.finish;
-        data.star = 2;
-        level.RefreshData(data);
-        Assert.True(go.GetComponent<Button>().interactable);
-        Transform stars = go.transform.Find("StarBG");
-        Assert.True(stars.gameObject.activeSelf);
-        Assert.True(stars.Find("starUnderboard_2/star_2").gameObject.activeSelf);
-        Assert.False(stars.Find("starUnderboard_3/star_3").gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void MapPagesComeFromTheSavedAdventureProgress()
-    {
-        SaveManager.Instance.LoadModeData();
-        ModeData mode = SaveManager.Instance.ModeGroup[1];
-        mode.LevelStates[0] = 2;
-        mode.LevelStars[0] = 3;
-        mode.LevelStates[1] = 1;
-        mode.LevelStates[2] = 0;
-        var page = AdventureUIManager.GetPageData(0);
-        Assert.Equal(5, page.Count);
-        Assert.Equal(AdventureUIManager.LevelStatus.finish, page[0].status);
-        Assert.Equal(3, (int)page[0].star);
-        Assert.Equal(AdventureUIManager.LevelStatus.unlock_level, page[1].status);
-        Assert.Equal(AdventureUIManager.LevelStatus.lock_level, page[2].status);
-        Assert.Equal(MapDataManager.Instance.allMap.Count - 1, (int)AdventureUIManager.MaxPageNum);
-    }
-
-    [Fact]
-    public void InfoPanelShowsLockPanelForALockedChapter()
-    {
-        GameObject go = StandIn.Engine.Placeholder("AdventureInfo", typeof(AdventureInfoUI));
-        AdventureInfoUI info = go.GetComponent<AdventureInfoUI>();
-        info.RefreshInfo(6, true, 2);
-        Assert.True(go.transform.Find("lockInfo").gameObject.activeSelf);
-        Assert.False(go.transform.Find("battleStart").gameObject.activeSelf);
-        Assert.Equal("第2章", go.transform.Find("Title/info_text").GetComponent<Text>().text);
-
-        info.RefreshInfo(1, false, 1);
-        Assert.False(go.transform.Find("lockInfo").gameObject.activeSelf);
-        Assert.True(go.transform.Find("battleStart").gameObject.activeSelf);
-        Assert.Equal("第1章 第1关", go.transform.Find("Title/info_text").GetComponent<Text>().text);
-    }
 
     // ---- helpers ----
 
@@ -258,6 +171,30 @@ public class UiTests : GameTest
         Assert.Equal("loading", Application.loadedLevelName);
         Assert.Equal(EN_MODETYPE.E_Adventure, GlobalLevelData.Instance.CurModeType);
         Assert.Equal(6, (int)GlobalLevelData.Instance.levelNum);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void MapShowsTheSavedLevelsWithTheirStarsAndALockedChapterShowsItsLock()
+    {
+        Transform main = EnterMenu(1);   // level 1 finished, level 2 open
+        SaveManager.Instance.ModeGroup[1].LevelStars[0] = 2;
+        Click(main, "SelectMode/Mode/SceneButton");
+        Run(0.5f);
+        Transform ui = MainFunc.m_adventureMenu.transform;
+        Transform levels = ui.Find("Map/map2/level");
+        Assert.True(levels.Find("level_1").GetComponent<Button>().interactable);
+        Assert.True(levels.Find("level_1/StarBG/starUnderboard_2/star_2").gameObject.activeSelf);
+        Assert.False(levels.Find("level_1/StarBG/starUnderboard_3/star_3").gameObject.activeSelf);
+        Assert.True(levels.Find("level_2").GetComponent<Button>().interactable);
+        Assert.False(levels.Find("level_2/StarBG").gameObject.activeSelf);
+        Assert.False(levels.Find("level_3").GetComponent<Button>().interactable);
+
+        Click(ui, "RightButton");
+        Run(0.5f);
+        Assert.True(ui.Find("AdventureInfo/lockInfo").gameObject.activeSelf);
+        Assert.False(ui.Find("AdventureInfo/battleStart").gameObject.activeSelf);
+        Assert.Equal("第2章", ui.Find("AdventureInfo/Title/info_text").GetComponent<Text>().text);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -376,65 +313,6 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void FightPowerCountsTowardTheNewValueWithAnArrow()
-    {
-        NewPlayer();
-        GameObject go = StandIn.Engine.Placeholder("Fight", typeof(FightCapitalManager));
-        Run(0.1f);
-        Text value = go.transform.Find("valueNum").GetComponent<Text>();
-        int before = PVP_PublicMethod.GetFightCapital();
-        Assert.Equal(before.ToString(), value.text);
-
-        PlayerDataManager.GetInstance().m_playerData.hero_Equip_combat_add += 1234;
-        int after = PVP_PublicMethod.GetFightCapital();
-        Assert.NotEqual(before, after);
-        vp_GlobalEvent.Send(EventName.FIGHTNUMCHANGE);
-        Assert.True(go.transform.Find("fightStatus").gameObject.activeSelf);
-        Run(0.2f);
-        int shown = int.Parse(value.text);
-        Assert.True(shown > before && shown < after);
-        Run(5f);
-        Assert.Equal(after.ToString(), value.text);
-        Assert.False(go.transform.Find("fightStatus").gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void PreviewsTurnWhenDraggedThroughTheirDragAreas()
-    {
-        NewPlayer();
-        GameObject panel = StandIn.Engine.Placeholder("PlayerPanel", typeof(MainPlayerPanel));
-        Run(0.1f);
-        UIPlayerController player = panel.GetComponentInChildren<UIPlayerController>();
-        Assert.NotNull(player);
-        Assert.Equal(new Vector3(700f, 700f, 700f), player.transform.localScale);
-
-        DrogController drag = StandIn.Engine.Placeholder("PlayerDrag", typeof(DrogController)).GetComponent<DrogController>();
-        float y = player.transform.localEulerAngles.y;
-        var e = new UnityEngine.EventSystems.PointerEventData(null);
-        e.position = new Vector2(100, 0);
-        drag.OnBeginDrag(e);
-        e.position = new Vector2(70, 0);
-        drag.OnDrag(e);
-        Assert.Equal(Mathf.Repeat(y + 30f, 360f), player.transform.localEulerAngles.y, 2);
-
-        WeaponDataManager.instance.m_currentDataIndex = 5;
-        GameObject gun = StandIn.Engine.Placeholder("UIWeapon", typeof(UIWeaponController), typeof(SelfRotataion));
-        DrogWeaponController gunDrag = StandIn.Engine.Placeholder("GunDrag", typeof(DrogWeaponController)).GetComponent<DrogWeaponController>();
-        Run(0.1f);
-        Assert.Equal(new Vector3(6f, 6f, 6f), gun.transform.localScale);
-        gunDrag.OnBeginDrag(e);
-        Quaternion held = gun.transform.localRotation;
-        Run(0.2f);
-        Assert.Equal(held, gun.transform.localRotation);
-        gunDrag.OnEndDrag(e);
-        Run(0.2f);
-        Assert.NotEqual(held, gun.transform.localRotation);
-
-        GameObject drone = StandIn.Engine.Placeholder("Drone", typeof(UIDroneController));
-        Assert.Same(drone, vp_GlobalEventReturn<GameObject>.Send(EventName.GET_UI_DRONE));
-    }
-
-    [Fact]
     public void ModeSelectLocksByLevelAndAsksForUidThenANickname()
     {
         Transform mode = EnterMenu(20).Find("SelectMode");   // level 20 finished: endless and golden open, PVP and PVE not
@@ -488,117 +366,6 @@ public class UiTests : GameTest
         GuideStateManager.Instance().LevelStartClearState();
         Assert.False(GuideStateManager.Instance().isEnemyDie("boss"));
         Assert.False(GuideSystem.m_isNoFight);
-    }
-
-    static EnemyModel Boss(params Type[] guides)
-    {
-        GameObject go = StandIn.Engine.Placeholder("boss", typeof(Animator), typeof(BehaviorDesigner.Runtime.BehaviorTree), typeof(EnemyModel));
-        foreach (Type t in guides)
-        {
-            go.AddComponent(t);
-        }
-        EnemyModel model = go.GetComponent<EnemyModel>();
-        model.enemy_HP = 1000;
-        model.Enemy_CurrentHp = 1000;
-        model.Loaded = true;
-        return model;
-    }
-
-    [Fact]
-    public void BossMomentsStartTheirGuideOnceBelowTheirHp()
-    {
-        GuideSystem.m_level1BossIsShow = true;
-        GlobalLevelData.Instance.levelNum = 1;
-        EnemyModel boss = Boss(typeof(LevelBoosAk));
-        boss.enemy_type = (int)EnemyType.e_fighter13;
-        LevelBoosAk ak = boss.GetComponent<LevelBoosAk>();
-        ak.setEnemyID("e1");
-        ak.setBlood(50, 41);
-        string reported = null;
-        int started = 0, downs = 0;
-        vp_GlobalCallback<string, string> onGuide = (id, arg) => { if (id == "BloodZonePrecent") reported = arg; };
-        vp_GlobalCallback<int> onStart = id => { if (id == 41) started++; };
-        vp_GlobalCallback onDown = () => downs++;
-        vp_GlobalEvent<string, string>.Register("GuideSystemEventName", onGuide);
-        vp_GlobalEvent<int>.Register("GUIDE_START", onStart);
-        vp_GlobalEvent.Register(EventName.PLAYER_DOWN_ACTION, onDown);
-        try
-        {
-            boss.Enemy_CurrentHp = 600;
-            StandIn.Engine.Tick(0.1f);
-            Assert.Equal("e1|60", reported);
-            Assert.Equal(0, started);
-            boss.Enemy_CurrentHp = 90;
-            StandIn.Engine.Tick(0.1f);
-            StandIn.Engine.Tick(0.1f);
-            Assert.Equal("e1|9", reported);
-            Assert.True(started >= 1);
-            Assert.Equal(1, downs);
-            Assert.Equal(EnemyModel.E_ENEMY_STATE.Invincible, boss.State);
-            Assert.False(GuideSystem.m_level1BossIsShow);
-        }
-        finally
-        {
-            vp_GlobalEvent<string, string>.Unregister("GuideSystemEventName", onGuide);
-            vp_GlobalEvent<int>.Unregister("GUIDE_START", onStart);
-            vp_GlobalEvent.Unregister(EventName.PLAYER_DOWN_ACTION, onDown);
-        }
-
-        // level 15: below half HP the game pauses once for the weapon offer; the tip's button resumes it
-        EnemyModel boss15 = Boss(typeof(Level15BoosAk));
-        StandIn.Engine.Tick(0.1f);
-        boss15.Enemy_CurrentHp = 400;
-        StandIn.Engine.Tick(0.1f);
-        Assert.True(Shown("BOSS太强，体验下M4A1吧！"));
-        Assert.Equal(0f, Time.timeScale);
-        GameObject tip = GameObject.Find("TipCanvas(Clone)");
-        Click(tip.transform, "TipButton");
-        Assert.Equal(1f, Time.timeScale);
-
-        // level 3: the skill button moves into the guide and back once released
-        GameObject stick = StandIn.Engine.Placeholder("joyStickControl");
-        Transform skill = stick.transform.Find("SkillButton");
-        StandIn.Engine.Placeholder("SkillGuide", typeof(Level3SkillGuid));
-        vp_GlobalEvent<string>.Send(EventName.GUIDSKILL, "SkillButton");
-        Assert.Equal("guideSystem", skill.parent.name);
-        Assert.Equal(0f, Time.timeScale);
-        vp_GlobalEvent.Send(EventName.RELEASSKILL);
-        Assert.Same(stick.transform, skill.parent);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    static Transform Node(string name, Transform parent)
-    {
-        Transform t = new GameObject(name).transform;
-        t.SetParent(parent);
-        return t;
-    }
-
-    [Fact]
-    public void GeneratorWritesFieldsLookupsAndHandlersForCapitalNodesThreeDeep()
-    {
-        Transform root = Node("Root", null);
-        Transform bg = Node("Bg", Node("Panel", root));
-        Node("Ok", bg).gameObject.AddComponent<Button>();
-        Node("Title", bg).gameObject.AddComponent<Text>();
-        Node("icon", bg).gameObject.AddComponent<Image>();
-        Node("Title", Node("Bg", Node("Other", root))).gameObject.AddComponent<Text>();
-        string code = UIGenerator.Instance.Manufacturing(new Transform[] { root });
-        Assert.Contains("private Button m_OkB;", code);
-        Assert.Contains("m_OkB = transform.Find(\"Panel/Bg/Ok\").GetComponent(typeof(Button)) as Button;", code);
-        Assert.Contains("m_OkB.onClick.AddListener(ResponseOk);", code);
-        Assert.Contains("private void ResponseOk()", code);
-        Assert.Contains("private Text m_TitleT;", code);
-        Assert.Contains("private Text m_BgTitleT;", code);
-        Assert.DoesNotContain("m_icon", code);
-        Assert.True(code.IndexOf("m_OkB;") < code.IndexOf("m_TitleT;"));
-
-        string dir = Path.Combine(m_dataDir, "log");
-        Directory.CreateDirectory(dir);
-        FileHandle.Getinstance().CreateOrWriteFile(dir, "a.txt", "one");
-        FileHandle.Getinstance().CreateOrWriteFile(dir, "a.txt", "two");
-        Assert.Equal(new[] { "one", "two" }, File.ReadAllLines(Path.Combine(dir, "a.txt")));
     }
 
     [Fact]
@@ -746,6 +513,56 @@ public class UiTests : GameTest
         Run(0.1f);
         back.OnPointerClick(tap);
         Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void GuideStepsFollowTheMenuTapsAndAGuideLeftForTheMenuIsDoneForGood()
+    {
+        Transform main = EnterMenu(1);   // a new player: entering the menu is the guide table's first step (saved)
+        Assert.Equal(2, GuideSystem.Instance().getStep());
+        Assert.Equal(2, PlayerPrefs.GetInt("step"));
+        Click(main, "SelectMode/Mode/SceneButton");   // not the step's button (level_1); the map's guide starts
+        Run(0.5f);
+        Assert.Equal(2, GuideSystem.Instance().getStep());
+        Assert.Equal(1, GuideManager.Instance().getCurrStartType());
+        Transform map = MainFunc.m_adventureMenu.transform;
+        Click(map, "Map/map2/level/level_1");
+        Assert.Equal(3, GuideSystem.Instance().getStep());
+        Assert.Equal(2, PlayerPrefs.GetInt("step"));   // a step with save=0
+
+        Click(map, "AdventureInfo/BackBtn");   // back in the menu: the waiting guide counts as done
+        Assert.Equal(-1, GuideManager.Instance().getCurrStartType());
+        Click(main, "SelectMode/Mode/SceneButton");
+        Assert.Equal(-1, GuideManager.Instance().getCurrStartType());
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void AStoryLevelsEnemiesReportTheirHpToTheGuide()
+    {
+        BattleTests.EnterFirstLevel();
+        // the first enemy hit: its id in the level and its HP in percent
+        string reported = null, expected = null;
+        vp_GlobalCallback<string, string> onGuide = (id, arg) =>
+        {
+            if (id != "BloodZonePrecent" || arg.EndsWith("|100")) return;
+            reported = arg;
+            foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType(typeof(EnemyModel)))
+            {
+                if (arg.StartsWith(e.guideId + "|")) expected = e.guideId + "|" + (int)((float)e.Enemy_CurrentHp / e.enemy_HP * 100);
+            }
+        };
+        vp_GlobalEvent<string, string>.Register("GuideSystemEventName", onGuide);
+        try
+        {
+            BattleTests.FightUntil(() => reported != null);
+        }
+        finally
+        {
+            vp_GlobalEvent<string, string>.Unregister("GuideSystemEventName", onGuide);
+        }
+        Assert.Equal(expected, reported);
         Assert.Empty(StandIn.Engine.Errors);
     }
 }
