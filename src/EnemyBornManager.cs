@@ -624,6 +624,7 @@ public class EnemyBornManager : MonoBehaviour
             {
                 LevelBoosAk lb = enemy.gameObject.AddComponent<LevelBoosAk>();
                 lb.setEnemyID(enemy.guideId);
+                lb.setBlood(enemy.GuidBlood1, enemy.GuidBlood1Guide);
 
             }
             // This null check comes after enemy has already been dereferenced above, so it does
