@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
