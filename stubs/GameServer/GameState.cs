@@ -79,6 +79,11 @@ namespace GameServer
             {
                 ActTimes[type] = new TurntableActiveInfo { state = 1, start_time_stamp = now - 86400, end_time_stamp = now + 7 * 86400, rule = "活动" + type };
             }
+            // 限时活动总控：金币、钻石两轮排行（类型 3、4）本周进行中
+            foreach (int type in new[] { 3, 4 })
+            {
+                ActiveControls.Add(new CSGetActiveControlRes.ActiveControlInfo { active_type = type, active_id = type * 10 + 1, state = 1, start_timestamp = now - 86400, end_timestamp = now + 7 * 86400, reward_start_timestamp = now - 86400, reward_end_timestamp = now + 7 * 86400 });
+            }
             ActConfig = ReadResource("act") ?? "{}";
             FortLevel = ReadResource("server/fort_level") ?? string.Empty;
             FortLevelAll = ReadResource("server/fort_level_all") ?? string.Empty;
