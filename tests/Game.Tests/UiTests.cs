@@ -257,7 +257,7 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void BackButtonReturnsFromTheShopAndThePveLobbyWhoseJungleTabSwitchesTheMap()
+    public void BackButtonReturnsFromTheShopThePveLobbyWhoseJungleTabSwitchesTheMapTheArenaTheBaseAndTheGoldenTrial()
     {
         GameServer.GameState state = GameServer.Server.State;
         PlayerPrefs.SetInt("UID", state.AddPlayer(state.NextUid++, "me").uid);
@@ -285,6 +285,18 @@ public class UiTests : GameTest
         Assert.True(main.gameObject.activeSelf);
         Assert.False(pve.gameObject.activeSelf);
         Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
+
+        // the arena, the base and the golden trial: each waits for its server answers, and back leaves it
+        foreach (string button in new[] { "SelectMode/Mode/PvpButton", "PanelBtm/Imagefuc5", "SelectMode/Mode/GoldenButton" })
+        {
+            Click(main, button);
+            Until(() => MainFunc.m_currentMenu != MainFunc.m_mainMenu && MainFunc.m_currentMenu.activeInHierarchy);
+            GameObject open = MainFunc.m_currentMenu;
+            Back();
+            Run(0.5f);
+            Assert.False(open.activeSelf);
+            Assert.True(main.gameObject.activeSelf);
+        }
         Assert.Empty(StandIn.Engine.Errors);
     }
 
