@@ -269,14 +269,17 @@ public class BattleTests : GameTest
         }
     }
 
-    // The player presses the fire button until the gun's next shot hurts the enemy, then lets go: what the enemy lost.
-    static float ShootOnce(EnemyModel enemy)
+    // The player keeps the crosshair on this part and presses the fire button until the gun's next shot hurts its enemy,
+    // then lets go: what the enemy lost.
+    static float ShootAt(EnemyModel enemy, Transform part)
     {
         float hp = enemy.Enemy_CurrentHp;
         FireButtonPress fire = BattleUIManager.Instance.JoyRoot.Find("fireButton").GetComponent<FireButtonPress>();
+        AimAt(part.position);
         fire.OnPointerDown(new PointerEventData(null));
-        for (int i = 0; i < 25 && enemy.Enemy_CurrentHp == hp; i++)
+        for (int i = 0; i < 50 && enemy.Enemy_CurrentHp == hp; i++)
         {
+            AimAt(part.position);
             StandIn.Engine.Tick(0.02f);
         }
         fire.OnPointerUp(new PointerEventData(null));
@@ -286,6 +289,10 @@ public class BattleTests : GameTest
     [Fact]
     public void ShotsHurtPastTheDefenceOfThePartTheyHitAndDoubleOnTheHead()
     {
+        // a returning player's save: hero level 10 (1500 HP), alive while the rifle men's bullets are counted
+        Player.P_playerData.m_level = 10;
+        SaveManager.Instance.SavePlayerData(Player.P_playerData);
+        SaveManager.Instance.SaveFirstGame(1);
         EnterFirstLevel();
         GameObject player = GameObject.Find("Player");
         PlayerData data = player.GetComponent<PlayerData>();
@@ -299,10 +306,8 @@ public class BattleTests : GameTest
         float power = data.WeaponData.Weapon_fire_power;
         EnemyModel first = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
         EnemyModel second = EnemyBornManager.Instance.GetActiveEnemys()[1].GetComponent<EnemyModel>();
-        AimAt(first.BodyPoint[0].transform.position);
-        Assert.InRange(ShootOnce(first), power - first.Enemy_def_body, power - first.Enemy_def_body + 2);
-        AimAt(second.HitPoint.transform.position);
-        Assert.InRange(ShootOnce(second), (power - second.Enemy_def_head) * 2, (power - second.Enemy_def_head) * 2 + 2);
+        Assert.InRange(ShootAt(first, first.BodyPoint[0].transform), power - first.Enemy_def_body, power - first.Enemy_def_body + 2);
+        Assert.InRange(ShootAt(second, second.HitPoint.transform), (power - second.Enemy_def_head) * 2, (power - second.Enemy_def_head) * 2 + 2);
 
         // the rifle men's bullets on the player: on his head past its defence, doubled, elsewhere past his limbs' (hero
         // defence times the part's factor)

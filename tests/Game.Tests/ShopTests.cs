@@ -27,8 +27,9 @@ public class ShopTests : GameTest
 
     public override void Dispose()
     {
+        // the server's rounds as it starts with them
+        GameServer.Server.State.ActiveControls = new GameServer.GameState().ActiveControls;
         Assert.Empty(StandIn.Engine.Errors);
-        GameServer.Server.State.ActiveControls.Clear();
         PaySdk.Paid = false;
         while (Time.timeScale == 0f) PauseGameManager.Instance().ResumeGame();   // offers left open pause the game
         base.Dispose();
