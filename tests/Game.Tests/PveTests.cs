@@ -164,9 +164,14 @@ public class PveTests : GameTest
         // back ten seconds later (at once if the boss enters meanwhile), full, protected for two more seconds
         int wave = PveManager.Instance.PveWaveIndex;
         float down = 0;
-        for (; down < 20 && (bool)fallen.EnemyDead; down += 0.1f)
+        for (; down < 20 && (bool)fallen.EnemyDead && Board() == null; down += 0.1f)
         {
             StandIn.Engine.Tick(0.1f);
+        }
+        // (about one run in fifteen ends meanwhile, the team down at once or the boss beaten: no comeback then)
+        if (Board() != null)
+        {
+            return;
         }
         Assert.True(down >= 9.9f && down <= 10.2f || down < 10f && PveManager.Instance.PveWaveIndex > wave, "back after " + down);
         Assert.Equal((float)fallen.enemy_HP, (float)fallen.Enemy_CurrentHp);
