@@ -59,6 +59,10 @@ namespace Host
 
             // the drone skill's effect on the player (DroneSkillEffect's prefabs are blank placeholders)
             player.AddComponent<DroneSkillEffect>();
+            // the effects shown on him (ROLEEFFECT): the revive, the gun swap, the victory (blank prefabs)
+            player.AddComponent<EffectOnRole>().m_curEffctType = GameDefine.E_EffectType.E_Resurgence;
+            player.AddComponent<EffectOnRole>().m_curEffctType = GameDefine.E_EffectType.E_ChangeWeapon;
+            player.AddComponent<EffectOnRole>().m_curEffctType = GameDefine.E_EffectType.E_Vectory;
 
             // the player's running teammate (role id 2: AI): its path over the covers above, its navigation and its tree
             GameObject role = StandIn.Engine.Placeholder("Role", typeof(NavMeshAgent), typeof(PathManager),

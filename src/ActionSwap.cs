@@ -26,6 +26,7 @@ public class ActionSwap : BaseAction
     {
         m_RoleController.SwapWeapon();
         vp_GlobalEvent.Send(EventName.UICHANGEWEAPON);
+        vp_GlobalEvent<GameDefine.E_EffectType>.Send(EventName.ROLEEFFECT, GameDefine.E_EffectType.E_ChangeWeapon);
     }
 
     /// <summary>

@@ -24,6 +24,7 @@ public class ActionVictory : BaseAction
         m_RoleController.CameraMoveThird();
         m_RoleController.ChangeWeaponByCurID();
         m_RoleController.GameSucessHandle();
+        vp_GlobalEvent<GameDefine.E_EffectType>.Send(EventName.ROLEEFFECT, GameDefine.E_EffectType.E_Vectory);
     }
 
     public override void Update()

@@ -48,6 +48,7 @@ public class PlayerDamage : MonoBehaviour
     void Resurgence()
     {
         vp_GlobalEvent.Send(EventName.RESURGENCE);
+        vp_GlobalEvent<GameDefine.E_EffectType>.Send(EventName.ROLEEFFECT, GameDefine.E_EffectType.E_Resurgence);
     }
     void Start()
     {

@@ -95,10 +95,16 @@ public class PlayerData : MonoBehaviour, RoleManager.IGetRoleData
     }
 
     /// <summary>
-    /// 主动技能开始（add）或结束时加减武器威力
+    /// 主动技能开始（add）或结束时加减武器威力; 护盾无人机(201..203, DroneSkill 按百分比显示效果)改为给本场血量 × 效果的护盾,
+    /// 结束时收回(受伤打破护盾时 PlayerDamage 关掉技能特效)
     /// </summary>
     public void AddDroneActiveBuff(bool add, ObscuredFloat effect)
     {
+        if (SaveManager.Instance.CurDrone() != 101)
+        {
+            hero_CurShield = add ? (int)(HeroData1.hero_total_HP * (float)effect) : 0;
+            return;
+        }
         if (add)
         {
             WeaponData.Weapon_fire_power = (float)WeaponData.Weapon_fire_power * (1f + (float)effect);

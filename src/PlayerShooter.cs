@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 玩家的开枪(挂在玩家身上): 开火按钮按下(UPACTIONBYID E_Fire)后每秒 wpn_fire_rate 发(同敌人的 SetAttackTimeBegin)向准星所指的点
-/// (GETSIGHTPOINT)打一发, 打中的角色收到 PlayerBullet 的 DAMAGE; 松开(FIREUP)或放弃开火(GIVEUPFIRE)停火.
+/// (GETSIGHTPOINT)打一发, 打中处留弹孔, 打中的角色收到 PlayerBullet 的 DAMAGE; 松开(FIREUP)或放弃开火(GIVEUPFIRE)停火.
 /// 弹药记在战斗界面的换枪按钮(ChangeWeapon)上: 每发一颗 BattleUIManager.Fire 减一, 打空后换弹
 /// wpn_reload_speed 秒再装满 wpn_magazine_size 发.
 /// </summary>
@@ -100,11 +100,16 @@ public class PlayerShooter : MonoBehaviour
         {
             return;
         }
+        // 弹孔贴在打中的东西上(DecalManager 只留最近几个); 打中的角色拿它放受击特效(ENEMY_HIT_EFFECT)
+        GameObject decal = ResoucesLoading.Instance.Instantiate(ResoucesLoading.BULLET_HOLE, hit.point, Quaternion.LookRotation(hit.normal));
+        decal.transform.parent = hit.collider.transform;
+        DecalManager.Instance.Add(decal);
         GameObject root = ColliderCache.Instance.GetRootDamages(hit.collider.gameObject);
         if (root == null)
         {
             return;
         }
+        vp_TargetEvent<Transform>.Send(root, EventName.ENEMY_HIT_EFFECT, decal.transform, vp_TargetEventOptions.DontRequireReceiver);
         DamageInfo damage = new DamageInfo(m_playerData, DamageInfo.DamageType.PlayerBullet, m_bullet, weapon.Weapon_fire_power);
         damage.m_bulletType = (DamageInfo.BulletType)m_addBullet.getCurrentBullet();
         damage.Hit = new Hit(hit.collider, hit.point);

@@ -11,6 +11,7 @@ public class ResoucesLoading : MonoBehaviour
     //特效名（Resources/effect/ 下）
     public static string DIREN_YUJING_HONG = "ef_diren_yujing_hong";     //敌人预警（红）
     public static string DIREN_YUJING_HUANG = "ef_diren_yujing_huang";   //敌人预警（黄）
+    public static string BULLET_HOLE = "ef_bullet_hole";                 //弹孔（DecalManager）
     public static string EF_JIANGSHI = "ef_jiangshi_hit";                //僵尸受击
     public static string EF_UAVHURT = "ef_uav_hurt";                     //无人机受击
     public static string ENEMY_SCORE = "EnemyScore";                     //击杀得分

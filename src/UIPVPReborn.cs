@@ -47,6 +47,7 @@ public class UIPVPReborn : MonoBehaviour
             RemoveSelf();
             PopUiManager.GetInstance().m_isReborn = false;
             vp_GlobalEvent.Send(EventName.RESURGENCE);
+            vp_GlobalEvent<GameDefine.E_EffectType>.Send(EventName.ROLEEFFECT, GameDefine.E_EffectType.E_Resurgence);
             return;
         }
 

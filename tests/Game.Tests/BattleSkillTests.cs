@@ -180,6 +180,33 @@ public class BattleSkillTests : GameTest
     }
 
     [Fact]
+    public void AShieldDronesButtonShieldsThePlayerUntilHitsBreakIt()
+    {
+        // drone 201 at level 5: its skill (uac_skill 2, 0.04 a level) gives a shield of 20% of his life
+        InitData();
+        SaveManager.Instance.IntializeDrone(201);
+        SaveManager.Instance.SaveDroneData(201, 5);
+        Transform hud = FirstWave();
+        PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
+        float power = player.WeaponData.Weapon_fire_power;
+        hud.Find("DroneSkill").GetComponent<Button>().onClick.Invoke();
+        int life = player.Hero_CurHP;
+        Assert.Equal((int)(player.HeroData1.hero_total_HP * 0.2f), player.hero_CurShield);
+        Assert.Equal(power, (float)player.WeaponData.Weapon_fire_power);
+        // the first wave's bullets take the shield first; his life stays until the skill's 8 s end
+        for (int i = 0; i < 80 && player.hero_CurShield == (int)(player.HeroData1.hero_total_HP * 0.2f); i++)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
+        Assert.InRange(player.hero_CurShield, 1, (int)(player.HeroData1.hero_total_HP * 0.2f) - 1);
+        Assert.Equal(life, player.Hero_CurHP);
+        Assert.True(Effect(player.transform).gameObject.activeSelf);
+        Run(8f);
+        Assert.Equal(0, player.hero_CurShield);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
     public void WithoutADroneNoneComesIntoBattle()
     {
         InitData();
@@ -197,8 +224,16 @@ public class BattleSkillTests : GameTest
         SaveManager.Instance.saveLevelStatus(6, 2);
         Transform hud = EnterLevel();
         RoleController role = GameObject.Find("Police").GetComponent<RoleController>();
+        List<Transform> effects = new List<Transform>();
+        foreach (Transform t in GameObject.Find("Player").transform)
+        {
+            if (t.name == "m_EffectPrefeb(Clone)") effects.Add(t);
+        }
+        Assert.Equal(3, effects.Count);
         hud.Find("wp_change/wp_change_button").GetComponent<ChangeWeapon>().OnPointerClick(null);
         Assert.Equal(1, role.m_curWeaponIndex);
+        // the swap's effect (one of the player's three role effects: revive, swap, victory) shows on him
+        Assert.Single(effects.FindAll(t => t.gameObject.activeSelf));
         Assert.True(role.m_isSwapping);
         Animator animator = role.GetComponent<Animator>();
         Assert.Equal((int)GameDefine.RoleActionType.E_SwapWeapon, animator.GetInteger("UpState"));

@@ -307,6 +307,9 @@ public class BattleTests : GameTest
         EnemyModel first = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
         EnemyModel second = EnemyBornManager.Instance.GetActiveEnemys()[1].GetComponent<EnemyModel>();
         Assert.InRange(ShootAt(first, first.BodyPoint[0].transform), power - first.Enemy_def_body, power - first.Enemy_def_body + 2);
+        // the shot left a bullet hole on the part, hidden there by the enemy's hit effect
+        Transform hole = first.BodyPoint[0].transform.Find(ResoucesLoading.BULLET_HOLE);
+        Assert.False(hole.GetComponent<MeshRenderer>().enabled);
         Assert.InRange(ShootAt(second, second.HitPoint.transform), (power - second.Enemy_def_head) * 2, (power - second.Enemy_def_head) * 2 + 2);
 
         // the rifle men's bullets on the player: on his head past its defence, doubled, elsewhere past his limbs' (hero
