@@ -59,7 +59,10 @@ namespace Host
 
             // the drone skill's effect on the player (DroneSkillEffect's prefabs are blank placeholders)
             player.AddComponent<DroneSkillEffect>();
-            // the effects shown on him (ROLEEFFECT): the revive, the gun swap, the victory (blank prefabs)
+            // the effects shown on him (ROLEEFFECT; the cure bag's also SKILLADDHPEFFECT): the cure, the revive, the gun swap,
+            // the victory (blank prefabs)
+            player.AddComponent<CurePolice>();
+            player.AddComponent<EffectOnRole>().m_curEffctType = GameDefine.E_EffectType.E_Cure;
             player.AddComponent<EffectOnRole>().m_curEffctType = GameDefine.E_EffectType.E_Resurgence;
             player.AddComponent<EffectOnRole>().m_curEffctType = GameDefine.E_EffectType.E_ChangeWeapon;
             player.AddComponent<EffectOnRole>().m_curEffctType = GameDefine.E_EffectType.E_Vectory;

@@ -207,6 +207,29 @@ public class BattleSkillTests : GameTest
     }
 
     [Fact]
+    public void CureBagButtonHealsTheHurtPlayerAndShowsTheCureOnHim()
+    {
+        // level 8 cleared unlocks the cure bag (item 403: 20 to 30 life), the guide has shown it too
+        InitData();
+        SaveManager.Instance.saveLevelStatus(8, 2);
+        PlayerPrefs.SetInt("ButtonUnblock_item_3", 1);
+        ItemManager.instance.SetItemNum(403, 1);
+        Transform hud = FirstWave();
+        PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
+        for (int i = 0; i < 300 && player.Hero_CurHP > player.HeroData1.hero_total_HP - 30; i++)
+        {
+            StandIn.Engine.Tick(0.1f);
+        }
+        int life = player.Hero_CurHP;
+        hud.Find("itemManager/item_3").GetComponent<AddHpButton>().OnPointerClick(null);
+        Assert.InRange(player.Hero_CurHP, life + 20, life + 30);
+        Assert.Equal(player.Hero_CurHP + "/" + player.HeroData1.hero_total_HP, hud.Find("bloodBar/hpText").GetComponent<Text>().text);
+        Assert.Equal(0, ItemManager.instance.getItemNumById(403));
+        Assert.True(player.transform.Find("m_curePrefeb(Clone)").gameObject.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
     public void WithoutADroneNoneComesIntoBattle()
     {
         InitData();
@@ -229,10 +252,10 @@ public class BattleSkillTests : GameTest
         {
             if (t.name == "m_EffectPrefeb(Clone)") effects.Add(t);
         }
-        Assert.Equal(3, effects.Count);
+        Assert.Equal(4, effects.Count);
         hud.Find("wp_change/wp_change_button").GetComponent<ChangeWeapon>().OnPointerClick(null);
         Assert.Equal(1, role.m_curWeaponIndex);
-        // the swap's effect (one of the player's three role effects: revive, swap, victory) shows on him
+        // the swap's effect (one of the player's four role effects: cure, revive, swap, victory) shows on him
         Assert.Single(effects.FindAll(t => t.gameObject.activeSelf));
         Assert.True(role.m_isSwapping);
         Animator animator = role.GetComponent<Animator>();
