@@ -252,6 +252,40 @@ public class BattleTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
+    // The menu's endless button opens the endless screen; its start leads into wave after wave, the kills scored, until
+    // the player falls and ends; the endless board shows the score, keeps it as the best and leaves to the endless screen.
+    [Fact]
+    public void EndlessFromTheMenuScoresTheKillsUntilThePlayerFallsAndItsBoardShowsTheScoreAndLeaves()
+    {
+        PlayerPrefs.SetInt("UID", GameServer.Server.State.AddPlayer(GameServer.Server.State.NextUid++, "tester").uid);
+        PlayerPrefs.SetString("NetName", "tester");
+        ToMenu(20);
+        Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/InfiniteButton");
+        Run(0.5f);
+        Click(MainFunc.m_rankCanvas.transform, "StartGame");
+        Until(() => Application.loadedLevelName == "PlayScene_Base");
+        Assert.Equal(EN_MODETYPE.E_Infinite, GlobalLevelData.Instance.CurModeType);
+        Run(3f);
+
+        ReBornManager reborn = null;
+        FightUntil(() => (reborn = UnityEngine.Object.FindObjectOfType<ReBornManager>()) != null);
+        Assert.True((int)GlobalLevelData.Instance.GetScrollLevelCount() > 0);
+        Click(reborn.transform, "PanelBg/ImageBg/ButtonEnd");
+        Run(2f);
+        Transform board = SceneUI("resultSucess/resultSucessImage2");
+        Assert.True(board.gameObject.activeSelf);
+        int score = EndlessCalculation.Instance.TotalScore;
+        Assert.True(score > 0);
+        Assert.Equal(score.ToString(), board.Find("endCounts/allCount").GetComponent<Text>().text);
+        Assert.Equal(score, SaveManager.Instance.GetMaxScrollLevelScore("maxInfinite"));
+
+        Click(board, "ok");
+        Until(() => Application.loadedLevelName == "MenuScene");
+        Run(0.5f);
+        Assert.True(MainFunc.m_rankCanvas.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
     // The player drags the view (the joystick turns the camera root) until the crosshair is on this point.
     static void AimAt(Vector3 point)
     {
