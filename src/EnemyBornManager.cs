@@ -99,6 +99,7 @@ public class EnemyBornManager : MonoBehaviour
         }
     }
     
+    private Level3SkillGuid m_skillGuid;
 	private FPSCameraController m_camCtl; 
 	public FPSCameraController CamCtl
     {
@@ -269,6 +270,11 @@ public class EnemyBornManager : MonoBehaviour
         {
             GameStart(0);
             isInGuide = true;
+        }
+        // 第3关没通过时带上必杀引导(Level3SkillGuid): 有人质时必杀是藏起来的, 第2波(没有人质)的敌人出场时发 GUIDSKILL 把它亮出来
+        if (GlobalLevelData.Instance.CurModeType == EN_MODETYPE.E_Adventure && GlobalLevelData.Instance.levelNum == 3 && SaveManager.Instance.loadLevelStatusForLevel(3) < 2)
+        {
+            m_skillGuid = gameObject.AddComponent<Level3SkillGuid>();
         }
     }
 
@@ -1102,6 +1108,16 @@ public class EnemyBornManager : MonoBehaviour
         EnemyModel enemy = (EnemyModel) m;
         enemy.Enemy_CurrentHp = enemy.enemy_HP;
         enemy.Loaded = true;
+        if (m_skillGuid && m_lastWave > 1)
+        {
+            m_skillGuid = null;
+            vp_GlobalEvent<string>.Send(EventName.GUIDSKILL, GuideConst.BtnBigSkill);
+        }
+        // 第15关的 boss 血量过半时送枪(Level15BoosAk)
+        if (GlobalLevelData.Instance.CurModeType == EN_MODETYPE.E_Adventure && GlobalLevelData.Instance.levelNum == 15 && enemy.IsBoss() && !enemy.GetComponent<Level15BoosAk>())
+        {
+            enemy.gameObject.AddComponent<Level15BoosAk>();
+        }
 		enemy.Animator.cullingMode = AnimatorCullingMode.AlwaysAnimate;
 		enemy.Animator.gameObject.SetActive(true);
         // Borndelay holds a guide id at [0] and a delay in seconds at [1]. A one-element array

@@ -381,4 +381,45 @@ public class BattleTests : GameTest
         Assert.False(pve.SetCurNumberChallenges());
         Assert.Equal(0, pve.GetCurNumberChallenges());
     }
+
+    // A seasoned player (hero level 10) from the host's start into adventure level n, the levels before it passed.
+    static void EnterSeasoned(int n)
+    {
+        ToMenu(n - 1);
+        Player.P_playerData.m_level = 10;
+        Player.RefreshHeroData();
+        EnterLevel(n);
+    }
+
+    [Fact]
+    public void LevelThreesSecondWaveShowsTheHiddenBigSkillInTheGuideUntilItIsReleased()
+    {
+        EnterSeasoned(3);
+        Transform skill = BattleUIManager.Instance.JoyRoot.Find("BigSkill");
+        Assert.False(skill.gameObject.activeSelf);
+        FightUntil(() => Time.timeScale == 0);
+        Assert.True(skill.gameObject.activeSelf);
+        Assert.Equal("guideSystem", skill.parent.name);
+        Assert.True(Shown("体验下全屏轰炸吧！"));
+        ((IPointerClickHandler)skill.GetComponent<BigSkillButton>()).OnPointerClick(null);
+        Assert.Same(BattleUIManager.Instance.JoyRoot, skill.parent);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void LevelFifteensBossBelowHalfHpPausesOnceForTheGunOffer()
+    {
+        EnterSeasoned(15);
+        FightUntil(() => Time.timeScale == 0);
+        EnemyModel boss = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
+        Assert.True(boss.IsBoss());
+        Assert.InRange((float)boss.Enemy_CurrentHp, 1f, 0.5f * boss.enemy_HP);
+        Assert.True(Shown("BOSS太强，体验下M4A1吧！"));
+        Click(GameObject.Find("TipCanvas(Clone)").transform, "TipButton");
+        Assert.Equal(1f, Time.timeScale);
+        Run(1f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
 }
