@@ -4,7 +4,8 @@ using UnityEngine;
 /// 玩家的开枪(挂在玩家身上): 开火按钮按下(UPACTIONBYID E_Fire)后每秒 wpn_fire_rate 发(同敌人的 SetAttackTimeBegin)向准星所指的点
 /// (GETSIGHTPOINT)打一发, 打中的角色收到 PlayerBullet 的 DAMAGE; 松开(FIREUP)或放弃开火(GIVEUPFIRE)停火.
 /// 弹药记在战斗界面的换枪按钮(ChangeWeapon)上: 每发一颗 BattleUIManager.Fire 减一, 打空后换弹
-/// wpn_reload_speed 秒再装满 wpn_magazine_size 发.
+/// wpn_reload_speed 秒再装满 wpn_magazine_size 发. 特殊子弹(换弹按钮旁的 ReloadSpecialBullet 选用)不换弹: 打光后换回普通子弹,
+/// 武器有特殊弹夹(special_bullet)时弹出金币购买界面(e_BuybulletBoard), 买下(BUYSPECIALBULLET)再装上一夹.
 /// </summary>
 public class PlayerShooter : MonoBehaviour
 {
@@ -24,6 +25,7 @@ public class PlayerShooter : MonoBehaviour
         vp_GlobalEvent<GameDefine.RoleActionType, int>.Register(EventName.UPACTIONBYID, UpAction);
         vp_GlobalEvent.Register(EventName.FIREUP, FireUp);
         vp_GlobalEvent.Register(EventName.GIVEUPFIRE, FireUp);
+        vp_GlobalEvent.Register(EventName.BUYSPECIALBULLET, BuySpecialBullet);
     }
 
     void OnDestroy()
@@ -31,6 +33,14 @@ public class PlayerShooter : MonoBehaviour
         vp_GlobalEvent<GameDefine.RoleActionType, int>.Unregister(EventName.UPACTIONBYID, UpAction);
         vp_GlobalEvent.Unregister(EventName.FIREUP, FireUp);
         vp_GlobalEvent.Unregister(EventName.GIVEUPFIRE, FireUp);
+        vp_GlobalEvent.Unregister(EventName.BUYSPECIALBULLET, BuySpecialBullet);
+    }
+
+    void BuySpecialBullet()
+    {
+        int special = (int)DamageInfo.BulletType.E_Dragon;
+        m_clip.SetBulletNum(special, m_clip.GetBulletNum(special) + m_playerData.WeaponData.BulletItem.item_number);
+        BattleUIManager.Instance.SpecialBulletClick();
     }
 
     void Start()
@@ -76,6 +86,15 @@ public class PlayerShooter : MonoBehaviour
             return;
         }
         m_nextFireTime = Time.time + 1.0f / weapon.Weapon_fire_rate;
+        if (m_clip.GetBulletNum(m_addBullet.getCurrentBullet()) <= 0 && m_addBullet.getCurrentBullet() != (int)DamageInfo.BulletType.E_Commom)
+        {
+            BattleUIManager.Instance.CommonBulletClick();
+            if (weapon.BulletItem != null && PlayerDataManager.GetInstance().IsPopBuyUI)
+            {
+                PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuybulletBoard, true);
+            }
+            return;
+        }
         if (m_clip.GetBulletNum(m_addBullet.getCurrentBullet()) <= 0)
         {
             // 打空了: 换弹

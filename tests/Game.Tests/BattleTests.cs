@@ -422,4 +422,28 @@ public class BattleTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.Empty(StandIn.Engine.Errors);
     }
+
+    [Fact]
+    public void SpecialBulletsRunOutIntoTheGoldClipBoardWhoseBuyLoadsTheWeaponsSpecialClip()
+    {
+        // an owned and equipped gun with a special clip: 1113 (special_bullet 601: 30 bullets for 100 gold)
+        ToMenu(1);
+        WeaponDataManager.instance.weaponUnLock(1113);
+        GunDataManager.Instance.UseGun(1113);
+        EnterLevel(2);
+        Assert.Equal(1113, GameObject.Find("Player").GetComponent<PlayerData>().WeaponData.wpn_ID);
+        Transform joy = BattleUIManager.Instance.JoyRoot;
+        ChangeWeapon clip = joy.Find("wp_change/wp_change_button").GetComponent<ChangeWeapon>();
+        int gold = Player.GoldMoney;
+        Click(joy, "ReloadSpecialBullet");
+        FightUntil(() => Time.timeScale == 0);
+        Transform board = GameObject.Find("BulletclipBuyBoard(Clone)").transform;
+        Assert.Equal("100", board.Find("CurUi/priceText").GetComponent<Text>().text);
+        Click(board, "CurUi/buyButton");
+        Assert.Equal(gold - 100, Player.GoldMoney);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(30, clip.GetBulletNum((int)DamageInfo.BulletType.E_Dragon));
+        FightUntil(() => clip.GetBulletNum((int)DamageInfo.BulletType.E_Dragon) < 30);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
 }
