@@ -32,7 +32,7 @@ public class BattleAiTests : GameTest
     // From the host's start (the levels before it passed) through the menu's level map into adventure level n: the player
     // walks to his first cover and the level's own waves spawn its enemies. A seasoned player (hero level 10: 1500 HP),
     // so that the trees have the time to run their phases.
-    static void EnterLevel(int n)
+    internal static void EnterLevel(int n)
     {
         BattleTests.ToMenu(n - 1);
         Player.P_playerData.m_level = 10;

@@ -416,19 +416,10 @@ public class BattleTests : GameTest
         Assert.Equal(0, pve.GetCurNumberChallenges());
     }
 
-    // A seasoned player (hero level 10) from the host's start into adventure level n, the levels before it passed.
-    static void EnterSeasoned(int n)
-    {
-        ToMenu(n - 1);
-        Player.P_playerData.m_level = 10;
-        Player.RefreshHeroData();
-        EnterLevel(n);
-    }
-
     [Fact]
     public void LevelThreesSecondWaveShowsTheHiddenBigSkillInTheGuideUntilItIsReleased()
     {
-        EnterSeasoned(3);
+        BattleAiTests.EnterLevel(3);
         Transform skill = BattleUIManager.Instance.JoyRoot.Find("BigSkill");
         Assert.False(skill.gameObject.activeSelf);
         FightUntil(() => Time.timeScale == 0);
@@ -444,7 +435,7 @@ public class BattleTests : GameTest
     [Fact]
     public void LevelFifteensBossBelowHalfHpPausesOnceForTheGunOffer()
     {
-        EnterSeasoned(15);
+        BattleAiTests.EnterLevel(15);
         FightUntil(() => Time.timeScale == 0);
         EnemyModel boss = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
         Assert.True(boss.IsBoss());
