@@ -418,4 +418,60 @@ public class BattleTests : GameTest
         Assert.False(pve.SetCurNumberChallenges());
         Assert.Equal(0, pve.GetCurNumberChallenges());
     }
+
+    [Fact]
+    public void LevelThreesSecondWaveShowsTheHiddenBigSkillInTheGuideUntilItIsReleased()
+    {
+        BattleAiTests.EnterLevel(3);
+        Transform skill = BattleUIManager.Instance.JoyRoot.Find("BigSkill");
+        Assert.False(skill.gameObject.activeSelf);
+        FightUntil(() => Time.timeScale == 0);
+        Assert.True(skill.gameObject.activeSelf);
+        Assert.Equal("guideSystem", skill.parent.name);
+        Assert.True(Shown("体验下全屏轰炸吧！"));
+        ((IPointerClickHandler)skill.GetComponent<BigSkillButton>()).OnPointerClick(null);
+        Assert.Same(BattleUIManager.Instance.JoyRoot, skill.parent);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void LevelFifteensBossBelowHalfHpPausesOnceForTheGunOffer()
+    {
+        BattleAiTests.EnterLevel(15);
+        FightUntil(() => Time.timeScale == 0);
+        EnemyModel boss = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
+        Assert.True(boss.IsBoss());
+        Assert.InRange((float)boss.Enemy_CurrentHp, 1f, 0.5f * boss.enemy_HP);
+        Assert.True(Shown("BOSS太强，体验下M4A1吧！"));
+        Click(GameObject.Find("TipCanvas(Clone)").transform, "TipButton");
+        Assert.Equal(1f, Time.timeScale);
+        Run(1f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void SpecialBulletsRunOutIntoTheGoldClipBoardWhoseBuyLoadsTheWeaponsSpecialClip()
+    {
+        // an owned and equipped gun with a special clip: 1113 (special_bullet 601: 30 bullets for 100 gold)
+        ToMenu(1);
+        WeaponDataManager.instance.weaponUnLock(1113);
+        GunDataManager.Instance.UseGun(1113);
+        EnterLevel(2);
+        Assert.Equal(1113, GameObject.Find("Player").GetComponent<PlayerData>().WeaponData.wpn_ID);
+        Transform joy = BattleUIManager.Instance.JoyRoot;
+        ChangeWeapon clip = joy.Find("wp_change/wp_change_button").GetComponent<ChangeWeapon>();
+        int gold = Player.GoldMoney;
+        Click(joy, "ReloadSpecialBullet");
+        FightUntil(() => Time.timeScale == 0);
+        Transform board = GameObject.Find("BulletclipBuyBoard(Clone)").transform;
+        Assert.Equal("100", board.Find("CurUi/priceText").GetComponent<Text>().text);
+        Click(board, "CurUi/buyButton");
+        Assert.Equal(gold - 100, Player.GoldMoney);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(30, clip.GetBulletNum((int)DamageInfo.BulletType.E_Dragon));
+        FightUntil(() => clip.GetBulletNum((int)DamageInfo.BulletType.E_Dragon) < 30);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
 }
