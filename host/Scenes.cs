@@ -61,8 +61,11 @@ namespace Host
             control.DronePrefab = "DroneCanvas"; control.TurnActPrefab = "TurnActCanvas"; control.AdventurePrefab = "AdventureCanvas";
             GameObject canvas = Root("MainCanvas", typeof(AnimationPosition), typeof(MainFunc), typeof(MainUi));
             canvas.transform.Find("SelectMode").gameObject.AddComponent<SelectModeUI>();
+            // the hero panel's drag area turns the hero preview (SWITCH_ROLE finds the shown hero again)
+            canvas.transform.Find("UIPanel/CharacterBuy/heroModelArea").gameObject.AddComponent<DrogController>();
             Root("btn_select");
-            Root("GunCamera", typeof(Camera));
+            // the weapon screen's gun model (MainFunc shows it with the screen; its drag area asks GetUIWeapon)
+            Root("GunCamera", typeof(Camera)).transform.Find("gunModel").gameObject.AddComponent<UIWeaponController>();
             // the hero preview (MainFunc shows and hides it with PlayerCamera)
             Root("PlayerCamera", typeof(Camera)).transform.Find("MainPlayer").gameObject.AddComponent<MainPlayerPanel>();
             // the menu's shared back button (CHANGEBUTTONTOBACK) and the UI's event system (taps, the selected button)

@@ -19,6 +19,8 @@ public class WeaponCanvasUI : MonoBehaviour
         m_gunItem = transform.Find("gunList/grid/gunItem").gameObject;
         // 界面藏起时也要收到刷新（再次打开时刷新请求先于界面显示）
         vp_GlobalEvent.Register(EventName.WEAPONUIREFRESH, Refresh);
+        // 界面存为隐藏，第一次显示时才到这里，错过了打开时的刷新请求
+        Refresh();
     }
 
     void OnDestroy()
@@ -78,6 +80,11 @@ public class WeaponCanvasUI : MonoBehaviour
     public void ChangeType(int type)
     {
         m_type = type;
+        // 页签高亮：选中的亮，其余暗
+        for (int i = 0; i < 3; i++)
+        {
+            vp_TargetEvent<bool>.Send(transform.Find("wp_change_button_" + i), EventName.SHOW_BUTTON_HIGHLIGHT, i == type - 1);
+        }
         m_weaponID = 0;
         m_gun = null;
         Refresh();

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -573,6 +574,94 @@ public class UiTests : GameTest
             vp_GlobalEvent<string, string>.Unregister("GuideSystemEventName", onGuide);
         }
         Assert.Equal(expected, reported);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    // The weapon screen's fight power counts from the old value to the new one when a gun is equipped, its arrow
+    // up while it counts.
+    [Fact]
+    public void WeaponScreenCountsTheFightPowerUpToTheEquippedGuns()
+    {
+        SaveManager.Instance.SaveGunData(new GunData { UniqueID = 50, WeaponID = 1106, WeaponStar = 5, Status = 1 });
+        SaveManager.Instance.SaveGunDataIndex(50);
+        Click(EnterMenu(1), "PanelBtm/Imagefuc2");
+        Run(0.5f);
+        Transform weapon = MainFunc.m_weponMenu.transform;
+        Text value = weapon.Find("fightCapital/valueNum").GetComponent<Text>();
+        GameObject arrow = weapon.Find("fightCapital/fightStatus").gameObject;
+        int before = PVP_PublicMethod.GetFightCapital();
+        Assert.Equal(before.ToString(), value.text);
+        Click(weapon.Find("gunList/grid").GetChild(1), "");
+        Click(weapon, "weaponInfoPanel/equip");
+        int after = PVP_PublicMethod.GetFightCapital();
+        Assert.True(after > before);
+        Run(0.1f);
+        Assert.True(arrow.activeSelf);
+        Assert.InRange(int.Parse(value.text), before + 1, after - 1);
+        Run(5f);
+        Assert.Equal(after.ToString(), value.text);
+        Assert.False(arrow.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    // The weapon screen's tabs: the chosen one lit, the others dark.
+    [Fact]
+    public void WeaponScreenTabsLightTheChosenOne()
+    {
+        Click(EnterMenu(1), "PanelBtm/Imagefuc2");
+        Run(0.5f);
+        Transform weapon = MainFunc.m_weponMenu.transform;
+        Click(weapon, "wp_change_button_1");
+        Assert.False(weapon.Find("wp_change_button_0/HighLight").gameObject.activeSelf);
+        Assert.True(weapon.Find("wp_change_button_1/HighLight").gameObject.activeSelf);
+        Click(weapon, "wp_change_button_2");
+        Assert.False(weapon.Find("wp_change_button_1/HighLight").gameObject.activeSelf);
+        Assert.True(weapon.Find("wp_change_button_2/HighLight").gameObject.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    // A drag across a drag area (as the event system passes it on)
+    static void Drag(Transform area, float dx)
+    {
+        PointerEventData data = new PointerEventData(null) { position = new Vector2(100f, 0f) };
+        ((IBeginDragHandler)area.GetComponent<MonoBehaviour>()).OnBeginDrag(data);
+        data.position = new Vector2(100f + dx, 0f);
+        ((IDragHandler)area.GetComponent<MonoBehaviour>()).OnDrag(data);
+    }
+
+    // The hero panel's, the weapon screen's and the drone screen's drag areas turn their models.
+    [Fact]
+    public void DragAreasTurnTheHeroTheGunAndTheDrone()
+    {
+        Transform main = EnterMenu(1);
+        Click(main, "BriefInformation/CharacterSwitchButton");
+        Run(0.5f);
+        Transform panel = main.Find("UIPanel/CharacterBuy");
+        // back to the first hero (the one whose model is here)
+        Click(panel, "LeftButton");
+        Run(0.5f);
+        Transform hero = MainFunc.m_playerUi.GetComponentInChildren<UIPlayerController>().transform;
+        float heroY = hero.eulerAngles.y;
+        Drag(panel.Find("heroModelArea"), -30f);
+        Assert.Equal(heroY + 30f, hero.eulerAngles.y, 2);
+        Back();
+        Run(0.5f);
+
+        Click(main, "PanelBtm/Imagefuc2");
+        Run(0.5f);
+        Transform gun = MainFunc.m_gunUi.transform.Find("gunModel");
+        Quaternion gunTurn = gun.rotation;
+        Drag(MainFunc.m_weponMenu.transform.Find("gunModelArea"), -40f);
+        Assert.Equal(40f, Quaternion.Angle(gunTurn, gun.rotation), 1);
+        Back();
+        Run(0.5f);
+
+        Click(main, "BriefInformation/DroneButton");
+        Run(0.5f);
+        Transform drone = MainFunc.m_droneCanvas.transform.Find("drone");
+        float droneY = drone.eulerAngles.y;
+        Drag(MainFunc.m_droneCanvas.transform.Find("droneModelArea"), -20f);
+        Assert.Equal(droneY + 20f, drone.eulerAngles.y, 2);
         Assert.Empty(StandIn.Engine.Errors);
     }
 }
