@@ -86,18 +86,19 @@ public class PlayerShooter : MonoBehaviour
             return;
         }
         m_nextFireTime = Time.time + 1.0f / weapon.Weapon_fire_rate;
-        if (m_clip.GetBulletNum(m_addBullet.getCurrentBullet()) <= 0 && m_addBullet.getCurrentBullet() != (int)DamageInfo.BulletType.E_Commom)
-        {
-            BattleUIManager.Instance.CommonBulletClick();
-            if (weapon.BulletItem != null && PlayerDataManager.GetInstance().IsPopBuyUI)
-            {
-                PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuybulletBoard, true);
-            }
-            return;
-        }
         if (m_clip.GetBulletNum(m_addBullet.getCurrentBullet()) <= 0)
         {
-            // 打空了: 换弹
+            // 特殊子弹打光了: 换回普通子弹(有特殊弹夹时弹出购买界面)
+            if (m_addBullet.getCurrentBullet() != (int)DamageInfo.BulletType.E_Commom)
+            {
+                BattleUIManager.Instance.CommonBulletClick();
+                if (weapon.BulletItem != null && PlayerDataManager.GetInstance().IsPopBuyUI)
+                {
+                    PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_BuybulletBoard, true);
+                }
+                return;
+            }
+            // 普通子弹打空了: 换弹
             m_isReload = true;
             m_addBullet.m_isAddBullet = true;
             m_reloadEnd = Time.time + weapon.Weapon_reload_speed;
