@@ -37,7 +37,7 @@ public class BattleTests : GameTest
     internal static void EnterLevel(int level)
     {
         Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/SceneButton");
-        Run(0.5f);
+        Run(1f);    // the guide shields taps while the map comes in
         Transform map = MainFunc.m_adventureMenu.transform;
         Click(map, "Map/map2/level/level_" + level);
         Click(map, "AdventureInfo/battleStart");

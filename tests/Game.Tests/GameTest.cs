@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -106,7 +107,14 @@ public abstract class GameTest : IDisposable
 
     protected static void Click(Transform root, string path)
     {
-        root.Find(path).GetComponent<Button>().onClick.Invoke();
+        Tap(root.Find(path).GetComponent<Button>());
+    }
+
+    // A player's tap: it reaches only a shown, interactable button, through the current event system.
+    protected static void Tap(Button button)
+    {
+        Assert.True(button.IsActive() && button.IsInteractable(), button.name + " can't be tapped");
+        button.OnPointerClick(new PointerEventData(EventSystem.current));
     }
 
     protected static PlayerDataManager Player
