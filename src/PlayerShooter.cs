@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 玩家的开枪(挂在玩家身上): 开火按钮按下(UPACTIONBYID E_Fire)后每秒 wpn_fire_rate 发(同敌人的 SetAttackTimeBegin)向准星所指的点
 /// (GETSIGHTPOINT)打一发, 打中处留弹孔, 打中的角色收到 PlayerBullet 的 DAMAGE; 松开(FIREUP)或放弃开火(GIVEUPFIRE)停火.
+/// 开火与否记在 PlayerDataManager.m_IsPlayerShoot(跑动的队友随玩家开火, IsPlayerShoot).
 /// 弹药记在战斗界面的换枪按钮(ChangeWeapon)上: 每发一颗 BattleUIManager.Fire 减一, 打空后换弹
 /// wpn_reload_speed 秒再装满 wpn_magazine_size 发. 特殊子弹(换弹按钮旁的 ReloadSpecialBullet 选用)不换弹: 打光后换回普通子弹,
 /// 武器有特殊弹夹(special_bullet)时弹出金币购买界面(e_BuybulletBoard), 买下(BUYSPECIALBULLET)再装上一夹.
@@ -59,12 +60,14 @@ public class PlayerShooter : MonoBehaviour
         if (_action == GameDefine.RoleActionType.E_Fire && _roleID == m_RoleID)
         {
             m_isFire = true;
+            PlayerDataManager.GetInstance().m_IsPlayerShoot = true;
         }
     }
 
     void FireUp()
     {
         m_isFire = false;
+        PlayerDataManager.GetInstance().m_IsPlayerShoot = false;
     }
 
     void Update()

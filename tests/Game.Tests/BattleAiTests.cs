@@ -194,13 +194,18 @@ public class BattleAiTests : GameTest
     }
 
     [Fact]
-    public void BattleScenesRunningTeammateRunsOverTheCoversAndIdlesAtTheLast()
+    public void BattleScenesRunningTeammateShootsWhileThePlayerFiresThenRunsOverTheCoversAndIdlesAtTheLast()
     {
         EnterLevel(1);
         var acts = new List<GameDefine.RoleActionType>();
         vp_GlobalEvent<GameDefine.RoleActionType, int>.Register(EventName.ACTIONBYID, (a, id) => { if (id == 2) acts.Add(a); });
         GameObject role = GameObject.Find("Role");
-        Assert.True(RunUntil(() => acts.Count > 0 && acts[acts.Count - 1] == GameDefine.RoleActionType.E_Idle, 15f));
+        // the player holds the fire button: by the cover he runs to the teammate stops and shoots once a second
+        BattleTests.FightUntil(() => acts.FindAll(a => a == GameDefine.RoleActionType.E_Fire).Count >= 3);
+        // the player lets go: he shoots no more, runs on and idles at the last cover
+        int shots = acts.FindAll(a => a == GameDefine.RoleActionType.E_Fire).Count;
+        Assert.True(RunUntil(() => acts[acts.Count - 1] == GameDefine.RoleActionType.E_Idle, 15f));
+        Assert.Equal(shots, acts.FindAll(a => a == GameDefine.RoleActionType.E_Fire).Count);
         Assert.True(Vector3.Distance(role.transform.position, role.GetComponent<PathManager>().GetlastPoint()) < 0.5f);
         Assert.Empty(StandIn.Engine.Errors);
     }
