@@ -133,8 +133,8 @@ public class PartnerManager : MonoBehaviour
     /// </summary>
     void BossCrouch(bool _active)
     {
-        // True crouches, false resumes AI; a state-0 AI is left running and crouches only when
-        // Update sees it change state.
+        // True crouches, false resumes AI (and drops a crouch still waiting); a state-0 AI is left
+        // running and crouches only when Update sees it change state.
         if (_active)
         {
             SharedInt AI_State = PartnerData.BehaviorTree.GetVariable("m_aiState") as SharedInt;
@@ -149,6 +149,7 @@ public class PartnerManager : MonoBehaviour
         }
         else
         {
+            m_isRunning = false;
             PartnerData.BehaviorTree.EnableBehavior();
         }
     }

@@ -211,7 +211,7 @@ public class BattleAiTests : GameTest
     }
 
     [Fact]
-    public void PveRunsPartnersThrowGrenadesFromTheirCoversAndMoveBetweenThem()
+    public void PveRunsPartnersThrowGrenadesFromTheirCoversMoveBetweenThemAndFightOnAfterTheBosssEntrance()
     {
         UnityEngine.Random.InitState(11);
         int booms = 0;
@@ -226,6 +226,11 @@ public class BattleAiTests : GameTest
         int a = Int(team[0], "m_currentCoverIndex");
         int b = Int(team[1], "m_currentCoverIndex");
         Assert.True(RunUntil(() => Int(team[0], "m_currentCoverIndex") != a || Int(team[1], "m_currentCoverIndex") != b, 40f));
+        // the boss's entrance (it counts a PVE wave) crouches them; when it is over they fight on: the boss takes their
+        // fire (the player's held)
+        Assert.True(RunUntil(() => PveManager.Instance.PveWaveIndex > 0, 120f));
+        EnemyModel boss = Placed("2001");
+        Assert.True(RunUntil(() => boss.Enemy_CurrentHp < boss.enemy_HP, 15f));
         Assert.Empty(StandIn.Engine.Errors);
     }
 

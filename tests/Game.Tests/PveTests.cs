@@ -130,7 +130,7 @@ public class PveTests : GameTest
     }
 
     [Fact]
-    public void PartnersJoinWithTheModesHpFallToTheEnemiesFireAreBackTenSecondsLaterAndTheDebugOverlayFollowsThem()
+    public void PartnersJoinWithTheModesHpKillTheEnemiesAndTheDebugOverlayFollowsThem()
     {
         // easy passed: the run is on ordinary (mode 12), where the team is not brought down at once
         SaveManager.Instance.SavePveProgress((int)PveManager.Checkpoint.city, PveManager.Difficulty.simple, 6);
@@ -153,34 +153,11 @@ public class PveTests : GameTest
         Assert.Equal("姓名：" + partners[1].PveRoleData.m_name, panel.GetChild(2).Find("name").GetComponent<Text>().text);
         Assert.Equal("血量：1920", panel.GetChild(2).Find("blood").GetComponent<Text>().text);
 
-        // the player holds his fire and the partners crouch from the boss's entrance on: the enemies' fire brings a
-        // partner down, and his row counts it
-        EnemyModel fallen = null;
-        RunUntil(() => (fallen = partners.Find(p => (bool)p.EnemyDead)) != null, 600f);
-        Assert.Equal(1, (int)fallen.PveRoleData.m_dead);
-        Assert.Equal(EnemyModel.E_ENEMY_STATE.Invincible, fallen.State);
-        Transform row = panel.GetChild(PveManager.Instance.PlayerTeam.IndexOf(fallen.PveRoleData));
-        Assert.Equal("死亡：1", row.Find("dead").GetComponent<Text>().text);
-        // back ten seconds later (at once if the boss enters meanwhile), full, protected for two more seconds
-        int wave = PveManager.Instance.PveWaveIndex;
-        float down = 0;
-        for (; down < 20 && (bool)fallen.EnemyDead && Board() == null; down += 0.1f)
-        {
-            StandIn.Engine.Tick(0.1f);
-        }
-        // (about one run in fifteen ends meanwhile, the team down at once or the boss beaten: no comeback then)
-        if (Board() != null)
-        {
-            return;
-        }
-        Assert.True(down >= 9.9f && down <= 10.2f || down < 10f && PveManager.Instance.PveWaveIndex > wave, "back after " + down);
-        Assert.Equal((float)fallen.enemy_HP, (float)fallen.Enemy_CurrentHp);
-        Assert.Equal(EnemyModel.E_ENEMY_STATE.Invincible, fallen.State);
-        Run(2.5f);
-        Assert.Equal(EnemyModel.E_ENEMY_STATE.Normal, fallen.State);
-
-        // their trees take covers, throw, fire and kill the enemies
+        // the player holds his fire: their trees take covers, throw, fire and kill the enemies, and the killer's row counts it
         RunUntil(() => PartnerKills() > 0, 60f);
+        EnemyModel killer = partners.Find(p => p.PveRoleData.m_kill > 0);
+        Transform row = panel.GetChild(PveManager.Instance.PlayerTeam.IndexOf(killer.PveRoleData));
+        Assert.Equal("击杀：" + (int)killer.PveRoleData.m_kill, row.Find("kill").GetComponent<Text>().text);
         Assert.Empty(StandIn.Engine.Errors);
     }
 

@@ -5,7 +5,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
 
     /// <summary>
     /// Stages a boss entrance: it sets up the boss health bar, plays the warning sound, shows a
-    /// banner, and in PVE pauses the player and the robots.
+    /// banner, and in PVE pauses the player and the robots (the robots until the banner goes, m_delay later).
     /// </summary>
     [TaskCategory("Enemy")]
     class SetBossInit : BehaviorDesigner.Runtime.Tasks.Action
@@ -63,6 +63,14 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
                     vp_TargetEvent.Send(tmp_list[i].transform, EventName.PVE_SCENE_RUN_REBORN, vp_TargetEventOptions.DontRequireReceiver);
                     vp_TargetEvent<bool>.Send(tmp_list[i].transform, EventName.PVE_BOSS_CROUCH, true, vp_TargetEventOptions.DontRequireReceiver);
                 }
+                // 登场结束(警告收起)时伙伴起身再战
+                TimerUtil.In(m_delay, () =>
+                {
+                    for (int i = 0; i < tmp_list.Count; i++)
+                    {
+                        vp_TargetEvent<bool>.Send(tmp_list[i].transform, EventName.PVE_BOSS_CROUCH, false, vp_TargetEventOptions.DontRequireReceiver);
+                    }
+                });
             }
 
             // The banner is only deactivated after m_delay, never destroyed, so the next entrance
