@@ -1108,7 +1108,7 @@ public class EnemyBornManager : MonoBehaviour
         EnemyModel enemy = (EnemyModel) m;
         enemy.Enemy_CurrentHp = enemy.enemy_HP;
         enemy.Loaded = true;
-        if (m_skillGuid && m_lastWave > 1)
+        if (m_skillGuid && enemy.Wave > 1)
         {
             m_skillGuid = null;
             vp_GlobalEvent<string>.Send(EventName.GUIDSKILL, GuideConst.BtnBigSkill);

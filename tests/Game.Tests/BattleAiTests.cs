@@ -246,4 +246,42 @@ public class BattleAiTests : GameTest
         Assert.Equal(80f, GameObject.Find("Player").transform.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed);
         Assert.Empty(StandIn.Engine.Errors);
     }
+    [Fact]
+    public void LevelThreeWithTheKidnapperShotFirstGuidesTheBigSkillOnlyWhenTheSecondWaveComesAndIsWon()
+    {
+        BattleTests.ToMenu(2);
+        Player.P_playerData.m_level = 10;
+        Player.RefreshHeroData();
+        // story mode, level 3 on the map, start, start with the items
+        Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/SceneButton");
+        Run(1f);
+        Transform map = MainFunc.m_adventureMenu.transform;
+        Click(map, "Map/map2/level/level_3");
+        Click(map, "AdventureInfo/battleStart");
+        Click(map, "AdventureInfo/itemBattleButton");
+        Assert.True(RunUntil(() => Application.loadedLevelName == "PlayScene_1", 10f));
+        StandIn.Engine.Tick(0.1f);
+        EnemyModel kidnapper = null;
+        foreach (EnemyModel m in UnityEngine.Object.FindObjectsOfType(typeof(EnemyModel))) if (m.enemy_ID == "7001") kidnapper = m;
+        // from the start the player holds the fire button with the view on the kidnapper: he falls before his hostage is in
+        Transform eye = Camera.main.transform;
+        IDragHandler stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
+        BattleUIManager.Instance.JoyRoot.Find("fireButton").GetComponent<FireButtonPress>().OnPointerDown(new PointerEventData(null));
+        Assert.True(RunUntil(() =>
+        {
+            Vector3 to = kidnapper.transform.position - eye.position;
+            PointerEventData drag = new PointerEventData(null);
+            drag.delta = new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0);
+            stick.OnDrag(drag);
+            return (bool)kidnapper.EnemyDead;
+        }, 10f));
+        EnemyModel hostage = EnemyBornManager.Instance.GetPeople(kidnapper.Level_ID);
+        // the big skill's guide holds the battle when wave 2's medic comes in, not before
+        BattleTests.FightUntil(() => Time.timeScale == 0);
+        Assert.NotNull(Placed("1003"));
+        ((IPointerClickHandler)BattleUIManager.Instance.JoyRoot.Find("BigSkill").GetComponent<BigSkillButton>()).OnPointerClick(null);
+        BattleTests.FightUntilWon();
+        Assert.False((bool)hostage.EnemyDead);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
 }
