@@ -246,6 +246,7 @@ public class BattleAiTests : GameTest
         Assert.Equal(80f, GameObject.Find("Player").transform.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed);
         Assert.Empty(StandIn.Engine.Errors);
     }
+
     [Fact]
     public void LevelThreeWithTheKidnapperShotFirstGuidesTheBigSkillOnlyWhenTheSecondWaveComesAndIsWon()
     {
@@ -282,6 +283,26 @@ public class BattleAiTests : GameTest
         ((IPointerClickHandler)BattleUIManager.Instance.JoyRoot.Find("BigSkill").GetComponent<BigSkillButton>()).OnPointerClick(null);
         BattleTests.FightUntilWon();
         Assert.False((bool)hostage.EnemyDead);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void SelfDestructingZombieOfLevelTenRunsAtThePlayerWarnsAndExplodesOnHim()
+    {
+        EnterLevel(10);
+        // wave 2 brings the zombie boss and a self-destructing zombie (6002); the player then holds his fire
+        BattleTests.FightUntil(() => Placed("6002") != null);
+        EnemyModel bomb = Placed("6002");
+        GameObject player = GameObject.Find("Player");
+        List<string> seen = new List<string>();
+        vp_GlobalEvent.Register(EventName.ZOMBIEBOME, () => seen.Add("warn"));
+        vp_GlobalEvent<GameObject>.Register(EventName.ENEMYHITPLAYER, g => { if (g == bomb.gameObject) seen.Add("blast"); });
+        vp_GlobalEvent<EnemyModel>.Register(EventName.ENEMYDEAD, e => { if (e == bomb) seen.Add("dead"); });
+        float from = Vector3.Distance(bomb.transform.position, player.transform.position);
+        // at the player's cover it warns, dies and its blast (the next frame) hurts him
+        Assert.True(RunUntil(() => seen.Contains("blast"), 20f));
+        Assert.Equal(new[] { "warn", "dead", "blast" }, seen);
+        Assert.True(from > 10f && Vector3.Distance(bomb.transform.position, player.transform.position) < 4f);
         Assert.Empty(StandIn.Engine.Errors);
     }
 }
