@@ -143,7 +143,7 @@ public class ResoucesLoading : MonoBehaviour
     }
 
     /// <summary>
-    /// 按 enemy 表的 enemy_model 取出（或创建）敌人模型并激活。
+    /// 按 enemy 表的 enemy_model 取出（或创建）敌人模型；模型先不激活, 出场时(EnemyBornManager.ActiveEnemy)才激活。
     /// </summary>
     public EnemyModel GetAndSetEnemy(string enemyId)
     {
@@ -154,7 +154,7 @@ public class ResoucesLoading : MonoBehaviour
             return null;
         }
         go.transform.SetParent(null);
-        go.SetActive(true);
+        go.SetActive(false);
         EnemyModel model = go.GetComponent<EnemyModel>();
         //第一次取出的模型建武器、警示；池里复用的只重设数据
         if (m_created.Add(go))

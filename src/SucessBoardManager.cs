@@ -302,16 +302,15 @@ public class SucessBoardManager : MonoBehaviour {
         PushManager.Instance.PushPoint("successPush", GlobalLevelData.Instance.levelNum.ToString(), true);
         DataReportManager.instance.GetStars(m_missionArray[0], m_missionArray[1], m_missionArray[2]);
 
-        //添加过关获取的金币
-        float coinAward = MissionInfo.GetMissonAward((int)GlobalLevelData.Instance.levelNum, 1) * (1 + VipManage.GetInstance().GetGoldAdd());
+        //添加过关获取的金币(含战斗中拾取的金币)
+        float coinAward = (MissionInfo.GetMissonAward((int)GlobalLevelData.Instance.levelNum, 1) + DropItemDataManger.Instance.GetDropRealItemNumByType((int)DropItemDataManger.EN_DropItemType.e_gold)) * (1 + VipManage.GetInstance().GetGoldAdd());
         // Drop count is truncated to int before the VIP factor, and the product is truncated
         // again: 7 diamonds with a 0.5 add gives 10.
         ObscuredInt extraDiamond = (int)((int)DropItemDataManger.Instance.GetDropItemNumByType(DropItemDataManger.EN_DropItemType.e_diamond) * (float)(ObscuredFloat)(1 + VipManage.GetInstance().GetDiamondAdd()));
 
         GameDefine.ObjectInfo objInfo = new GameDefine.ObjectInfo();
         objInfo.objectType = GameDefine.EN_ObjectType.ObjectGold;
-        // Gold paid here is the base award with the VIP bonus only; the battle gold shown earlier
-        // is not added again.
+        // Gold paid here is the level's award plus the battle gold, as showMoney shows it, with the VIP bonus.
         objInfo.objectNum = GlobalData.GetDropCount((int)coinAward);
         AddObjectManager.Instance.AddObjectByObjectInfo(objInfo, (int)AddObjectManager.objPosType.LevelSuccess);
 

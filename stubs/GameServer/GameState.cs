@@ -45,7 +45,7 @@ namespace GameServer
         public CSVReader FactorTable;          // 难度系数表（Resources/PVP_factor.csv）：按防守方战力分档
         public Dictionary<int, long> RankRewardDays = new Dictionary<int, long>();  // 玩家最近一次领取排名奖励的那天
         public string HeldName = "基地守卫";   // 服务器上只有一名玩家时，由服务器持有的对手
-        public int FinancialLevel = 1;
+        public Dictionary<int, int> FinancialLevels = new Dictionary<int, int>();   // 各玩家的金库等级
         public List<CSGetActiveControlRes.ActiveControlInfo> ActiveControls = new List<CSGetActiveControlRes.ActiveControlInfo>();
         public Dictionary<int, int> ActiveRankScores = new Dictionary<int, int>();
         public Dictionary<int, List<RankInfo>> ActiveRankOthers = new Dictionary<int, List<RankInfo>>();   // 活动排行里其他玩家的名字和分数
@@ -107,6 +107,13 @@ namespace GameServer
                 Bases[uid] = b;
             }
             return b;
+        }
+
+        // 玩家的金库等级：新玩家1级
+        public int FinancialOf(int uid)
+        {
+            int level;
+            return FinancialLevels.TryGetValue(uid, out level) ? level : 1;
         }
 
         private static string ReadResource(string path)
@@ -207,11 +214,11 @@ namespace GameServer
                     {
                         UserInfo p = Player(Req<UpgradeFinancialReq>(content).uid);
                         if (p == null) return new UpgradeFinancialRes { status = (int)Status.E_NOT_REGISTER };
-                        int cost = FinancialLevel * FINANCIAL_COST;
-                        if (p.honor < cost) return new UpgradeFinancialRes { status = (int)Status.HONOR_NOT_ENOUGH, financial_level = FinancialLevel, levelup_cost = cost, player = p };
+                        int level = FinancialOf(p.uid), cost = level * FINANCIAL_COST;
+                        if (p.honor < cost) return new UpgradeFinancialRes { status = (int)Status.HONOR_NOT_ENOUGH, financial_level = level, levelup_cost = cost, player = p };
                         p.honor -= cost;
-                        FinancialLevel++;
-                        return new UpgradeFinancialRes { financial_level = FinancialLevel, levelup_cost = FinancialLevel * FINANCIAL_COST, player = p };
+                        FinancialLevels[p.uid] = ++level;
+                        return new UpgradeFinancialRes { financial_level = level, levelup_cost = level * FINANCIAL_COST, player = p };
                     }
                 case CSProto.CMD_COMMIT_STATISTICS:
                     {
@@ -406,7 +413,7 @@ namespace GameServer
                         return res;
                     }
                 case Cmds.QUERY_FINANCIAL:
-                    return new QueryFinancialRes { financial_level = FinancialLevel, levelup_cost = FinancialLevel * FINANCIAL_COST };
+                    return new QueryFinancialRes { financial_level = FinancialOf(CurrentUid), levelup_cost = FinancialOf(CurrentUid) * FINANCIAL_COST };
                 case G2C_COMMAND.ACTIVE_CONTROL_SYNC:
                     {
                         CSGetActiveControlRes res = new CSGetActiveControlRes();

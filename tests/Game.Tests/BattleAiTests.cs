@@ -75,6 +75,7 @@ public class BattleAiTests : GameTest
     {
         EnterLevel(1);
         Assert.True(RunUntil(() => EnemyBornManager.Instance.GetActiveEnemys().Count == 2, 15f));
+        StandIn.Engine.Tick(0.1f);   // placed, their models are turned on: their trees run from the next frame
         EnemyModel a = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
         EnemyModel b = EnemyBornManager.Instance.GetActiveEnemys()[1].GetComponent<EnemyModel>();
         // a slot behind each one's first cover (level_all attack_pos 1|2 and 2|3: blindage_N at z 10, facing the player), each its own
@@ -100,6 +101,7 @@ public class BattleAiTests : GameTest
         // pooled with the level, his tree waits until he is placed
         Assert.Equal(0, entrances);
         BattleTests.FightUntil(() => Placed("2001") != null);
+        StandIn.Engine.Tick(0.1f);   // placed, his model is turned on: his tree runs from the next frame
         EnemyModel boss = Placed("2001");
         // at his cover he aims and shoots his sniper rifle (magazine 5)
         Assert.True(RunUntil(() => Int(boss, "m_currentBulletCount") < 5, 15f));
@@ -144,6 +146,7 @@ public class BattleAiTests : GameTest
         EnterLevel(9);
         ShootOneOfWaveOne();
         Assert.True(RunUntil(() => Placed("5001") != null, 5f));
+        StandIn.Engine.Tick(0.1f);   // placed, its model is turned on: its tree runs from the next frame
         EnemyModel drone = Placed("5001");
         // first leg: to the last of its patrol points (behind blindage_3, row attack_pos 1|2|3)
         Assert.Equal(5f, Target(drone).x, 3);

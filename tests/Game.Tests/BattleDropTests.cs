@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Enemy drops (EnemyDrop on the enemy views, table drop): a killed enemy's gold flies to the battle's gold counter, the rest waits for the
-// win board.
+// Enemy drops (EnemyDrop on the enemy views, table drop): a killed enemy's gold flies to the battle's gold counter; the win board
+// pays it with the rest.
 public class BattleDropTests : GameTest
 {
     public BattleDropTests()
@@ -41,8 +41,8 @@ public class BattleDropTests : GameTest
         Assert.Equal(GlobalData.GetDropCount(150).ToString(), board.Find("passImg/goldImg/coin_value").GetComponent<Text>().text);
         Click(board, "exitButtonFirst");
         Until(() => Application.loadedLevelName == "MenuScene");
-        // at the day's drop rate the board pays the level's 110 coins (its battle gold is shown, not paid) and the mithril
-        Assert.Equal(gold + (int)GlobalData.GetDropCount(110), Player.GoldMoney);
+        // at the day's drop rate the board pays the level's 110 coins with the battle gold, as it shows them, and the mithril
+        Assert.Equal(gold + (int)GlobalData.GetDropCount(150), Player.GoldMoney);
         Assert.Equal(mithril + (int)GlobalData.GetDropCount(1), ItemManager.instance.getItemNumById(8001));
         Assert.Empty(StandIn.Engine.Errors);
     }

@@ -129,8 +129,8 @@ public class BattleTests : GameTest
 
         Click(SceneUI("resultSucess/resultSucessImage"), "exitButtonFirst");
         Until(() => Application.loadedLevelName == "MenuScene");
-        // the level's 110 coins at the drop rate of the day (an activity may raise it)
-        Assert.Equal(gold + (int)GlobalData.GetDropCount(110), Player.GoldMoney);
+        // the level's 110 coins and the 40 its enemies dropped, at the drop rate of the day (an activity may raise it)
+        Assert.Equal(gold + (int)GlobalData.GetDropCount(150), Player.GoldMoney);
         Assert.Equal(1f, Time.timeScale);
         Assert.Empty(StandIn.Engine.Errors);
     }
@@ -472,6 +472,20 @@ public class BattleTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(30, clip.GetBulletNum((int)DamageInfo.BulletType.E_Dragon));
         FightUntil(() => clip.GetBulletNum((int)DamageInfo.BulletType.E_Dragon) < 30);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    [Fact]
+    public void FromLevelTwelvesMiddleCoverTheShotsHitTheFirstWaveNotTheSecondWavesPooledModel()
+    {
+        BattleAiTests.EnterLevel(12);
+        GameObject player = GameObject.Find("Player");
+        RunUntil(() => EnemyBornManager.Instance.GetActiveEnemys().Count == 2, 20f);
+        // the middle cover looks at the second rifle man over the spot where wave 2's rocket man waits in the pool
+        ((IPointerClickHandler)BattleUIManager.Instance.JoyRoot.Find("rightDirection").GetComponent<RightDirectionButtonPress>()).OnPointerClick(new PointerEventData(null));
+        Run(1.5f);
+        Assert.Equal(CoversManager.Instance.getItemByIndex(1).targetPosition, player.transform.position);
+        FightUntilWon();
         Assert.Empty(StandIn.Engine.Errors);
     }
 }

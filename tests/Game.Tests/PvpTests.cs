@@ -86,8 +86,8 @@ public class PvpTests : GameTest
         me.win = 2;
         me.failed = 1;
         state.BaseOf(me.uid).exp = 120;
-        state.FinancialLevel = 2;
-        state.Robbers[me.uid] = new List<pvp.RobBaseInfo> { new pvp.RobBaseInfo { gold = 100, honor = 2 } };
+        state.FinancialLevels[me.uid] = 2;
+        state.Robbers[me.uid] = new List<pvp.RobBaseInfo> { new pvp.RobBaseInfo { gold = 100, honor = 2 }, new pvp.RobBaseInfo { gold = 100, honor = 2 } };
         // another player's base is his own
         state.BaseOf(state.AddPlayer(state.NextUid++, "base_other").uid).stone_list[0].level = 3;
         ItemManager.instance.SetItemNum(BaseEnergyData.STONE_ITEM_ID, 2);
@@ -99,10 +99,12 @@ public class PvpTests : GameTest
         Assert.Equal("LV.2", TextOf(ui, "Panel/FinanceButton/LvText"));
         Assert.Equal("等级.1", TextOf(ui, "Panel/AttackEnergyButton/Level"));
         Assert.Contains("金币100", TextOf(ui, "Panel/LogPanel/LogText"));
-        // the robbery not seen yet has its notice, once
+        // the robberies not seen yet have one notice, closed by its button
         RobbedNoticeBoard notice = UnityEngine.Object.FindObjectOfType<RobbedNoticeBoard>();
-        Assert.Equal("基地被掠夺：金币100 钻石0 荣誉2\n", TextOf(notice.transform, "Board/LogText"));
+        Assert.Equal("基地被掠夺：金币100 钻石0 荣誉2\n基地被掠夺：金币100 钻石0 荣誉2\n", TextOf(notice.transform, "Board/LogText"));
         Click(notice.transform, "Board/CloseButton");
+        Run(0.1f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<RobbedNoticeBoard>());
         Assert.Equal(1, state.Robbers[me.uid][0].robstate);
 
         // two stones, two needed
@@ -153,7 +155,6 @@ public class PvpTests : GameTest
     public void FinanceUpgradePaysHonourAndRefreshesTheLevel()
     {
         NewPlayer("finance_me", 500);
-        GameServer.Server.State.FinancialLevel = 1;
         Transform ui = EnterBase();
 
         Click(ui, "Panel/FinanceButton");

@@ -166,7 +166,7 @@ public class ShopTests : GameTest
             Assert.True(VipManage.GetInstance().GetIsBuyVip());
             Assert.True(GameObject.Find("MainCanvas").transform.Find("PopGift/PanelPresent/PresentVip/ef_vip_tex").gameObject.activeSelf);
 
-            // level 1 won: the board shows the 20% gold bonus, and the level's 110 coins are paid with it
+            // level 1 won: the board shows the 20% gold bonus, and the level's 110 coins and the 40 dropped are paid with it
             BattleTests.EnterLevel(1);
             int gold = Player.GoldMoney;
             BattleTests.FightUntilWon();
@@ -175,7 +175,7 @@ public class ShopTests : GameTest
             Assert.Equal("+20%", TextOf(board, "passImg/goldImg/goldPercent/vipValue"));
             Click(board, "exitButtonFirst");
             Until(() => Application.loadedLevelName == "MenuScene");
-            Assert.Equal(gold + (int)GlobalData.GetDropCount(132), Player.GoldMoney);
+            Assert.Equal(gold + (int)GlobalData.GetDropCount(180), Player.GoldMoney);
         }
         finally
         {
