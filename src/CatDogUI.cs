@@ -80,6 +80,8 @@ public class CatDogUI : MonoBehaviour
     }
     private void startBtn()
     {
+        // the round's end (GlobalLevelData.GoldenLevelEnd) and the tries bought (GoldenStatic.AddFightNum) read this mode
+        GoldenStatic.m_curModeType = EN_MODETYPE.E_Golden5;
         GoldenStatic.EnterGoledn(EN_MODETYPE.E_Golden5);
     }
     private void RefreshUI()

@@ -436,10 +436,11 @@ public class EnemyBornManager : MonoBehaviour
     /// </summary>
     void StartBorn()
     {
-        // Golden5 never spawns through this path. LoadOneEnemy and GetWaveCount also return early
-        // for it.
+        // Golden5 spawns no enemies (LoadOneEnemy and GetWaveCount also return early for it): its
+        // targets are balloons, one on each spawn point.
         if (GlobalLevelData.Instance.CurModeType == EN_MODETYPE.E_Golden5)
         {
+            Balloon.Place(BornPoint);
             return;
         }
 

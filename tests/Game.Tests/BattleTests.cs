@@ -488,4 +488,58 @@ public class BattleTests : GameTest
         FightUntilWon();
         Assert.Empty(StandIn.Engine.Errors);
     }
+
+    [Fact]
+    public void CatDogRoundScoresEachBalloonShotEndsOnItsBoardThatSpendsATryUploadsTheScoreAndLeaves()
+    {
+        ToMenu(10);
+        Transform pop = GameObject.Find("MainCanvas").transform.Find("PopGift");
+        Click(pop, "ActivityManageButton");
+        Click(pop, "ActivityManage/scrollRect/GridaLayout/CatDogBigFightItme");
+        Until(() => UnityEngine.Object.FindObjectOfType<CatDogUI>() != null);
+        Transform catDog = UnityEngine.Object.FindObjectOfType<CatDogUI>().transform;
+        Assert.Equal("今日剩余挑战次数：3", catDog.Find("panel/start/count").GetComponent<Text>().text);
+        Click(catDog, "panel/start");
+        Until(() => Application.loadedLevelName == "PlayScene_Base");
+
+        // at his cover he holds fire and turns onto each balloon in turn: each scores 10, the last ends the round
+        List<int> scores = new List<int>();
+        vp_GlobalCallback<int> scored = n => scores.Add(n);
+        vp_GlobalEvent<int>.Register(EventName.CREATE_CATDOG_SCORE, scored);
+        Transform joy = BattleUIManager.Instance.JoyRoot;
+        ((IPointerDownHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerDown(new PointerEventData(null));
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<Balloon>() != null, 20f);
+        for (int i = 0; i < 100 && UnityEngine.Object.FindObjectOfType<Balloon>() != null; i++)
+        {
+            Transform eye = Camera.main.transform;
+            Vector3 to = UnityEngine.Object.FindObjectOfType<Balloon>().transform.position - eye.position;
+            PointerEventData drag = new PointerEventData(null);
+            drag.delta = new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0);
+            joy.GetComponent<Joystick>().OnDrag(drag);
+            Run(0.5f);
+        }
+        vp_GlobalEvent<int>.Unregister(EventName.CREATE_CATDOG_SCORE, scored);
+        Assert.Equal(new[] { 10, 10, 10 }, scores);
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<SucessBoardManager4>() != null, 5f);
+        Transform board = UnityEngine.Object.FindObjectOfType<SucessBoardManager4>().transform.Find("GoldenSuccessImage");
+        Run(0.5f);
+        Assert.Equal("当前得分：30", board.Find("ScorePanel/CurrentScore").GetComponent<Text>().text);
+        Assert.Equal("历史最高分：30", board.Find("ScorePanel/HighestScore").GetComponent<Text>().text);
+        Assert.Equal(2, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden5));
+
+        // the upload asks for his phone number first, then sends the score
+        Click(board, "UploadScoreButton");
+        PhoneBoard phone = UnityEngine.Object.FindObjectOfType<PhoneBoard>();
+        phone.transform.Find("PanelBg/Main/InputField/Text").GetComponent<Text>().text = "13800000000";
+        Click(phone.transform, "PanelBg/Main/commitButton");
+        Until(() => UnityEngine.Object.FindObjectOfType<PhoneBoard>() == null);
+        Assert.True(Shown("提交成功！"));
+        Assert.Contains(GameServer.Server.State.Phones, r => r is pvp.CSUploadPointsReq && ((pvp.CSUploadPointsReq)r).phone_num == "13800000000" && ((pvp.CSUploadPointsReq)r).Points == 30);
+
+        // the exit goes back to the menu
+        Click(board, "exit");
+        Until(() => Application.loadedLevelName == "MenuScene");
+        Assert.Empty(StandIn.Engine.Errors);
+        SaveManager.Instance.GoldenTimesDict.Clear();   // the day's tries stay in memory for the process: the next test's run loads its own
+    }
 }
