@@ -138,8 +138,9 @@ public class NetTests : GameTest
         Assert.Null(GameDefine.TURN_ACT);
         Assert.False(GlobalData.m_collectionActivityIsOpen);
         Assert.Empty(StandIn.Engine.Errors);
-        UnityEngine.Object.FindObjectOfType<NetErrorBoard>().RemoveSelf();
+        Click(UnityEngine.Object.FindObjectOfType<NetErrorBoard>().transform, "PanelBg/netError/shopSure");
         StandIn.Engine.Tick(0.02f);
         Assert.Null(UnityEngine.Object.FindObjectOfType<NetErrorBoard>());
+        Assert.Equal(1f, Time.timeScale);
     }
 }

@@ -382,6 +382,7 @@ public class UiTests : GameTest
     [Fact]
     public void PhoneNeedsElevenCharactersAndBoardsClose()
     {
+        StartTitle();
         PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_PhoneBoard, false);
         GameObject popup = GameObject.Find("PhoneBoard(Clone)");
         Transform board = popup.transform.Find("Board");
@@ -394,7 +395,7 @@ public class UiTests : GameTest
         Assert.True(popup == null);
 
         GameObject error = PopUiManager.GetInstance().CreatePopUI("common/NetErrorBoard");
-        error.GetComponentInChildren<NetErrorBoard>().RemoveSelf();
+        Click(error.transform, "CurUi/PanelBg/netError/shopSure");
         Assert.True(error == null);
         Assert.Empty(StandIn.Engine.Errors);
     }
