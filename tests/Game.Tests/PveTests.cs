@@ -72,6 +72,13 @@ public class PveTests : GameTest
         Assert.Equal(100, (int)SaveManager.Instance.GetPVEDebris(8101));
         Assert.False(chest.GetComponent<Button>().enabled);
         Assert.True(pve.Find("AwardBorder").gameObject.activeSelf);
+        Click(pve, "AwardBorder/CloseButton");
+        Assert.False(pve.Find("AwardBorder").gameObject.activeSelf);
+        // the rules panel opens and closes by its buttons
+        Click(pve, "Panel/Map/InstruButton");
+        Assert.True(pve.Find("RuleInfoPanel").gameObject.activeSelf);
+        Click(pve, "RuleInfoPanel/CloseButton");
+        Assert.False(pve.Find("RuleInfoPanel").gameObject.activeSelf);
 
         // all 30 parts owned: the combine button gives the weapon and takes the parts
         Assert.True(pve.Find("Panel/Map/weapons/synthetic").gameObject.activeSelf);

@@ -399,4 +399,41 @@ public class PvpTests : GameTest
         Assert.Equal(0, state.DebrisByUid[me.uid][0].num);
         Assert.Equal(6f, (float)CurrencyManager.Instance.Honor);
     }
+
+    [Fact]
+    public void WonArenaBattlesResultBoardExitsToTheArena()
+    {
+        GameServer.Server.State = new GameServer.GameState();
+        NewPlayer("exit_me");
+        // won: after the rob board the cards; their quit with no card flipped shows the result board, whose exit returns to
+        // the arena
+        BaseRobSuccessBoard rob = null;
+        FortBattle(EnterArena(), "root/RankPanel/StartButton", () => (rob = UnityEngine.Object.FindObjectOfType<BaseRobSuccessBoard>()) != null);
+        Click(rob.transform, "RobSuccess/CloseButton");
+        Run(1.1f);
+        Click(UnityEngine.Object.FindObjectOfType<CardBoard>().transform, "DirectQuitButton");
+        Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/PvpSuccess");
+        Run(2f);
+        Click(board, "exit");
+        Until(() => Application.loadedLevelName == "MenuScene" && MainFunc.m_PVPCanvas != null && MainFunc.m_PVPCanvas.activeInHierarchy);
+        Assert.Same(MainFunc.m_PVPCanvas, MainFunc.m_currentMenu);
+    }
+
+    [Fact]
+    public void ArenaResultThatCantReachTheServerOpensTheReuploadBoardWhoseCloseResumesTheGame()
+    {
+        GameServer.Server.State = new GameServer.GameState();
+        NewPlayer("reupload_me");
+        Click(EnterArena(), "root/RankPanel/StartButton");
+        Until(() => Application.loadedLevelName == "loading_PVP");
+        Run(4f);
+        // the server goes down during the battle: the won battle's result gets no reply
+        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
+        GameObject reupload = null;
+        BattleTests.FightUntil(() => (reupload = GameObject.Find("Reupload(Clone)")) != null);
+        Assert.Equal(0f, Time.timeScale);
+        Click(reupload.transform, "CurUi/closeButton");
+        Assert.True(reupload == null);
+        Assert.Equal(1f, Time.timeScale);
+    }
 }

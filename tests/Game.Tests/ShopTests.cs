@@ -101,6 +101,12 @@ public class ShopTests : GameTest
         Assert.Equal(gold + taken, Player.GoldMoney);
         Assert.Equal(0, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden1));
         Until(() => GameServer.Server.State.ActiveRankScores[31] == taken);
+
+        // the board's exit leaves the battle for the golden screen
+        Click(board.transform, "GoldenSuccessImage/exit");
+        Until(() => Application.loadedLevelName == "MenuScene" && MainFunc.GoldenCanvas != null && MainFunc.GoldenCanvas.activeInHierarchy);
+        Assert.Same(MainFunc.GoldenCanvas, MainFunc.m_currentMenu);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

@@ -258,7 +258,7 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void BackButtonReturnsFromTheShopThePveLobbyWhoseJungleTabSwitchesTheMapTheArenaTheBaseAndTheGoldenTrial()
+    public void BackButtonReturnsFromTheShopThePveLobbyWhoseJungleTabSwitchesTheMapAndEveryOtherMenuScreen()
     {
         GameServer.GameState state = GameServer.Server.State;
         PlayerPrefs.SetInt("UID", state.AddPlayer(state.NextUid++, "me").uid);
@@ -287,12 +287,15 @@ public class UiTests : GameTest
         Assert.False(pve.gameObject.activeSelf);
         Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
 
-        // the arena, the base and the golden trial: each waits for its server answers, and back leaves it
-        foreach (string button in new[] { "SelectMode/Mode/PvpButton", "PanelBtm/Imagefuc5", "SelectMode/Mode/GoldenButton" })
+        // the arena, the base and the golden trial (each waits for its server answers), the endless, drone, role, backpack
+        // and task screens: back leaves each
+        foreach (string button in new[] { "SelectMode/Mode/PvpButton", "PanelBtm/Imagefuc5", "SelectMode/Mode/GoldenButton",
+            "SelectMode/Mode/InfiniteButton", "BriefInformation/DroneButton", "PanelBtm/Imagefuc1", "PanelBtm/Imagefuc3", "PanelBtm/Imagefuc4" })
         {
             Click(main, button);
             Until(() => MainFunc.m_currentMenu != MainFunc.m_mainMenu && MainFunc.m_currentMenu.activeInHierarchy);
             GameObject open = MainFunc.m_currentMenu;
+            Run(1f);    // the role screen's guide shields taps as it opens
             Back();
             Run(0.5f);
             Assert.False(open.activeSelf);
@@ -663,6 +666,68 @@ public class UiTests : GameTest
         float droneY = drone.eulerAngles.y;
         Drag(MainFunc.m_droneCanvas.transform.Find("droneModelArea"), -20f);
         Assert.Equal(droneY + 20f, drone.eulerAngles.y, 2);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    // The sign-in's boards from the menu close by their own buttons: the get board's and the dialog's ok, the weapon
+    // tip of the 28 days' award (SCAR), then the sign-in board itself.
+    [Fact]
+    public void SignInsBoardsCloseByTheirButtons()
+    {
+        // signed in yesterday, the 27th day in a row, the first three cumulative awards taken
+        PlayerPrefs.SetString("AttMonthDay", DateTime.Now.AddDays(-1).ToShortDateString());
+        PlayerPrefs.SetInt("attendanceDays", 27);
+        for (int i = 1; i <= 3; i++) PlayerPrefs.SetInt("awardStatus_" + i, 1);
+        Transform main = EnterMenu(1);
+        Run(1f);
+        Click(main, "PopGift/PanelPresent/PresentAttendance");
+        Run(0.5f);
+        Transform board = GameObject.Find("attendanceSystem").transform;
+        Click(board, "panel/signButton");
+        RunUntil(() => GameObject.Find("GetBoard(Clone)") != null);
+        GameObject get = GameObject.Find("GetBoard(Clone)");
+        Assert.True(Shown("签到成功"));
+        Click(get.transform, "CurUi/PanelBg/shopSuccess/shopSure");
+        Assert.True(get == null);
+        Click(board, "panel/signButton");
+        RunUntil(() => Shown("今日已签到"));
+        GameObject dialog = GameObject.Find("DialogBoard(Clone)");
+        Click(dialog.transform, "CurUi/PanelBg/shopSuccess/shopSure");
+        Assert.True(dialog == null);
+
+        // (a tap handled inside a frame, as the event system does: the board destroys its old award rows at the frame's end)
+        StandIn.Engine.Post(() => Click(board, "panel/addPanel/addGetAward/addGetAwardButton"));
+        StandIn.Engine.Tick(0.02f);
+        Assert.NotEqual(0, GunDataManager.Instance.GetSameGun(1105));
+        GameObject tip = GameObject.Find("NewWeaponBoard(Clone)");
+        Assert.Contains("SCAR", tip.transform.Find("Board/PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text);
+        Click(tip.transform, "Board/PanelBg/shopSuccess/CloseButton");
+        Assert.True(tip == null);
+
+        Click(board, "panel/closeButton");
+        Assert.False(board.gameObject.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
+    }
+
+    // Boards no class fills close by their button: the settings' CD key board and the adventure draw board (open while the
+    // server's schedule opens it).
+    [Fact]
+    public void CdKeyAndAdventureDrawBoardsClose()
+    {
+        Transform main = EnterMenu(1);
+        Run(1f);
+        Back();
+        Click(main, "UIPanel/SettingPanel/bg/CdKey");
+        GameObject cdKey = GameObject.Find("CdKeyBoard(Clone)");
+        Click(cdKey.transform, "CurUi/closeButton");
+        Assert.True(cdKey == null);
+
+        RunUntil(() => GlobalData.m_actTime[GameDefine.PHONE_CHANNEL.P_AdDraw].m_isOpen);
+        Click(main, "PopGift/ActivityManageButton");
+        Click(main, "PopGift/ActivityManage/scrollRect/GridaLayout/AdvantureDrawItme");
+        GameObject draw = GameObject.Find("AdventureDrawBoard(Clone)");
+        Click(draw.transform, "CurUi/closeButton");
+        Assert.True(draw == null);
         Assert.Empty(StandIn.Engine.Errors);
     }
 }
