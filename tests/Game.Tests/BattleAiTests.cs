@@ -264,9 +264,8 @@ public class BattleAiTests : GameTest
         Click(map, "AdventureInfo/battleStart");
         Click(map, "AdventureInfo/itemBattleButton");
         Assert.True(RunUntil(() => Application.loadedLevelName == "PlayScene_1", 10f));
-        StandIn.Engine.Tick(0.1f);
         EnemyModel kidnapper = null;
-        foreach (EnemyModel m in UnityEngine.Object.FindObjectsOfType(typeof(EnemyModel))) if (m.enemy_ID == "7001") kidnapper = m;
+        Assert.True(RunUntil(() => (kidnapper = Placed("7001")) != null, 5f));
         // from the start the player holds the fire button with the view on the kidnapper: he falls before his hostage is in
         Transform eye = Camera.main.transform;
         IDragHandler stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
