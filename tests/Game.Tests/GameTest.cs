@@ -117,6 +117,24 @@ public abstract class GameTest : IDisposable
         button.OnPointerClick(new PointerEventData(EventSystem.current));
     }
 
+    // A player's tap on a shown object whose own handler takes it (no Button: the title's start, the HUD's item buttons).
+    protected static void Tap(MonoBehaviour target)
+    {
+        Assert.True(target.isActiveAndEnabled, target.name + " can't be tapped");
+        ((IPointerClickHandler)target).OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
+    // The title's start button once the title shows it (after its warning), then loading into the menu: its main canvas.
+    protected static Transform TapStart()
+    {
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
+        Until(() => TitleMain.Instance.transform.Find("TitleCanvas").gameObject.activeSelf);
+        Tap(TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>());
+        Until(() => Application.loadedLevelName == "MenuScene");
+        Run(0.5f);
+        return GameObject.Find("MainCanvas").transform;
+    }
+
     protected static PlayerDataManager Player
     {
         get { return PlayerDataManager.GetInstance(); }

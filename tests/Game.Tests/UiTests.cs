@@ -12,12 +12,13 @@ public class UiTests : GameTest
         StandIn.Engine.SceneTable = Host.Scenes.Build;
     }
 
-    // A fresh process (the title loads once per run): the data is not loaded yet, no login tap is pending, the
-    // level data and activity times are not set up. Loads the title and runs past the warning.
+    // A fresh process (the title loads once per run): the data is not loaded yet, no login tap is pending, the first
+    // loading not done, the level data and activity times are not set up. Loads the title and runs past the warning.
     static void ToTitle()
     {
         TitleMain.m_isInit = true;
         TitleMain.isOnClickLogin = false;
+        GlobalData.m_firtloading = true;
         EndProcess();
         Application.LoadLevel("TitleScene");
         Run(0.2f);
@@ -25,7 +26,7 @@ public class UiTests : GameTest
 
     static void ClickStart()
     {
-        TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>().OnPointerClick(null);
+        Tap(TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>());
     }
 
     [Fact]
@@ -52,24 +53,15 @@ public class UiTests : GameTest
         Run(10f);
         Assert.Equal("MenuScene", Application.loadedLevelName);
         Assert.NotNull(MainSceneControl.Instance);
+        // the run's first loading preloaded the tables and the effects
+        Assert.False(GlobalData.m_firtloading);
+        Assert.True(ConfigManager.CsvCache.ContainsKey("guide"));
+        Assert.Equal(ResoucesLoading.Instance.EffectCount, ResoucesLoading.Instance.LoadedEffect);
         // the hero preview shows the saved hero at its menu scale
         UIPlayerController hero = MainFunc.m_playerUi.GetComponentInChildren<UIPlayerController>();
         Assert.Equal("Player@UIPlayer_role_301_low(Clone)", hero.name);
         Assert.Equal(new Vector3(700f, 700f, 700f), hero.transform.localScale);
         Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void LoadingPreloadsTablesOnFirstLoadAndSwitchesScene()
-    {
-        GlobalData.m_firtloading = true;
-        GlobalLevelData.Instance.m_nextScene = "MenuScene";
-        Application.LoadLevel("loading");
-        Run(10f);
-        Assert.Equal("MenuScene", Application.loadedLevelName);
-        Assert.False(GlobalData.m_firtloading);
-        Assert.True(ConfigManager.CsvCache.ContainsKey("guide"));
-        Assert.Equal(ResoucesLoading.Instance.EffectCount, ResoucesLoading.Instance.LoadedEffect);
     }
 
     [Fact]
@@ -136,17 +128,14 @@ public class UiTests : GameTest
         {
             SaveManager.Instance.ModeGroup[1].LevelStates[i] = i < finished ? 2 : 1;
         }
-        ClickStart();
-        RunUntil(() => Application.loadedLevelName == "MenuScene");
-        Run(0.5f);
-        return GameObject.Find("MainCanvas").transform;
+        return TapStart();
     }
 
     [Fact]
     public void MapSwipesToTheNextChapterAndStartGoesThroughItemChoiceToBattle()
     {
         Click(EnterMenu(6), "SelectMode/Mode/SceneButton");
-        Run(0.2f);
+        Run(1f);
         Transform ui = MainFunc.m_adventureMenu.transform;
         Text title = ui.Find("AdventureInfo/Title/info_text").GetComponent<Text>();
         Assert.Empty(StandIn.Engine.Errors);
@@ -179,7 +168,7 @@ public class UiTests : GameTest
         Transform main = EnterMenu(1);   // level 1 finished, level 2 open
         SaveManager.Instance.ModeGroup[1].LevelStars[0] = 2;
         Click(main, "SelectMode/Mode/SceneButton");
-        Run(0.5f);
+        Run(1f);
         Transform ui = MainFunc.m_adventureMenu.transform;
         Transform levels = ui.Find("Map/map2/level");
         Assert.True(levels.Find("level_1").GetComponent<Button>().interactable);
@@ -215,7 +204,7 @@ public class UiTests : GameTest
         Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
 
         Click(main, "PanelBtm/Imagefuc2");
-        Run(0.5f);
+        Run(1f);
         Transform weapon = MainFunc.m_weponMenu.transform;
         Assert.True(weapon.gameObject.activeSelf);
         Assert.False(main.gameObject.activeSelf);
@@ -338,10 +327,12 @@ public class UiTests : GameTest
         Assert.NotEqual(0, SaveManager.Instance.GetUID());
         Assert.Equal(3, ItemManager.instance.getItemNumById(404));
         Transform board = GameObject.Find("NikeNameBoard(Clone)").transform.Find("Board");
-        NikeNameBoard nick = board.GetComponent<NikeNameBoard>();
-        nick.SignName("");
+        Text typed = board.Find("PanelBg/shopSuccess/InputField/Text").GetComponent<Text>();
+        typed.text = " ";
+        Click(board, "PanelBg/shopSuccess/cdBut");
         Assert.True(Shown("请输入游戏昵称"));
-        nick.SignName("hero");
+        typed.text = "hero";
+        Click(board, "PanelBg/shopSuccess/cdBut");
         RunUntil(() => SaveManager.Instance.GetPlayerNetName() == "hero");
 
         Click(mode, "Mode/InfiniteButton");
@@ -382,7 +373,11 @@ public class UiTests : GameTest
     [Fact]
     public void PhoneNeedsElevenCharactersAndBoardsClose()
     {
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_PhoneBoard, false);
+        // the Xuanwu gun owned (an earlier run's save): the menu's Xuanwu offer draws through the phone board
+        SaveManager.Instance.SaveGunData(new GunData { UniqueID = 50, WeaponID = 1308, WeaponStar = 3, Status = 1 });
+        SaveManager.Instance.SaveGunDataIndex(50);
+        Click(EnterMenu(1), "PopGift/SBGift/XuanwuButton");
+        Click(UnityEngine.Object.FindObjectOfType<XuanwuBoard>().transform, "DrawButton");
         GameObject popup = GameObject.Find("PhoneBoard(Clone)");
         Transform board = popup.transform.Find("Board");
         board.Find("PanelBg/Main/InputField/Text").GetComponent<Text>().text = "1380013800";
@@ -438,8 +433,8 @@ public class UiTests : GameTest
         // online_time_reward row 1 gives reward 1: 200 diamonds and 20000 gold.
         int diamonds = Player.Diamonds;
         Click(first, "GetButton");
-        Click(first, "GetButton");
         Assert.Equal(diamonds + 200, Player.Diamonds);
+        Assert.False(get.gameObject.activeSelf);
         Assert.True(first.Find("GotImage").gameObject.activeSelf);
         Assert.Equal(3, PlayerPrefs.GetInt("OnlineStates_0"));
         Click(online.transform, "CloseBtn");
@@ -457,12 +452,12 @@ public class UiTests : GameTest
         // gifts table: the new-player pack (goods 6) and the VIP pack (goods 9), after the template card.
         Assert.Equal("新手礼包", name.text);
         Assert.True(grid.GetChild(1).Find("Select").gameObject.activeSelf);
-        grid.GetChild(2).GetComponent<Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+        Tap(grid.GetChild(2).GetComponent<Button>());
         Assert.Equal("VIP礼包", name.text);
         Assert.False(grid.GetChild(1).Find("Select").gameObject.activeSelf);
 
         // bought: the pack leaves the list and the next one is shown
-        grid.GetChild(1).GetComponent<Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+        Tap(grid.GetChild(1).GetComponent<Button>());
         PaySdk.Paid = true;
         try
         {
@@ -488,7 +483,7 @@ public class UiTests : GameTest
     {
         Transform main = EnterMenu(1);
         Click(main, "SelectMode/Mode/SceneButton");
-        Run(0.5f);
+        Run(1f);
         Transform map = MainFunc.m_adventureMenu.transform;
         Assert.True(map.gameObject.activeSelf);
         Assert.False(map.Find("AdventureInfo/itemChoose").gameObject.activeSelf);
@@ -498,7 +493,7 @@ public class UiTests : GameTest
         Assert.True(main.gameObject.activeSelf);
 
         Click(main, "SelectMode/Mode/SceneButton");
-        Run(0.5f);
+        Run(1f);
         Click(map, "AdventureInfo/battleStart");
         Assert.True(map.Find("AdventureInfo/itemChoose").gameObject.activeSelf);
         Back();
@@ -516,13 +511,12 @@ public class UiTests : GameTest
         Transform main = EnterMenu(1);   // a new player: the guide runs
         Assert.True(GuideSystem.Instance().isGuideIng());
         Button back = GameObject.Find("BackButton").GetComponent<Button>();
-        var tap = new UnityEngine.EventSystems.PointerEventData(null);
-        main.Find("PanelBtm/Imagefuc6").GetComponent<Button>().OnPointerClick(tap);
+        Click(main, "PanelBtm/Imagefuc6");
         Assert.Same(MainFunc.m_shopMenu, MainFunc.m_currentMenu);
-        back.OnPointerClick(tap);   // before the shop's first frame: no tap gets through
+        Tap(back);   // before the shop's first frame: no tap gets through
         Assert.Same(MainFunc.m_shopMenu, MainFunc.m_currentMenu);
         Run(0.1f);
-        back.OnPointerClick(tap);
+        Tap(back);
         Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
         Assert.Empty(StandIn.Engine.Errors);
     }
@@ -534,7 +528,7 @@ public class UiTests : GameTest
         Assert.Equal(2, GuideSystem.Instance().getStep());
         Assert.Equal(2, PlayerPrefs.GetInt("step"));
         Click(main, "SelectMode/Mode/SceneButton");   // not the step's button (level_1); the map's guide starts
-        Run(0.5f);
+        Run(1f);
         Assert.Equal(2, GuideSystem.Instance().getStep());
         Assert.Equal(1, GuideManager.Instance().getCurrStartType());
         Transform map = MainFunc.m_adventureMenu.transform;
@@ -585,7 +579,7 @@ public class UiTests : GameTest
         SaveManager.Instance.SaveGunData(new GunData { UniqueID = 50, WeaponID = 1106, WeaponStar = 5, Status = 1 });
         SaveManager.Instance.SaveGunDataIndex(50);
         Click(EnterMenu(1), "PanelBtm/Imagefuc2");
-        Run(0.5f);
+        Run(1f);
         Transform weapon = MainFunc.m_weponMenu.transform;
         Text value = weapon.Find("fightCapital/valueNum").GetComponent<Text>();
         GameObject arrow = weapon.Find("fightCapital/fightStatus").gameObject;
@@ -609,7 +603,7 @@ public class UiTests : GameTest
     public void WeaponScreenTabsLightTheChosenOne()
     {
         Click(EnterMenu(1), "PanelBtm/Imagefuc2");
-        Run(0.5f);
+        Run(1f);
         Transform weapon = MainFunc.m_weponMenu.transform;
         Click(weapon, "wp_change_button_1");
         Assert.False(weapon.Find("wp_change_button_0/HighLight").gameObject.activeSelf);
@@ -635,7 +629,7 @@ public class UiTests : GameTest
     {
         Transform main = EnterMenu(1);
         Click(main, "BriefInformation/CharacterSwitchButton");
-        Run(0.5f);
+        Run(1f);
         Transform panel = main.Find("UIPanel/CharacterBuy");
         // back to the first hero (the one whose model is here)
         Click(panel, "LeftButton");
@@ -648,7 +642,7 @@ public class UiTests : GameTest
         Run(0.5f);
 
         Click(main, "PanelBtm/Imagefuc2");
-        Run(0.5f);
+        Run(1f);
         Transform gun = MainFunc.m_gunUi.transform.Find("gunModel");
         Quaternion gunTurn = gun.rotation;
         Drag(MainFunc.m_weponMenu.transform.Find("gunModelArea"), -40f);
