@@ -209,19 +209,19 @@ public class BattleSkillTests : GameTest
     [Fact]
     public void CureBagButtonHealsTheHurtPlayerAndShowsTheCureOnHim()
     {
-        // level 8 cleared unlocks the cure bag (item 403: 20 to 30 life), the guide has shown it too
+        // level 8 cleared unlocks the cure bag (item 403: 20 to 30 life), the guide has shown it too; on to level 9
         InitData();
-        SaveManager.Instance.saveLevelStatus(8, 2);
         PlayerPrefs.SetInt("ButtonUnblock_item_3", 1);
         ItemManager.instance.SetItemNum(403, 1);
-        Transform hud = FirstWave();
+        BattleAiTests.EnterLevel(9);
+        Transform hud = BattleUIManager.Instance.JoyRoot;
         PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
         for (int i = 0; i < 300 && player.Hero_CurHP > player.HeroData1.hero_total_HP - 30; i++)
         {
             StandIn.Engine.Tick(0.1f);
         }
         int life = player.Hero_CurHP;
-        hud.Find("itemManager/item_3").GetComponent<AddHpButton>().OnPointerClick(null);
+        Tap(hud.Find("itemManager/item_3").GetComponent<AddHpButton>());
         Assert.InRange(player.Hero_CurHP, life + 20, life + 30);
         Assert.Equal(player.Hero_CurHP + "/" + player.HeroData1.hero_total_HP, hud.Find("bloodBar/hpText").GetComponent<Text>().text);
         Assert.Equal(0, ItemManager.instance.getItemNumById(403));

@@ -22,15 +22,14 @@ public class BattleTests : GameTest
         TitleMain.m_isInit = true;
         TitleMain.isOnClickLogin = false;
         EndProcess();
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
         Application.LoadLevel("TitleScene");
-        Run(6.5f);
+        Run(0.1f);
         for (int i = 0; i <= cleared; i++)
         {
             SaveManager.Instance.ModeGroup[1].LevelStates[i] = i < cleared ? 2 : 1;
         }
-        TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>().OnPointerClick(null);
-        Until(() => Application.loadedLevelName == "MenuScene");
-        Run(0.5f);
+        TapStart();
     }
 
     // From the menu: story mode, the level on the map, start, then start with the chosen items.
@@ -39,7 +38,7 @@ public class BattleTests : GameTest
         Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/SceneButton");
         Run(1f);    // the guide shields taps while the map comes in
         Transform map = MainFunc.m_adventureMenu.transform;
-        Click(map, "Map/map2/level/level_" + level);
+        Click(map, "Map/map2/level/level_" + ((level - 1) % 5 + 1));   // the map opens on the level's chapter
         Click(map, "AdventureInfo/battleStart");
         Click(map, "AdventureInfo/itemBattleButton");
         Run(3f);

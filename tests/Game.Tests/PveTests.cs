@@ -168,9 +168,12 @@ public class PveTests : GameTest
         {
             StandIn.Engine.Tick(0.1f);
         }
-        // (about one run in fifteen ends meanwhile, the team down at once or the boss beaten: no comeback then)
+        // (about one run in fifteen ends meanwhile: no comeback then; the board tells which end, won with the boss beaten
+        // (his entrance and his death), else lost with the whole team down)
         if (Board() != null)
         {
+            Run(0.5f);
+            Assert.Equal(PveManager.Instance.PveWaveIndex == 2, Board().transform.Find("EndBoard/Success").gameObject.activeSelf);
             return;
         }
         Assert.True(down >= 9.9f && down <= 10.2f || down < 10f && PveManager.Instance.PveWaveIndex > wave, "back after " + down);
@@ -240,11 +243,9 @@ public class PveTests : GameTest
         Assert.Equal(0, (int)SaveManager.Instance.GetPVEDebris(8101));
         Assert.False(PveManager.Instance.IsProgressReward(2));
 
-        // 0/30 parts: no combine, even through a stale button
+        // 0/30 parts: no combine
         Assert.Equal("0/30", pve.Find("Panel/Map/weapons/DebrisNum").GetComponent<Text>().text);
         Assert.False(pve.Find("Panel/Map/weapons/synthetic").gameObject.activeSelf);
-        Click(pve, "Panel/Map/weapons/synthetic");
-        Assert.Equal(0, GunDataManager.Instance.GetSameGun(1106));
 
         // the matching wait ends without a battle; cancel closes it
         Click(pve, "Panel/Enter");

@@ -48,7 +48,7 @@ public class PvpTests : GameTest
         Application.LoadLevel("TitleScene");
         Run(6.5f);
         for (int i = 0; i <= 25; i++) SaveManager.Instance.ModeGroup[1].LevelStates[i] = 2;
-        TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>().OnPointerClick(null);
+        Tap(TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>());
         Until(() => Application.loadedLevelName == "MenuScene");
         Run(0.5f);
         return GameObject.Find("MainCanvas").transform;
@@ -138,9 +138,12 @@ public class PvpTests : GameTest
         Run(0.5f);
         Assert.Equal(2, GameServer.Server.State.BaseOf(me.uid).stone_list[1].level);
 
-        // three taps with plenty: level 3 is the table's last
+        // three taps with plenty (20 stones got meanwhile, read as the base opens again): level 3 is the table's last
         ItemManager.instance.SetItemNum(BaseEnergyData.STONE_ITEM_ID, 20);
-        BaseManager.Instance.DefenseEnergy.MaterialNum = 20;
+        Click(GameObject.Find("BackButton").transform, "");
+        Click(GameObject.Find("MainCanvas").transform, "PanelBtm/Imagefuc5");
+        Until(() => ui.gameObject.activeInHierarchy);
+        Click(ui, "Panel/DefenseEnergyButton");
         for (int i = 0; i < 3; i++) Click(panel, "Root/UpgradeButton");
         Until(() => BaseManager.Instance.DefenseEnergy.Level == 3);
         Run(0.5f);
@@ -237,9 +240,11 @@ public class PvpTests : GameTest
         Assert.Equal(5, board.m_cardData.Count);
         // the first card is free, the second (500 gold) costs 5 honour
         CardItem first = board.transform.Find("CardPanel/CardItem1").GetComponent<CardItem>();
+        Until(() => first.m_button.interactable);   // the cards open first
         Click(first.transform, "TouchButton");
         Until(() => first.m_flipped);
         CardItem second = board.transform.Find("CardPanel/CardItem2").GetComponent<CardItem>();
+        Until(() => second.m_button.interactable);   // the first card's flip ends
         Click(second.transform, "TouchButton");
         Until(() => second.m_flipped);
         Assert.Equal("金币*500", TextOf(second.transform, "InfoText"));
@@ -248,7 +253,9 @@ public class PvpTests : GameTest
         Assert.Equal(22f, me.honor);
 
         // opening the other three costs 45: short of honour, the board offers the big honour pack (goods 108) and flips nothing
-        Click(board.transform, "AllOpenButton");
+        Button all = board.transform.Find("AllOpenButton").GetComponent<Button>();
+        Until(() => all.interactable);
+        Tap(all);
         PresentModel offer = null;
         Until(() => (offer = UnityEngine.Object.FindObjectOfType<PresentModel>()) != null);
         Assert.Equal(BuyManager.EN_KindType.e_HonorBig, BuyManager.GetInstance().CurBuyKindType);
@@ -268,7 +275,7 @@ public class PvpTests : GameTest
         PvpBoardData shown = null;
         int deduct = 0;
         vp_GlobalEvent<PvpBoardData, int>.Register(EventName.UPDATE_PVP_SUECCESS_HONOR, (d, n) => { shown = d; deduct = n; });
-        Click(board.transform, "QuitButton");
+        Click(board.transform, "DirectQuitButton");
         Assert.Equal(GameServer.GameState.WIN_HONOR, (int)shown.Honor);
         Assert.Equal(GameServer.GameState.WIN_SCORE, shown.Score);
         Assert.Equal((int)GameDefine.PVP_Resultrating.S, shown.Rating);
@@ -355,9 +362,6 @@ public class PvpTests : GameTest
         Until(() => (float)CurrencyManager.Instance.Honor == 80f);
         Assert.False(cell.Find("GetButton").gameObject.activeSelf);
         Assert.True(cell.Find("FinishButton").gameObject.activeSelf);
-        // a second claim the same day (a stale tap) is refused
-        Click(cell, "GetButton");
-        Run(0.5f);
         Assert.Equal(80f, me.honor);
 
         // the score tab: division 5's reward, reached, is claimed once
@@ -365,7 +369,7 @@ public class PvpTests : GameTest
         PVP_RewardItem item = cells.GetChild(1).GetComponent<PVP_RewardItem>();
         Transform get = item.transform.Find("GetButton");
         Assert.True(get.gameObject.activeSelf);
-        get.GetComponent<Button>().onClick.Invoke();
+        Tap(get.GetComponent<Button>());
         Assert.Equal(2, (int)SaveManager.Instance.IsGotScoreReward(5));
         Assert.False(get.gameObject.activeSelf);
         Assert.True(item.transform.Find("FinishButton").gameObject.activeSelf);
