@@ -88,7 +88,7 @@ public class BattleSkillTests : GameTest
         Transform hud = FirstWave();
         ThrowGrenades grenade = hud.Find("itemManager/item_2").GetComponent<ThrowGrenades>();
         EnemyModel aimed = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
-        grenade.OnPointerClick(null);
+        Tap(grenade);
         Assert.Equal(0, ItemManager.instance.getItemNumById(401));
         Transform bomb = Named(ResoucesLoading.FIREBOMB)[0];
         Run(1.1f);
@@ -99,7 +99,7 @@ public class BattleSkillTests : GameTest
 
         // no grenade left: the button throws nothing more
         Run(2f);
-        grenade.OnPointerClick(null);
+        Tap(grenade);
         Assert.False(bomb.gameObject.activeSelf);
         Assert.Empty(StandIn.Engine.Errors);
     }
@@ -114,7 +114,7 @@ public class BattleSkillTests : GameTest
         int released = 0;
         vp_GlobalCallback release = () => released++;
         vp_GlobalEvent.Register(EventName.RELEASSKILL, release);
-        skill.OnPointerClick(null);
+        Tap(skill);
         Assert.Equal(1, released);
         // a chain to each enemy in the open (nothing in the level stands between them and the player)
         Assert.Equal(2, Named("ef_chain(Clone)").Count);
@@ -126,7 +126,7 @@ public class BattleSkillTests : GameTest
         Assert.NotEmpty(Named(ResoucesLoading.SKILLBULLET));
         Assert.True(aimed.Enemy_CurrentHp < 100);
         // cooling down: a second press releases nothing
-        skill.OnPointerClick(null);
+        Tap(skill);
         Assert.Equal(1, released);
         Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(SkillSplit)));
         // the fan stops after its 5 s, the chains a second after theirs
@@ -167,10 +167,10 @@ public class BattleSkillTests : GameTest
         Button button = hud.Find("DroneSkill").GetComponent<Button>();
         Transform shown = Effect(player.transform);
         float power = player.WeaponData.Weapon_fire_power;
-        button.onClick.Invoke();
+        Tap(button);
         Assert.Equal(power * 1.2f, (float)player.WeaponData.Weapon_fire_power, 3);
         Assert.True(shown.gameObject.activeSelf);
-        button.onClick.Invoke();
+        Tap(button);
         Assert.Equal(power * 1.2f, (float)player.WeaponData.Weapon_fire_power, 3);
         Run(5.1f);
         Assert.Equal(power, (float)player.WeaponData.Weapon_fire_power, 3);
@@ -189,7 +189,7 @@ public class BattleSkillTests : GameTest
         Transform hud = FirstWave();
         PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
         float power = player.WeaponData.Weapon_fire_power;
-        hud.Find("DroneSkill").GetComponent<Button>().onClick.Invoke();
+        Click(hud, "DroneSkill");
         int life = player.Hero_CurHP;
         Assert.Equal((int)(player.HeroData1.hero_total_HP * 0.2f), player.hero_CurShield);
         Assert.Equal(power, (float)player.WeaponData.Weapon_fire_power);
@@ -253,7 +253,7 @@ public class BattleSkillTests : GameTest
             if (t.name == "m_EffectPrefeb(Clone)") effects.Add(t);
         }
         Assert.Equal(4, effects.Count);
-        hud.Find("wp_change/wp_change_button").GetComponent<ChangeWeapon>().OnPointerClick(null);
+        Tap(hud.Find("wp_change/wp_change_button").GetComponent<ChangeWeapon>());
         Assert.Equal(1, role.m_curWeaponIndex);
         // the swap's effect (one of the player's four role effects: cure, revive, swap, victory) shows on him
         Assert.Single(effects.FindAll(t => t.gameObject.activeSelf));
@@ -281,7 +281,7 @@ public class BattleSkillTests : GameTest
             if (enemies.Count > 0)
             {
                 AimAt(enemies[0]);
-                skill.OnPointerClick(null);
+                Tap(skill);
             }
             Run(0.5f);
         }

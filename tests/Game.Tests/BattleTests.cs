@@ -148,10 +148,10 @@ public class BattleTests : GameTest
         FightUntil(() => SingletonCS<SceneItemManager>.Instance.CurrentItem != null || EnemyBornManager.Instance.GetActiveEnemys().Count == 1);
         RunUntil(() => SingletonCS<SceneItemManager>.Instance.CurrentItem != null, 20f);
         Assert.Equal(CoversManager.Instance.getItemByIndex(0).targetPosition, player.transform.position);
-        IPointerClickHandler right = BattleUIManager.Instance.JoyRoot.Find("rightDirection").GetComponent<RightDirectionButtonPress>();
+        RightDirectionButtonPress right = BattleUIManager.Instance.JoyRoot.Find("rightDirection").GetComponent<RightDirectionButtonPress>();
         for (int cover = 1; cover <= 2; cover++)
         {
-            right.OnPointerClick(new PointerEventData(null));
+            Tap(right);
             Run(1.5f);
             Assert.Equal(CoversManager.Instance.getItemByIndex(cover).targetPosition, player.transform.position);
         }
@@ -428,7 +428,7 @@ public class BattleTests : GameTest
         Assert.True(skill.gameObject.activeSelf);
         Assert.Equal("guideSystem", skill.parent.name);
         Assert.True(Shown("体验下全屏轰炸吧！"));
-        ((IPointerClickHandler)skill.GetComponent<BigSkillButton>()).OnPointerClick(null);
+        Tap(skill.GetComponent<BigSkillButton>());
         Assert.Same(BattleUIManager.Instance.JoyRoot, skill.parent);
         Assert.Equal(1f, Time.timeScale);
         Assert.Empty(StandIn.Engine.Errors);

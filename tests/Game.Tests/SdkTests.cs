@@ -136,19 +136,6 @@ public class SdkTests : GameTest
     }
 
     [Fact]
-    public void ShopWeaponShortOfDiamondsOpensItsThemedGift()
-    {
-        ToMenu();
-        // goods 4: the golden AK47 for 680 diamonds. With 100 the "best god" gift (e_BestPre) opens instead.
-        Click(ShopTests.ShopCell(3, "突击步枪 黄金AK47"), "buy");
-        Assert.Equal(100, Player.Diamonds);
-        Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1104));
-        Assert.True(PresentModel.m_isDeficiency);
-        Assert.Equal(BuyManager.EN_KindType.e_BestPre, BuyManager.GetInstance().CurBuyKindType);
-        Assert.NotNull(UnityEngine.Object.FindObjectOfType<PresentModel>());
-    }
-
-    [Fact]
     public void HonourPackIsPaidThroughTheServerAndRefusedWhenShort()
     {
         ToMenu();

@@ -183,19 +183,37 @@ public class ShopTests : GameTest
         }
     }
 
-    // The menu scene as the host builds it.
+    // An earlier run's save holding this many diamonds.
+    internal static void SavedDiamonds(int diamonds)
+    {
+        Player.P_playerinfo.m_Diamonds = diamonds;
+        SaveManager.Instance.SavePlayerInfo(Player.P_playerinfo);
+        SaveManager.Instance.SaveFirstGame(1);
+    }
+
+    // The offers on screen (the pay points the menu and the shop push), each closed by its own button.
+    static void CloseOffers()
+    {
+        for (PresentModel offer; (offer = UnityEngine.Object.FindObjectOfType<PresentModel>()) != null; )
+        {
+            Click(offer.transform, "CurUi/GiftBoard/CloseButton");
+        }
+    }
+
+    // The menu from the title's start, its offers closed.
     static MainUi Menu()
     {
-        Host.Scenes.Build("MenuScene");
-        StandIn.Engine.Tick(0.02f);
+        BattleTests.ToMenu(0);
+        CloseOffers();
         return UnityEngine.Object.FindObjectOfType<MainUi>();
     }
 
-    // The menu's shop button.
+    // The menu's shop button (the guide shields taps while the shop comes in), its offer closed.
     internal static UIShop OpenShop()
     {
         Click(Menu().transform, "PanelBtm/Imagefuc6");
-        StandIn.Engine.Tick(0.02f);
+        Run(1f);
+        CloseOffers();
         return MainFunc.m_shopMenu.GetComponent<UIShop>();
     }
 
@@ -214,12 +232,14 @@ public class ShopTests : GameTest
     {
         UIShop shop = OpenShop();
         Click(shop.transform, "shopUi/bottmBg/Icon" + tab);
+        Run(1f);   // the weapon tab's guide shields taps a moment
         return Cell(shop.transform.Find("shopUi/allScoll/scoll" + tab + "/content"), name);
     }
 
     [Fact]
     public void ShopTabsSwitchAndAGunBoughtAtItsSalePriceShowsAsOwnedAtOnce()
     {
+        SavedDiamonds(1380);
         UIShop shop = OpenShop();
         Transform scolls = shop.transform.Find("shopUi/allScoll");
         Assert.True(shop.transform.Find("shopUi/bottmBg/Board4").gameObject.activeSelf);
@@ -232,22 +252,21 @@ public class ShopTests : GameTest
 
         // The weapon tab: the AK47 at 880, on sale for 680 (goods table), which is what is charged.
         Click(shop.transform, "shopUi/bottmBg/Icon3");
+        Run(1f);
         Assert.True(scolls.Find("scoll3").gameObject.activeSelf);
         Assert.False(scolls.Find("scoll4").gameObject.activeSelf);
         Assert.True(shop.transform.Find("shopUi/bottmBg/Board3").gameObject.activeSelf);
         Transform ak = Cell(scolls.Find("scoll3/content"), "突击步枪 黄金AK47");
         Assert.Equal("880", TextOf(ak, "moneyNum"));
         Assert.Equal("680", TextOf(ak, "vipmoneyNum"));
-        Player.DiamondsChange(1380 - Player.Diamonds);
-        ak.Find("buy").GetComponent<Button>().OnPointerClick(null);
+        Click(ak, "buy");
         Assert.Equal(700, Player.Diamonds);
         Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
 
-        // Owned at once: the cell (now after the unowned ones) shows it owned, and a second tap charges nothing.
+        // Owned at once: the cell (now after the unowned ones) shows it owned, with no buy button left.
         ak = Cell(scolls.Find("scoll3/content"), "突击步枪 黄金AK47");
         Assert.True(ak.Find("haveImg").gameObject.activeSelf);
-        ak.Find("buy").GetComponent<Button>().OnPointerClick(null);
-        Assert.Equal(700, Player.Diamonds);
+        Assert.False(ak.Find("buy").gameObject.activeSelf);
         Assert.Equal(1, GunDataManager.Instance.GetSameGun(1104));
     }
 
@@ -256,7 +275,7 @@ public class ShopTests : GameTest
     {
         UIShop shop = OpenShop();
         Toggle honour = shop.transform.Find("ToggleGroup/HonorToggle").GetComponent<Toggle>();
-        honour.OnPointerClick(null);
+        Tap(honour);
         Assert.True(Shown("通关第五章解锁荣誉商店"));
         Assert.False(shop.transform.Find("UIHonorShop").gameObject.activeSelf);
 
@@ -268,7 +287,7 @@ public class ShopTests : GameTest
         me.honor = 60;
         PlayerPrefs.SetInt("UID", me.uid);
         state.BuyNums[107] = 5;
-        honour.OnPointerClick(null);
+        Tap(honour);
         Until(() => shop.transform.Find("UIHonorShop").gameObject.activeSelf);
         Assert.False(shop.transform.Find("shopUi").gameObject.activeSelf);
 
@@ -292,16 +311,36 @@ public class ShopTests : GameTest
         state.BuyNums.Clear();
     }
 
+    // A shop good short of diamonds opens the offer its price tier calls for, or its gun's themed gift.
     [Fact]
     public void DiamondOfferFollowsThePriceTier()
     {
-        PopUiManager.GetInstance().ShowDiamondGift(500);
+        // an earlier run's save: 10 diamonds, the FAL owned
+        SaveManager.Instance.SaveGunData(new GunData { UniqueID = 50, WeaponID = 1103, WeaponStar = 3, Status = 1 });
+        SaveManager.Instance.SaveGunDataIndex(50);
+        SavedDiamonds(10);
+        // the gold pack (20 diamonds, 660 or less): the big diamond offer, closed by its own button
+        Click(ShopCell(2, "金币 一袋金币"), "buy");
         Assert.Equal(BuyManager.EN_KindType.e_BigDiamond, BuyManager.GetInstance().CurBuyKindType);
-        PopUiManager.GetInstance().ShowDiamondGift(1000);
+        Assert.True(PresentModel.m_isDeficiency);
+        Click(UnityEngine.Object.FindObjectOfType<PresentModel>().transform, "CurUi/GiftBoard/CloseButton");
+        Run(0.1f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PresentModel>());
+
+        // the golden AK47 (680) while neither it nor the M82A1 is owned: its themed gift, the best god pack
+        Transform weapons = MainFunc.m_shopMenu.transform.Find("shopUi/allScoll/scoll3/content");
+        Click(MainFunc.m_shopMenu.transform, "shopUi/bottmBg/Icon3");
+        Run(1f);
+        Click(Cell(weapons, "突击步枪 黄金AK47"), "buy");
+        Assert.Equal(BuyManager.EN_KindType.e_BestPre, BuyManager.GetInstance().CurBuyKindType);
+        Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1104));
+        Click(UnityEngine.Object.FindObjectOfType<PresentModel>().transform, "CurUi/GiftBoard/CloseButton");
+        Run(0.1f);
+
+        // the FRF2 (680) with the FAL owned: the bigger diamond offer (661 to 1875)
+        Click(Cell(weapons, "狙击步枪 FRF2"), "buy");
         Assert.Equal(BuyManager.EN_KindType.e_BigBigDiamond, BuyManager.GetInstance().CurBuyKindType);
-        PopUiManager.GetInstance().ShowDiamondGift(2000);
-        Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
-        Assert.Equal(3, UnityEngine.Object.FindObjectsOfType(typeof(PresentModel)).Length);
+        Assert.Equal(10, Player.Diamonds);
     }
 
     [Fact]
@@ -310,7 +349,7 @@ public class ShopTests : GameTest
         Click(ShopCell(3, "突击步枪 黄金AK47"), "goodIcon");
         UIWeaponDesBoard card = UnityEngine.Object.FindObjectOfType<UIWeaponDesBoard>();
         Assert.StartsWith("<color=#FFA300>3星品质</color>  AK47", TextOf(card, "PanelBg/shopSuccess/buySuccessText"));
-        card.transform.Find("PanelBg/shopSuccess/CloseButton").GetComponent<Button>().onClick.Invoke();
+        Click(card.transform, "PanelBg/shopSuccess/CloseButton");
         Assert.Null(UnityEngine.Object.FindObjectOfType<UIWeaponDesBoard>());
     }
 
@@ -326,19 +365,18 @@ public class ShopTests : GameTest
         Assert.Equal(303, (int)panel.m_curShowID);
         Assert.True(panel.m_buyButton.gameObject.activeSelf);
         PaySdk.Paid = true;
-        panel.m_buyButton.onClick.Invoke();
+        Tap(panel.m_buyButton);
         Until(() => SaveManager.Instance.LoadRole() == 303);
         Assert.True(SaveManager.Instance.HaveRole(303));
         Assert.False(panel.m_buyButton.gameObject.activeSelf);
         Assert.True(panel.transform.Find("CharacterInfoBoard/Equipped").gameObject.activeSelf);
 
         // Back to an owned hero: Equip makes it the one in use.
-        SaveManager.Instance.SaveRoleData(301);
-        panel.transform.Find("LeftButton").GetComponent<Button>().onClick.Invoke();
+        Click(panel.transform, "LeftButton");
         Button equip = panel.transform.Find("CharacterInfoBoard/EquipButton").GetComponent<Button>();
         Assert.Equal(301, (int)panel.m_curShowID);
         Assert.True(equip.gameObject.activeSelf);
-        equip.onClick.Invoke();
+        Tap(equip);
         Assert.Equal(301, SaveManager.Instance.LoadRole());
         Assert.False(equip.gameObject.activeSelf);
     }
