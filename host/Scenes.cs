@@ -47,6 +47,11 @@ namespace Host
             title.transform.Find("TitleCanvas").gameObject.SetActive(false);
             // the start button: a click on it starts the game
             title.transform.Find("TitleCanvas/MainPanel/startGame").gameObject.AddComponent<EnterGame>();
+            // the SDK's login (360 or the channel's) and more-games buttons, shown when the device offers them
+            TitleMain main = title.GetComponent<TitleMain>();
+            title.transform.Find("TitleCanvas/MainPanel/Login").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(main.login);
+            title.transform.Find("TitleCanvas/MainPanel/Login1").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(main.login);
+            title.transform.Find("TitleCanvas/MainPanel/MoreGame").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(main.moreGame);
         }
 
         static void BuildMenu()

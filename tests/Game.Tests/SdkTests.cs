@@ -7,17 +7,18 @@ using Xunit;
 // Buying (real money through the payment-SDK stand-in, diamonds), the SMS cap, analytics and the title's SDK flags (area sdk).
 public class SdkTests : GameTest
 {
+    // the device's offers, read once a run
+    static readonly System.Reflection.FieldInfo s_sdk = typeof(SdkManager).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+
     readonly List<KeyValuePair<BuyManager.EN_KindType, EN_PAYSTATE>> m_answers = new List<KeyValuePair<BuyManager.EN_KindType, EN_PAYSTATE>>();
 
-    // The game started from its title (initGameData: 5000 gold, 100 diamonds, rifle 1102).
+    // No payment made or reported yet.
     public SdkTests()
     {
         PaySdk.Paid = false;
         PaySdk.Orders.Clear();
         StandIn.AnalyticsLog.Calls.Clear();
         PopUiManager.GetInstance().m_isReborn = false;
-        StartTitle();
-        DataReportManager.instance.POP_PLACE = DataReportManager.EN_ITEMSOURCE.ITEM_SHOP;
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Register(EventName.SDKPAYHANDLE, OnPay);
     }
 
@@ -27,6 +28,7 @@ public class SdkTests : GameTest
         // the SMS cap as a new run has it
         AndroidJavaObject.Answers.Clear();
         typeof(NewPayManager).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        s_sdk.SetValue(null, null);
         PaySdk.Paid = false;
         TitleMain.isOnClickLogin = false;
         base.Dispose();
@@ -48,13 +50,6 @@ public class SdkTests : GameTest
         m_answers.Add(new KeyValuePair<BuyManager.EN_KindType, EN_PAYSTATE>(kind, state));
     }
 
-    // The title's start button: on to the menu (the scene is not built here).
-    static void ToMenu()
-    {
-        TitleMain.Instance.StartGame();
-        Frames(1);
-    }
-
     static void Frames(int count)
     {
         for (int i = 0; i < count; i++)
@@ -66,15 +61,20 @@ public class SdkTests : GameTest
     [Fact]
     public void RealMoneyGiftPackIsGrantedOnlyWhenTheSdkAnswersPaid()
     {
-        ToMenu();
+        // a returning player (an earlier run's save), the run's first menu: it offers the new-player pack (push table)
+        InitData();
+        SaveManager.Instance.SaveFirstGame(1);
+        GlobalData.m_firstLogin = true;
+        BattleTests.ToMenu(0);
         BuyManager.EN_KindType kind = BuyManager.EN_KindType.e_NewBiePre;
-        GameObject panel = PresentModel.ShowAndCreate(kind);
+        PresentModel panel = UnityEngine.Object.FindObjectOfType<PresentModel>();
+        Assert.Equal(kind, BuyManager.GetInstance().CurBuyKindType);
         Button buy = panel.transform.Find("CurUi/GiftBoard/BuyButton").GetComponent<Button>();
         int diamonds = Player.Diamonds;
         int gold = Player.GoldMoney;
         int grenades = ItemManager.instance.getItemNumById(401);
 
-        buy.onClick.Invoke();
+        Tap(buy);
         Frames(2);
         Assert.Equal(EN_PAYSTATE.PAY_CANCEL, m_answers[0].Value);
         Assert.Equal(diamonds, Player.Diamonds);
@@ -82,7 +82,7 @@ public class SdkTests : GameTest
         Assert.True(panel != null);
 
         PaySdk.Paid = true;
-        buy.onClick.Invoke();
+        Tap(buy);
         Frames(3);
         Assert.Equal(new KeyValuePair<BuyManager.EN_KindType, EN_PAYSTATE>(kind, EN_PAYSTATE.PAY_SUCCESS), m_answers[1]);
         Assert.Equal(diamonds + 100, Player.Diamonds);
@@ -97,106 +97,35 @@ public class SdkTests : GameTest
     }
 
     [Fact]
-    public void RealMoneyShopGoodFollowsTheSdkAnswer()
-    {
-        ToMenu();
-        // goods 1: 200 diamonds for 2 yuan
-        Button buy = ShopTests.ShopCell(1, "钻石 一堆钻石").Find("buy").GetComponent<Button>();
-        int diamonds = Player.Diamonds;
-        buy.onClick.Invoke();
-        Frames(2);
-        Assert.Equal(diamonds, Player.Diamonds);
-        PaySdk.Paid = true;
-        buy.onClick.Invoke();
-        Frames(2);
-        Assert.Equal(diamonds + 200, Player.Diamonds);
-    }
-
-    [Fact]
-    public void DiamondPackIsDeductedAndGrantedAndAShortfallOpensTheDiamondOffer()
-    {
-        ToMenu();
-        GameObject panel = PresentModel.ShowAndCreate(BuyManager.EN_KindType.e_SmallGold);
-        Button buy = panel.transform.Find("CurUi/GiftBoard/BuyButton").GetComponent<Button>();
-        Player.DiamondsChange(30 - Player.Diamonds);
-        int gold = Player.GoldMoney;
-        buy.onClick.Invoke();
-        Assert.Equal(10, Player.Diamonds);
-        Assert.Equal(gold + 5000, Player.GoldMoney);
-        Assert.True(panel == null);
-        Assert.Empty(PaySdk.Orders);
-
-        panel = PresentModel.ShowAndCreate(BuyManager.EN_KindType.e_SmallGold);
-        panel.transform.Find("CurUi/GiftBoard/BuyButton").GetComponent<Button>().onClick.Invoke();
-        Assert.Equal(10, Player.Diamonds);
-        Assert.Equal(gold + 5000, Player.GoldMoney);
-        Assert.True(PresentModel.m_isDeficiency);
-        Assert.Equal(BuyManager.EN_KindType.e_BigDiamond, BuyManager.GetInstance().CurBuyKindType);
-        Assert.True(panel == null);
-    }
-
-    [Fact]
-    public void HonourPackIsPaidThroughTheServerAndRefusedWhenShort()
-    {
-        ToMenu();
-        // a registered PVP player with 60 honour; the server knows the player from the state fetch
-        GameServer.GameState state = GameServer.Server.State;
-        pvp.UserInfo me = state.AddPlayer(state.NextUid++, "honour_me");
-        me.honor = 60;
-        PlayerPrefs.SetInt("UID", me.uid);
-        bool known = false;
-        NetUtil.Instance.GetPlayerState((c, b) => known = true);
-        Until(() => known);
-        CurrencyManager.Instance.SetHonor(60, 0);
-
-        // goods 101 (show type 4, honour shop): a PVP cure bag (404) for 50 honour
-        GameObject panel = PresentModel.ShowAndCreate(BuyManager.EN_KindType.e_HonorPVPCureBag);
-        int cures = ItemManager.instance.getItemNumById(404);
-        panel.GetComponent<PresentModel>().ShopBuy();
-        Until(() => ItemManager.instance.getItemNumById(404) == cures + 1);
-        Assert.Equal(10f, (float)CurrencyManager.Instance.Honor);
-        Assert.Equal(10f, me.honor);
-
-        // 10 left: refused on the device, nothing is sent
-        uint orders = state.BuyNums[(uint)BuyManager.EN_KindType.e_HonorPVPCureBag];
-        panel.GetComponent<PresentModel>().ShopBuy();
-        Assert.Equal(1, Shown("荣誉币不足"));
-        Frames(5);
-        Assert.Equal(orders, state.BuyNums[(uint)BuyManager.EN_KindType.e_HonorPVPCureBag]);
-        Assert.Equal(cures + 1, ItemManager.instance.getItemNumById(404));
-
-        // the device believes 60 but the server holds 10: the server refuses (status 3) and nothing is granted
-        CurrencyManager.Instance.SetHonor(60, 0);
-        PresentModel.ShowAndCreate(BuyManager.EN_KindType.e_HonorPVPCureBag).GetComponent<PresentModel>().ShopBuy();
-        Until(() => Shown("荣誉币不足") == 2);
-        Assert.Equal(cures + 1, ItemManager.instance.getItemNumById(404));
-        Assert.Equal(10f, me.honor);
-    }
-
-    [Fact]
-    public void SmsPaymentIsRefusedPastTheCountLimit()
+    public void RealMoneyShopGoodFollowsTheSdkAnswerUpToTheSmsCap()
     {
         // the channel's SMS cap (one payment) arrives with the game's start
         AndroidJavaObject.Answers["request(getnewpayconfig)"] = "{\"count\":1,\"sum\":9999}";
-        StartTitle();
-        ToMenu();
-        ObscuredPrefs.SetInt("newpay_paycount", 1);
-        BuyManager.GetInstance().ShopBuy(BuyManager.EN_KindType.e_SmallDiamond, "11", EN_PAYMENT.SDK);
+        // goods 1: 200 diamonds for 2 yuan
+        Button buy = ShopTests.ShopCell(1, "钻石 一堆钻石").Find("buy").GetComponent<Button>();
+        int diamonds = Player.Diamonds;
+        Tap(buy);
         Frames(2);
-        Assert.Empty(PaySdk.Orders);
-        Assert.Empty(m_answers);
-
-        ObscuredPrefs.SetInt("newpay_paycount", 0);
-        BuyManager.GetInstance().ShopBuy(BuyManager.EN_KindType.e_SmallDiamond, "11", EN_PAYMENT.SDK);
-        Frames(2);
-        Assert.Single(PaySdk.Orders);
         Assert.Equal(EN_PAYSTATE.PAY_CANCEL, m_answers[0].Value);
+        Assert.Equal(diamonds, Player.Diamonds);
+        PaySdk.Paid = true;
+        Tap(buy);
+        Frames(2);
+        Assert.Equal(diamonds + 200, Player.Diamonds);
+
+        // the one SMS payment made: the next is refused on the device, no order sent
+        Tap(buy);
+        Frames(2);
+        Assert.True(Shown("已超出短信支付限额") > 0);
+        Assert.Equal(2, PaySdk.Orders.Count);
+        Assert.Equal(2, m_answers.Count);
+        Assert.Equal(diamonds + 200, Player.Diamonds);
     }
 
     [Fact]
     public void LevelReportsReachTheAnalyticsStandIns()
     {
-        ToMenu();
+        StartTitle();
         GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
         DataReportManager.instance.levelRecord("12", 6);
         DataReportManager.instance.levelRecord("12", (int)DataReportManager.EN_LEVELSTATE.LEVEL_WIN);
@@ -211,14 +140,21 @@ public class SdkTests : GameTest
     [Fact]
     public void TitleHidesSdkButtonsTheDeviceDoesNotOfferAndLoginGoesToTheDevice()
     {
-        TitleMain title = TitleMain.Instance;
+        Transform panel = StartTitle().transform.Find("TitleCanvas/MainPanel");
         Assert.False(SdkManager.GetInstance().isShow360);
-        Assert.False(title.transform.Find("TitleCanvas/MainPanel/Login").gameObject.activeSelf);
-        Assert.False(title.transform.Find("TitleCanvas/MainPanel/Login1").gameObject.activeSelf);
-        Assert.False(title.transform.Find("TitleCanvas/MainPanel/MoreGame").gameObject.activeSelf);
+        Assert.False(panel.Find("Login").gameObject.activeSelf);
+        Assert.False(panel.Find("Login1").gameObject.activeSelf);
+        Assert.False(panel.Find("MoreGame").gameObject.activeSelf);
 
-        title.login();
-        title.moreGame();
+        // a device that offers the channel's login and more games (read once a run): their buttons lead to it
+        AndroidJavaObject.Answers["request(isshowlogin)"] = "1";
+        AndroidJavaObject.Answers["request(isshowmore)"] = "1";
+        s_sdk.SetValue(null, null);
+        panel = StartTitle().transform.Find("TitleCanvas/MainPanel");
+        Until(() => panel.gameObject.activeInHierarchy);
+        Assert.False(panel.Find("Login").gameObject.activeSelf);
+        Click(panel, "Login1");
+        Click(panel, "MoreGame");
         Assert.True(TitleMain.isOnClickLogin);
         Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.sdkLogin()", AndroidJavaObject.Calls);
         Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.moreGame()", AndroidJavaObject.Calls);

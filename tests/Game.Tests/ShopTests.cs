@@ -315,12 +315,20 @@ public class ShopTests : GameTest
     [Fact]
     public void DiamondOfferFollowsThePriceTier()
     {
-        // an earlier run's save: 10 diamonds, the FAL owned
+        // an earlier run's save: 30 diamonds, the FAL owned
         SaveManager.Instance.SaveGunData(new GunData { UniqueID = 50, WeaponID = 1103, WeaponStar = 3, Status = 1 });
         SaveManager.Instance.SaveGunDataIndex(50);
-        SavedDiamonds(10);
-        // the gold pack (20 diamonds, 660 or less): the big diamond offer, closed by its own button
-        Click(ShopCell(2, "金币 一袋金币"), "buy");
+        SavedDiamonds(30);
+        // the gold pack (20 diamonds): bought with diamonds, no payment order; again with the 10 left, its price (660 or
+        // less) calls for the big diamond offer, closed by its own button
+        Transform gold = ShopCell(2, "金币 一袋金币");
+        int coins = Player.GoldMoney, orders = PaySdk.Orders.Count;
+        Click(gold, "buy");
+        Assert.Equal(10, Player.Diamonds);
+        Assert.Equal(coins + 5000, Player.GoldMoney);
+        Assert.Equal(orders, PaySdk.Orders.Count);
+        Click(gold, "buy");
+        Assert.Equal(coins + 5000, Player.GoldMoney);
         Assert.Equal(BuyManager.EN_KindType.e_BigDiamond, BuyManager.GetInstance().CurBuyKindType);
         Assert.True(PresentModel.m_isDeficiency);
         Click(UnityEngine.Object.FindObjectOfType<PresentModel>().transform, "CurUi/GiftBoard/CloseButton");
