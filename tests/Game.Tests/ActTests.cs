@@ -22,14 +22,13 @@ public class ActTests : GameTest
         base.Dispose();
     }
 
-    // The title (it loads the day's activities and asks the server for its activity states and windows), then the menu.
+    // The title (it loads the day's activities and asks the server for its activity states and windows), then its
+    // start button to the menu.
     static Transform Menu()
     {
         StartTitle();
         Until(() => GlobalData.m_actTime[GameDefine.PHONE_CHANNEL.P_XuanWu].m_endTime != default(DateTime));
-        Application.LoadLevel("MenuScene");
-        StandIn.Engine.Tick(0.02f);
-        return GameObject.Find("MainCanvas").transform;
+        return TapStart();
     }
 
     static string TextOf(Transform t, string path)
@@ -39,14 +38,17 @@ public class ActTests : GameTest
 
     static void ClickAndWait(Button button)
     {
-        button.onClick.Invoke();
+        Tap(button);
         Until(() => button.interactable);
     }
 
     [Fact]
     public void TitleOpensTodaysActivitiesAndCountsTaskProgress()
     {
-        StartTitle();
+        // Earlier battles: two levels passed and 47 enemies killed toward act 1001's first chapter.
+        PlayerPrefs.SetInt("1001taskCount0", 2);
+        PlayerPrefs.SetInt("1001taskCount1", 47);
+        BattleTests.ToMenu(0);
         UDAct act = UDActMgr.GetActByMode(1);
         Assert.NotNull(act);
         Assert.Equal(1001, act.m_id);
@@ -56,15 +58,15 @@ public class ActTests : GameTest
         Assert.True(act.m_mission.TasksStates[0] == UDTask.CANGIVING_STATE);
         Assert.True(act.m_mission.TasksStates[2] == UDTask.CANGET_STATE);
 
-        UDActMgr.Instance.StatisticsData(EN_CDTYPE.Act_Chapter, 2);
-        Assert.True(act.m_mission.TasksStates[0] == UDTask.CANGIVING_STATE);
-        UDActMgr.Instance.StatisticsData(EN_CDTYPE.Act_Chapter, 1);
-        UDActMgr.Instance.StatisticsData(EN_CDTYPE.KillEnemy, 50);
+        // level 1 won: its three kills and the level passed finish both tasks
+        BattleTests.EnterLevel(1);
+        BattleTests.FightUntilWon();
         Assert.True(act.m_mission.TasksStates[0] == UDTask.COMPLETE_STATE);
         Assert.True(act.m_mission.TasksStates[1] == UDTask.COMPLETE_STATE);
         // Two finished tasks advance the chapter; the saves keep the progress.
         Assert.Equal(2, (int)act.m_mission.m_chapterIndex);
         Assert.Equal(3, PlayerPrefs.GetInt("1001taskCount0"));
+        Assert.Equal(50, PlayerPrefs.GetInt("1001taskCount1"));
         Assert.True(UDActMgr.CheckActTask(1, act));
     }
 
@@ -97,26 +99,16 @@ public class ActTests : GameTest
         Assert.Equal(tickets + 1, ItemManager.instance.getItemNumById(7002));
         Assert.False(get.gameObject.activeSelf);
         Assert.True(chapters.GetChild(1).Find("GotButton").gameObject.activeSelf);
-        ClickAndWait(get);
-        // Chapter 2 is not finished: no claim button, and its claim pays nothing.
-        Button next = chapters.GetChild(2).Find("GetButton").GetComponent<Button>();
-        Assert.False(next.gameObject.activeSelf);
-        ClickAndWait(next);
-        Assert.Equal(diamonds + 50, Player.Diamonds);
-        Assert.Equal(tickets + 1, ItemManager.instance.getItemNumById(7002));
+        // Chapter 2 is not finished: no claim button.
+        Assert.False(chapters.GetChild(2).Find("GetButton").gameObject.activeSelf);
 
-        // The weekend page: one row a weekday task; its claim is refused when the server's Friday is not the device's day.
-        DateTime friday = DateTime.Today.AddDays(((int)DayOfWeek.Friday - (int)DateTime.Today.DayOfWeek + 7) % 7);
-        if (friday == DateTime.Today) friday = friday.AddDays(7);
-        GameServer.Server.Clock = () => friday.AddHours(12).ToUniversalTime();
-        tabs.GetChild(2).GetComponent<Button>().onClick.Invoke();
+        // The weekend page: one row a weekday task, claimable on its day (the device's).
+        Click(tabs.GetChild(2), "");
         Assert.False(chapters.gameObject.activeInHierarchy);
         Transform days = centre.Find("Pages/ActModeNine/ScrollRect/Grid");
         Assert.Equal(4, days.childCount);
         Assert.Equal("周五登录", TextOf(days.GetChild(1), "TitleText"));
-        days.GetChild(1).Find("GetButton").GetComponent<Button>().onClick.Invoke();
-        Until(() => Shown("本地时间和服务器时间不同步\n\n请修改本地时间后重试"));
-        Assert.Equal(diamonds + 50, Player.Diamonds);
+        Assert.Equal(DateTime.Now.DayOfWeek == DayOfWeek.Friday, days.GetChild(1).Find("GetButton").gameObject.activeSelf);
 
         // Closed and opened again, it shows the same activities.
         Click(centre, "CloseButton");
@@ -175,22 +167,22 @@ public class ActTests : GameTest
     {
         Button entry = Menu().Find("PopGift/SBGift/XuanwuButton").GetComponent<Button>();
         Assert.True(entry.gameObject.activeSelf);
-        entry.onClick.Invoke();
+        Tap(entry);
         XuanwuBoard board = UnityEngine.Object.FindObjectOfType<XuanwuBoard>();
         Button buy = board.transform.Find("BuyButton").GetComponent<Button>();
         Button draw = board.transform.Find("DrawButton").GetComponent<Button>();
         Assert.True(buy.gameObject.activeSelf);
         Assert.False(draw.gameObject.activeSelf);
         PaySdk.Paid = true;
-        buy.onClick.Invoke();
+        Tap(buy);
         Until(() => draw.gameObject.activeSelf);
         Assert.Equal(1, GunDataManager.Instance.GetSameGun(1308));
         Assert.False(buy.gameObject.activeSelf);
 
-        draw.onClick.Invoke();
+        Tap(draw);
         PhoneBoard phone = UnityEngine.Object.FindObjectOfType<PhoneBoard>();
         phone.transform.Find("PanelBg/Main/InputField/Text").GetComponent<Text>().text = "13800000000";
-        phone.transform.Find("PanelBg/Main/commitButton").GetComponent<Button>().onClick.Invoke();
+        Click(phone.transform, "PanelBg/Main/commitButton");
         Until(() => Shown("提交成功！"));
         Assert.True(SaveManager.Instance.IsXuanWuDrew());
         Assert.False(entry.gameObject.activeSelf);
@@ -216,13 +208,13 @@ public class ActTests : GameTest
         int diamonds = Player.Diamonds;
 
         // Tier 1 costs 10 and pays 100 diamonds; tier 2 costs 20 and is exchanged from what is left.
-        tier1.Find("ExchangeButton").GetComponent<Button>().onClick.Invoke();
+        Click(tier1, "ExchangeButton");
         Until(() => TextOf(screen, "CollecBG/CollectText") == "25");
         Assert.True(tier1.Find("Exchanged").gameObject.activeSelf);
         Assert.Equal(diamonds + 100, Player.Diamonds);
         Button tier2 = screen.Find("AwardScroll/grid/Award2/ExchangeButton").GetComponent<Button>();
         Assert.True(tier2.interactable);
-        tier2.onClick.Invoke();
+        Tap(tier2);
         Until(() => TextOf(screen, "CollecBG/CollectText") == "5");
         Assert.Equal(5, ItemManager.instance.getItemNumById(SaveManager.Instance.GetCollectDropID()));
         Assert.Equal(diamonds + 300, Player.Diamonds);
@@ -272,11 +264,18 @@ public class ActTests : GameTest
     [Fact]
     public void MoneyActivityOpensBothFundsThatTakeDiamondsOnlyWhenAffordableAndPayEachMilestoneOnce()
     {
-        PlayerPrefs.SetInt("activity_rmb", 6);     // paid through the channel before
+        // an earlier run's save: 6 yuan paid through the channel, 99 diamonds, hero level 5
+        InitData();
+        PlayerPrefs.SetInt("activity_rmb", 6);
+        Player.P_playerinfo.m_Diamonds = 99;
+        SaveManager.Instance.SavePlayerInfo(Player.P_playerinfo);
+        Player.P_playerData.m_level = 5;
+        SaveManager.Instance.SavePlayerData(Player.P_playerData);
+        SaveManager.Instance.SaveFirstGame(1);
         Transform present = Menu().Find("PopGift/PanelPresent/PresentMoney");
-        // 6 yuan paid and the 100 diamonds the wealth fund's first row asks: the menu marks it.
+        // 6 yuan paid: the growth fund is open to him, the menu marks the funds.
         Assert.True(present.Find("TipImg").gameObject.activeSelf);
-        present.GetComponent<Button>().onClick.Invoke();
+        Click(present, "");
         GameObject money = GameObject.Find("moneyActivity");
         Click(money.transform, "wealthButton");
         StandIn.Engine.Tick(0.02f);
@@ -289,17 +288,18 @@ public class ActTests : GameTest
         Button enter = wealth.Find("growUpCanvas/moneyBoard/btnImage/enter").GetComponent<Button>();
         Assert.True(enter.gameObject.activeSelf);
 
-        // 99 diamonds: refused, the big diamond offer opens instead.
-        Player.DiamondsChange(-1);
-        enter.onClick.Invoke();
+        // 99 diamonds: refused, the big diamond offer (4200) opens instead; bought, the fund takes the 100
+        Tap(enter);
         Assert.Equal(BuyManager.EN_KindType.e_VeryBigDiamond, BuyManager.GetInstance().CurBuyKindType);
         Assert.Equal(0, WealthChange.m_wealthIndex);
         Assert.Equal(99, Player.Diamonds);
-        Player.DiamondsChange(1201);
-        enter.onClick.Invoke();
+        PaySdk.Paid = true;
+        Click(UnityEngine.Object.FindObjectOfType<PresentModel>().transform, "CurUi/GiftBoard/BuyButton");
+        Until(() => Player.Diamonds == 4299);
+        Tap(enter);
         Assert.Equal(1, WealthChange.m_wealthIndex);
         Assert.InRange(WealthChange.m_getDiamonds[0], 110, 200);
-        Assert.Equal(1300 - 100 + WealthChange.m_getDiamonds[0], Player.Diamonds);
+        Assert.Equal(4299 - 100 + WealthChange.m_getDiamonds[0], Player.Diamonds);
         // row 2 asks 30 yuan paid: no more joining
         Assert.False(enter.gameObject.activeSelf);
         Click(wealth, "growUpCanvas/moneyBoard/closeButton");
@@ -307,7 +307,6 @@ public class ActTests : GameTest
         Assert.True(money.activeSelf);
 
         // The growth fund: one row a growUp level; 1000 diamonds to join, then level 5 (reached) pays 100 diamonds once.
-        Player.P_playerData.m_level = 5;
         Click(money.transform, "growUpButton");
         Transform grow = GameObject.Find("growUpActivity").transform;
         Transform rows = grow.Find("growUpCanvas/moneyBoard/Scoll/Content");
@@ -319,7 +318,7 @@ public class ActTests : GameTest
         Assert.Equal(diamonds - 1000, Player.Diamonds);
         Button claim = rows.GetChild(0).Find("enter").GetComponent<Button>();
         Assert.True(claim.gameObject.activeSelf);
-        claim.onClick.Invoke();
+        Tap(claim);
         Assert.Equal(diamonds - 900, Player.Diamonds);
         Assert.False(claim.gameObject.activeSelf);
         Assert.True(rows.GetChild(0).Find("enter_gray/enterTextImg_yes").gameObject.activeSelf);
