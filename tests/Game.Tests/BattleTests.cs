@@ -453,10 +453,20 @@ public class BattleTests : GameTest
     [Fact]
     public void SpecialBulletsRunOutIntoTheGoldClipBoardWhoseBuyLoadsTheWeaponsSpecialClip()
     {
-        // an owned and equipped gun with a special clip: 1113 (special_bullet 601: 30 bullets for 100 gold)
+        // an owned gun with a special clip (an earlier run's save), equipped from the weapon screen's rifles: 1113
+        // (special_bullet 601: 30 bullets for 100 gold)
+        SaveManager.Instance.SaveGunData(new GunData { UniqueID = 50, WeaponID = 1113, WeaponStar = 5, Status = 1 });
+        SaveManager.Instance.SaveGunDataIndex(50);
         ToMenu(1);
-        WeaponDataManager.instance.weaponUnLock(1113);
-        GunDataManager.Instance.UseGun(1113);
+        Click(GameObject.Find("MainCanvas").transform, "PanelBtm/Imagefuc2");
+        Run(1f);
+        Transform weapons = MainFunc.m_weponMenu.transform;
+        foreach (Transform row in weapons.Find("gunList/grid"))
+        {
+            if (row.gameObject.activeSelf && row.Find("name").GetComponent<Text>().text == "黑龙") Click(row, "");
+        }
+        Click(weapons, "weaponInfoPanel/equip");
+        Click(GameObject.Find("BackButton").transform, "");
         EnterLevel(2);
         Assert.Equal(1113, GameObject.Find("Player").GetComponent<PlayerData>().WeaponData.wpn_ID);
         Transform joy = BattleUIManager.Instance.JoyRoot;
