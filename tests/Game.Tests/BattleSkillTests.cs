@@ -274,14 +274,14 @@ public class BattleSkillTests : GameTest
         Transform hud = EnterLevel();
         BigSkillButton skill = hud.Find("BigSkill").GetComponent<BigSkillButton>();
         Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage");
-        // each wave: aim at its first enemy and release the skill once it has cooled down
+        // each wave: aim at its first enemy and release the skill (while the HUD shows it) once it has cooled down
         for (int i = 0; i < 300 && !board.gameObject.activeSelf; i++)
         {
             List<Transform> enemies = EnemyBornManager.Instance.GetActiveEnemys();
             if (enemies.Count > 0)
             {
                 AimAt(enemies[0]);
-                Tap(skill);
+                if (skill.isActiveAndEnabled) Tap(skill);
             }
             Run(0.5f);
         }
