@@ -30,13 +30,14 @@ public class BattleAiTests : GameTest
     }
 
     // From the host's start (the levels before it passed) through the menu's level map into adventure level n: the player
-    // walks to his first cover and the level's own waves spawn its enemies. A seasoned player (hero level 10: 1500 HP),
-    // so that the trees have the time to run their phases.
+    // walks to his first cover and the level's own waves spawn its enemies. A seasoned player's save (hero level 10:
+    // 1500 HP), so that the trees have the time to run their phases.
     internal static void EnterLevel(int n)
     {
-        BattleTests.ToMenu(n - 1);
         Player.P_playerData.m_level = 10;
-        Player.RefreshHeroData();
+        SaveManager.Instance.SavePlayerData(Player.P_playerData);
+        SaveManager.Instance.SaveFirstGame(1);
+        BattleTests.ToMenu(n - 1);
         BattleTests.EnterLevel(n);
         Assert.Equal("PlayScene_1", Application.loadedLevelName);
         Assert.Equal(n, (int)GlobalLevelData.Instance.levelNum);

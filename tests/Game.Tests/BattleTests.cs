@@ -137,10 +137,11 @@ public class BattleTests : GameTest
     [Fact]
     public void DirectionButtonsWalkThePlayerFromCoverToCoverAndHePicksUpWhatLiesOnHisWay()
     {
-        ToMenu(5);
-        // a seasoned player: hero level 10 (1500 HP)
+        // a seasoned player's save: hero level 10 (1500 HP)
         Player.P_playerData.m_level = 10;
-        Player.RefreshHeroData();
+        SaveManager.Instance.SavePlayerData(Player.P_playerData);
+        SaveManager.Instance.SaveFirstGame(1);
+        ToMenu(5);
         EnterLevel(6);
         GameObject player = GameObject.Find("Player");
         // level 6 lays a pickup between two neighbouring covers 10 to 20 s after the start; he shoots one of the two
