@@ -22,15 +22,14 @@ public class BattleTests : GameTest
         TitleMain.m_isInit = true;
         TitleMain.isOnClickLogin = false;
         EndProcess();
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
         Application.LoadLevel("TitleScene");
-        Run(6.5f);
+        Run(0.1f);
         for (int i = 0; i <= cleared; i++)
         {
             SaveManager.Instance.ModeGroup[1].LevelStates[i] = i < cleared ? 2 : 1;
         }
-        TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>().OnPointerClick(null);
-        Until(() => Application.loadedLevelName == "MenuScene");
-        Run(0.5f);
+        TapStart();
     }
 
     // From the menu: story mode, the level on the map, start, then start with the chosen items.
@@ -39,7 +38,7 @@ public class BattleTests : GameTest
         Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/SceneButton");
         Run(1f);    // the guide shields taps while the map comes in
         Transform map = MainFunc.m_adventureMenu.transform;
-        Click(map, "Map/map2/level/level_" + level);
+        Click(map, "Map/map2/level/level_" + ((level - 1) % 5 + 1));   // the map opens on the level's chapter
         Click(map, "AdventureInfo/battleStart");
         Click(map, "AdventureInfo/itemBattleButton");
         Run(3f);
@@ -138,10 +137,11 @@ public class BattleTests : GameTest
     [Fact]
     public void DirectionButtonsWalkThePlayerFromCoverToCoverAndHePicksUpWhatLiesOnHisWay()
     {
-        ToMenu(5);
-        // a seasoned player: hero level 10 (1500 HP)
+        // a seasoned player's save: hero level 10 (1500 HP)
         Player.P_playerData.m_level = 10;
-        Player.RefreshHeroData();
+        SaveManager.Instance.SavePlayerData(Player.P_playerData);
+        SaveManager.Instance.SaveFirstGame(1);
+        ToMenu(5);
         EnterLevel(6);
         GameObject player = GameObject.Find("Player");
         // level 6 lays a pickup between two neighbouring covers 10 to 20 s after the start; he shoots one of the two
@@ -149,10 +149,10 @@ public class BattleTests : GameTest
         FightUntil(() => SingletonCS<SceneItemManager>.Instance.CurrentItem != null || EnemyBornManager.Instance.GetActiveEnemys().Count == 1);
         RunUntil(() => SingletonCS<SceneItemManager>.Instance.CurrentItem != null, 20f);
         Assert.Equal(CoversManager.Instance.getItemByIndex(0).targetPosition, player.transform.position);
-        IPointerClickHandler right = BattleUIManager.Instance.JoyRoot.Find("rightDirection").GetComponent<RightDirectionButtonPress>();
+        RightDirectionButtonPress right = BattleUIManager.Instance.JoyRoot.Find("rightDirection").GetComponent<RightDirectionButtonPress>();
         for (int cover = 1; cover <= 2; cover++)
         {
-            right.OnPointerClick(new PointerEventData(null));
+            Tap(right);
             Run(1.5f);
             Assert.Equal(CoversManager.Instance.getItemByIndex(cover).targetPosition, player.transform.position);
         }
@@ -429,7 +429,7 @@ public class BattleTests : GameTest
         Assert.True(skill.gameObject.activeSelf);
         Assert.Equal("guideSystem", skill.parent.name);
         Assert.True(Shown("体验下全屏轰炸吧！"));
-        ((IPointerClickHandler)skill.GetComponent<BigSkillButton>()).OnPointerClick(null);
+        Tap(skill.GetComponent<BigSkillButton>());
         Assert.Same(BattleUIManager.Instance.JoyRoot, skill.parent);
         Assert.Equal(1f, Time.timeScale);
         Assert.Empty(StandIn.Engine.Errors);
@@ -454,10 +454,20 @@ public class BattleTests : GameTest
     [Fact]
     public void SpecialBulletsRunOutIntoTheGoldClipBoardWhoseBuyLoadsTheWeaponsSpecialClip()
     {
-        // an owned and equipped gun with a special clip: 1113 (special_bullet 601: 30 bullets for 100 gold)
+        // an owned gun with a special clip (an earlier run's save), equipped from the weapon screen's rifles: 1113
+        // (special_bullet 601: 30 bullets for 100 gold)
+        SaveManager.Instance.SaveGunData(new GunData { UniqueID = 50, WeaponID = 1113, WeaponStar = 5, Status = 1 });
+        SaveManager.Instance.SaveGunDataIndex(50);
         ToMenu(1);
-        WeaponDataManager.instance.weaponUnLock(1113);
-        GunDataManager.Instance.UseGun(1113);
+        Click(GameObject.Find("MainCanvas").transform, "PanelBtm/Imagefuc2");
+        Run(1f);
+        Transform weapons = MainFunc.m_weponMenu.transform;
+        foreach (Transform row in weapons.Find("gunList/grid"))
+        {
+            if (row.gameObject.activeSelf && row.Find("name").GetComponent<Text>().text == "黑龙") Click(row, "");
+        }
+        Click(weapons, "weaponInfoPanel/equip");
+        Click(GameObject.Find("BackButton").transform, "");
         EnterLevel(2);
         Assert.Equal(1113, GameObject.Find("Player").GetComponent<PlayerData>().WeaponData.wpn_ID);
         Transform joy = BattleUIManager.Instance.JoyRoot;

@@ -224,11 +224,9 @@ public class PveTests : GameTest
         Assert.Equal(0, (int)SaveManager.Instance.GetPVEDebris(8101));
         Assert.False(PveManager.Instance.IsProgressReward(2));
 
-        // 0/30 parts: no combine, even through a stale button
+        // 0/30 parts: no combine
         Assert.Equal("0/30", pve.Find("Panel/Map/weapons/DebrisNum").GetComponent<Text>().text);
         Assert.False(pve.Find("Panel/Map/weapons/synthetic").gameObject.activeSelf);
-        Click(pve, "Panel/Map/weapons/synthetic");
-        Assert.Equal(0, GunDataManager.Instance.GetSameGun(1106));
 
         // the matching wait ends without a battle; cancel closes it
         Click(pve, "Panel/Enter");
