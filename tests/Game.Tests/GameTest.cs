@@ -128,7 +128,7 @@ public abstract class GameTest : IDisposable
     protected static Transform TapStart()
     {
         StandIn.Engine.SceneTable = Host.Scenes.Build;
-        Until(() => TitleMain.Instance.transform.Find("TitleCanvas").gameObject.activeSelf);
+        Run(6f);    // the title's warning stays up for about 5.5 s
         Tap(TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>());
         Until(() => Application.loadedLevelName == "MenuScene");
         Run(0.5f);
