@@ -125,16 +125,32 @@ public class SdkTests : GameTest
     [Fact]
     public void LevelReportsReachTheAnalyticsStandIns()
     {
-        StartTitle();
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
-        DataReportManager.instance.levelRecord("12", 6);
-        DataReportManager.instance.levelRecord("12", (int)DataReportManager.EN_LEVELSTATE.LEVEL_WIN);
-        DataReportManager.instance.levelRecord("12", (int)DataReportManager.EN_LEVELFAIL.FAIL_DEAD);
+        // a first run: level 1 from the map begins, is won and left; level 2 begins and is lost (no revive), then left
+        InitData();
+        BattleTests.ToMenu(0);
+        BattleTests.EnterLevel(1);
         List<string> calls = StandIn.AnalyticsLog.Calls;
-        Assert.Contains("TDGAMission.OnBegin(12)", calls);
-        Assert.Contains("TDGAMission.OnCompleted(12)", calls);
-        Assert.Contains("TDGAMission.OnFailed(12, 玩家死亡)", calls);
-        Assert.Contains(calls, c => c.StartsWith("DREvent.onEvent(关卡使用, {data1=12, data2=关卡进入}"));
+        Assert.Contains("TDGAMission.OnBegin(闯关关卡_1)", calls);
+        Assert.Contains(calls, c => c.StartsWith("DREvent.onEvent(关卡使用, {data1=闯关关卡_1, data2=关卡进入}"));
+        Assert.DoesNotContain("TDGAMission.OnCompleted(闯关关卡_1)", calls);
+        BattleTests.FightUntilWon();
+        Assert.Contains("TDGAMission.OnCompleted(闯关关卡_1)", calls);
+        Click(EnemyBornManager.Instance.m_sceneUI.transform, "Canvas/resultSucess/resultSucessImage/exitButtonFirst");
+        Until(() => Application.loadedLevelName == "MenuScene");
+        Run(1f);
+        Transform map = MainFunc.m_adventureMenu.transform;
+        Click(map, "Map/map2/level/level_2");
+        Click(map, "AdventureInfo/battleStart");
+        Click(map, "AdventureInfo/itemBattleButton");
+        Until(() => UnityEngine.Object.FindObjectOfType<ReBornManager>() != null);
+        Assert.Contains("TDGAMission.OnBegin(闯关关卡_2)", calls);
+        Click(UnityEngine.Object.FindObjectOfType<ReBornManager>().transform, "PanelBg/ImageBg/ButtonEnd");
+        Run(0.2f);
+        Click(EnemyBornManager.Instance.m_sceneUI.transform, "Canvas/resultFail/resultFailImage/exitButton");
+        Until(() => Application.loadedLevelName == "MenuScene");
+        Assert.Contains("TDGAMission.OnFailed(闯关关卡_2, 玩家死亡)", calls);
+        Assert.DoesNotContain("TDGAMission.OnCompleted(闯关关卡_2)", calls);
+        Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
