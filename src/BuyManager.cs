@@ -430,6 +430,9 @@ public class BuyManager
         LoadKinds();
         SaveManager.Instance.SaveCostMoney(m_payPrice);
         SaveManager.Instance.SavePayTime();
+        // 理财活动按充值金额开放(WealthChange/GrowUpActivity 读 m_rmb)
+        MoneyActivityChange.m_rmb += (int)m_payPrice;
+        MoneyActivitySave.SaveActivityRmb();
         if (m_payment == EN_PAYMENT.SMS_ADD || m_payment == EN_PAYMENT.SMS_MINUS)
         {
             ObscuredPrefs.SetInt("newpay_paycount", ObscuredPrefs.GetInt("newpay_paycount", 0) + 1);

@@ -49,6 +49,9 @@ public class MoneyActivityChange : MonoBehaviour
             m_isOpen = true;
             m_moneyActivity = Instantiate(Resources.Load("MoneyActivity/moneyActivity"), Vector3.zero, Quaternion.identity) as GameObject;
             m_moneyActivity.name = "moneyActivity";
+            // 打开过理财活动: 此后的充值计入活动(MoneyActivitySave.SaveActivityRmb)
+            m_isOpenMoney = 1;
+            MoneyActivitySave.SaveAll();
         }
 
     }

@@ -175,4 +175,32 @@ public class SdkTests : GameTest
         Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.sdkLogin()", AndroidJavaObject.Calls);
         Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.moreGame()", AndroidJavaObject.Calls);
     }
+
+    // The money activity counts what is paid after it was opened: a run opens it (nothing paid), the next run's shop
+    // sells 200 diamonds for 2 yuan paid, and the activity's wealth fund shows the 2 yuan.
+    [Fact]
+    public void ShopPaymentCountsInTheMoneyActivityOpenedBefore()
+    {
+        InitData();
+        SaveManager.Instance.SaveFirstGame(1);
+        BattleTests.ToMenu(0);
+        Click(GameObject.Find("MainCanvas").transform, "PopGift/PanelPresent/PresentMoney");
+        Click(GameObject.Find("moneyActivity").transform, "closeButton");
+
+        Transform good = ShopTests.ShopCell(1, "钻石 一堆钻石");
+        PaySdk.Paid = true;
+        Click(good, "buy");
+        Frames(2);
+        Click(GameObject.Find("BackButton").transform, "");
+        Click(GameObject.Find("MainCanvas").transform, "PopGift/PanelPresent/PresentMoney");
+        Transform money = GameObject.Find("moneyActivity").transform;
+        Click(money, "wealthButton");
+        Frames(1);
+        Transform wealth = GameObject.Find("wealthActivity").transform;
+        Assert.Equal("2", wealth.Find("growUpCanvas/moneyBoard/needConsumeBG/needConsume1").GetComponent<Text>().text);
+        Click(wealth, "growUpCanvas/moneyBoard/closeButton");
+        Frames(1);
+        Click(money, "closeButton");
+        Assert.Empty(StandIn.Engine.Errors);
+    }
 }
