@@ -300,8 +300,8 @@ public class ActTests : GameTest
         Assert.Equal(1, WealthChange.m_wealthIndex);
         Assert.InRange(WealthChange.m_getDiamonds[0], 110, 200);
         Assert.Equal(4299 - 100 + WealthChange.m_getDiamonds[0], Player.Diamonds);
-        // row 2 asks 30 yuan paid: no more joining
-        Assert.False(enter.gameObject.activeSelf);
+        // row 2 asks 30 yuan paid: the 6 paid before and the offer's 29 open it
+        Assert.True(enter.gameObject.activeSelf);
         Click(wealth, "growUpCanvas/moneyBoard/closeButton");
         StandIn.Engine.Tick(0.02f);
         Assert.True(money.activeSelf);
