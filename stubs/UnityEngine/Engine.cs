@@ -43,6 +43,7 @@ namespace StandIn
         private static readonly List<Object> s_pendingDestroy = new List<Object>();
         private static readonly List<KeyValuePair<string, AsyncOperation>> s_sceneLoads = new List<KeyValuePair<string, AsyncOperation>>();
         private static readonly ConcurrentQueue<Action> s_posted = new ConcurrentQueue<Action>();
+        private static readonly List<Action> s_input = new List<Action>();
         private static double s_fixedTime;
         private static bool s_inTick;
 
@@ -84,6 +85,12 @@ namespace StandIn
                     try { Broadcast(Magic.FixedUpdate); }
                     finally { s_inFixed = false; }
                 }
+                foreach (Action input in s_input.ToArray())
+                {
+                    s_input.Remove(input);
+                    try { input(); }
+                    catch (Exception e) { Log(e); }
+                }
                 Broadcast(Magic.Update);
                 RunCoroutines(false);
                 RunInvokes();
@@ -113,6 +120,12 @@ namespace StandIn
             {
                 s_posted.Enqueue(action);
             }
+        }
+
+        // The event system's part of the next Tick (a player's tap): the action runs there before the behaviours' Update.
+        public static void Input(Action action)
+        {
+            s_input.Add(action);
         }
 
         // Counts the resets: what was begun before one (an HTTP reply still in flight) does not reach the new world.
@@ -163,6 +176,7 @@ namespace StandIn
             s_invokes.Clear();
             s_pendingDestroy.Clear();
             s_sceneLoads.Clear();
+            s_input.Clear();
             Action dropped;
             while (s_posted.TryDequeue(out dropped)) { }
             World++;

@@ -36,6 +36,12 @@ public class BattleTests : GameTest
     internal static void EnterLevel(int level)
     {
         Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/SceneButton");
+        FromMap(level);
+    }
+
+    // The level on the map (open from the menu, or back from a level), start, then start with the chosen items.
+    static void FromMap(int level)
+    {
         Run(1f);    // the guide shields taps while the map comes in
         Transform map = MainFunc.m_adventureMenu.transform;
         Click(map, "Map/map2/level/level_" + ((level - 1) % 5 + 1));   // the map opens on the level's chapter
@@ -219,15 +225,16 @@ public class BattleTests : GameTest
         Assert.Equal("-5", board.Find("Energy/Text").GetComponent<Text>().text);
         Assert.Equal(fails + 1, (int)SaveManager.loadFailNum());
 
-        // 3 energy left: restarting is refused, leaving is not, and the map refuses level 2 too
+        // 3 energy left: restarting is refused, leaving is not, and the map it leaves to refuses level 2 too
         Click(board, "restartButton");
         Run(0.5f);
         Assert.True(Shown("体力不足"));
         Assert.Equal(3, EnergyMgr.Instance.getCurrentEnergy());
+        Click(GameObject.Find("DialogBoard(Clone)").transform, "CurUi/PanelBg/shopSuccess/shopSure");
         Click(board, "exitButton");
         Until(() => Application.loadedLevelName == "MenuScene");
         Assert.Equal(1f, Time.timeScale);
-        EnterLevel(2);
+        FromMap(2);
         Assert.Equal("MenuScene", Application.loadedLevelName);
         Assert.Equal(3, EnergyMgr.Instance.getCurrentEnergy());
         Assert.Empty(StandIn.Engine.Errors);

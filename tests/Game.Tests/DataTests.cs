@@ -7,13 +7,6 @@ using Xunit;
 // The player's saved data (area data), driven through the game's own code from the title's start.
 public class DataTests : GameTest
 {
-    // A tap handled inside a frame, as the event system does (Destroy is then deferred to the frame's end).
-    static void InFrame(Action tap)
-    {
-        StandIn.Engine.Post(tap);
-        StandIn.Engine.Tick(0.02f);
-    }
-
     [Fact]
     public void FirstRunCreatesDefaultsAndSecondRunLoadsThemBack()
     {
@@ -92,7 +85,7 @@ public class DataTests : GameTest
         // sign_in_total row 1 (3 days): 2000 gold, 20 diamonds and 3 grenades (401), paid once.
         Assert.True(button.activeSelf);
         int gold = Player.GoldMoney, diamonds = Player.Diamonds, grenades = ItemManager.instance.getItemNumById(401);
-        InFrame(() => Tap(button.GetComponent<Button>()));
+        Tap(button.GetComponent<Button>());
         Assert.Equal(gold + 2000, Player.GoldMoney);
         Assert.Equal(diamonds + 20, Player.Diamonds);
         Assert.Equal(grenades + 3, ItemManager.instance.getItemNumById(401));
@@ -102,7 +95,7 @@ public class DataTests : GameTest
         Assert.False(button.activeSelf);
         Assert.True(add.Find("addGetAward/addGetAwardFinish").gameObject.activeSelf);
         // row 2 (7 days) is not reached yet
-        InFrame(() => Tap(add.Find("addScroll/addContent/addAward_2").GetComponent<AttendanceAddAward>()));
+        Tap(add.Find("addScroll/addContent/addAward_2").GetComponent<AttendanceAddAward>());
         Assert.False(button.activeSelf);
         Assert.True(add.Find("addGetAward/addGetAwardUnFinish").gameObject.activeSelf);
         Assert.Empty(StandIn.Engine.Errors);

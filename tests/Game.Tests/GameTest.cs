@@ -113,15 +113,30 @@ public abstract class GameTest : IDisposable
     // A player's tap: it reaches only a shown, interactable button, through the current event system.
     protected static void Tap(Button button)
     {
-        Assert.True(button.IsActive() && button.IsInteractable(), button.name + " can't be tapped");
-        button.OnPointerClick(new PointerEventData(EventSystem.current));
+        InFrame(() =>
+        {
+            Assert.True(button.IsActive() && button.IsInteractable(), button.name + " can't be tapped");
+            button.OnPointerClick(new PointerEventData(EventSystem.current));
+        });
     }
 
     // A player's tap on a shown object whose own handler takes it (no Button: the title's start, the HUD's item buttons).
     protected static void Tap(MonoBehaviour target)
     {
-        Assert.True(target.isActiveAndEnabled, target.name + " can't be tapped");
-        ((IPointerClickHandler)target).OnPointerClick(new PointerEventData(EventSystem.current));
+        InFrame(() =>
+        {
+            Assert.True(target.isActiveAndEnabled, target.name + " can't be tapped");
+            ((IPointerClickHandler)target).OnPointerClick(new PointerEventData(EventSystem.current));
+        });
+    }
+
+    // The event system hands a tap on within a frame (a Destroy then waits for the frame's end); what it throws fails the test.
+    static void InFrame(Action tap)
+    {
+        Exception thrown = null;
+        StandIn.Engine.Input(() => { try { tap(); } catch (Exception e) { thrown = e; } });
+        StandIn.Engine.Tick(0.02f);
+        if (thrown != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(thrown).Throw();
     }
 
     // The title's start button once the title shows it (after its warning), then loading into the menu: its main canvas.

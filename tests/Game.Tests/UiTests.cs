@@ -688,9 +688,7 @@ public class UiTests : GameTest
         Click(dialog.transform, "CurUi/PanelBg/shopSuccess/shopSure");
         Assert.True(dialog == null);
 
-        // (a tap handled inside a frame, as the event system does: the board destroys its old award rows at the frame's end)
-        StandIn.Engine.Post(() => Click(board, "panel/addPanel/addGetAward/addGetAwardButton"));
-        StandIn.Engine.Tick(0.02f);
+        Click(board, "panel/addPanel/addGetAward/addGetAwardButton");
         Assert.NotEqual(0, GunDataManager.Instance.GetSameGun(1105));
         GameObject tip = GameObject.Find("NewWeaponBoard(Clone)");
         Assert.Contains("SCAR", tip.transform.Find("Board/PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text);
