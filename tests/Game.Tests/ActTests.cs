@@ -15,7 +15,6 @@ public class ActTests : GameTest
     public override void Dispose()
     {
         Assert.Empty(StandIn.Engine.Errors);
-        GoldenStatic.emptyRequest();     // the cat-dog board's server-time request, its reply dropped by the reset
         PaySdk.Paid = false;
         GameServer.Server.State.Collect.state = GameServer.Server.State.Turntable.state = 1;
         foreach (pvp.TurntableActiveInfo window in GameServer.Server.State.ActTimes.Values) window.state = 1;

@@ -12,23 +12,19 @@ public class BattleTests : GameTest
     public BattleTests()
     {
         InitData();
-        GlobalLevelData.Instance.m_curScene = "MenuScene";
         StandIn.Engine.SceneTable = Host.Scenes.Build;
     }
 
     // The host's start: the title, its start button, loading, the menu (the level states given are saved first).
     internal static void ToMenu(int cleared)
     {
+        SavedLevels(cleared);
         TitleMain.m_isInit = true;
         TitleMain.isOnClickLogin = false;
         EndProcess();
         StandIn.Engine.SceneTable = Host.Scenes.Build;
         Application.LoadLevel("TitleScene");
         Run(0.1f);
-        for (int i = 0; i <= cleared; i++)
-        {
-            SaveManager.Instance.ModeGroup[1].LevelStates[i] = i < cleared ? 2 : 1;
-        }
         TapStart();
     }
 
@@ -369,61 +365,50 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void PauseNestsStatisticsRoundTripAndTheLevelUpPanelComparesTheLevels()
+    public void AWonLevelShowsItsMissionsKeepsTheBattlesCountsAndTheLevelUpPopUpComparesTheLevelsUntilItsButtonClosesIt()
     {
-        PauseGameManager.Instance().PauseGame();
-        PauseGameManager.Instance().PauseGame();
-        PauseGameManager.Instance().ResumeGame();
-        Assert.Equal(0f, Time.timeScale);
-        PauseGameManager.Instance().ResumeGame();
-        PauseGameManager.Instance().ResumeGame();
-        Assert.Equal(1f, Time.timeScale);
-        PauseGameManager.Instance().PauseGame();
-        Assert.Equal(0f, Time.timeScale);
-        PauseGameManager.Instance().ResumeGame();
+        // an earlier run's save: one experience short of level 2 (hero_up: 100); level 1 pays 55
+        Player.P_playerData.m_curExp = 99;
+        SaveManager.Instance.SavePlayerData(Player.P_playerData);
+        SaveManager.Instance.SaveFirstGame(1);
+        EnterFirstLevel();
+        FightUntilWon();
+        PlayLvUp up = null;
+        RunUntil(() => (up = UnityEngine.Object.FindObjectOfType<PlayLvUp>()) != null, 5f);
+        Run(0.1f);
+        // level 1's missions: all enemies killed (met: the level's one star), 61 in a row, 80% head shots
+        Transform board = SceneUI("resultSucess/resultSucessImage");
+        Assert.Equal("消灭所有敌人", board.Find("awardInfo_1/award_1/award_text_1").GetComponent<Text>().text);
+        Assert.Equal("连续消灭61个敌人", board.Find("awardInfo_2/award_2/award_text_2").GetComponent<Text>().text);
+        Assert.Equal(1, PlayerPrefs.GetInt("Mode0LevelStars0"));
+        Assert.StartsWith("1,3,", PlayerPrefs.GetString("GameStatistics1"));   // all killed, three kills
 
-        GameStatistics.ResetData();
-        GameStatistics.SetKillAllEnemy();
-        GameStatistics.setMaxCommboCount(7);
-        GameStatistics.addCrateCount(3);
-        GameStatistics.SaveLevelData(4);
-        GameStatistics.ResetData();
-        Assert.False(GameStatistics.LoadLevelData(5));
-        Assert.True(GameStatistics.LoadLevelData(4));
-        Assert.True(GameStatistics.GetKillAllEnemy());
-        Assert.Equal(7, GameStatistics.GettMaxCommboCount());
-        Assert.Equal(3, GameStatistics.GetCrateCount());
-        Assert.Equal("消灭所有敌人", MissionInfo.GetMissionInfo(1, 1));
-        Assert.Equal("连续消灭61个敌人", MissionInfo.GetMissionInfo(1, 2));
-        Assert.Equal(0f, MissionInfo.GetMissonAward(1, 3));
-        GameStatistics.ResetData();
-
-        // the level-up pop-up compares the level shown last with the current one
-        PopUiManager.GetInstance().m_exeLv = 1;
-        PlayerDataManager.GetInstance().P_playerData.m_level = 2;
-        PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_LevelUp, false);
-        StandIn.Engine.Tick(0.1f);
-        PlayLvUp up = UnityEngine.Object.FindObjectOfType<PlayLvUp>();
+        // the pop-up holds the game while it compares level 1 (shown last) with level 2
+        Assert.Equal(0f, Time.timeScale);
         Assert.Equal("1", up.transform.Find("lvUpBg/lvUpMatel/bmBeforeLvup").GetComponent<Text>().text);
         Assert.Equal("2", up.transform.Find("lvUpBg/lvUpMatel/bmAfterLvup").GetComponent<Text>().text);
-        Assert.Equal(((int)PlayerDataManager.GetInstance().GetHeroDataByLevel(2).hero_total_HP).ToString(),
-            up.transform.Find("lvUpBg/lvUpInfoBg/hpafterText").GetComponent<Text>().text);
-        Assert.Equal(2, PopUiManager.GetInstance().m_exeLv);
+        Assert.Equal(((int)Player.GetHeroDataByLevel(2).hero_total_HP).ToString(), up.transform.Find("lvUpBg/lvUpInfoBg/hpafterText").GetComponent<Text>().text);
+        Click(up.transform, "lvUpBg/closeButton");
+        Assert.True(up == null);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(2, Player.GetPlayerLevel());
         Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
-    public void PveChallengesRefillDailyAndRunOut()
+    public void PveChallengesSpentOnAnEarlierDayAreFullAgainInTheLobby()
     {
-        PveManager pve = PveManager.Instance;
+        // an earlier run's save: the day's challenges all spent, yesterday; a registered player
+        SaveManager.Instance.SavePVENum(PveManager.Checkpoint.city, 0);
         SaveManager.Instance.SetPVEIssueNumTime(DateTime.Now.AddDays(-1));
-        Assert.Equal(PveManager.DAILY_CHALLENGES, pve.GetCurNumberChallenges());
-        for (int i = 0; i < PveManager.DAILY_CHALLENGES; i++)
-        {
-            Assert.True(pve.SetCurNumberChallenges());
-        }
-        Assert.False(pve.SetCurNumberChallenges());
-        Assert.Equal(0, pve.GetCurNumberChallenges());
+        PlayerPrefs.SetInt("UID", GameServer.Server.State.AddPlayer(GameServer.Server.State.NextUid++, "pve_me").uid);
+        SaveManager.Instance.SavePlayerNetName("pve_me");
+        Click(PvpTests.ToMenu(), "SelectMode/Mode/PveButton");
+        Run(1f);
+        Transform enter = MainFunc.m_PVECanvas.transform.Find("Panel/Enter");
+        Assert.Equal(PveManager.DAILY_CHALLENGES.ToString(), enter.Find("Num").GetComponent<Text>().text);
+        Assert.False(enter.Find("lock").gameObject.activeSelf);
+        Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
@@ -443,7 +428,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void LevelFifteensBossBelowHalfHpPausesOnceForTheGunOffer()
+    public void LevelFifteensBossBelowHalfHpPausesOnceForTheGunOfferAndTheWinBoardsTwoOffersHoldThePauseTillBothClose()
     {
         BattleAiTests.EnterLevel(15);
         FightUntil(() => Time.timeScale == 0);
@@ -454,6 +439,20 @@ public class BattleTests : GameTest
         Click(GameObject.Find("TipCanvas(Clone)").transform, "TipButton");
         Assert.Equal(1f, Time.timeScale);
         Run(1f);
+        Assert.Equal(1f, Time.timeScale);
+
+        // won: the board's pay-out pushes its offer and the boss's VIP offer, each pausing; the game goes on only when
+        // both are closed
+        FightUntilWon();
+        RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(PresentModel)).Length == 2, 6f);
+        Assert.Equal(0f, Time.timeScale);
+        Click(UnityEngine.Object.FindObjectOfType<PresentModel>().transform, "CurUi/GiftBoard/CloseButton");
+        Run(0.1f);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(PresentModel)));
+        Assert.Equal(0f, Time.timeScale);
+        Click(UnityEngine.Object.FindObjectOfType<PresentModel>().transform, "CurUi/GiftBoard/CloseButton");
+        Run(0.1f);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(PresentModel)));
         Assert.Equal(1f, Time.timeScale);
         Assert.Empty(StandIn.Engine.Errors);
     }
@@ -499,7 +498,7 @@ public class BattleTests : GameTest
         GameObject player = GameObject.Find("Player");
         RunUntil(() => EnemyBornManager.Instance.GetActiveEnemys().Count == 2, 20f);
         // the middle cover looks at the second rifle man over the spot where wave 2's rocket man waits in the pool
-        ((IPointerClickHandler)BattleUIManager.Instance.JoyRoot.Find("rightDirection").GetComponent<RightDirectionButtonPress>()).OnPointerClick(new PointerEventData(null));
+        Tap(BattleUIManager.Instance.JoyRoot.Find("rightDirection").GetComponent<RightDirectionButtonPress>());
         Run(1.5f);
         Assert.Equal(CoversManager.Instance.getItemByIndex(1).targetPosition, player.transform.position);
         FightUntilWon();
@@ -557,6 +556,5 @@ public class BattleTests : GameTest
         Click(board, "exit");
         Until(() => Application.loadedLevelName == "MenuScene");
         Assert.Empty(StandIn.Engine.Errors);
-        SaveManager.Instance.GoldenTimesDict.Clear();   // the day's tries stay in memory for the process: the next test's run loads its own
     }
 }

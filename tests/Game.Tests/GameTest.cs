@@ -32,6 +32,13 @@ public abstract class GameTest : IDisposable
         // the guide not started (the title starts it)
         typeof(GuideSystem).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GlobalData.m_dropRatio = 1f;
+        // no battle counted; the golden trials' tries not read yet, no server-time request of theirs in flight; no pop-up
+        // shown yet; the PVE lobby on its first map
+        GameStatistics.ResetData();
+        SaveManager.Instance.GoldenTimesDict.Clear();
+        typeof(GoldenStatic).GetField("request", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(PopUiManager).GetField("m_popUiManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(PveManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     public virtual void Dispose()
@@ -61,6 +68,12 @@ public abstract class GameTest : IDisposable
     {
         typeof(GlobalLevelData).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GlobalData.m_actTime.Clear();
+    }
+
+    // An earlier run's save: the first story levels passed, the next one open.
+    protected static void SavedLevels(int cleared)
+    {
+        for (int i = 0; i <= cleared; i++) PlayerPrefs.SetInt("Mode0LevelStates" + i, i < cleared ? 2 : 1);
     }
 
     // The data steps of TitleMain.initGameData a battle reads.
