@@ -16,7 +16,7 @@ public class ActTests : GameTest
     {
         Assert.Empty(StandIn.Engine.Errors);
         PaySdk.Paid = false;
-        GameServer.Server.State.Collect.state = GameServer.Server.State.Turntable.state = 1;
+        GameServer.Server.State.Collect.state = GameServer.Server.State.Turntable.state = GameServer.Server.State.NewestActiveId = 1;
         foreach (pvp.TurntableActiveInfo window in GameServer.Server.State.ActTimes.Values) window.state = 1;
         base.Dispose();
     }
@@ -124,7 +124,6 @@ public class ActTests : GameTest
         // Sunday mode 9 (MainUIPopGift.UIReset); both are open whatever the device's day.
         SaveManager.Instance.SaveFirstGame(1);
         for (int j = 0; j < 16; j++) PlayerPrefs.SetInt("Mode0LevelStates" + j, 2);
-        GlobalData.m_firstLogin = true;
         Menu();
         StandIn.Engine.Tick(0.02f);
         Assert.NotNull(UDActMgr.GetActByMode(9));
@@ -191,11 +190,14 @@ public class ActTests : GameTest
     [Fact]
     public void CollectionExchangeLeavesTheTokensLeftAndTheNextTierStaysOpen()
     {
+        // An earlier run's save: level 10 passed (the collection opens after chapter two); 35 of this round's tokens
+        // (7001) from earlier battles.
         GameServer.Server.State.Collect.state = 1;
+        SavedLevels(10);
+        SaveManager.Instance.SaveCollectActID(GameServer.Server.State.NewestActiveId);
+        SaveManager.Instance.SaveCollectDropID(7001);
+        PlayerPrefs.SetInt("ItemNum_7001", 35);
         Transform pop = Menu().Find("PopGift");
-        // Level 10 passed (the collection opens after chapter two); 35 tokens from earlier battles.
-        SaveManager.Instance.ModeGroup[1].LevelStates[9] = 2;
-        ItemManager.instance.SetItemNum(SaveManager.Instance.GetCollectDropID(), 35);
         Click(pop, "ActivityManageButton");
         Click(pop, "ActivityManage/scrollRect/GridaLayout/CollectionItme");
         Until(() => UnityEngine.Object.FindObjectOfType<CollectionActivity>() != null);
@@ -224,9 +226,11 @@ public class ActTests : GameTest
     [Fact]
     public void WheelOpensFromTheMenuAndSpinsOnlyWithATicket()
     {
+        // An earlier run's save: one ticket of this round
         GameServer.Server.State.Turntable.state = 1;
+        SaveManager.Instance.SaveTurnActID(GameServer.Server.State.NewestActiveId);
+        PlayerPrefs.SetInt("ItemNum_7002", 1);
         Transform pop = Menu().Find("PopGift");
-        ItemManager.instance.SetItemNum(7002, 1);
         Click(pop, "ActivityManageButton");
         Click(pop, "ActivityManage/scrollRect/GridaLayout/TurnActItme");
         Until(() => MainFunc.m_turnActCanvas != null && MainFunc.m_turnActCanvas.activeSelf);
@@ -235,27 +239,30 @@ public class ActTests : GameTest
         Assert.Equal(9, table.Find("AwardGrid").childCount);
         Assert.Equal("1", TextOf(MainFunc.m_turnActCanvas.transform, "Root/NumText"));
 
+        pvp.JackpotGoodsInfo before = TurnActManager.Instance.AwardInfo;
         Click(table, "AwardButtonHave");
-        Until(() => TurnActManager.Instance.AwardInfo != null);
+        Until(() => TurnActManager.Instance.AwardInfo != before);
+        pvp.JackpotGoodsInfo won = TurnActManager.Instance.AwardInfo;
         Assert.Equal(0, ItemManager.instance.getItemNumById(7002));
-        Assert.True(Shown("恭喜获得" + TurnActManager.Instance.AwardInfo.goods_name));
-        TurnActManager.Instance.AwardInfo = null;
+        Assert.True(Shown("恭喜获得" + won.goods_name));
         Until(() => table.Find("AwardButtonNone").gameObject.activeSelf);
-        // No ticket left: the buy offer instead of a spin.
+        // No ticket left: the ticket offer instead of a spin, closed by its own button.
         Click(table, "AwardButtonNone");
         Run(0.5f);
-        Assert.Null(TurnActManager.Instance.AwardInfo);
+        Assert.Same(won, TurnActManager.Instance.AwardInfo);
+        Assert.Equal(BuyManager.EN_KindType.e_DiamondEnergy, BuyManager.GetInstance().CurBuyKindType);
+        Click(UnityEngine.Object.FindObjectOfType<PresentModel>().transform, "CurUi/GiftBoard/CloseButton");
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PresentModel>());
     }
 
     [Fact]
     public void NewWheelRoundClearsLeftoverTickets()
     {
-        InitData();
+        // An earlier run's save: three tickets of round 1; the server runs round 2
         SaveManager.Instance.SaveTurnActID(1);
-        ItemManager.instance.SetItemNum(7002, 3);
-        TurnActManager.Instance.NewActJudge(new pvp.GetActiveInfoRes { newest_active_id = 1 });
-        Assert.Equal(3, ItemManager.instance.getItemNumById(7002));
-        TurnActManager.Instance.NewActJudge(new pvp.GetActiveInfoRes { newest_active_id = 2 });
+        PlayerPrefs.SetInt("ItemNum_7002", 3);
+        GameServer.Server.State.NewestActiveId = 2;
+        Menu();
         Assert.Equal(0, ItemManager.instance.getItemNumById(7002));
         Assert.Equal(2, SaveManager.Instance.GetTurnActID());
     }
@@ -272,6 +279,7 @@ public class ActTests : GameTest
         SaveManager.Instance.SavePlayerData(Player.P_playerData);
         SaveManager.Instance.SaveFirstGame(1);
         Transform present = Menu().Find("PopGift/PanelPresent/PresentMoney");
+        ShopTests.CloseOffers();   // the run's first menu pushes its offer
         // 6 yuan paid: the growth fund is open to him, the menu marks the funds.
         Assert.True(present.Find("TipImg").gameObject.activeSelf);
         Click(present, "");

@@ -35,6 +35,7 @@ public abstract class GameTest : IDisposable
         // no battle counted; the golden trials' tries not read yet, no server-time request of theirs in flight; no pop-up
         // shown yet; the PVE lobby on its first map
         GameStatistics.ResetData();
+        GlobalData.m_firstLogin = true;
         SaveManager.Instance.GoldenTimesDict.Clear();
         typeof(GoldenStatic).GetField("request", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(PopUiManager).GetField("m_popUiManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

@@ -9,16 +9,14 @@ using Xunit;
 // against the game-server stand-in.
 public class PvpTests : GameTest
 {
-    // The data steps of TitleMain.initGameData the PVP screens read (weapons, items, player).
+    // An earlier run's save (its weapons, items and player) for the title to read.
     public PvpTests()
     {
         InitData();
         SaveManager.Instance.SaveFirstGame(1);
-        CurrencyManager.Instance.Init();
-        GunDataManager.Instance.Compatible();
     }
 
-    // A registered player known to the server and saved as this client's UID.
+    // A registered player known to the server (with this honour) and saved as this client's UID.
     static pvp.UserInfo NewPlayer(string name, float honor = 0)
     {
         GameServer.GameState state = GameServer.Server.State;
@@ -26,7 +24,6 @@ public class PvpTests : GameTest
         me.honor = honor;
         PlayerPrefs.SetInt("UID", me.uid);
         SaveManager.Instance.SavePlayerNetName(name);
-        CurrencyManager.Instance.SetHonor(honor, 0);
         return me;
     }
 
@@ -41,13 +38,13 @@ public class PvpTests : GameTest
     // base opens then).
     internal static Transform ToMenu()
     {
+        SavedLevels(26);
         StandIn.Engine.SceneTable = Host.Scenes.Build;
         TitleMain.m_isInit = true;
         TitleMain.isOnClickLogin = false;
         EndProcess();
         Application.LoadLevel("TitleScene");
         Run(6.5f);
-        for (int i = 0; i <= 25; i++) SaveManager.Instance.ModeGroup[1].LevelStates[i] = 2;
         Tap(TitleMain.Instance.transform.Find("TitleCanvas/MainPanel/startGame").GetComponent<EnterGame>());
         Until(() => Application.loadedLevelName == "MenuScene");
         Run(0.5f);
@@ -140,11 +137,11 @@ public class PvpTests : GameTest
         Run(0.5f);
         Assert.Equal(2, GameServer.Server.State.BaseOf(me.uid).stone_list[1].level);
 
-        // three taps with plenty (20 stones got meanwhile, read as the base opens again): level 3 is the table's last
+        // a later run with plenty (20 stones got meanwhile): three taps, and level 3 is the table's last
+        StandIn.Engine.Reset();
         ItemManager.instance.SetItemNum(BaseEnergyData.STONE_ITEM_ID, 20);
-        Click(GameObject.Find("BackButton").transform, "");
-        Click(GameObject.Find("MainCanvas").transform, "PanelBtm/Imagefuc5");
-        Until(() => ui.gameObject.activeInHierarchy);
+        ui = EnterBase();
+        panel = ui.Find("Panel/UpgradePanel");
         Click(ui, "Panel/DefenseEnergyButton");
         for (int i = 0; i < 3; i++) Click(panel, "Root/UpgradeButton");
         Until(() => BaseManager.Instance.DefenseEnergy.Level == 3);

@@ -64,7 +64,6 @@ public class SdkTests : GameTest
         // a returning player (an earlier run's save), the run's first menu: it offers the new-player pack (push table)
         InitData();
         SaveManager.Instance.SaveFirstGame(1);
-        GlobalData.m_firstLogin = true;
         BattleTests.ToMenu(0);
         BuyManager.EN_KindType kind = BuyManager.EN_KindType.e_NewBiePre;
         PresentModel panel = UnityEngine.Object.FindObjectOfType<PresentModel>();

@@ -198,7 +198,7 @@ public class ShopTests : GameTest
     }
 
     // The offers on screen (the pay points the menu and the shop push), each closed by its own button.
-    static void CloseOffers()
+    internal static void CloseOffers()
     {
         for (PresentModel offer; (offer = UnityEngine.Object.FindObjectOfType<PresentModel>()) != null; )
         {

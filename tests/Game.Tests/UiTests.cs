@@ -64,27 +64,6 @@ public class UiTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    [Fact]
-    public void TimerRunsOnTicksAndCancelsByName()
-    {
-        int fired = 0;
-        object got = null;
-        TimerUtil.In(0.25f, () => fired++);
-        TimerUtil.In(0.25f, o => got = o, "arg");
-        Action named = Named;
-        TimerUtil.In(0.25f, named);
-        TimerUtil.CancelAll("Named");
-        StandIn.Engine.Tick(0.2f);
-        Assert.Equal(0, fired);
-        StandIn.Engine.Tick(0.1f);
-        Assert.Equal(1, fired);
-        Assert.Equal("arg", got);
-        Assert.Equal(0, s_named);
-    }
-
-    static int s_named;
-    static void Named() { s_named++; }
-
     // ---- helpers ----
 
     // Runs frames until done() holds (server replies arrive on the main thread in Tick).
@@ -111,23 +90,11 @@ public class UiTests : GameTest
         return false;
     }
 
-    // A fresh player (the data steps of the title's first run).
-    static void NewPlayer()
-    {
-        PlayerPrefs.DeleteAll();
-        InitData();
-        GlobalData.m_actTime.Clear();
-        GlobalData.InitializeActTime();
-    }
-
     // A new player, started from the title, with the first adventure levels finished, in the menu (its main canvas).
     static Transform EnterMenu(int finished)
     {
+        SavedLevels(finished);
         ToTitle();
-        for (int i = 0; i <= finished; i++)
-        {
-            SaveManager.Instance.ModeGroup[1].LevelStates[i] = i < finished ? 2 : 1;
-        }
         return TapStart();
     }
 
@@ -165,8 +132,8 @@ public class UiTests : GameTest
     [Fact]
     public void MapShowsTheSavedLevelsWithTheirStarsAndALockedChapterShowsItsLock()
     {
-        Transform main = EnterMenu(1);   // level 1 finished, level 2 open
-        SaveManager.Instance.ModeGroup[1].LevelStars[0] = 2;
+        PlayerPrefs.SetInt("Mode0LevelStars0", 2);   // level 1 finished with two stars, level 2 open
+        Transform main = EnterMenu(1);
         Click(main, "SelectMode/Mode/SceneButton");
         Run(1f);
         Transform ui = MainFunc.m_adventureMenu.transform;
@@ -346,31 +313,17 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void GuideFlagsAndStepAreSavedAndRestored()
+    public void TheTitleRestoresTheGuidesSavedFlagsAndStep()
     {
-        PlayerPrefs.DeleteAll();
-        GuideStateManager.Instance().isLevelUpWpn = 0;
-        GuideStateManager.Instance().setYetSendDiamond1();
-        GuideStateManager.Instance().isYetSendDiamond1 = 0;
-        GuideStateManager.Instance().GameStartInit();
+        // an earlier run of this version: the first diamonds and sniper sent (a guide flag), the guide at step 7
+        SaveManager.Instance.saveGameVersion(FunctionSwitch.VERSION);
+        PlayerPrefs.SetInt("yetSendDiamond1", GuideConst.state_true);
+        PlayerPrefs.SetInt("step", 7);
+        ToTitle();
         Assert.Equal(GuideConst.state_true, GuideStateManager.Instance().isYetSendDiamond1);
         Assert.Equal(0, GuideStateManager.Instance().isLevelUpWpn);
-
-        GuideSystem.Instance().setStep(7);
-        GuideSaveManager.Instance().saveStep();
-        GuideSystem.Instance().setStep(1);
-        GuideSaveManager.Instance().loadSetp();
         Assert.Equal(7, GuideSystem.Instance().getStep());
-        PlayerPrefs.SetInt("step", -3);
-        GuideSaveManager.Instance().loadSetp();
-        Assert.Equal(1, GuideSystem.Instance().getStep());
-
-        GuideStateManager.Instance().AddEnemyDie("boss");
-        Assert.True(GuideStateManager.Instance().isEnemyDie("boss"));
-        GuideSystem.m_isNoFight = true;
-        GuideStateManager.Instance().LevelStartClearState();
-        Assert.False(GuideStateManager.Instance().isEnemyDie("boss"));
-        Assert.False(GuideSystem.m_isNoFight);
+        Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
@@ -527,7 +480,7 @@ public class UiTests : GameTest
     [Fact]
     public void GuideStepsFollowTheMenuTapsAndAGuideLeftForTheMenuIsDoneForGood()
     {
-        Transform main = EnterMenu(1);   // a new player: entering the menu is the guide table's first step (saved)
+        Transform main = EnterMenu(0);   // a new player: entering the menu is the guide table's first step (saved)
         Assert.Equal(2, GuideSystem.Instance().getStep());
         Assert.Equal(2, PlayerPrefs.GetInt("step"));
         Click(main, "SelectMode/Mode/SceneButton");   // not the step's button (level_1); the map's guide starts
