@@ -220,9 +220,13 @@ public class BattleSkillTests : GameTest
         {
             StandIn.Engine.Tick(0.1f);
         }
-        int life = player.Hero_CurHP;
+        // (his life as the cure shows on him: the frame of the tap may bring a shot after it)
+        int life = player.Hero_CurHP, cured = 0;
+        vp_GlobalCallback shown = () => cured = player.Hero_CurHP;
+        vp_GlobalEvent.Register(EventName.SKILLADDHPEFFECT, shown);
         Tap(hud.Find("itemManager/item_3").GetComponent<AddHpButton>());
-        Assert.InRange(player.Hero_CurHP, life + 20, life + 30);
+        vp_GlobalEvent.Unregister(EventName.SKILLADDHPEFFECT, shown);
+        Assert.InRange(cured, life + 20, life + 30);
         Assert.Equal(player.Hero_CurHP + "/" + player.HeroData1.hero_total_HP, hud.Find("bloodBar/hpText").GetComponent<Text>().text);
         Assert.Equal(0, ItemManager.instance.getItemNumById(403));
         Assert.True(player.transform.Find("m_curePrefeb(Clone)").gameObject.activeSelf);

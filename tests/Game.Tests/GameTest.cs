@@ -32,10 +32,14 @@ public abstract class GameTest : IDisposable
         // the guide not started (the title starts it)
         typeof(GuideSystem).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GlobalData.m_dropRatio = 1f;
-        // no battle counted; the golden trials' tries not read yet, no server-time request of theirs in flight; no pop-up
-        // shown yet; the PVE lobby on its first map
+        // no battle counted, none left, the first login, no month card; the rounds' schedule and the golden trials' tries
+        // not read yet, no server-time request of theirs in flight; no pop-up shown yet; the PVE lobby on its first map
         GameStatistics.ResetData();
         GlobalData.m_firstLogin = true;
+        GlobalData.m_isExitFormBattle = false;
+        GlobalData.m_exitToEquip = GlobalData.m_exitToWeapon = GlobalData.m_exitToShop = false;
+        typeof(VipManage).GetField("m_vipManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(PopGiftManager).GetField("internals", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         SaveManager.Instance.GoldenTimesDict.Clear();
         typeof(GoldenStatic).GetField("request", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(PopUiManager).GetField("m_popUiManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

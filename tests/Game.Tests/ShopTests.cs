@@ -14,15 +14,6 @@ public class ShopTests : GameTest
         GameServer.Server.State.ActiveRankScores.Clear();
         GameServer.Server.State.ActiveRankOthers.Clear();
         InitData();
-        SaveManager.Instance.ResetGoldenTimes();
-        GlobalLevelData.Instance.m_curScene = GlobalLevelData.Instance.m_nextScene = "MenuScene";
-        GlobalData.m_isExitFormBattle = false;      // the menu is entered from the title, not back from a battle
-        GlobalData.m_exitToEquip = GlobalData.m_exitToWeapon = GlobalData.m_exitToShop = false;
-        PopGiftManager.Internals = null;
-        GoldenStatic.emptyRequest();
-        // TitleMain makes the activity windows once per run; without it, made here (all closed).
-        GlobalData.InitializeActTime();
-        foreach (ActTimeControl t in GlobalData.m_actTime.Values) t.m_isOpen = false;
     }
 
     public override void Dispose()
@@ -31,7 +22,6 @@ public class ShopTests : GameTest
         GameServer.Server.State.ActiveControls = new GameServer.GameState().ActiveControls;
         Assert.Empty(StandIn.Engine.Errors);
         PaySdk.Paid = false;
-        while (Time.timeScale == 0f) PauseGameManager.Instance().ResumeGame();   // offers left open pause the game
         base.Dispose();
     }
 
@@ -70,6 +60,7 @@ public class ShopTests : GameTest
         SaveManager.Instance.SaveFirstGame(1);
         StandIn.Engine.SceneTable = Host.Scenes.Build;
         BattleTests.ToMenu(10);
+        Until(() => PopGiftManager.Internals.ActiveControls.m_IsActiveControl);   // the title's read of the rounds answered
         Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/GoldenButton");
         Until(() => MainFunc.GoldenCanvas != null && TextOf(MainFunc.GoldenCanvas.transform, "Rules/integral") == "累计金币:0");
         Transform canvas = MainFunc.GoldenCanvas.transform;
@@ -112,8 +103,9 @@ public class ShopTests : GameTest
     [Fact]
     public void NoTriesLeftTheTrialAsksTheServersDateOffersTheBuyBoardThatDayRefusesAnotherDeviceDateAndResetsOnANewDay()
     {
+        // an earlier run's save: today's try spent
         ServerGoldRound(1, 0);
-        SaveManager.Instance.SaveGoldenTimes(EN_MODETYPE.E_Golden1, -1);
+        PlayerPrefs.SetInt("GoldenTimes" + (int)EN_MODETYPE.E_Golden1, 0);
         SaveManager.Instance.SaveGoldenTimesEnterTime(EN_MODETYPE.E_Golden1, DateTime.Now.ToString());
         PlayerPrefs.SetInt("UID", GameServer.Server.State.AddPlayer(GameServer.Server.State.NextUid++, "tester").uid);
         PlayerPrefs.SetString("NetName", "tester");
@@ -141,24 +133,35 @@ public class ShopTests : GameTest
         Assert.Equal(DateTime.Now.Date, SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden1).Date);
     }
 
+    // In the round's reward time the golden screen lists its ranks; once the round is closed it says so.
     [Fact]
-    public void RankRewardIsClaimedInTheRewardTimeAndRefusedWhenTheRoundIsClosed()
+    public void GoldenScreenListsTheRanksInTheRewardTimeAndAClosedRoundAsNotOpen()
     {
         ServerGoldRound(3, 100);
-        PopGiftManager.ActiveNetStatus got = 0;
-        PopGiftManager.Internals.GetActiveControl(s => PopGiftManager.Internals.GetQueryRank(EN_MODETYPE.E_Golden1, true, r => { }));
-        Until(() => PopGiftManager.Internals.GetActiveQueryRanks(PopGiftManager.ActiveType.EnmActiveTypeGold).m_IsInit);
-        // In the reward time no score is taken, but the reward is.
-        PopGiftManager.Internals.UploadRankScore(EN_MODETYPE.E_Golden1, s => got = s);
-        Assert.Equal(PopGiftManager.ActiveNetStatus.Receive, got);
-        got = 0;
-        PopGiftManager.Internals.GetRankReward(EN_MODETYPE.E_Golden1, s => got = s);
-        Until(() => got == PopGiftManager.ActiveNetStatus.Successful);
+        GameServer.Server.State.ActiveRankOthers[31] = new List<pvp.RankInfo> { new pvp.RankInfo { name = "ace", score = 900 } };
+        PlayerPrefs.SetInt("UID", GameServer.Server.State.AddPlayer(GameServer.Server.State.NextUid++, "tester").uid);
+        PlayerPrefs.SetString("NetName", "tester");
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
+        BattleTests.ToMenu(10);
+        Until(() => PopGiftManager.Internals.ActiveControls.m_IsActiveControl);   // the title's read of the rounds answered
+        Transform menu = GameObject.Find("MainCanvas").transform;
+        Click(menu, "SelectMode/Mode/GoldenButton");
+        Until(() => MainFunc.GoldenCanvas != null && TextOf(MainFunc.GoldenCanvas.transform, "Rules/integral") == "累计金币:100");
+        Transform canvas = MainFunc.GoldenCanvas.transform;
+        Assert.Equal("ace", TextOf(canvas.Find("RankingList/list/GridCont").GetChild(1), "Name"));
 
-        GameServer.Server.State.ActiveControls[0].state = 2;
-        got = 0;
-        PopGiftManager.Internals.GetActiveControl(s => PopGiftManager.Internals.GetRankReward(EN_MODETYPE.E_Golden1, r => got = r));
-        Until(() => got == PopGiftManager.ActiveNetStatus.ActiveNotOpen);
+        // the round over (its reward time too): the screen opened again shows it not open, with no ranks
+        foreach (pvp.CSGetActiveControlRes.ActiveControlInfo round in GameServer.Server.State.ActiveControls)
+        {
+            round.state = 2;
+            round.end_timestamp = round.reward_end_timestamp = (int)GameServer.Server.UnixNow() - 60;
+        }
+        Click(GameObject.Find("BackButton").transform, "");
+        Run(0.5f);
+        Click(menu, "SelectMode/Mode/GoldenButton");
+        Until(() => TextOf(canvas, "Rules/integral") == "活动未开启!");
+        Assert.False(canvas.Find("RankingList/list/GridCont").gameObject.activeSelf);
+        Assert.False(canvas.Find("Rules/Upload").gameObject.activeSelf);
     }
 
     [Fact]
@@ -166,27 +169,20 @@ public class ShopTests : GameTest
     {
         SaveManager.Instance.RecodeBuyCount((int)BuyManager.EN_KindType.e_VIPPre, 1);
         StandIn.Engine.SceneTable = Host.Scenes.Build;
-        try
-        {
-            BattleTests.ToMenu(0);
-            Assert.True(VipManage.GetInstance().GetIsBuyVip());
-            Assert.True(GameObject.Find("MainCanvas").transform.Find("PopGift/PanelPresent/PresentVip/ef_vip_tex").gameObject.activeSelf);
+        BattleTests.ToMenu(0);
+        Assert.True(VipManage.GetInstance().GetIsBuyVip());
+        Assert.True(GameObject.Find("MainCanvas").transform.Find("PopGift/PanelPresent/PresentVip/ef_vip_tex").gameObject.activeSelf);
 
-            // level 1 won: the board shows the 20% gold bonus, and the level's 110 coins and the 40 dropped are paid with it
-            BattleTests.EnterLevel(1);
-            int gold = Player.GoldMoney;
-            BattleTests.FightUntilWon();
-            Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage");
-            Run(5f);
-            Assert.Equal("+20%", TextOf(board, "passImg/goldImg/goldPercent/vipValue"));
-            Click(board, "exitButtonFirst");
-            Until(() => Application.loadedLevelName == "MenuScene");
-            Assert.Equal(gold + (int)GlobalData.GetDropCount(180), Player.GoldMoney);
-        }
-        finally
-        {
-            VipManage.GetInstance().SetIsBuyVip(false);
-        }
+        // level 1 won: the board shows the 20% gold bonus, and the level's 110 coins and the 40 dropped are paid with it
+        BattleTests.EnterLevel(1);
+        int gold = Player.GoldMoney;
+        BattleTests.FightUntilWon();
+        Transform board = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultSucess/resultSucessImage");
+        Run(5f);
+        Assert.Equal("+20%", TextOf(board, "passImg/goldImg/goldPercent/vipValue"));
+        Click(board, "exitButtonFirst");
+        Until(() => Application.loadedLevelName == "MenuScene");
+        Assert.Equal(gold + (int)GlobalData.GetDropCount(180), Player.GoldMoney);
     }
 
     // An earlier run's save holding this many diamonds.
@@ -280,20 +276,21 @@ public class ShopTests : GameTest
     public void HonourTabOpensPastChapterFiveListsTheGoodsAndBuysOneWithHonour()
     {
         UIShop shop = OpenShop();
-        Toggle honour = shop.transform.Find("ToggleGroup/HonorToggle").GetComponent<Toggle>();
-        Tap(honour);
+        Tap(shop.transform.Find("ToggleGroup/HonorToggle").GetComponent<Toggle>());
         Assert.True(Shown("通关第五章解锁荣誉商店"));
         Assert.False(shop.transform.Find("UIHonorShop").gameObject.activeSelf);
 
-        // Chapter five passed, a name set, a PVP player with 60 honour; the server's buy counts for today.
-        SaveManager.Instance.ModeGroup[1].LevelStates[24] = 2;
+        // A later run: chapter five passed, a name set, a PVP player with 60 honour; the server's buy counts for today.
+        StandIn.Engine.Reset();
+        SavedLevels(25);
         PlayerPrefs.SetString("NetName", "tester");
         GameServer.GameState state = GameServer.Server.State;
         pvp.UserInfo me = state.AddPlayer(state.NextUid++, "tester");
         me.honor = 60;
         PlayerPrefs.SetInt("UID", me.uid);
         state.BuyNums[107] = 5;
-        Tap(honour);
+        shop = OpenShop();
+        Tap(shop.transform.Find("ToggleGroup/HonorToggle").GetComponent<Toggle>());
         Until(() => shop.transform.Find("UIHonorShop").gameObject.activeSelf);
         Assert.False(shop.transform.Find("shopUi").gameObject.activeSelf);
 
