@@ -32,8 +32,8 @@ public abstract class GameTest : IDisposable
         // the guide not started (the title starts it)
         typeof(GuideSystem).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GlobalData.m_dropRatio = 1f;
-        // no battle counted, none left, the first login, no month card; the rounds' schedule and the golden trials' tries
-        // not read yet, no server-time request of theirs in flight; no pop-up shown yet; the PVE lobby on its first map
+        // no battle counted, none left, the first login, no month card; the activities, the rounds' schedule and the golden
+        // trials' tries not read yet, no server request or retry in flight; no pop-up shown yet; the PVE lobby on its first map
         GameStatistics.ResetData();
         GlobalData.m_firstLogin = true;
         GlobalData.m_isExitFormBattle = false;
@@ -44,6 +44,10 @@ public abstract class GameTest : IDisposable
         typeof(GoldenStatic).GetField("request", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(PopUiManager).GetField("m_popUiManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(PveManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(NetUtil).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        GameDefine.TURN_ACT = new UDAct();
+        GlobalData.m_collectionActivityIsOpen = false;
+        GlobalData.m_turnActivityIsOpen = false;
     }
 
     public virtual void Dispose()

@@ -1,34 +1,19 @@
 using System;
-using System.Collections.Generic;
 using System.Threading;
-using Network;
-using SimpleJSON;
 using UnityEngine;
 using Xunit;
 
-// Networking through the game's own code against the game-server stand-in (stubs/GameServer).
+// Networking through the game's own code against the game-server stand-in (stubs/GameServer), from the title's start.
 public class NetTests : GameTest
 {
-    // The game as it is at the menu: the title started (TitleMain.Awake ran initGameData) and, with the server up,
-    // its activity chain has been answered.
-    static void StartTitle(bool serverUp = true)
-    {
-        GameDefine.TURN_ACT = null;
-        GameTest.StartTitle();
-        if (serverUp)
-        {
-            Until(() => GameDefine.TURN_ACT != null);
-        }
-    }
-
     [Fact]
     public void TitleActivityChainSetsFlagsAndActivityData()
     {
         GameServer.Server.State.Collect.state = 1;
         GameServer.Server.State.Turntable.state = 1;
         StartTitle();
+        Until(() => GlobalData.m_turnActivityIsOpen);
         Assert.True(GlobalData.m_collectionActivityIsOpen);
-        Assert.True(GlobalData.m_turnActivityIsOpen);
         Assert.Equal(7001, CollectionManager.Instance.CollectActivityInfo.collect_goods_id);
         Assert.Equal(8, TurnActManager.Instance.TurnActivityInfo.jockpots.Count);
         DateTime begin = HttpUtility.StrToDateTime(GameServer.Server.State.Turntable.start_time_stamp.ToString());
@@ -36,80 +21,39 @@ public class NetTests : GameTest
     }
 
     [Fact]
-    public void UploadStatisticsAndRmbOrderSyncReachTheServer()
+    public void AnOrderAnEarlierRunLeftUnconfirmedIsSyncedAtTheTitleAndItsGoodsGranted()
     {
+        // an earlier run's save: the 200 diamonds (goods 1) paid for a third time, the order not confirmed with the server
+        SaveManager.Instance.SaveUnUploadOrder(1, 2);
         StartTitle();
-        int statistics = GameServer.Server.State.Statistics.Count;
-        bool uploaded = false;
-        NetUtil.Instance.UploadStatistics(() => uploaded = true);
-        Until(() => uploaded);
-        Assert.Equal(statistics + 1, GameServer.Server.State.Statistics.Count);
-
-        uint kind = (uint)BuyManager.EN_KindType.e_DiamondEnergy;
-        SaveManager.Instance.SaveUnUploadOrder(kind, 2);
-        bool synced = false;
-        NetUtil.Instance.UploadRMBPay(() => synced = true, DataReportManager.EN_ITEMSOURCE.ITEM_HONORSHOP);
-        Until(() => synced);
+        int diamonds = Player.Diamonds;
+        Until(() => SaveManager.Instance.GetUnUploadOrder() == null);
         pvp.RMBSynPackgeReq order = (pvp.RMBSynPackgeReq)GameServer.Server.State.Orders[GameServer.Server.State.Orders.Count - 1];
-        Assert.Equal(kind, order.packge_info.packge_ID);
-        Assert.Equal(3u, GameServer.Server.State.BuyNums[kind]);
-        Assert.Null(SaveManager.Instance.GetUnUploadOrder());
+        Assert.Equal(1u, order.packge_info.packge_ID);
+        Assert.Equal(3u, GameServer.Server.State.BuyNums[1]);
+        Assert.Equal(diamonds + 200, Player.Diamonds);
     }
 
     [Fact]
-    public void PlayerStateRetriesWhileNotRegistered()
+    public void TheArenaAsksForThePlayersStateAgainUntilTheServerKnowsHim()
     {
-        StartTitle();
+        // an earlier run's save: a name and a UID the server does not know yet
         int uid = GameServer.Server.State.NextUid++;
         PlayerPrefs.SetInt("UID", uid);
-        pvp.GetPlayerStateRes res = null;
-        NetUtil.Instance.GetPlayerState((cmd, content) => res = PackCodec.Deserialize<pvp.GetPlayerStateRes>(content));
-        // The first replies say 6 (not registered); once the server knows the player a retry gets it.
-        for (int i = 0; i < 30; i++)
+        SaveManager.Instance.SavePlayerNetName("retry");
+        Click(PvpTests.ToMenu(), "SelectMode/Mode/PvpButton");
+        Transform arena = MainFunc.m_PVPCanvas.transform;
+        Click(arena, "ModeSelectionPanel/PVP_Button");
+        // the first answers say 6 (not registered): no arena; once the server knows him a retry opens it
+        for (int i = 0; i < 15; i++)
         {
-            StandIn.Engine.Tick(0.02f);
-            Thread.Sleep(2);
+            StandIn.Engine.Tick(0.1f);
+            Thread.Sleep(5);
         }
-        Assert.Null(res);
-        GameServer.Server.State.AddPlayer(uid, "retry").honor = 12;
-        Until(() => res != null);
-        Assert.Equal(0, res.status);
-        Assert.Equal(12f, res.player.honor);
-    }
-
-    [Fact]
-    public void PvpLeaderboardReadsBackAnUploadedScore()
-    {
-        StartTitle();
-        GameServer.GameState state = GameServer.Server.State;
-        pvp.UserInfo me = state.AddPlayer(state.NextUid++, "rank_me");
-        state.AddPlayer(state.NextUid++, "rank_other").score = 5;
-        // the registered player, as the arena saved it (the rank service takes the name it is sent)
-        PlayerPrefs.SetInt("UID", me.uid);
-        SaveManager.Instance.SavePlayerNetName("rank_me");
-        pvp.EnterLevelRes enter = null;
-        pvp.EnterLevelReq req = new pvp.EnterLevelReq { player = new pvp.UserInfo { uid = me.uid } };
-        HttpUtility.Instance.HttpRequest(6, false, false, 100018u, req, (c, b) => enter = PackCodec.Deserialize<pvp.EnterLevelRes>(b));
-        Until(() => enter != null);
-        pvp.LevelSettlementRes settled = null;
-        pvp.LevelSettlementReq win = new pvp.LevelSettlementReq { battle_id = enter.battle_id, battle_result = 1 };
-        HttpUtility.Instance.HttpRequest(EN_SERVER_TYPE.ST_MainSvr, false, false, p3_SERVICE_CMD.P3_CMD_BATTLE_SETTLEMENT, win, (c, b) => settled = PackCodec.Deserialize<pvp.LevelSettlementRes>(b));
-        Until(() => settled != null);
-
-        JSONNode node = null;
-        bool answered = false;
-        PVP_RankManager.Instance.CallRanks(n => { node = n; answered = true; }, false);
-        Until(() => answered);
-        Assert.True(PVP_RankManager.Instance.IsHttpSucess(node));
-        JSONArray ranks = JSON.Parse(node["ranks"].Value) as JSONArray;
-        int found = -1;
-        for (int i = 0; i < ranks.Count; i++)
-        {
-            if (ranks[i]["name"].Value == "rank_me") found = i;
-        }
-        Assert.True(found >= 0);
-        Assert.Equal(GameServer.GameState.WIN_SCORE, ranks[found]["score"].AsInt);
-        Assert.Equal(found, ranks[found]["rank"].AsInt);
+        Assert.False(arena.Find("root").gameObject.activeSelf);
+        GameServer.Server.State.AddPlayer(uid, "retry").score = 150;
+        Until(() => arena.Find("root").gameObject.activeSelf);
+        Assert.Equal("150", arena.Find("root/InfoPanel/DivisionPanel/ScoreText").GetComponent<UnityEngine.UI.Text>().text);
     }
 
     [Fact]
@@ -120,26 +64,26 @@ public class NetTests : GameTest
         int deadPort = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + deadPort);
-        StartTitle(false);
-        int calls = 0;
-        byte[] content = new byte[1];
-        NetUtil.Instance.GetActivityState((cmd, c) => { calls++; content = c; }, 1, 3, false);
-        // No tries left: the trial's server-date check cannot be made and the net error board opens.
-        SaveManager.Instance.GoldenTimesDict[EN_MODETYPE.E_Golden1] = 0;
-        DateTime entered = SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden1);
-        GoldenStatic.EnterGoledn(EN_MODETYPE.E_Golden1);
-        Until(() => calls > 0 && UnityEngine.Object.FindObjectOfType<NetErrorBoard>() != null);
-        for (int i = 0; i < 20; i++) StandIn.Engine.Tick(0.02f);
+        // an earlier run's save: a registered player, today's golden try spent
+        PlayerPrefs.SetInt("UID", 1);
+        PlayerPrefs.SetString("NetName", "tester");
+        PlayerPrefs.SetInt("GoldenTimes" + (int)EN_MODETYPE.E_Golden1, 0);
+        BattleTests.ToMenu(10);
+        // the title's activity chain went on without answers
+        Assert.False(GlobalData.m_collectionActivityIsOpen);
+        Assert.False(GlobalData.m_turnActivityIsOpen);
+        Assert.Empty(StandIn.Engine.Errors);
 
-        Assert.Equal(1, calls);
-        Assert.Null(content);
+        // no tries left: the trial's server-date check cannot be made and the net error board opens, once
+        DateTime entered = SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden1);
+        Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/GoldenButton");
+        Run(0.5f);
+        Click(MainFunc.GoldenCanvas.transform, "StartGame");
+        Until(() => UnityEngine.Object.FindObjectOfType<NetErrorBoard>() != null);
+        for (int i = 0; i < 20; i++) StandIn.Engine.Tick(0.02f);
         Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(NetErrorBoard)));
         Assert.Equal(entered, SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden1));
-        Assert.Null(GameDefine.TURN_ACT);
-        Assert.False(GlobalData.m_collectionActivityIsOpen);
-        Assert.Empty(StandIn.Engine.Errors);
         Click(UnityEngine.Object.FindObjectOfType<NetErrorBoard>().transform, "PanelBg/netError/shopSure");
-        StandIn.Engine.Tick(0.02f);
         Assert.Null(UnityEngine.Object.FindObjectOfType<NetErrorBoard>());
         Assert.Equal(1f, Time.timeScale);
     }

@@ -333,20 +333,20 @@ public class UiTests : GameTest
         SaveManager.Instance.SaveGunData(new GunData { UniqueID = 50, WeaponID = 1308, WeaponStar = 3, Status = 1 });
         SaveManager.Instance.SaveGunDataIndex(50);
         Click(EnterMenu(1), "PopGift/SBGift/XuanwuButton");
-        Click(UnityEngine.Object.FindObjectOfType<XuanwuBoard>().transform, "DrawButton");
+        XuanwuBoard xuanwu = UnityEngine.Object.FindObjectOfType<XuanwuBoard>();
+        Click(xuanwu.transform, "DrawButton");
         GameObject popup = GameObject.Find("PhoneBoard(Clone)");
         Transform board = popup.transform.Find("Board");
         board.Find("PanelBg/Main/InputField/Text").GetComponent<Text>().text = "1380013800";
         Click(board, "PanelBg/Main/commitButton");
         Assert.True(Shown("请重新输入11位有效手机号"));
+        Click(GameObject.Find("DialogBoard(Clone)").transform, "CurUi/PanelBg/shopSuccess/shopSure");
         Click(board, "PanelBg/Main/closeButton");
         Assert.True(board.Find("PanelBg/Quit").gameObject.activeSelf);
         Click(board, "PanelBg/Quit/confirmButton");
         Assert.True(popup == null);
-
-        GameObject error = PopUiManager.GetInstance().CreatePopUI("common/NetErrorBoard");
-        Click(error.transform, "CurUi/PanelBg/netError/shopSure");
-        Assert.True(error == null);
+        Click(xuanwu.transform, "CloseButton");
+        Assert.True(xuanwu == null);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
