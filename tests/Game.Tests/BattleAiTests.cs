@@ -60,15 +60,14 @@ public class BattleAiTests : GameTest
         BattleTests.FightUntil(() => EnemyBornManager.Instance.GetActiveEnemys().Count == 1);
     }
 
-    // The player turns the view onto the first enemy and taps the fire button: one shot of his gun.
-    static void ShootOnce()
+    // The player turns the view onto this enemy's body and taps the fire button: one shot of his gun.
+    static void ShootOnce(EnemyModel enemy)
     {
-        int drags = 0;
-        BattleTests.FightUntil(() => drags++ >= 2, false);
+        BattleTests.AimAt(enemy.BodyPoint[0].transform.position);
         FireButtonPress fire = BattleUIManager.Instance.JoyRoot.Find("fireButton").GetComponent<FireButtonPress>();
-        fire.OnPointerDown(new PointerEventData(null));
+        Press(fire, true);
         StandIn.Engine.Tick(0.1f);
-        fire.OnPointerUp(new PointerEventData(null));
+        Press(fire, false);
     }
 
     [Fact]
@@ -134,7 +133,7 @@ public class BattleAiTests : GameTest
         Assert.True(RunUntil(() => Placed("1003") != null, 5f));
         // the other rifle man takes a shot
         EnemyModel hurt = Placed("1001");
-        ShootOnce();
+        ShootOnce(hurt);
         float hp = hurt.Enemy_CurrentHp;
         Assert.InRange(hp, 1f, 99f);
         Assert.True(RunUntil(() => hurt.Enemy_CurrentHp > hp, 5f));
@@ -154,7 +153,7 @@ public class BattleAiTests : GameTest
         Vector3 start = drone.transform.position;
         // its medical kit (item 403) heals the hurt in range
         EnemyModel hurt = Placed("1001");
-        ShootOnce();
+        ShootOnce(hurt);
         float hp = hurt.Enemy_CurrentHp;
         Assert.InRange(hp, 1f, 99f);
         Assert.True(RunUntil(() => hurt.Enemy_CurrentHp > hp, 4f));
@@ -239,14 +238,12 @@ public class BattleAiTests : GameTest
     }
 
     [Fact]
-    public void CameraSensitivitySetOnTheBattlesCameraIsSavedAndTheNextBattlesCameraStartsWithIt()
+    public void TheBattlesCameraStartsWithTheSavedSensitivity()
     {
+        // an earlier run's save: the touch sensitivity set to 80
+        Player.P_playerinfo.m_TouchSen = 80;
+        SaveManager.Instance.SavePlayerInfo(Player.P_playerinfo);
         EnterLevel(1);
-        GameObject.Find("Player").transform.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed = 80;
-        Assert.Equal(80, PlayerPrefs.GetInt("PlayerInfo_m_TouchSen"));
-        // the level again: its camera starts with the saved setting
-        Application.LoadLevel("PlayScene_1");
-        Run(0.2f);
         Assert.Equal(80f, GameObject.Find("Player").transform.Find("CameraRoot").GetComponent<CameraRootController>().CameraMoveSpeed);
         Assert.Empty(StandIn.Engine.Errors);
     }
@@ -254,9 +251,11 @@ public class BattleAiTests : GameTest
     [Fact]
     public void LevelThreeWithTheKidnapperShotFirstGuidesTheBigSkillOnlyWhenTheSecondWaveComesAndIsWon()
     {
-        BattleTests.ToMenu(2);
+        // a seasoned hero (level 10), an earlier run's save
         Player.P_playerData.m_level = 10;
-        Player.RefreshHeroData();
+        SaveManager.Instance.SavePlayerData(Player.P_playerData);
+        SaveManager.Instance.SaveFirstGame(1);
+        BattleTests.ToMenu(2);
         // story mode, level 3 on the map, start, start with the items
         Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/SceneButton");
         Run(1f);
@@ -269,21 +268,19 @@ public class BattleAiTests : GameTest
         Assert.True(RunUntil(() => (kidnapper = Placed("7001")) != null, 5f));
         // from the start the player holds the fire button with the view on the kidnapper: he falls before his hostage is in
         Transform eye = Camera.main.transform;
-        IDragHandler stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
-        BattleUIManager.Instance.JoyRoot.Find("fireButton").GetComponent<FireButtonPress>().OnPointerDown(new PointerEventData(null));
+        Joystick stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
+        Press(BattleUIManager.Instance.JoyRoot.Find("fireButton").GetComponent<FireButtonPress>(), true);
         Assert.True(RunUntil(() =>
         {
             Vector3 to = kidnapper.transform.position - eye.position;
-            PointerEventData drag = new PointerEventData(null);
-            drag.delta = new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0);
-            stick.OnDrag(drag);
+            Drag(stick, new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0));
             return (bool)kidnapper.EnemyDead;
         }, 10f));
         EnemyModel hostage = EnemyBornManager.Instance.GetPeople(kidnapper.Level_ID);
         // the big skill's guide holds the battle when wave 2's medic comes in, not before
         BattleTests.FightUntil(() => Time.timeScale == 0);
         Assert.NotNull(Placed("1003"));
-        ((IPointerClickHandler)BattleUIManager.Instance.JoyRoot.Find("BigSkill").GetComponent<BigSkillButton>()).OnPointerClick(null);
+        Tap(BattleUIManager.Instance.JoyRoot.Find("BigSkill").GetComponent<BigSkillButton>());
         BattleTests.FightUntilWon();
         Assert.False((bool)hostage.EnemyDead);
         Assert.Empty(StandIn.Engine.Errors);

@@ -33,9 +33,7 @@ public class BattleSkillTests : GameTest
     // The player drags the view (the joystick turns the camera root) onto this enemy.
     static void AimAt(Transform enemy)
     {
-        PointerEventData drag = new PointerEventData(null);
-        drag.delta = new Vector2(Yaw(Camera.main.transform, enemy) / 200f * Screen.width, 0);
-        BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>().OnDrag(drag);
+        Drag(BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>(), new Vector2(Yaw(Camera.main.transform, enemy) / 200f * Screen.width, 0));
         Run(0.5f);
     }
 
@@ -319,13 +317,13 @@ public class BattleSkillTests : GameTest
         Text ammo = hud.Find("wp_change/wp_change_button").GetComponentInChildren<Text>();
         Assert.Equal("30", ammo.text);
         FireButtonPress fire = hud.Find("fireButton").GetComponent<FireButtonPress>();
-        fire.OnPointerDown(new PointerEventData(null));
+        Press(fire, true);
         float emptied = Frames(() => ammo.text == "0");
         float reloaded = Frames(() => ammo.text == "30");
         // 30 shots at up to 10 a second (a shot waits for the first frame 0.1 s after the last), then the reload
         Assert.InRange(emptied, 2.9f, 3.6f);
         Assert.InRange(reloaded, 2f, 2.2f);
-        fire.OnPointerUp(new PointerEventData(null));
+        Press(fire, false);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -341,13 +339,12 @@ public class BattleSkillTests : GameTest
         Transform other = EnemyBornManager.Instance.GetActiveEnemys()[1];
         Transform eye = Camera.main.transform;
         Joystick stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
-        PointerEventData drag = new PointerEventData(null);
         float side = Yaw(eye, other) > Yaw(eye, enemy) ? 3f : -3f;
-        drag.delta = new Vector2((Yaw(eye, enemy) - side) / 200f * Screen.width, 0);
-        stick.OnDrag(drag);
+        Vector2 delta = new Vector2((Yaw(eye, enemy) - side) / 200f * Screen.width, 0);
+        Drag(stick, delta);
         Run(0.5f);
         Assert.InRange(Mathf.Abs(Yaw(eye, enemy)), 1.5f, 6f);
-        stick.OnDrop(drag);
+        Drag(stick, delta, true);
         Run(1f);
         Assert.InRange(Mathf.Abs(Yaw(eye, enemy)), 0f, 0.5f);
         Assert.Empty(StandIn.Engine.Errors);

@@ -75,26 +75,30 @@ public class BattleTests : GameTest
         FightUntil(() => SceneUI("resultSucess/resultSucessImage").gameObject.activeSelf);
     }
 
-    // The player drags the view onto the first enemy in turn while he holds the fire button (when fire), until done.
+    // The player drags the view onto the first enemy in turn while he holds the fire button (when fire, once it shows),
+    // until done.
     internal static void FightUntil(Func<bool> done, bool fire = true)
     {
         Transform joy = BattleUIManager.Instance.JoyRoot;
-        IDragHandler stick = joy.GetComponent<Joystick>();
-        if (fire) ((IPointerDownHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerDown(new PointerEventData(null));
+        Joystick stick = joy.GetComponent<Joystick>();
+        FireButtonPress button = joy.Find("fireButton").GetComponent<FireButtonPress>();
         for (int i = 0; i < 600 && !done(); i++)
         {
+            if (fire && button.isActiveAndEnabled)
+            {
+                Press(button, true);
+                fire = false;
+            }
             List<Transform> enemies = EnemyBornManager.Instance.GetActiveEnemys();
-            if (enemies.Count > 0)
+            if (enemies.Count > 0 && stick.isActiveAndEnabled)
             {
                 Transform eye = Camera.main.transform;
                 Vector3 to = enemies[0].position - eye.position;
-                PointerEventData drag = new PointerEventData(null);
-                drag.delta = new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0);
-                stick.OnDrag(drag);
+                Drag(stick, new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0));
             }
             Run(0.5f);
         }
-        ((IPointerUpHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerUp(new PointerEventData(null));
+        if (button.isActiveAndEnabled) Press(button, false);   // (a hidden button's finger is gone with it)
         Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
     }
 
@@ -290,19 +294,16 @@ public class BattleTests : GameTest
     }
 
     // The player drags the view (the joystick turns the camera root) until the crosshair is on this point.
-    static void AimAt(Vector3 point)
+    internal static void AimAt(Vector3 point)
     {
-        IDragHandler stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
+        Joystick stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
         for (int i = 0; i < 30; i++)
         {
             Vector3 at = Camera.main.transform.forward, to = (point - Camera.main.transform.position).normalized;
             float yaw = Mathf.DeltaAngle(Mathf.Atan2(at.x, at.z) * Mathf.Rad2Deg, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg);
             float pitch = (float)(Math.Asin(to.y) - Math.Asin(at.y)) * Mathf.Rad2Deg;
             if (Mathf.Abs(yaw) < 0.1f && Mathf.Abs(pitch) < 0.1f) return;
-            PointerEventData drag = new PointerEventData(null);
-            drag.delta = new Vector2(yaw / 200f * Screen.width, pitch / 100f * Screen.height);
-            stick.OnDrag(drag);
-            StandIn.Engine.Tick(0.02f);
+            Drag(stick, new Vector2(yaw / 200f * Screen.width, pitch / 100f * Screen.height));
         }
     }
 
@@ -313,13 +314,13 @@ public class BattleTests : GameTest
         float hp = enemy.Enemy_CurrentHp;
         FireButtonPress fire = BattleUIManager.Instance.JoyRoot.Find("fireButton").GetComponent<FireButtonPress>();
         AimAt(part.position);
-        fire.OnPointerDown(new PointerEventData(null));
+        Press(fire, true);
         for (int i = 0; i < 50 && enemy.Enemy_CurrentHp == hp; i++)
         {
             AimAt(part.position);
             StandIn.Engine.Tick(0.02f);
         }
-        fire.OnPointerUp(new PointerEventData(null));
+        Press(fire, false);
         return hp - enemy.Enemy_CurrentHp;
     }
 
@@ -523,15 +524,13 @@ public class BattleTests : GameTest
         vp_GlobalCallback<int> scored = n => scores.Add(n);
         vp_GlobalEvent<int>.Register(EventName.CREATE_CATDOG_SCORE, scored);
         Transform joy = BattleUIManager.Instance.JoyRoot;
-        ((IPointerDownHandler)joy.Find("fireButton").GetComponent<FireButtonPress>()).OnPointerDown(new PointerEventData(null));
+        Press(joy.Find("fireButton").GetComponent<FireButtonPress>(), true);
         RunUntil(() => UnityEngine.Object.FindObjectOfType<Balloon>() != null, 20f);
         for (int i = 0; i < 100 && UnityEngine.Object.FindObjectOfType<Balloon>() != null; i++)
         {
             Transform eye = Camera.main.transform;
             Vector3 to = UnityEngine.Object.FindObjectOfType<Balloon>().transform.position - eye.position;
-            PointerEventData drag = new PointerEventData(null);
-            drag.delta = new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0);
-            joy.GetComponent<Joystick>().OnDrag(drag);
+            Drag(joy.GetComponent<Joystick>(), new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0));
             Run(0.5f);
         }
         vp_GlobalEvent<int>.Unregister(EventName.CREATE_CATDOG_SCORE, scored);

@@ -152,6 +152,29 @@ public abstract class GameTest : IDisposable
         });
     }
 
+    // A player's finger on a shown control: pressed down on it (the fire button) or lifted again.
+    protected static void Press(MonoBehaviour target, bool down)
+    {
+        InFrame(() =>
+        {
+            Assert.True(target.isActiveAndEnabled, target.name + " can't be pressed");
+            if (down) ((IPointerDownHandler)target).OnPointerDown(new PointerEventData(EventSystem.current));
+            else ((IPointerUpHandler)target).OnPointerUp(new PointerEventData(EventSystem.current));
+        });
+    }
+
+    // A player's drag across a shown control (the battle view's stick) by this much, or its drop there.
+    protected static void Drag(MonoBehaviour target, Vector2 delta, bool drop = false)
+    {
+        InFrame(() =>
+        {
+            Assert.True(target.isActiveAndEnabled, target.name + " can't be dragged");
+            PointerEventData data = new PointerEventData(EventSystem.current) { delta = delta };
+            if (drop) ((IDropHandler)target).OnDrop(data);
+            else ((IDragHandler)target).OnDrag(data);
+        });
+    }
+
     // The event system hands a tap on within a frame (a Destroy then waits for the frame's end); what it throws fails the test.
     static void InFrame(Action tap)
     {

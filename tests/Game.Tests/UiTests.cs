@@ -573,7 +573,8 @@ public class UiTests : GameTest
     // A drag across a drag area (as the event system passes it on)
     static void Drag(Transform area, float dx)
     {
-        PointerEventData data = new PointerEventData(null) { position = new Vector2(100f, 0f) };
+        Assert.True(area.gameObject.activeInHierarchy, area.name + " can't be dragged");
+        PointerEventData data = new PointerEventData(EventSystem.current) { position = new Vector2(100f, 0f) };
         ((IBeginDragHandler)area.GetComponent<MonoBehaviour>()).OnBeginDrag(data);
         data.position = new Vector2(100f + dx, 0f);
         ((IDragHandler)area.GetComponent<MonoBehaviour>()).OnDrag(data);
