@@ -10,7 +10,6 @@ public class BattleDropTests : GameTest
     public BattleDropTests()
     {
         InitData();
-        GlobalLevelData.Instance.m_curScene = "MenuScene";
         StandIn.Engine.SceneTable = Host.Scenes.Build;
     }
 

@@ -45,6 +45,10 @@ public abstract class GameTest : IDisposable
         typeof(PopUiManager).GetField("m_popUiManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(PveManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(NetUtil).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // the device's offers and the channel's SMS cap not read yet, no login tapped
+        typeof(SdkManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(NewPayManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        TitleMain.isOnClickLogin = false;
         GameDefine.TURN_ACT = new UDAct();
         GlobalData.m_collectionActivityIsOpen = false;
         GlobalData.m_turnActivityIsOpen = false;

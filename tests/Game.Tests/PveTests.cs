@@ -15,11 +15,7 @@ public class PveTests : GameTest
         PlayerDataManager.GetInstance().initDefaultData();
         SaveManager.Instance.SaveRole(301);
         SaveManager.Instance.LoadModeData();
-        CurrencyManager.Instance.Init();
-        GunDataManager.Instance.Compatible();
         PlayerDataManager.GetInstance().Init();
-        PveManager.Instance.m_CurCheckpoint = PveManager.Checkpoint.city;
-        PveManager.Instance.m_CurDifficulty = PveManager.Difficulty.simple;
     }
 
     public override void Dispose()

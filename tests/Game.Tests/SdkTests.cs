@@ -18,19 +18,14 @@ public class SdkTests : GameTest
         PaySdk.Paid = false;
         PaySdk.Orders.Clear();
         StandIn.AnalyticsLog.Calls.Clear();
-        PopUiManager.GetInstance().m_isReborn = false;
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Register(EventName.SDKPAYHANDLE, OnPay);
     }
 
     public override void Dispose()
     {
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Unregister(EventName.SDKPAYHANDLE, OnPay);
-        // the SMS cap as a new run has it
         AndroidJavaObject.Answers.Clear();
-        typeof(NewPayManager).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        s_sdk.SetValue(null, null);
         PaySdk.Paid = false;
-        TitleMain.isOnClickLogin = false;
         base.Dispose();
     }
 

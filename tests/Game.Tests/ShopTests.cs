@@ -115,6 +115,7 @@ public class ShopTests : GameTest
         Until(() => GameObject.Find("GoldenBuyBoard(Clone)") != null);
         Assert.NotEqual("loading", Application.loadedLevelName);
         Assert.Equal(0, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden1));
+        Click(GameObject.Find("GoldenBuyBoard(Clone)").transform, "CloseButton");
 
         // The server's date three days on: the device's date is refused and the server's kept as the entry date.
         DateTime serverUtc = DateTime.UtcNow.Date.AddDays(3).AddHours(4);
@@ -124,10 +125,12 @@ public class ShopTests : GameTest
         Assert.True(Shown("本地时间和服务器时间不同步\n\n请修改本地时间后重登游戏再试"));
         Assert.Equal(0, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden1));
 
-        // Entered yesterday: the server's today gives the day's try back and starts the battle.
+        // A later run, entered yesterday: the server's today gives the day's try back and starts the battle.
         GameServer.Server.Clock = () => DateTime.UtcNow;
+        StandIn.Engine.Reset();
         SaveManager.Instance.SaveGoldenTimesEnterTime(EN_MODETYPE.E_Golden1, DateTime.Now.AddDays(-1).ToString());
-        Click(canvas, "StartGame");
+        Click(Menu().transform, "SelectMode/Mode/GoldenButton");
+        Click(MainFunc.GoldenCanvas.transform, "StartGame");
         Until(() => Application.loadedLevelName == "loading");
         Assert.Equal(1, (int)SaveManager.Instance.LoadGoldenTimes(EN_MODETYPE.E_Golden1));
         Assert.Equal(DateTime.Now.Date, SaveManager.Instance.LoadGoldenTimesEnterTime(EN_MODETYPE.E_Golden1).Date);
