@@ -3,7 +3,7 @@ using dataconfig;
 using Xunit;
 
 // Config tables (src/Resources/*.csv) read through the game's own code.
-public class TablesTests
+public class TablesTests : GameTest
 {
     [Fact]
     public void MaxLevelIsTheLastHeroUpRow()
@@ -44,9 +44,10 @@ public class TablesTests
     [Fact]
     public void AdventureLevelPreloadListsEachEnemyModelOnce()
     {
-        GlobalLevelData.Instance.levelNum = 4;
-        GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
-        Assert.Equal("PlayScene_1", GlobalLevelData.Instance.m_nextScene);
+        // level 4 from the menu's map
+        BattleTests.ToMenu(3);
+        BattleTests.EnterLevel(4);
+        Assert.Equal("PlayScene_1", UnityEngine.Application.loadedLevelName);
         Assert.Equal(1, GlobalLevelData.Instance.GetLevelConfigData().getIntById("4_1", "no"));
 
         // level_all rows of level 4 name enemies 1001, 1001, 1002 (models 1, 1, 2).
