@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Start-up, loading, guide, timers and the level map, run through the first-commit code on the stand-in engine.
+// Start-up, loading, guide and the level map, run through the first-commit code on the stand-in engine.
 public class UiTests : GameTest
 {
     public UiTests()
