@@ -33,9 +33,7 @@ public class BattleSkillTests : GameTest
     // The player drags the view (the joystick turns the camera root) onto this enemy.
     static void AimAt(Transform enemy)
     {
-        PointerEventData drag = new PointerEventData(null);
-        drag.delta = new Vector2(Yaw(Camera.main.transform, enemy) / 200f * Screen.width, 0);
-        BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>().OnDrag(drag);
+        Drag(BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>(), new Vector2(Yaw(Camera.main.transform, enemy) / 200f * Screen.width, 0));
         Run(0.5f);
     }
 
@@ -220,9 +218,13 @@ public class BattleSkillTests : GameTest
         {
             StandIn.Engine.Tick(0.1f);
         }
-        int life = player.Hero_CurHP;
+        // (his life as the cure shows on him: the frame of the tap may bring a shot after it)
+        int life = player.Hero_CurHP, cured = 0;
+        vp_GlobalCallback shown = () => cured = player.Hero_CurHP;
+        vp_GlobalEvent.Register(EventName.SKILLADDHPEFFECT, shown);
         Tap(hud.Find("itemManager/item_3").GetComponent<AddHpButton>());
-        Assert.InRange(player.Hero_CurHP, life + 20, life + 30);
+        vp_GlobalEvent.Unregister(EventName.SKILLADDHPEFFECT, shown);
+        Assert.InRange(cured, life + 20, life + 30);
         Assert.Equal(player.Hero_CurHP + "/" + player.HeroData1.hero_total_HP, hud.Find("bloodBar/hpText").GetComponent<Text>().text);
         Assert.Equal(0, ItemManager.instance.getItemNumById(403));
         Assert.True(player.transform.Find("m_curePrefeb(Clone)").gameObject.activeSelf);
@@ -315,13 +317,13 @@ public class BattleSkillTests : GameTest
         Text ammo = hud.Find("wp_change/wp_change_button").GetComponentInChildren<Text>();
         Assert.Equal("30", ammo.text);
         FireButtonPress fire = hud.Find("fireButton").GetComponent<FireButtonPress>();
-        fire.OnPointerDown(new PointerEventData(null));
+        Press(fire, true);
         float emptied = Frames(() => ammo.text == "0");
         float reloaded = Frames(() => ammo.text == "30");
         // 30 shots at up to 10 a second (a shot waits for the first frame 0.1 s after the last), then the reload
         Assert.InRange(emptied, 2.9f, 3.6f);
         Assert.InRange(reloaded, 2f, 2.2f);
-        fire.OnPointerUp(new PointerEventData(null));
+        Press(fire, false);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -337,13 +339,12 @@ public class BattleSkillTests : GameTest
         Transform other = EnemyBornManager.Instance.GetActiveEnemys()[1];
         Transform eye = Camera.main.transform;
         Joystick stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
-        PointerEventData drag = new PointerEventData(null);
         float side = Yaw(eye, other) > Yaw(eye, enemy) ? 3f : -3f;
-        drag.delta = new Vector2((Yaw(eye, enemy) - side) / 200f * Screen.width, 0);
-        stick.OnDrag(drag);
+        Vector2 delta = new Vector2((Yaw(eye, enemy) - side) / 200f * Screen.width, 0);
+        Drag(stick, delta);
         Run(0.5f);
         Assert.InRange(Mathf.Abs(Yaw(eye, enemy)), 1.5f, 6f);
-        stick.OnDrop(drag);
+        Drag(stick, delta, true);
         Run(1f);
         Assert.InRange(Mathf.Abs(Yaw(eye, enemy)), 0f, 0.5f);
         Assert.Empty(StandIn.Engine.Errors);

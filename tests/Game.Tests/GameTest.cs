@@ -32,6 +32,26 @@ public abstract class GameTest : IDisposable
         // the guide not started (the title starts it)
         typeof(GuideSystem).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GlobalData.m_dropRatio = 1f;
+        // no battle counted, none left, the first login, no month card; the activities, the rounds' schedule and the golden
+        // trials' tries not read yet, no server request or retry in flight; no pop-up shown yet; the PVE lobby on its first map
+        GameStatistics.ResetData();
+        GlobalData.m_firstLogin = true;
+        GlobalData.m_isExitFormBattle = false;
+        GlobalData.m_exitToEquip = GlobalData.m_exitToWeapon = GlobalData.m_exitToShop = false;
+        typeof(VipManage).GetField("m_vipManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(PopGiftManager).GetField("internals", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        SaveManager.Instance.GoldenTimesDict.Clear();
+        typeof(GoldenStatic).GetField("request", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(PopUiManager).GetField("m_popUiManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(PveManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(NetUtil).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // the device's offers and the channel's SMS cap not read yet, no login tapped
+        typeof(SdkManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(NewPayManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        TitleMain.isOnClickLogin = false;
+        GameDefine.TURN_ACT = new UDAct();
+        GlobalData.m_collectionActivityIsOpen = false;
+        GlobalData.m_turnActivityIsOpen = false;
     }
 
     public virtual void Dispose()
@@ -61,6 +81,12 @@ public abstract class GameTest : IDisposable
     {
         typeof(GlobalLevelData).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GlobalData.m_actTime.Clear();
+    }
+
+    // An earlier run's save: the first story levels passed, the next one open.
+    protected static void SavedLevels(int cleared)
+    {
+        for (int i = 0; i <= cleared; i++) PlayerPrefs.SetInt("Mode0LevelStates" + i, i < cleared ? 2 : 1);
     }
 
     // The data steps of TitleMain.initGameData a battle reads.
@@ -113,15 +139,53 @@ public abstract class GameTest : IDisposable
     // A player's tap: it reaches only a shown, interactable button, through the current event system.
     protected static void Tap(Button button)
     {
-        Assert.True(button.IsActive() && button.IsInteractable(), button.name + " can't be tapped");
-        button.OnPointerClick(new PointerEventData(EventSystem.current));
+        InFrame(() =>
+        {
+            Assert.True(button.IsActive() && button.IsInteractable(), button.name + " can't be tapped");
+            button.OnPointerClick(new PointerEventData(EventSystem.current));
+        });
     }
 
     // A player's tap on a shown object whose own handler takes it (no Button: the title's start, the HUD's item buttons).
     protected static void Tap(MonoBehaviour target)
     {
-        Assert.True(target.isActiveAndEnabled, target.name + " can't be tapped");
-        ((IPointerClickHandler)target).OnPointerClick(new PointerEventData(EventSystem.current));
+        InFrame(() =>
+        {
+            Assert.True(target.isActiveAndEnabled, target.name + " can't be tapped");
+            ((IPointerClickHandler)target).OnPointerClick(new PointerEventData(EventSystem.current));
+        });
+    }
+
+    // A player's finger on a shown control: pressed down on it (the fire button) or lifted again.
+    protected static void Press(MonoBehaviour target, bool down)
+    {
+        InFrame(() =>
+        {
+            Assert.True(target.isActiveAndEnabled, target.name + " can't be pressed");
+            if (down) ((IPointerDownHandler)target).OnPointerDown(new PointerEventData(EventSystem.current));
+            else ((IPointerUpHandler)target).OnPointerUp(new PointerEventData(EventSystem.current));
+        });
+    }
+
+    // A player's drag across a shown control (the battle view's stick) by this much, or its drop there.
+    protected static void Drag(MonoBehaviour target, Vector2 delta, bool drop = false)
+    {
+        InFrame(() =>
+        {
+            Assert.True(target.isActiveAndEnabled, target.name + " can't be dragged");
+            PointerEventData data = new PointerEventData(EventSystem.current) { delta = delta };
+            if (drop) ((IDropHandler)target).OnDrop(data);
+            else ((IDragHandler)target).OnDrag(data);
+        });
+    }
+
+    // The event system hands a tap on within a frame (a Destroy then waits for the frame's end); what it throws fails the test.
+    static void InFrame(Action tap)
+    {
+        Exception thrown = null;
+        StandIn.Engine.Input(() => { try { tap(); } catch (Exception e) { thrown = e; } });
+        StandIn.Engine.Tick(0.02f);
+        if (thrown != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(thrown).Throw();
     }
 
     // The title's start button once the title shows it (after its warning), then loading into the menu: its main canvas.

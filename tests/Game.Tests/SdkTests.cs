@@ -18,19 +18,14 @@ public class SdkTests : GameTest
         PaySdk.Paid = false;
         PaySdk.Orders.Clear();
         StandIn.AnalyticsLog.Calls.Clear();
-        PopUiManager.GetInstance().m_isReborn = false;
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Register(EventName.SDKPAYHANDLE, OnPay);
     }
 
     public override void Dispose()
     {
         vp_GlobalEvent<BuyManager.EN_KindType, EN_PAYSTATE>.Unregister(EventName.SDKPAYHANDLE, OnPay);
-        // the SMS cap as a new run has it
         AndroidJavaObject.Answers.Clear();
-        typeof(NewPayManager).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        s_sdk.SetValue(null, null);
         PaySdk.Paid = false;
-        TitleMain.isOnClickLogin = false;
         base.Dispose();
     }
 
@@ -64,7 +59,6 @@ public class SdkTests : GameTest
         // a returning player (an earlier run's save), the run's first menu: it offers the new-player pack (push table)
         InitData();
         SaveManager.Instance.SaveFirstGame(1);
-        GlobalData.m_firstLogin = true;
         BattleTests.ToMenu(0);
         BuyManager.EN_KindType kind = BuyManager.EN_KindType.e_NewBiePre;
         PresentModel panel = UnityEngine.Object.FindObjectOfType<PresentModel>();

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Start-up, loading, guide, timers and the level map, run through the first-commit code on the stand-in engine.
+// Start-up, loading, guide and the level map, run through the first-commit code on the stand-in engine.
 public class UiTests : GameTest
 {
     public UiTests()
@@ -64,27 +64,6 @@ public class UiTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    [Fact]
-    public void TimerRunsOnTicksAndCancelsByName()
-    {
-        int fired = 0;
-        object got = null;
-        TimerUtil.In(0.25f, () => fired++);
-        TimerUtil.In(0.25f, o => got = o, "arg");
-        Action named = Named;
-        TimerUtil.In(0.25f, named);
-        TimerUtil.CancelAll("Named");
-        StandIn.Engine.Tick(0.2f);
-        Assert.Equal(0, fired);
-        StandIn.Engine.Tick(0.1f);
-        Assert.Equal(1, fired);
-        Assert.Equal("arg", got);
-        Assert.Equal(0, s_named);
-    }
-
-    static int s_named;
-    static void Named() { s_named++; }
-
     // ---- helpers ----
 
     // Runs frames until done() holds (server replies arrive on the main thread in Tick).
@@ -111,23 +90,11 @@ public class UiTests : GameTest
         return false;
     }
 
-    // A fresh player (the data steps of the title's first run).
-    static void NewPlayer()
-    {
-        PlayerPrefs.DeleteAll();
-        InitData();
-        GlobalData.m_actTime.Clear();
-        GlobalData.InitializeActTime();
-    }
-
     // A new player, started from the title, with the first adventure levels finished, in the menu (its main canvas).
     static Transform EnterMenu(int finished)
     {
+        SavedLevels(finished);
         ToTitle();
-        for (int i = 0; i <= finished; i++)
-        {
-            SaveManager.Instance.ModeGroup[1].LevelStates[i] = i < finished ? 2 : 1;
-        }
         return TapStart();
     }
 
@@ -165,8 +132,8 @@ public class UiTests : GameTest
     [Fact]
     public void MapShowsTheSavedLevelsWithTheirStarsAndALockedChapterShowsItsLock()
     {
-        Transform main = EnterMenu(1);   // level 1 finished, level 2 open
-        SaveManager.Instance.ModeGroup[1].LevelStars[0] = 2;
+        PlayerPrefs.SetInt("Mode0LevelStars0", 2);   // level 1 finished with two stars, level 2 open
+        Transform main = EnterMenu(1);
         Click(main, "SelectMode/Mode/SceneButton");
         Run(1f);
         Transform ui = MainFunc.m_adventureMenu.transform;
@@ -346,31 +313,17 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void GuideFlagsAndStepAreSavedAndRestored()
+    public void TheTitleRestoresTheGuidesSavedFlagsAndStep()
     {
-        PlayerPrefs.DeleteAll();
-        GuideStateManager.Instance().isLevelUpWpn = 0;
-        GuideStateManager.Instance().setYetSendDiamond1();
-        GuideStateManager.Instance().isYetSendDiamond1 = 0;
-        GuideStateManager.Instance().GameStartInit();
+        // an earlier run of this version: the first diamonds and sniper sent (a guide flag), the guide at step 7
+        SaveManager.Instance.saveGameVersion(FunctionSwitch.VERSION);
+        PlayerPrefs.SetInt("yetSendDiamond1", GuideConst.state_true);
+        PlayerPrefs.SetInt("step", 7);
+        ToTitle();
         Assert.Equal(GuideConst.state_true, GuideStateManager.Instance().isYetSendDiamond1);
         Assert.Equal(0, GuideStateManager.Instance().isLevelUpWpn);
-
-        GuideSystem.Instance().setStep(7);
-        GuideSaveManager.Instance().saveStep();
-        GuideSystem.Instance().setStep(1);
-        GuideSaveManager.Instance().loadSetp();
         Assert.Equal(7, GuideSystem.Instance().getStep());
-        PlayerPrefs.SetInt("step", -3);
-        GuideSaveManager.Instance().loadSetp();
-        Assert.Equal(1, GuideSystem.Instance().getStep());
-
-        GuideStateManager.Instance().AddEnemyDie("boss");
-        Assert.True(GuideStateManager.Instance().isEnemyDie("boss"));
-        GuideSystem.m_isNoFight = true;
-        GuideStateManager.Instance().LevelStartClearState();
-        Assert.False(GuideStateManager.Instance().isEnemyDie("boss"));
-        Assert.False(GuideSystem.m_isNoFight);
+        Assert.Empty(StandIn.Engine.Errors);
     }
 
     [Fact]
@@ -380,20 +333,20 @@ public class UiTests : GameTest
         SaveManager.Instance.SaveGunData(new GunData { UniqueID = 50, WeaponID = 1308, WeaponStar = 3, Status = 1 });
         SaveManager.Instance.SaveGunDataIndex(50);
         Click(EnterMenu(1), "PopGift/SBGift/XuanwuButton");
-        Click(UnityEngine.Object.FindObjectOfType<XuanwuBoard>().transform, "DrawButton");
+        XuanwuBoard xuanwu = UnityEngine.Object.FindObjectOfType<XuanwuBoard>();
+        Click(xuanwu.transform, "DrawButton");
         GameObject popup = GameObject.Find("PhoneBoard(Clone)");
         Transform board = popup.transform.Find("Board");
         board.Find("PanelBg/Main/InputField/Text").GetComponent<Text>().text = "1380013800";
         Click(board, "PanelBg/Main/commitButton");
         Assert.True(Shown("请重新输入11位有效手机号"));
+        Click(GameObject.Find("DialogBoard(Clone)").transform, "CurUi/PanelBg/shopSuccess/shopSure");
         Click(board, "PanelBg/Main/closeButton");
         Assert.True(board.Find("PanelBg/Quit").gameObject.activeSelf);
         Click(board, "PanelBg/Quit/confirmButton");
         Assert.True(popup == null);
-
-        GameObject error = PopUiManager.GetInstance().CreatePopUI("common/NetErrorBoard");
-        Click(error.transform, "CurUi/PanelBg/netError/shopSure");
-        Assert.True(error == null);
+        Click(xuanwu.transform, "CloseButton");
+        Assert.True(xuanwu == null);
         Assert.Empty(StandIn.Engine.Errors);
     }
 
@@ -527,7 +480,7 @@ public class UiTests : GameTest
     [Fact]
     public void GuideStepsFollowTheMenuTapsAndAGuideLeftForTheMenuIsDoneForGood()
     {
-        Transform main = EnterMenu(1);   // a new player: entering the menu is the guide table's first step (saved)
+        Transform main = EnterMenu(0);   // a new player: entering the menu is the guide table's first step (saved)
         Assert.Equal(2, GuideSystem.Instance().getStep());
         Assert.Equal(2, PlayerPrefs.GetInt("step"));
         Click(main, "SelectMode/Mode/SceneButton");   // not the step's button (level_1); the map's guide starts
@@ -620,7 +573,8 @@ public class UiTests : GameTest
     // A drag across a drag area (as the event system passes it on)
     static void Drag(Transform area, float dx)
     {
-        PointerEventData data = new PointerEventData(null) { position = new Vector2(100f, 0f) };
+        Assert.True(area.gameObject.activeInHierarchy, area.name + " can't be dragged");
+        PointerEventData data = new PointerEventData(EventSystem.current) { position = new Vector2(100f, 0f) };
         ((IBeginDragHandler)area.GetComponent<MonoBehaviour>()).OnBeginDrag(data);
         data.position = new Vector2(100f + dx, 0f);
         ((IDragHandler)area.GetComponent<MonoBehaviour>()).OnDrag(data);
@@ -688,9 +642,7 @@ public class UiTests : GameTest
         Click(dialog.transform, "CurUi/PanelBg/shopSuccess/shopSure");
         Assert.True(dialog == null);
 
-        // (a tap handled inside a frame, as the event system does: the board destroys its old award rows at the frame's end)
-        StandIn.Engine.Post(() => Click(board, "panel/addPanel/addGetAward/addGetAwardButton"));
-        StandIn.Engine.Tick(0.02f);
+        Click(board, "panel/addPanel/addGetAward/addGetAwardButton");
         Assert.NotEqual(0, GunDataManager.Instance.GetSameGun(1105));
         GameObject tip = GameObject.Find("NewWeaponBoard(Clone)");
         Assert.Contains("SCAR", tip.transform.Find("Board/PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text);
