@@ -8,6 +8,13 @@ namespace Host
         /// <summary>Cover stops named by level.csv player_move_point (1|2|3).</summary>
         const int COVERS = 3;
 
+        // the adventure levels' scene: also the hostage's spawn point (level_all pm_spawn 4), beside the kidnapper's (spawn_pos 1)
+        public static void BuildAdventure()
+        {
+            Build();
+            GameObject.Find("bornPoint").transform.Find("spawnPoint_4").position = new Vector3(-6.5f, 0, 20);
+        }
+
         public static void Build()
         {
             StandIn.Engine.Placeholder("UICamera", typeof(Camera));

@@ -15,7 +15,7 @@ namespace Host
             { "loading", () => Root("loading", typeof(Loading)) },
             { "loading_PVP", () => Root("loading_PVP", typeof(Loading_PVP)) },
             { "MenuScene", BuildMenu },
-            { "PlayScene_1", PlayScene.Build },
+            { "PlayScene_1", PlayScene.BuildAdventure },
             { "PlayScene_Base", PlayScene.Build },
             { "PlayScene_fort", PlayScene.Build },
             // PVE battles: the scene names in pve_level_mode.playscene

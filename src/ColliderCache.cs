@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// 碰撞体到其角色根物体的映射: 打中角色身上任何部位都能找回角色(EnemyModel/PlayerDamage 所在物体).
-/// 换场景时清空.
+/// 换场景时清掉已销毁的; 对象池里留下的敌人模型(只在 Awake 时登记一次)下一场复用, 保留.
 /// </summary>
 public class ColliderCache : SingletonCS<ColliderCache>
 {
@@ -16,7 +16,13 @@ public class ColliderCache : SingletonCS<ColliderCache>
 
     public void Clear()
     {
-        m_roots.Clear();
+        foreach (GameObject collider in new List<GameObject>(m_roots.Keys))
+        {
+            if (collider == null || m_roots[collider] == null)
+            {
+                m_roots.Remove(collider);
+            }
+        }
     }
 
     /// <summary>

@@ -111,6 +111,7 @@ public class PartnerManager : MonoBehaviour
         vp_TargetEvent.Send(gameObject, EventName.FULL_PVE_HP, vp_TargetEventOptions.DontRequireReceiver);
         PartnerData.BehaviorTree.EnableBehavior();
         PartnerData.EnemyDead = false;
+        m_isReborn = false;
         // Stays invincible for two seconds after rebirth as spawn protection.
         TimerUtil.In(2f, () =>
         {

@@ -406,7 +406,7 @@ public class PvpTests : GameTest
     }
 
     [Fact]
-    public void WonArenaBattlesResultBoardExitsToTheArena()
+    public void WonArenaBattlesResultBoardExitsToTheArenaWhereASecondBattleIsWonToo()
     {
         GameServer.Server.State = new GameServer.GameState();
         NewPlayer("exit_me");
@@ -422,6 +422,10 @@ public class PvpTests : GameTest
         Click(board, "exit");
         Until(() => Application.loadedLevelName == "MenuScene" && MainFunc.m_PVPCanvas != null && MainFunc.m_PVPCanvas.activeInHierarchy);
         Assert.Same(MainFunc.m_PVPCanvas, MainFunc.m_currentMenu);
+        // a second battle of the run (its defenders are the pooled models of the first): the player's shots hurt them again
+        Transform arena = MainFunc.m_PVPCanvas.transform;
+        Until(() => arena.Find("root").gameObject.activeSelf);
+        FortBattle(arena, "root/RankPanel/StartButton", () => UnityEngine.Object.FindObjectOfType<BaseRobSuccessBoard>() != null);
     }
 
     [Fact]
