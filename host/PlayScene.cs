@@ -15,6 +15,14 @@ namespace Host
             GameObject.Find("bornPoint").transform.Find("spawnPoint_4").position = new Vector3(-6.5f, 0, 20);
         }
 
+        // the PVE battles' scene: also the partners' spawn points (pve_level_all partner_spawn 5 and 6), behind the player's covers
+        public static void BuildPve()
+        {
+            Build();
+            GameObject.Find("bornPoint").transform.Find("spawnPoint_5").position = new Vector3(-2, 0, -6);
+            GameObject.Find("bornPoint").transform.Find("spawnPoint_6").position = new Vector3(2, 0, -6);
+        }
+
         public static void Build()
         {
             StandIn.Engine.Placeholder("UICamera", typeof(Camera));

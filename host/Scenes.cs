@@ -19,8 +19,8 @@ namespace Host
             { "PlayScene_Base", PlayScene.Build },
             { "PlayScene_fort", PlayScene.Build },
             // PVE battles: the scene names in pve_level_mode.playscene
-            { "PlayScene_pve1", PlayScene.Build },
-            { "PlayScene_pve2", PlayScene.Build },
+            { "PlayScene_pve1", PlayScene.BuildPve },
+            { "PlayScene_pve2", PlayScene.BuildPve },
         };
 
         public static void Build(string sceneName)

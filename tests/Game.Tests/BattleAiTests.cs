@@ -221,18 +221,20 @@ public class BattleAiTests : GameTest
         int booms = 0;
         vp_GlobalCallback boom = () => booms++;
         vp_GlobalEvent.Register(EventName.GRENADERBOOM, boom);
+        // easy passed: on ordinary (mode 12) the player fights beside them up to the boss
+        SaveManager.Instance.SavePveProgress((int)PveManager.Checkpoint.city, PveManager.Difficulty.simple, 6);
         PveTests.EnterBattle();
         // each throws one of its grenades on reaching a cover while enemies are in
-        Assert.True(RunUntil(() => booms > 0, 20f));
+        BattleTests.FightUntil(() => booms > 0);
         vp_GlobalEvent.Unregister(EventName.GRENADERBOOM, boom);
         // then they change covers (enemyAI shot_move)
         List<EnemyModel> team = EnemyBornManager.Instance.GetPveRobots();
         int a = Int(team[0], "m_currentCoverIndex");
         int b = Int(team[1], "m_currentCoverIndex");
-        Assert.True(RunUntil(() => Int(team[0], "m_currentCoverIndex") != a || Int(team[1], "m_currentCoverIndex") != b, 40f));
+        BattleTests.FightUntil(() => Int(team[0], "m_currentCoverIndex") != a || Int(team[1], "m_currentCoverIndex") != b);
         // the boss's entrance (it counts a PVE wave) crouches them; when it is over they fight on: the boss takes their
         // fire (the player's held)
-        Assert.True(RunUntil(() => PveManager.Instance.PveWaveIndex > 0, 120f));
+        BattleTests.FightUntil(() => PveManager.Instance.PveWaveIndex > 0);
         EnemyModel boss = Placed("2001");
         Assert.True(RunUntil(() => boss.Enemy_CurrentHp < boss.enemy_HP, 15f));
         Assert.Empty(StandIn.Engine.Errors);

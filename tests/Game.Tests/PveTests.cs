@@ -108,8 +108,8 @@ public class PveTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    // From the host's start: the mode select's PVE button, the lobby's enter, matching, into a battle on city/easy, run
-    // past the level start's mask (play resumes three seconds after it).
+    // From the host's start: the mode select's PVE button, the lobby's enter, matching, into a battle on city at the
+    // preselected difficulty, run past the level start's mask (play resumes three seconds after it).
     internal static void EnterBattle()
     {
         Click(Lobby(), "Panel/Enter");
@@ -239,42 +239,36 @@ public class PveTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    // An enemy's shot, sent by hand: with the game's tables the level's enemies bring the whole team down at once in
-    // only about one idle run in twenty (each of the three is back ten seconds after a fall), so the three falls of the
-    // lost run are these shots.
-    static void Shoot(EnemyModel shooter, GameObject role, Collider body)
-    {
-        DamageInfo shot = new DamageInfo(shooter, DamageInfo.DamageType.EnemyBullet, shooter.transform, 100000);
-        shot.Hit = new Hit(body, role.transform.position);
-        vp_TargetEvent<DamageInfo>.Send(role, EventName.DAMAGE, shot);
-    }
-
     [Fact]
     public void ThePlayersFallCountsForTheTeamAndAFallenTeamEndsTheRunWithItsBoard()
     {
         SaveManager.Instance.SavePveProgress((int)PveManager.Checkpoint.city, PveManager.Difficulty.simple, 4);
         EnterBattle();
-        GameObject player = GameObject.Find("Player");
+        PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
         Transform countDown = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/CountDown");
-        EnemyModel shooter = null;
-        foreach (EnemyModel e in UnityEngine.Object.FindObjectsOfType(typeof(EnemyModel)))
-        {
-            if (e.enemy_type != (int)EnemyModel.E_ENEMY_TYPE.PVE_ROBOT) shooter = e;
-        }
 
-        // down: his revive countdown shows, with no joystick meanwhile
-        Shoot(shooter, player, player.GetComponent<Collider>());
-        Assert.Equal(0, player.GetComponent<PlayerData>().Hero_CurHP);
-        Run(0.5f);
-        Assert.Equal("10", countDown.Find("DigitaFonts").GetComponent<Text>().text);
-        Assert.False(BattleUIManager.Instance.JoyRoot.gameObject.activeSelf);
-        Assert.Null(Board());
-
-        // both partners down while he waits: the run is lost
-        foreach (EnemyModel partner in EnemyBornManager.Instance.GetPveRobots())
+        // the player never fires: on easy the enemies' fire brings his team down. A fall of his that leaves his team
+        // standing shows his revive countdown (ten seconds), with no joystick meanwhile; the fall that completes the
+        // team's ends the run at once (and the board refills his HP): if he stood until the board, that fall was his
+        int falls = 0;
+        bool down = false;
+        for (float t = 0; t < 300 && Board() == null; t += 0.1f)
         {
-            Shoot(shooter, partner.gameObject, partner.GetComponentInChildren<CapsuleCollider>());
+            StandIn.Engine.Tick(0.1f);
+            bool now = Board() != null || player.Hero_CurHP <= 0;
+            if (now && !down)
+            {
+                falls++;
+                if (Board() == null)
+                {
+                    Assert.False(BattleUIManager.Instance.JoyRoot.gameObject.activeSelf);
+                    StandIn.Engine.Tick(0.1f);
+                    Assert.Equal("10", countDown.Find("DigitaFonts").GetComponent<Text>().text);
+                }
+            }
+            down = now;
         }
+        Assert.NotNull(Board());
         Run(0.5f);
         Pve_victoryBoard board = Board();
         Assert.True(board.transform.Find("EndBoard/Fail").gameObject.activeSelf);
@@ -282,7 +276,7 @@ public class PveTests : GameTest
         Run(2.5f);
         Transform me = board.transform.Find("VictoryBoard/playerGrid/playerItme0");
         Assert.Equal("pve_me", me.Find("Name").GetComponent<Text>().text);
-        Assert.Equal("1", me.Find("Dead").GetComponent<Text>().text);
+        Assert.Equal(falls.ToString(), me.Find("Dead").GetComponent<Text>().text);
         // no boss beaten: no part, and the best progress stays
         Assert.Equal(0, (int)SaveManager.Instance.GetPVEDebris(8101));
         Assert.Equal(4, PveManager.Instance.GetProgress());
