@@ -15,12 +15,12 @@ namespace Host
             { "loading", () => Root("loading", typeof(Loading)) },
             { "loading_PVP", () => Root("loading_PVP", typeof(Loading_PVP)) },
             { "MenuScene", BuildMenu },
-            { "PlayScene_1", PlayScene.Build },
+            { "PlayScene_1", PlayScene.BuildAdventure },
             { "PlayScene_Base", PlayScene.Build },
             { "PlayScene_fort", PlayScene.Build },
             // PVE battles: the scene names in pve_level_mode.playscene
-            { "PlayScene_pve1", PlayScene.Build },
-            { "PlayScene_pve2", PlayScene.Build },
+            { "PlayScene_pve1", PlayScene.BuildPve },
+            { "PlayScene_pve2", PlayScene.BuildPve },
         };
 
         public static void Build(string sceneName)
