@@ -180,7 +180,7 @@ public abstract class GameTest : IDisposable
     }
 
     // The event system hands a tap on within a frame (a Destroy then waits for the frame's end); what it throws fails the test.
-    static void InFrame(Action tap)
+    protected static void InFrame(Action tap)
     {
         Exception thrown = null;
         StandIn.Engine.Input(() => { try { tap(); } catch (Exception e) { thrown = e; } });

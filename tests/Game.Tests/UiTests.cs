@@ -570,14 +570,17 @@ public class UiTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    // A drag across a drag area (as the event system passes it on)
+    // A player's drag across a shown drag area (as the event system passes it on, within a frame)
     static void Drag(Transform area, float dx)
     {
         Assert.True(area.gameObject.activeInHierarchy, area.name + " can't be dragged");
-        PointerEventData data = new PointerEventData(EventSystem.current) { position = new Vector2(100f, 0f) };
-        ((IBeginDragHandler)area.GetComponent<MonoBehaviour>()).OnBeginDrag(data);
-        data.position = new Vector2(100f + dx, 0f);
-        ((IDragHandler)area.GetComponent<MonoBehaviour>()).OnDrag(data);
+        InFrame(() =>
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current) { position = new Vector2(100f, 0f) };
+            ((IBeginDragHandler)area.GetComponent<MonoBehaviour>()).OnBeginDrag(data);
+            data.position = new Vector2(100f + dx, 0f);
+            ((IDragHandler)area.GetComponent<MonoBehaviour>()).OnDrag(data);
+        });
     }
 
     // The hero panel's, the weapon screen's and the drone screen's drag areas turn their models.
