@@ -413,7 +413,10 @@ namespace GameServer
                         return res;
                     }
                 case Cmds.QUERY_FINANCIAL:
-                    return new QueryFinancialRes { financial_level = FinancialOf(CurrentUid), levelup_cost = FinancialOf(CurrentUid) * FINANCIAL_COST };
+                    {
+                        int level = FinancialOf(CurrentUid);
+                        return new QueryFinancialRes { financial_level = level, levelup_cost = level * FINANCIAL_COST };
+                    }
                 case G2C_COMMAND.ACTIVE_CONTROL_SYNC:
                     {
                         CSGetActiveControlRes res = new CSGetActiveControlRes();

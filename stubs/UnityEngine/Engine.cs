@@ -85,9 +85,10 @@ namespace StandIn
                     try { Broadcast(Magic.FixedUpdate); }
                     finally { s_inFixed = false; }
                 }
-                foreach (Action input in s_input.ToArray())
+                Action[] inputs = s_input.ToArray();
+                s_input.Clear();
+                foreach (Action input in inputs)
                 {
-                    s_input.Remove(input);
                     try { input(); }
                     catch (Exception e) { Log(e); }
                 }

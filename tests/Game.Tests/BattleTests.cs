@@ -528,9 +528,7 @@ public class BattleTests : GameTest
         RunUntil(() => UnityEngine.Object.FindObjectOfType<Balloon>() != null, 20f);
         for (int i = 0; i < 100 && UnityEngine.Object.FindObjectOfType<Balloon>() != null; i++)
         {
-            Transform eye = Camera.main.transform;
-            Vector3 to = UnityEngine.Object.FindObjectOfType<Balloon>().transform.position - eye.position;
-            Drag(joy.GetComponent<Joystick>(), new Vector2(Mathf.DeltaAngle(eye.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg) / 200f * Screen.width, 0));
+            AimAt(UnityEngine.Object.FindObjectOfType<Balloon>().transform.position);
             Run(0.5f);
         }
         vp_GlobalEvent<int>.Unregister(EventName.CREATE_CATDOG_SCORE, scored);
