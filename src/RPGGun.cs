@@ -10,12 +10,11 @@ public class RPGGun : MonoBehaviour
     public float m_radius = 3f;
 
     /// <summary>
-    /// 复活中的士兵不拿火箭筒: 收起并还给对象池.
+    /// 复活中的士兵不拿火箭筒: 收起(留在手上, 换火箭筒时 AcPvpChangeRPG 再拿出来).
     /// </summary>
     public void RPGDestoryByCustom()
     {
         gameObject.SetActive(false);
-        ResoucesLoading.Instance.Remove(transform);
     }
 
     /// <summary>

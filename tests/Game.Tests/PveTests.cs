@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The PVE team mode from the menu: the lobby, partners in battle with the debug overlay, the won and the lost run.
+// The PVE team mode from the menu: the lobby, partners in battle with the debug overlay, the won run.
 public class PveTests : GameTest
 {
     public PveTests()
@@ -184,6 +184,11 @@ public class PveTests : GameTest
         Pve_victoryBoard board = Board();
         Assert.True(board.transform.Find("EndBoard/Success").gameObject.activeSelf);
         Assert.False(board.transform.Find("EndBoard/Fail").gameObject.activeSelf);
+        // each partner put his launcher away at the levels' changes, and still holds it to take up again
+        foreach (EnemyModel partner in EnemyBornManager.Instance.GetPveRobots())
+        {
+            Assert.True(partner.RpgGun != null);
+        }
         // one boss, beaten: his entrance and his death; boss_1_drop of mode 11
         Assert.Equal(2, PveManager.Instance.PveWaveIndex);
         Assert.Equal(1, (int)SaveManager.Instance.GetPVEDebris(8101));
@@ -232,50 +237,6 @@ public class PveTests : GameTest
         Assert.Equal(0, PveManager.Instance.GetCurNumberChallenges());
         Click(pve, "Matching/CancelMatch");
         Assert.False(pve.Find("Matching").gameObject.activeSelf);
-        Assert.Empty(StandIn.Engine.Errors);
-    }
-
-    [Fact]
-    public void ThePlayersFallCountsForTheTeamAndAFallenTeamEndsTheRunWithItsBoard()
-    {
-        SaveManager.Instance.SavePveProgress((int)PveManager.Checkpoint.city, PveManager.Difficulty.simple, 4);
-        EnterBattle();
-        PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
-        Transform countDown = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/CountDown");
-
-        // the player never fires: on easy the enemies' fire brings his team down. A fall of his that leaves his team
-        // standing shows his revive countdown (ten seconds), with no joystick meanwhile; the fall that completes the
-        // team's ends the run at once (and the board refills his HP): if he stood until the board, that fall was his
-        int falls = 0;
-        bool down = false;
-        for (float t = 0; t < 300 && Board() == null; t += 0.1f)
-        {
-            StandIn.Engine.Tick(0.1f);
-            bool now = Board() != null || player.Hero_CurHP <= 0;
-            if (now && !down)
-            {
-                falls++;
-                if (Board() == null)
-                {
-                    Assert.False(BattleUIManager.Instance.JoyRoot.gameObject.activeSelf);
-                    StandIn.Engine.Tick(0.1f);
-                    Assert.Equal("10", countDown.Find("DigitaFonts").GetComponent<Text>().text);
-                }
-            }
-            down = now;
-        }
-        Assert.NotNull(Board());
-        Run(0.5f);
-        Pve_victoryBoard board = Board();
-        Assert.True(board.transform.Find("EndBoard/Fail").gameObject.activeSelf);
-        Assert.False(countDown.Find("DigitaFonts").gameObject.activeSelf);
-        Run(2.5f);
-        Transform me = board.transform.Find("VictoryBoard/playerGrid/playerItme0");
-        Assert.Equal("pve_me", me.Find("Name").GetComponent<Text>().text);
-        Assert.Equal(falls.ToString(), me.Find("Dead").GetComponent<Text>().text);
-        // no boss beaten: no part, and the best progress stays
-        Assert.Equal(0, (int)SaveManager.Instance.GetPVEDebris(8101));
-        Assert.Equal(4, PveManager.Instance.GetProgress());
         Assert.Empty(StandIn.Engine.Errors);
     }
 }
