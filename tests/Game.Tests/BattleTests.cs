@@ -293,11 +293,12 @@ public class BattleTests : GameTest
         Assert.Empty(StandIn.Engine.Errors);
     }
 
-    // The player drags the view (the joystick turns the camera root) until the crosshair is on this point.
+    // The player drags the view (the joystick turns the camera root) until the crosshair is on this point, while the
+    // stick shows (a shot meanwhile may end the round).
     internal static void AimAt(Vector3 point)
     {
         Joystick stick = BattleUIManager.Instance.JoyRoot.GetComponent<Joystick>();
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < 30 && stick.isActiveAndEnabled; i++)
         {
             Vector3 at = Camera.main.transform.forward, to = (point - Camera.main.transform.position).normalized;
             float yaw = Mathf.DeltaAngle(Mathf.Atan2(at.x, at.z) * Mathf.Rad2Deg, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg);
