@@ -203,7 +203,8 @@ public class AttendanceAdd : MonoBehaviour
         m_checkText.gameObject.SetActive(true);
         m_checkText.DOLocalMoveY(m_checkText.localPosition.y + 120,1.5f).OnComplete(HideCheckText);
         // 发放具体奖励内容
-        for (int i = 1; i <= 3; i++)
+        int awardItemNub = sign_in_total.Instance().getIntById(m_awardID.ToString(), "items_nub");
+        for (int i = 1; i <= awardItemNub; i++)
         {
             GameDefine.ObjectInfo info;
             info.objectId = sign_in_total.Instance().getIntById(m_awardID.ToString(), "items_ID" + i.ToString());
