@@ -193,6 +193,9 @@ public class BattleAiTests : GameTest
         Run(left - 0.3f);
         Assert.DoesNotContain(hostage, dead);
         Assert.True(RunUntil(() => dead.Contains(hostage), 0.6f));
+        // one countdown, so he dies once
+        Run(1f);
+        Assert.Single(dead.FindAll(e => e == hostage));
         Assert.Empty(StandIn.Engine.Errors);
     }
 

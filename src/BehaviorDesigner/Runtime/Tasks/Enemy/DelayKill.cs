@@ -43,11 +43,14 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
                 
                 // The countdown length comes from Item_power, and it is placed half a unit above
                 // the hostage's hit point.
-                m_view = CountDownCtrl.Instance.Create(m_enemyModel.Item_power, m_peopleTrans.HitPoint.transform.position+Vector3.up*0.5f,m_enemyModel.name);
+                if (m_view == null)
+                {
+                    m_view = CountDownCtrl.Instance.Create(m_enemyModel.Item_power, m_peopleTrans.HitPoint.transform.position+Vector3.up*0.5f,m_enemyModel.name);
 
-                // Each Running tick creates a new view and subscribes again, so the handler can
-                // fire once for each view that was created.
-                m_view.m_onTimeover += SendPeopleDead;
+                    // The view is created once per countdown and subscribed once, so the handler
+                    // fires once when that countdown ends.
+                    m_view.m_onTimeover += SendPeopleDead;
+                }
 
                 return TaskStatus.Running;
 
@@ -61,10 +64,11 @@ namespace BehaviorDesigner.Runtime.Tasks.Enemy
 
         void SendPeopleDead()
         {
-            // Uses whichever hostage the most recent tick found, and unsubscribes only from the
-            // most recent view.
+            // Kills the hostage the latest tick found, unsubscribes from this countdown's view and
+            // clears it.
             m_peopleTrans.SelfDead();
             m_view.m_onTimeover -= SendPeopleDead;
+            m_view = null;
         }
     }
 }
