@@ -60,10 +60,11 @@ public class BottomBoard : MonoBehaviour
             vp_GlobalEvent<string, string>.Send("GuideSystemEventName", "EnterUI", "ShopUI");
             GuideSystem.NoShieldTouch();
         }
-        // m_canBuyAWP is never reset, so once CanBuy has run, guideBuy and NoShieldTouch repeat
-        // every frame while this board lives.
+        // m_canBuyAWP is cleared here, so once CanBuy has run, guideBuy and NoShieldTouch run
+        // on the next frame only.
         if (m_canBuyAWP)
         {
+            m_canBuyAWP = false;
             guideBuy();
             GuideSystem.NoShieldTouch();
         }
