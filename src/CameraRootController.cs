@@ -434,13 +434,12 @@ public class CameraRootController : MonoBehaviour
     {
         if (m_IsSmoothRotate)
         {
-            // Touch stays off until within 4.5 units of the target in Euler terms, then the mask
+            // Touch stays off until within 4.5 degrees of the target rotation, then the mask
             // hides and touch returns.
             BattleUIManager.Instance.SetTouchEnable(false);
             m_transform.localRotation = Quaternion.Lerp(m_transform.localRotation, Quaternion.Euler(m_targetRotation), Time.deltaTime * 10);
-            // Raw Euler distance; a target like -5 against a read angle near 355 never gets close,
-            // so use values in 0 to 360.
-            if (Vector3.Distance(m_transform.localRotation.eulerAngles, m_targetRotation) < 4.5f)
+            // Compares rotations, so wrapped Euler readings such as 355 against -5 still match.
+            if (Quaternion.Angle(m_transform.localRotation, Quaternion.Euler(m_targetRotation)) < 4.5f)
             {
                 BattleUIManager.Instance.HideEventMask(true, BattleUIManager.HideMaskType.E_CameraRoot);
                 BattleUIManager.Instance.SetTouchEnable(true);
