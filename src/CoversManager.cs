@@ -202,8 +202,8 @@ public class CoversManager : MonoBehaviour
     }
 	public void AddSceneCovers()
     {
-        // As in the cannon list, the lookup is built once; the AI list below is also built once
-        // but cleared and rebuilt only when empty.
+        // As in the cannon list, the lookup is built once; the AI list below is cleared and
+        // rebuilt on every call.
         if (m_barriers.Count == 0)
         {
             GameObject barriers = GameObject.Find("barrier");
@@ -220,9 +220,9 @@ public class CoversManager : MonoBehaviour
                 _selfBarries.Add(points[i]);
             }
         }
-        // This clears the AI entries each call, but they are rebuilt only while _enemybarriers is
-        // empty, so from the second call on the AI list stays empty.
+        // This clears the AI covers and entries each call, so they are rebuilt from the scene.
         _endPosList_enemy.Clear();
+        _enemybarriers.Clear();
         if (_enemybarriers.Count == 0)
         {
             GameObject barriers = GameObject.Find("barrierAI");
