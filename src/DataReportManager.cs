@@ -272,10 +272,10 @@ public class DataReportManager
         BACK_LEVEL
     }
 
-    /// <summary>levelRecord 的关卡结果：2 通关（TDGAMission.OnCompleted），其余见 levelRecord</summary>
+    /// <summary>levelRecord 的关卡结果：5 通关（TDGAMission.OnCompleted），其余见 levelRecord</summary>
     public enum EN_LEVELSTATE
     {
-        LEVEL_WIN = 2,
+        LEVEL_WIN = 5,
     }
 
     /// <summary>
@@ -1536,14 +1536,14 @@ public class DataReportManager
     /// </summary>
     public void levelRecord(string levelId, int failReason)
     {
-        // 6 starts a TalkingData mission and 2 completes it. Every other value is reported as a
+        // 6 starts a TalkingData mission and 5 completes it. Every other value is reported as a
         // failure with its m_failReason label.
         switch (failReason)
         {
             case 6:
                 TDGAMission.OnBegin(levelId);
                 break;
-            case 2:
+            case 5:
                 TDGAMission.OnCompleted(levelId);
                 break;
             default:
@@ -1595,12 +1595,12 @@ public class DataReportManager
     }
 
     /// <summary>
-    /// 2 is reported as completed, and any other value, including 6, as failed with its
+    /// 5 is reported as completed, and any other value, including 6, as failed with its
     /// m_failReason label.
     /// </summary>
     public void levelGunRecord(string levelId, int failReason)
     {
-        if (failReason == 2) { TDGAMission.OnCompleted(levelId); }
+        if (failReason == 5) { TDGAMission.OnCompleted(levelId); }
         else { TDGAMission.OnFailed(levelId, m_failReason[failReason]); }
 
         StringBuilder gunName = new StringBuilder();
