@@ -51,7 +51,8 @@ public class EffectOnRole : MonoBehaviour {
 			m_effect.SetActive(true);
 		}
 		
-		// This switch runs for any type sent, even one that does not match m_curEffctType.
+		// This switch runs only for the type that matches m_curEffctType.
+		if (m_curEffctType != _value) return;
 		switch (_value) {
 		case GameDefine.E_EffectType.E_BulletLine:
 			m_effect.transform.localPosition = m_orgPosition;
