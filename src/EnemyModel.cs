@@ -938,6 +938,9 @@ public class EnemyModel : MonoBehaviour, RoleManager.IGetRoleData
         def_head = defense.Instance().getFloatById("1", "def_head");
         def_body = defense.Instance().getFloatById("1", "def_body");
         def_limbs = defense.Instance().getFloatById("1", "def_limbs");
+        enemy_def_head = 0;
+        enemy_def_body = 0;
+        enemy_def_limbs = 0;
 
 
         wpn_all_ID = enemy.Instance().getById(enemy_ID, "wpn_all_ID");
@@ -994,6 +997,7 @@ public class EnemyModel : MonoBehaviour, RoleManager.IGetRoleData
 
         WeaponData = new WeaponData();
         m_weaponData.LoadDataById(wpn_all_ID);
+        m_wpnPower = -1;
 
         string item_ID;
         item_ID = enemy.Instance().getById(enemy_ID, "item_ID");
