@@ -20,7 +20,10 @@ public class FightCapitalManager : MonoBehaviour
     {
         m_valueNum = transform.Find("valueNum").GetComponent<Text>();
         m_fightStatus = transform.Find("fightStatus").gameObject;
+    }
 
+    void OnEnable()
+    {
         vp_GlobalEvent.Register(EventName.FIGHTNUMCHANGE, new vp_GlobalCallback(ChangeFightVisible));
     }
     
@@ -31,8 +34,7 @@ public class FightCapitalManager : MonoBehaviour
 
     void OnDisable()
     {
-        // The handler is registered in Awake but unregistered in OnDisable. After a disable and
-        // re-enable, the handler is no longer registered.
+        // The handler is registered in OnEnable and unregistered in OnDisable.
         vp_GlobalEvent.Unregister(EventName.FIGHTNUMCHANGE, new vp_GlobalCallback(ChangeFightVisible));
     }
 
