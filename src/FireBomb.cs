@@ -201,6 +201,7 @@ public class FireBomb : MonoBehaviour {
 				m_IsBurnning =false;
                 OnDestroyByCustom();
                 ResoucesLoading.Instance.Remove(m_FireFround.transform);
+                m_FireFround = null;
             }
         }
 		
