@@ -404,9 +404,13 @@ public class GlobalLevelData
     /// </summary>
     public int GetLevelPage(int level)
     {
-        // A level that ends a difficulty, e.g. 30 of 90, gives remainder 0. Integer division
-        // truncates toward zero, so (0 - 1) / 5 + 1 makes it page 1.
+        // A level that ends a difficulty, e.g. 30 of 90, gives remainder 0. It is treated as the
+        // last position of its difficulty, so it falls on the last page.
         int levelInPage = level % ((int)SaveManager.Instance.m_maxLevelCount / 3);
+        if (levelInPage == 0 && level > 0)
+        {
+            levelInPage = (int)SaveManager.Instance.m_maxLevelCount / 3;
+        }
 
         int page = (levelInPage - 1) / 5 + 1;
 
