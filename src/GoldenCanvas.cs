@@ -278,8 +278,8 @@ public class GoldenCanvas : MonoBehaviour {
     void RefreshName()
     {
         // A stored network name wins. The rank data nickname is used only when there is no network
-        // name, and the name row is hidden when both are empty. The row is not re-shown in the
-        // first branch, so it stays however it was last set.
+        // name, and the name row is hidden when both are empty. The row is shown whenever a
+        // name is set.
         if (String.IsNullOrEmpty(SaveManager.Instance.GetPlayerNetName()))
         {
             if (String.IsNullOrEmpty(RankManager.Instance.PlayerRankData.m_nikeName))
@@ -294,6 +294,7 @@ public class GoldenCanvas : MonoBehaviour {
         }
         else
         {
+            m_playerNickNameText.transform.parent.gameObject.SetActive(true);
             m_playerNickNameText.text = SaveManager.Instance.GetPlayerNetName();
         }
     }
