@@ -210,7 +210,7 @@ public class GrowUpActivity : MonoBehaviour
 		}
 		if(m_yet_join == 1)
 		{
-			for (int i = 0; i < m_size; i++)
+			for (int i = 0; i < growUp.Instance().num(); i++)
 			{
 				int level = growUp.Instance().getIntById((i + 1).ToString(), "level");
 				
