@@ -708,6 +708,7 @@ public class MainFunc : MonoBehaviour
         else
         {
             m_currentMenu = m_mainMenu;
+            m_currentMenu.SetActive(true);
             vp_GlobalEvent<int>.Send(EventName.CHANGEBUTTONTOBACK, 1);
             // The ternary falls through to -2 because res is always null on this branch.
             PopUiManager.GetInstance().ShowNetError(res == null ? -2 : res.status);
@@ -773,15 +774,12 @@ public class MainFunc : MonoBehaviour
     {
         pvp.QueryBaseInfoRes res = Network.PackCodec.Deserialize<pvp.QueryBaseInfoRes>(content);
 
-        // A non-null response with a non-zero status does nothing, which leaves the flow without a
-        // main-menu fallback.
-        if (res != null)
+        // A non-null response with a non-zero status takes the same main-menu fallback as a null
+        // response.
+        if (res != null && res.status == 0)
         {
-            if (res.status == 0)
-            {
-                BaseManager.Instance.BaseInfo = res.base_info;
-                GetRobListLog();
-            }
+            BaseManager.Instance.BaseInfo = res.base_info;
+            GetRobListLog();
         }
         else
         {
