@@ -445,7 +445,11 @@ public class MainUi : MonoBehaviour
                 break;
             case GotoButtonType.baseMenu:
                 playClickeff(m_baseMenuButton);
-                GotobaseMenu();
+                if (!GotobaseMenu())
+                {
+                    MainFunc.m_playerUi.SetActive(true);
+                    return;
+                }
                 break;
         }
 
@@ -481,9 +485,7 @@ public class MainUi : MonoBehaviour
     {
         if (MainFunc.m_animPos != null)
         {
-            // If the target menu is the one already shown, no animation plays. This happens when
-            // the base stays locked, because GotobaseMenu sets the current menu back to the main
-            // menu.
+            // If the target menu is the one already shown, no animation plays.
             if (MainFunc.m_lastMenu != MainFunc.m_currentMenu)
             {
                 MainFunc.m_animPos.Play(MainFunc.OnUIAnimationFinish);
@@ -555,7 +557,7 @@ public class MainUi : MonoBehaviour
         MainFunc.m_currentMenu = MainFunc.m_missionMenu;
 
     }
-    void GotobaseMenu()
+    bool GotobaseMenu()
     {
         // In the Windows editor the base button skips the unlock check. On every other platform,
         // level 25 in mode group 1 must be unlocked first.
@@ -567,17 +569,18 @@ public class MainUi : MonoBehaviour
             }
             else
             {
-                // The current menu is set back to the main menu before returning, so setStateEnd
-                // in the caller sees no change and plays no transition.
+                // The main menu stays current and false goes back, so the caller shows the player
+                // display again and skips setStateEnd.
                 MainFunc.m_currentMenu = MainFunc.m_mainMenu;
                 PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, "通关第五章解锁基地", false, 0);
-                return;
+                return false;
             }
         }
         else
         {
             m_mainfunc.ClickBaseButton();
         }
+        return true;
     }
     #region MainUi中 HTTP获取服务器时间
 
