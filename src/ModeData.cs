@@ -83,7 +83,7 @@ public class ModeData
 
     public bool GetlevelIsUnlock(int level)
     {
-        if (level >= LevelStates.Length)
+        if (level > LevelStates.Length)
             return false;
 
         // level is 1-based here, so level 0 reads index -1 and throws.
