@@ -122,6 +122,7 @@ public class NetUtil
             else
             {
                 tryAgainCount = 0;
+                CallBackTwo(cmd, content);
             }
         }
         else
