@@ -101,7 +101,7 @@ public class PVP_RewardUI : MonoBehaviour
     private void OnGetDayRankReward(uint cmd, byte[] content)
     {
         RankRewardRes response = PackCodec.Deserialize<RankRewardRes>(content);
-        if (response != null && response.status == 0)
+        if (response != null && response.status == 0 && curType == 1)
         {
             // A daily reply fills a single cell with the whole response. A failed or empty reply
             // leaves the list hidden, with no message.

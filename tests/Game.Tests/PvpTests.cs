@@ -371,6 +371,15 @@ public class PvpTests : GameTest
         Assert.Equal(2, (int)SaveManager.Instance.IsGotScoreReward(5));
         Assert.False(get.gameObject.activeSelf);
         Assert.True(item.transform.Find("FinishButton").gameObject.activeSelf);
+
+        // opened again and the score tab tapped before the day's answer: the late answer leaves the score list
+        Click(reward, "CloseButton");
+        Click(arena, "root/AwardButton");
+        Click(reward, "ScoreButton");
+        int shown = cells.GetComponentsInChildren<PVP_RewardItem>().Length;
+        Run(1f);
+        Assert.Equal(shown, cells.GetComponentsInChildren<PVP_RewardItem>().Length);
+        Assert.True(item.transform.Find("FinishButton").gameObject.activeSelf);
     }
 
     [Fact]
