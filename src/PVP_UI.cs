@@ -243,7 +243,7 @@ public class PVP_UI : MonoBehaviour
     private void ShowUid(uint cmd, byte[] content)
     {
         GetUidRes response = PackCodec.Deserialize<GetUidRes>(content);
-        if (response != null)
+        if (response != null && response.status == 0)
         {
             PlayerPrefs.SetInt("UID", response.uid);
 
