@@ -120,11 +120,22 @@ public class PopGiftManager
         {
             return ActiveQueryRanks[_activeType];
         }
-        // The new entry's m_ActiveType is the default, Init, so its score reads come from that
-        // type's storage.
-        return new ActiveQueryRank();
+        // The new entry is given the asked type, so its score reads come from that type's storage.
+        ActiveQueryRank _activeInfo = new ActiveQueryRank();
+        _activeInfo.m_ActiveType = _activeType;
+        return _activeInfo;
     }
 
+
+    private void EnsureActiveQueryRank(ActiveType _activeType)
+    {
+        if (ActiveQueryRanks.ContainsKey(_activeType) == false)
+        {
+            ActiveQueryRank _activeInfo = new ActiveQueryRank();
+            _activeInfo.m_ActiveType = _activeType;
+            ActiveQueryRanks.Add(_activeType, _activeInfo);
+        }
+    }
 
     public ObscuredInt GetTotalScore(ActiveType _activeType)
     {
@@ -313,13 +324,19 @@ public class PopGiftManager
             return;
         }
 
+        if (ActiveControls.Active_info_Dic.ContainsKey(_activeType) == false)
+        {
+            _Callback(IsActiveOpen(_activeType));
+            return;
+        }
+
         m_isGetActiveProcess = true;
         m_CurQueryActiveType = _activeType;
         m_CurQueryCallback = _Callback;
         UInt32 cmd = (uint)G2C_COMMAND.ACTIVE_RANK_SYNC;
         pvp.CSQueryRankReq m_queryRankReq = new pvp.CSQueryRankReq();
-        // This indexer throws for a type absent from the schedule; unlike uploads, no open check
-        // runs first.
+        // Only types present in the schedule reach here; unlike uploads, the open state is not
+        // checked first.
         m_queryRankReq.rank_id = ActiveControls.Active_info_Dic[_activeType].m_active_id;
         // Always requests ranks 1 to 20.
         m_queryRankReq.start = 1;
@@ -396,10 +413,11 @@ public class PopGiftManager
         pvp.CSUploadRankScoreRes m_uploadRankScoreRes = Network.PackCodec.Deserialize<pvp.CSUploadRankScoreRes>(_content);
         if (m_uploadRankScoreRes != null)
         {
+            EnsureActiveQueryRank(m_CurUploadActiveType);
             if (m_uploadRankScoreRes.status == 0)
             {
-                // This indexer throws if no leaderboard entry exists for the type, so a query for
-                // this type must have succeeded before an upload.
+                // A leaderboard entry for the type is created above when missing, so this indexer
+                // always finds one.
                 ActiveQueryRanks[m_CurUploadActiveType].My_rank.setInfo(m_uploadRankScoreRes.newest_score, m_uploadRankScoreRes.newest_rank);
 
                 m_isGetActiveProcess = false;

@@ -167,6 +167,27 @@ public class ShopTests : GameTest
         Assert.False(canvas.Find("Rules/Upload").gameObject.activeSelf);
     }
 
+    // A schedule without the diamond round: the golden screen's chain of rank requests ends, and its refresh lists the gold ranks.
+    [Fact]
+    public void GoldenScreenRefreshesTheGoldRanksWhenTheServerSchedulesNoDiamondRound()
+    {
+        ServerGoldRound(1, 100);
+        GameServer.Server.State.ActiveControls.RemoveAll(a => a.active_type == (int)PopGiftManager.ActiveType.EnmActiveTypeDiamonds);
+        GameServer.Server.State.ActiveRankOthers[31] = new List<pvp.RankInfo> { new pvp.RankInfo { name = "ace", score = 900 } };
+        PlayerPrefs.SetInt("UID", GameServer.Server.State.AddPlayer(GameServer.Server.State.NextUid++, "tester").uid);
+        PlayerPrefs.SetString("NetName", "tester");
+        StandIn.Engine.SceneTable = Host.Scenes.Build;
+        BattleTests.ToMenu(10);
+        Until(() => PopGiftManager.Internals.ActiveControls.m_IsActiveControl);
+        Click(GameObject.Find("MainCanvas").transform, "SelectMode/Mode/GoldenButton");
+        Until(() => PopGiftManager.Internals.GetActiveQueryRanks(PopGiftManager.ActiveType.EnmActiveTypeGold).m_IsInit);   // the gold ranks answered
+        Run(0.5f);
+        Transform canvas = MainFunc.GoldenCanvas.transform;
+        Click(canvas, "name/refreshbutton");
+        Until(() => TextOf(canvas, "Rules/integral") == "累计金币:100");
+        Assert.Equal("ace", TextOf(canvas.Find("RankingList/list/GridCont").GetChild(1), "Name"));
+    }
+
     [Fact]
     public void VipBoughtShowsOnTheMainMenuAndAddsItsGoldBonusOnTheWinBoard()
     {
