@@ -309,7 +309,7 @@ public class PVP_PublicMethod
         {
             // For a power in [player_ce of row i-1, player_ce of row i) this picks row i, the
             // upper bound, so each row's threshold is an exclusive upper limit.
-            for (int i = 1; i < PVP_factor.Instance().num() - 1; i++)
+            for (int i = 1; i < PVP_factor.Instance().num(); i++)
             {
                 int left = PVP_factor.Instance().getInt(i - 1, "player_ce");
                 int right = PVP_factor.Instance().getInt(i, "player_ce");
