@@ -95,12 +95,14 @@ public class ReBornManager : MonoBehaviour
             m_exeTime = curTime;
             m_duringTime--;
             m_rebornTime.text = "0 0 : 0 " + m_duringTime.ToString() + " 自动关闭";
-            // The battle ends on this tick, as if the player had cancelled, but BattleOver is not
-            // called here.
+            // The battle ends on this tick, as if the player had cancelled.
             if (m_duringTime <= 0)
             {
+                PlayerDataManager.GetInstance().BattleOver();
                 RemoveSelf();
                 AfterReborn();
+
+                PlayerDataManager.GetInstance().m_IsGameOver = true;
             }
         }
     }
