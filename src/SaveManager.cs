@@ -283,7 +283,7 @@ public class SaveManager
     public void ResetLuckValue(int type)
     {
         PlayerPrefs.SetFloat("LuckyValue" + type.ToString(), 0);
-        PlayerPrefs.GetInt("GetFinalReward" + type.ToString(), 0);
+        PlayerPrefs.SetInt("GetFinalReward" + type.ToString(), 0);
     }
 
     public bool GetAssistAim()
@@ -383,11 +383,10 @@ public class SaveManager
         for (int i = 0; i < ModeCount; i++)
         {
             int id = mode.Instance().getInt(i, "ID");
-            // This is break, not continue, so the first mode with no levels stops loading for
-            // every mode after it in table order; those modes keep the zeroed arrays from
-            // InitModeData.
+            // A mode with no levels has no arrays to load, so it is skipped and loading goes on
+            // with the modes after it.
             if (ModeGroup[id].LevelCount <= 0)
-                break;
+                continue;
             for (int j = 0; j < ModeGroup[id].LevelCount; j++)
             {
                 // Level keys use the loop index i (the table row), not the mode ID, so reordering
