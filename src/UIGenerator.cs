@@ -127,7 +127,7 @@ public class 	UIGenerator
 						// Substring match on "name/" removes descendants of an excluded node. It
 						// also removes any path where another name merely ends with the excluded
 						// name.
-						if (temp._path.Contains (_ExclusionLists[j]+ "/")) 
+						if ((temp._path + "/").Contains (_ExclusionLists[j]+ "/")) 
 						{
 							pipei = true;
 							break;
