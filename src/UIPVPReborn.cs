@@ -62,8 +62,10 @@ public class UIPVPReborn : MonoBehaviour
             m_rebornTime.text = "0 0 : 0 " + m_duringTime.ToString() + " 自动关闭";
             if (m_duringTime <= 0)
             {
+                PlayerDataManager.GetInstance().BattleOver();
                 RemoveSelf();
                 AfterReborn();
+                PlayerDataManager.GetInstance().m_IsGameOver = true;
             }
         }
     }
