@@ -695,7 +695,7 @@ public class MainFunc : MonoBehaviour
     {
         pvp.GetUidRes res = Network.PackCodec.Deserialize<pvp.GetUidRes>(content);
 
-        if (res != null)
+        if (res != null && res.status == 0)
         {
             //ModeLuckValue:消耗道具
             PlayerPrefs.SetInt("UID", res.uid);
@@ -710,7 +710,6 @@ public class MainFunc : MonoBehaviour
             m_currentMenu = m_mainMenu;
             m_currentMenu.SetActive(true);
             vp_GlobalEvent<int>.Send(EventName.CHANGEBUTTONTOBACK, 1);
-            // The ternary falls through to -2 because res is always null on this branch.
             PopUiManager.GetInstance().ShowNetError(res == null ? -2 : res.status);
         }
     }

@@ -330,10 +330,10 @@ public class SelectModeUI : MonoBehaviour
     {
         GetUidRes gpr = PackCodec.Deserialize<GetUidRes>(content);
 
-        if (gpr != null)
+        if (gpr != null && gpr.status == 0)
         {
             // Only the uid is stored, and the item grants and statistics upload follow only when
-            // the reply decodes.
+            // the reply decodes with status 0.
             PlayerPrefs.SetInt("UID", gpr.uid);
             NetWorkUtil.Log("" + gpr.uid);
             //UID-->3套随机皮肤
@@ -345,7 +345,6 @@ public class SelectModeUI : MonoBehaviour
         }
         else
         {
-            // Inside this branch gpr is always null, so the error code shown is always -2.
             PopUiManager.GetInstance().ShowNetError((gpr == null) ? -2 : gpr.status);
         }
     }

@@ -136,7 +136,7 @@ public class UIShop : MonoBehaviour
     private void OnHonorShopGetUid(uint cmd, byte[] content)
     {
         GetUidRes Res = PackCodec.Deserialize<GetUidRes>(content);
-        if (Res != null)
+        if (Res != null && Res.status == 0)
         {
             PlayerPrefs.SetInt("UID", Res.uid);
             NetWorkUtil.Log(string.Empty + Res.uid);
