@@ -138,12 +138,12 @@ public class NetUtil
     /// 获取活动状态接口
     /// </summary>
     /// <param name="_type">活动类型0-理财1-充值返利</param>
-    /// <param name="_time">发送请求时间，单位毫秒。如果发送设置时时间，则为应答超时时间</param>
-    public void GetActivityState(System.Action<uint, byte[]> call, int _type, int _time,bool _showLoading)
+    /// <param name="_serviceType">请求发往的服务（UnityNetwork.ServiceType 的值）</param>
+    public void GetActivityState(System.Action<uint, byte[]> call, int _type, int _serviceType,bool _showLoading)
     {
         uint cmd = (uint)CSProto.CMD_COMMON_GET_ACTIVE_INFO;
         var message = new pvp.GetActiveInfoReq();
         message.active_type = _type;
-        HttpUtility.Instance.HttpRequest((UnityNetwork.ServiceType)_time, false, _showLoading, cmd, message, call);
+        HttpUtility.Instance.HttpRequest((UnityNetwork.ServiceType)_serviceType, false, _showLoading, cmd, message, call);
     }
 }
