@@ -221,9 +221,9 @@ public class UDActMgr
                     }
                     act.m_mission.TasksStates[j] = PlayerPrefs.GetInt(act.m_id.ToString() + "taskStates" + j, 0);
 
-                    // Types 17 to 20 are weekday tasks: on the matching weekday a task not in
-                    // state 3 is reopened to state 1, and any task last finished seven or more
-                    // days ago is reopened regardless of weekday.
+                    // Types 17 to 20 are weekday tasks: on any other weekday a task not in state 3
+                    // is put back to state 1, as it can be claimed only on its own day, and any
+                    // task last finished seven or more days ago is reopened regardless of weekday.
                     if (act.m_mission.m_tasks[j].m_cdtType == 17 ||
                         act.m_mission.m_tasks[j].m_cdtType == 18 ||
                         act.m_mission.m_tasks[j].m_cdtType == 19 ||
