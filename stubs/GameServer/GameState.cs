@@ -62,25 +62,25 @@ namespace GameServer
         public GameState()
         {
             int now = (int)Server.UnixNow();
-            Collect = new CollectActiveInfo { state = 1, start_time_stamp = now - 86400, end_time_stamp = now + 7 * 86400, rule = "收集活动", collect_goods_id = 7001 };
-            Collect.all_goods_id.Add(7001);
+            Collect = new CollectActiveInfo { state = 1, start_time_stamp = now - 86400, end_time_stamp = now + 7 * 86400, rule = "收集活动", collect_goods_id = (int)GameDefine.itemIDs.E_LuckBag };
+            Collect.all_goods_id.Add((int)GameDefine.itemIDs.E_LuckBag);
             for (int i = 1; i <= 3; i++)
             {
                 CollectRewardInfo tier = new CollectRewardInfo { reward_level = i, surplus_award_people = 100, consume_collect_num = 10 * i, reward_descripe = "奖励" + i, reward_descripe2 = "x" + (100 * i), unlocal_descripe = string.Empty, pic_id = string.Empty, is_unlocked = true };
-                tier.rewards.Add(new GoodsInfo { type = 1, id = 1, num = 100 * i });
+                tier.rewards.Add(new GoodsInfo { type = (int)GameDefine.EN_ObjectType.ObjectDiamond, id = DIAMOND_ID, num = 100 * i });
                 Collect.reward_info.Add(tier);
             }
             Turntable = new TurntableActiveInfo { state = 1, start_time_stamp = now - 86400, end_time_stamp = now + 7 * 86400, rule = "转盘活动" };
             for (int i = 1; i <= 8; i++)
             {
-                Turntable.jockpots.Add(new JackpotGoodsInfo { grid_id = i, goods_type = i % 2 == 0 ? 1 : 2, goods_id = i % 2 == 0 ? 1 : 2, goods_num = 10 * i, goods_name = (i % 2 == 0 ? "钻石x" : "金币x") + (10 * i), pic_id = string.Empty });
+                Turntable.jockpots.Add(new JackpotGoodsInfo { grid_id = i, goods_type = (int)(i % 2 == 0 ? GameDefine.EN_ObjectType.ObjectDiamond : GameDefine.EN_ObjectType.ObjectGold), goods_id = i % 2 == 0 ? DIAMOND_ID : GOLD_ID, goods_num = 10 * i, goods_name = (i % 2 == 0 ? "钻石x" : "金币x") + (10 * i), pic_id = string.Empty });
             }
-            foreach (int type in new[] { 3, 4, 5 })
+            foreach (int type in new[] { (int)GameDefine.PHONE_CHANNEL.P_CatDog, (int)GameDefine.PHONE_CHANNEL.P_AdDraw, (int)GameDefine.PHONE_CHANNEL.P_XuanWu })
             {
                 ActTimes[type] = new TurntableActiveInfo { state = 1, start_time_stamp = now - 86400, end_time_stamp = now + 7 * 86400, rule = "活动" + type };
             }
             // 限时活动总控：金币、钻石两轮排行（类型 3、4）本周进行中
-            foreach (int type in new[] { 3, 4 })
+            foreach (int type in new[] { (int)PopGiftManager.ActiveType.EnmActiveTypeGold, (int)PopGiftManager.ActiveType.EnmActiveTypeDiamonds })
             {
                 ActiveControls.Add(new CSGetActiveControlRes.ActiveControlInfo { active_type = type, active_id = type * 10 + 1, state = 1, start_timestamp = now - 86400, end_timestamp = now + 7 * 86400, reward_start_timestamp = now - 86400, reward_end_timestamp = now + 7 * 86400 });
             }
@@ -181,7 +181,7 @@ namespace GameServer
         {
             switch (cmd)
             {
-                case Cmds.GET_UID:
+                case (uint)Cmd.E_GET_UID:
                     {
                         UserInfo p = AddPlayer(NextUid++, string.Empty);
                         CurrentUid = p.uid;
@@ -467,8 +467,8 @@ namespace GameServer
                     {
                         GetActiveInfoReq req = Req<GetActiveInfoReq>(content);
                         GetActiveInfoRes res = new GetActiveInfoRes { newest_active_id = NewestActiveId };
-                        if (req.active_type == 1) res.collect_info = Collect;
-                        else if (req.active_type == 2) res.turntable_info = Turntable;
+                        if (req.active_type == (int)GameDefine.PHONE_CHANNEL.P_Collection) res.collect_info = Collect;
+                        else if (req.active_type == (int)GameDefine.PHONE_CHANNEL.P_Turn) res.turntable_info = Turntable;
                         else if (ActTimes.ContainsKey(req.active_type)) res.turntable_info = ActTimes[req.active_type];
                         else res.status = (int)Status.NET_ERROR;
                         return res;
@@ -591,9 +591,9 @@ namespace GameServer
         {
             Flop[] flops =
             {
-                new Flop { id = 404, num = 1, type = (int)GameDefine.EN_ObjectType.ObjectItem, worth = 3, cost = 0 },
+                new Flop { id = (int)GameDefine.itemIDs.E_PvpCure, num = 1, type = (int)GameDefine.EN_ObjectType.ObjectItem, worth = 3, cost = 0 },
                 new Flop { id = GOLD_ID, num = 500, type = (int)GameDefine.EN_ObjectType.ObjectGold, worth = 2, cost = 5 },
-                new Flop { id = 8012, num = 1, type = (int)GameDefine.EN_ObjectType.ObjectItem, save = 1, worth = 2, cost = 10 },
+                new Flop { id = BaseEnergyData.STONE_ITEM_ID, num = 1, type = (int)GameDefine.EN_ObjectType.ObjectItem, save = 1, worth = 2, cost = 10 },
                 new Flop { id = 8101, num = 1, type = (int)GameDefine.EN_ObjectType.ObjectItem, save = 1, worth = 1, cost = 15 },
                 new Flop { id = DIAMOND_ID, num = 10, type = (int)GameDefine.EN_ObjectType.ObjectDiamond, worth = 1, cost = 20 },
             };
@@ -661,7 +661,7 @@ namespace GameServer
     // 命令号中只以字面量出现在客户端代码里的那些
     public static class Cmds
     {
-        public const uint GET_UID = 100000, UPDATE_NAME = 100002, QUERY_BASE_INFO = 100004, RMB_TRY_BUY = 100010,
+        public const uint UPDATE_NAME = 100002, QUERY_BASE_INFO = 100004, RMB_TRY_BUY = 100010,
             CURRENCY_BUY = 100014, ENTER_LEVEL = 100018, TAKE_REVENGE = 100028, RANK_REWARD = 100030,
             USE_DEBRIS = 100036, SETTLE_FLOP = 100042, COLLECT_EXCHANGE = 100048, UPLOAD_PHONE = 100050,
             GET_ROB_LIST = 100052, UPGRADE_STONE = 100024, UPGRADE_FINANCIAL = 100046, GET_ROBBERS = 100054, QUERY_FINANCIAL = 100056, LUCK_DRAW = 100068,
