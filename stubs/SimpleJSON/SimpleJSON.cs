@@ -53,7 +53,7 @@ namespace SimpleJSON
 
         public static implicit operator JSONNode(string s)
         {
-            return s == null ? (JSONNode)new JSONNull() : new JSONString(s);
+            return s == null ? new JSONNull() : new JSONString(s);
         }
 
         public static implicit operator string(JSONNode d)

@@ -384,7 +384,7 @@ namespace UnityEngine
                         continue;
                     }
                     Transform child = c.m_gameObject.m_transform.FindPath(f.Name, true);
-                    object value = isObject ? child.m_gameObject : (object)child.m_gameObject.GetComponent(ft);
+                    object value = isObject ? child.m_gameObject : child.m_gameObject.GetComponent(ft);
                     if (value != null)
                     {
                         f.SetValue(c, value);

@@ -185,7 +185,7 @@ namespace UnityEngine
             string typeName = spec.Substring(colon + 1, dot - colon - 1).Trim();
             Type type = FindType(typeName);
             // the target object itself (GameObject.SetActive) or one of its components
-            Object component = typeName == "GameObject" ? target : type == null ? null : (Object)target.FindComponent(type);
+            Object component = typeName == "GameObject" ? target : type == null ? null : target.FindComponent(type);
             Events.UnityEventBase unityEvent = null;
             foreach (Component c in go.m_components)
             {
