@@ -138,7 +138,7 @@ namespace StandIn
             Post(() => { if (world == World) action(); });
         }
 
-        // A live root object that behaves as a placeholder (see design.md); the components are all added before
+        // A live root object that behaves as a placeholder (Transform.Find makes its missing children); the components are all added before
         // any of them wakes, as when a scene loads. The game components it is given are all it holds, as a prefab view
         // lists them (GetComponent of another game type finds none).
         public static GameObject Placeholder(string name, params Type[] components)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Activities, tasks, event windows, collection, lucky wheel and money activities (area act), reached from the
+// Activities, tasks, event windows, collection, lucky wheel and money activities, reached from the
 // title's start and the menu's buttons against the game-server stand-in.
 public class ActTests : GameTest
 {

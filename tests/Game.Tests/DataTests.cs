@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The player's saved data (area data), driven through the game's own code from the title's start.
+// The player's saved data, driven through the game's own code from the title's start.
 public class DataTests : GameTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Buying (real money through the payment-SDK stand-in, diamonds), the SMS cap, analytics and the title's SDK flags (area sdk).
+// Buying (real money through the payment-SDK stand-in, diamonds), the SMS cap, analytics and the title's SDK flags.
 public class SdkTests : GameTest
 {
     // the device's offers, read once a run

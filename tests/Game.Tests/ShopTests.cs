@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Trials, money activities, online rewards and the shop screens (area act), driven through the
+// Trials, money activities, online rewards and the shop screens, driven through the
 // game's own code against the game-server stand-in.
 public class ShopTests : GameTest
 {
