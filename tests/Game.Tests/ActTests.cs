@@ -92,10 +92,10 @@ public class ActTests : GameTest
         Button get = chapters.GetChild(1).Find("GetButton").GetComponent<Button>();
         Assert.True(get.gameObject.activeSelf);
         int diamonds = Player.Diamonds;
-        int tickets = ItemManager.instance.getItemNumById(7002);
+        int tickets = ItemManager.instance.getItemNumById(TurnActManager.TICKET_ID);
         ClickAndWait(get);
         Assert.Equal(diamonds + 50, Player.Diamonds);
-        Assert.Equal(tickets + 1, ItemManager.instance.getItemNumById(7002));
+        Assert.Equal(tickets + 1, ItemManager.instance.getItemNumById(TurnActManager.TICKET_ID));
         Assert.False(get.gameObject.activeSelf);
         Assert.True(chapters.GetChild(1).Find("GotButton").gameObject.activeSelf);
         // Chapter 2 is not finished: no claim button.
@@ -174,7 +174,7 @@ public class ActTests : GameTest
         PaySdk.Paid = true;
         Tap(buy);
         Until(() => draw.gameObject.activeSelf);
-        Assert.Equal(1, GunDataManager.Instance.GetSameGun(1308));
+        Assert.Equal(1, GunDataManager.Instance.GetSameGun((int)GameDefine.GunID.G_XuanWu));
         Assert.False(buy.gameObject.activeSelf);
 
         Tap(draw);
@@ -195,7 +195,7 @@ public class ActTests : GameTest
         GameServer.Server.State.Collect.state = 1;
         SavedLevels(10);
         SaveManager.Instance.SaveCollectActID(GameServer.Server.State.NewestActiveId);
-        SaveManager.Instance.SaveCollectDropID(7001);
+        SaveManager.Instance.SaveCollectDropID((int)GameDefine.itemIDs.E_LuckBag);
         PlayerPrefs.SetInt("ItemNum_7001", 35);
         Transform pop = Menu().Find("PopGift");
         Click(pop, "ActivityManageButton");
@@ -243,7 +243,7 @@ public class ActTests : GameTest
         Click(table, "AwardButtonHave");
         Until(() => TurnActManager.Instance.AwardInfo != before);
         pvp.JackpotGoodsInfo won = TurnActManager.Instance.AwardInfo;
-        Assert.Equal(0, ItemManager.instance.getItemNumById(7002));
+        Assert.Equal(0, ItemManager.instance.getItemNumById(TurnActManager.TICKET_ID));
         Assert.True(Shown("恭喜获得" + won.goods_name));
         Until(() => table.Find("AwardButtonNone").gameObject.activeSelf);
         // No ticket left: the ticket offer instead of a spin, closed by its own button.
@@ -263,7 +263,7 @@ public class ActTests : GameTest
         PlayerPrefs.SetInt("ItemNum_7002", 3);
         GameServer.Server.State.NewestActiveId = 2;
         Menu();
-        Assert.Equal(0, ItemManager.instance.getItemNumById(7002));
+        Assert.Equal(0, ItemManager.instance.getItemNumById(TurnActManager.TICKET_ID));
         Assert.Equal(2, SaveManager.Instance.GetTurnActID());
     }
 

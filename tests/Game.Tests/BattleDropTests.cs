@@ -18,7 +18,7 @@ public class BattleDropTests : GameTest
     {
         BattleTests.EnterFirstLevel();
         int gold = Player.GoldMoney;
-        int mithril = ItemManager.instance.getItemNumById(8001);
+        int mithril = ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_WightStarItem);
         // the tally after each coin reaches the counter
         List<int> tallies = new List<int>();
         vp_GlobalCallback<int> coin = n => tallies.Add(BattleUIManager.Instance.GetGoldNum());
@@ -42,7 +42,7 @@ public class BattleDropTests : GameTest
         Until(() => Application.loadedLevelName == "MenuScene");
         // at the day's drop rate the board pays the level's 110 coins with the battle gold, as it shows them, and the mithril
         Assert.Equal(gold + (int)GlobalData.GetDropCount(150), Player.GoldMoney);
-        Assert.Equal(mithril + (int)GlobalData.GetDropCount(1), ItemManager.instance.getItemNumById(8001));
+        Assert.Equal(mithril + (int)GlobalData.GetDropCount(1), ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_WightStarItem));
         Assert.Empty(StandIn.Engine.Errors);
     }
 }

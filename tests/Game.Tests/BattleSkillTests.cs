@@ -82,12 +82,12 @@ public class BattleSkillTests : GameTest
     {
         InitData();
         SaveManager.Instance.saveLevelStatus(3, 2);
-        ItemManager.instance.SetItemNum(401, 1);
+        ItemManager.instance.SetItemNum((int)GameDefine.itemIDs.E_Grenades, 1);
         Transform hud = FirstWave();
         ThrowGrenades grenade = hud.Find("itemManager/item_2").GetComponent<ThrowGrenades>();
         EnemyModel aimed = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
         Tap(grenade);
-        Assert.Equal(0, ItemManager.instance.getItemNumById(401));
+        Assert.Equal(0, ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_Grenades));
         Transform bomb = Named(ResoucesLoading.FIREBOMB)[0];
         Run(1.1f);
         // it burst on the enemy in the crosshair: he took the blast and the ground's first burn (item 401: 40 to 60 each)
@@ -141,8 +141,8 @@ public class BattleSkillTests : GameTest
         // drone 101 at level 4 with perks 1 and 3 (uac_skill 21): passive 0.01 x 4 and perk 1's 0.05 on life; perk 2
         // is empty, so perk 3 is not applied
         InitData();
-        SaveManager.Instance.IntializeDrone(101);
-        SaveManager.Instance.SaveDroneData(101, 4);
+        SaveManager.Instance.IntializeDrone((int)GameDefine.DRONE.D_1);
+        SaveManager.Instance.SaveDroneData((int)GameDefine.DRONE.D_1, 4);
         PlayerPrefs.SetString("DronePerk1011", "21");
         PlayerPrefs.SetString("DronePerk1013", "21");
         Transform hud = EnterLevel();
@@ -182,8 +182,8 @@ public class BattleSkillTests : GameTest
     {
         // drone 201 at level 5: its skill (uac_skill 2, 0.04 a level) gives a shield of 20% of his life
         InitData();
-        SaveManager.Instance.IntializeDrone(201);
-        SaveManager.Instance.SaveDroneData(201, 5);
+        SaveManager.Instance.IntializeDrone((int)GameDefine.DRONE.D_2);
+        SaveManager.Instance.SaveDroneData((int)GameDefine.DRONE.D_2, 5);
         Transform hud = FirstWave();
         PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
         float power = player.WeaponData.Weapon_fire_power;
@@ -210,7 +210,7 @@ public class BattleSkillTests : GameTest
         // level 8 cleared unlocks the cure bag (item 403: 20 to 30 life), the guide has shown it too; on to level 9
         InitData();
         PlayerPrefs.SetInt("ButtonUnblock_item_3", 1);
-        ItemManager.instance.SetItemNum(403, 1);
+        ItemManager.instance.SetItemNum((int)GameDefine.itemIDs.E_Cure, 1);
         BattleAiTests.EnterLevel(9);
         Transform hud = BattleUIManager.Instance.JoyRoot;
         PlayerData player = GameObject.Find("Player").GetComponent<PlayerData>();
@@ -226,7 +226,7 @@ public class BattleSkillTests : GameTest
         vp_GlobalEvent.Unregister(EventName.SKILLADDHPEFFECT, shown);
         Assert.InRange(cured, life + 20, life + 30);
         Assert.Equal(player.Hero_CurHP + "/" + player.HeroData1.hero_total_HP, hud.Find("bloodBar/hpText").GetComponent<Text>().text);
-        Assert.Equal(0, ItemManager.instance.getItemNumById(403));
+        Assert.Equal(0, ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_Cure));
         Assert.True(player.transform.Find("m_curePrefeb(Clone)").gameObject.activeSelf);
         Assert.Empty(StandIn.Engine.Errors);
     }

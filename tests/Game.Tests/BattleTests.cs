@@ -116,14 +116,14 @@ public class BattleTests : GameTest
         Assert.Equal(CoversManager.Instance.getItemByIndex(0).targetPosition, player.transform.position);
         EnemyModel first = EnemyBornManager.Instance.GetActiveEnemys()[0].GetComponent<EnemyModel>();
         Assert.Equal(100f, (float)first.Enemy_CurrentHp);
-        Assert.Equal(1, first.enemy_type);
-        Assert.Equal(1104, first.WeaponData.wpn_ID);
+        Assert.Equal((int)EnemyModel.E_ENEMY_TYPE.NORMAL, first.enemy_type);
+        Assert.Equal((int)GameDefine.GunID.G_AK47, first.WeaponData.wpn_ID);
         Assert.NotNull(first.BehaviorTree.ExternalBehavior);
         Assert.Equal("30", BattleUIManager.Instance.JoyRoot.Find("wp_change/wp_change_button").GetComponentInChildren<Text>().text);
 
         // wave 2 is the rocket man (enemy 1002); he stands over 10 m away, so his death waits for the last bullet
         int deaths = 0;
-        vp_GlobalCallback<EnemyModel> dead = e => deaths += e.enemy_type == 6 ? 1 : 0;
+        vp_GlobalCallback<EnemyModel> dead = e => deaths += e.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.RPG ? 1 : 0;
         vp_GlobalEvent<EnemyModel>.Register(EventName.ENEMYDEAD, dead);
         FightUntilWon();
         vp_GlobalEvent<EnemyModel>.Unregister(EventName.ENEMYDEAD, dead);
@@ -199,7 +199,7 @@ public class BattleTests : GameTest
         Assert.Equal(0, player.GetComponent<PlayerData>().Hero_CurHP);
 
         // paid, the first (0.1 yuan) revive: back at full HP with two cure bags more; the next offer is the 2 yuan one
-        int cures = ItemManager.instance.getItemNumById(403);
+        int cures = ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_Cure);
         int revived = -1;
         vp_GlobalCallback revive = () => revived = player.GetComponent<PlayerData>().Hero_CurHP;
         vp_GlobalEvent.Register(EventName.RESURGENCE, revive);
@@ -211,7 +211,7 @@ public class BattleTests : GameTest
         Assert.True(reborn == null);
         Assert.Equal(600, revived);
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(cures + 2, ItemManager.instance.getItemNumById(403));
+        Assert.Equal(cures + 2, ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_Cure));
         RunUntil(() => (reborn = UnityEngine.Object.FindObjectOfType<ReBornManager>()) != null, 600f);
         Assert.False(reborn.transform.Find("PanelBg/ImageBg/ButtonFirstReborn").gameObject.activeSelf);
         Assert.True(reborn.transform.Find("PanelBg/ImageBg/ButtonReborn").gameObject.activeSelf);
@@ -389,7 +389,7 @@ public class BattleTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("1", up.transform.Find("lvUpBg/lvUpMatel/bmBeforeLvup").GetComponent<Text>().text);
         Assert.Equal("2", up.transform.Find("lvUpBg/lvUpMatel/bmAfterLvup").GetComponent<Text>().text);
-        Assert.Equal(((int)Player.GetHeroDataByLevel(2).hero_total_HP).ToString(), up.transform.Find("lvUpBg/lvUpInfoBg/hpafterText").GetComponent<Text>().text);
+        Assert.Equal(Player.GetHeroDataByLevel(2).hero_total_HP.ToString(), up.transform.Find("lvUpBg/lvUpInfoBg/hpafterText").GetComponent<Text>().text);
         Click(up.transform, "lvUpBg/closeButton");
         Assert.True(up == null);
         Assert.Equal(1f, Time.timeScale);

@@ -14,13 +14,13 @@ public class DataTests : GameTest
         Transform pack = ShopTests.ShopCell(2, "金币 一袋金币");
         Assert.True(GlobalData.m_isNewPlayer);
         Assert.Equal(1, Player.GetPlayerLevel());
-        Assert.Equal(301, (int)Player.P_playerData.m_roleID);
+        Assert.Equal(PlayerDataManager.DEFAULT_ROLE, (int)Player.P_playerData.m_roleID);
         Assert.Equal(5000, Player.GoldMoney);
         Assert.Equal(100, Player.Diamonds);
         Assert.Equal(1, GunDataManager.Instance.GetTotalGun());
         int unique = Player.P_weaponData[0].m_UniqueID;
         Assert.True(unique > 0);
-        Assert.Equal(1102, Player.m_weaponData[0].wpn_ID);
+        Assert.Equal((int)GameDefine.GunID.G_M4A1, Player.m_weaponData[0].wpn_ID);
         Assert.Same(GunDataManager.Instance.QueryGun(unique), Player.m_weaponData[0].gunData);
         Assert.Equal(FunctionSwitch.VERSION, SaveManager.Instance.LoadOldVersion());
 
@@ -31,7 +31,7 @@ public class DataTests : GameTest
         StartTitle();
         Assert.False(GlobalData.m_isNewPlayer);
         Assert.Equal(1, Player.GetPlayerLevel());
-        Assert.Equal(301, SaveManager.Instance.LoadRole());
+        Assert.Equal(PlayerDataManager.DEFAULT_ROLE, SaveManager.Instance.LoadRole());
         Assert.Equal(10000, Player.GoldMoney);
         Assert.Equal(80, Player.Diamonds);
         Assert.Equal(1, GunDataManager.Instance.GetTotalGun());
@@ -84,11 +84,11 @@ public class DataTests : GameTest
 
         // sign_in_total row 1 (3 days): 2000 gold, 20 diamonds and 3 grenades (401), paid once.
         Assert.True(button.activeSelf);
-        int gold = Player.GoldMoney, diamonds = Player.Diamonds, grenades = ItemManager.instance.getItemNumById(401);
+        int gold = Player.GoldMoney, diamonds = Player.Diamonds, grenades = ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_Grenades);
         Tap(button.GetComponent<Button>());
         Assert.Equal(gold + 2000, Player.GoldMoney);
         Assert.Equal(diamonds + 20, Player.Diamonds);
-        Assert.Equal(grenades + 3, ItemManager.instance.getItemNumById(401));
+        Assert.Equal(grenades + 3, ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_Grenades));
         // into the saves
         Assert.Equal(gold + 2000, (int)SaveManager.Instance.LoadPlayerInfo().m_GoldMoney);
         Assert.Equal(grenades + 3, PlayerPrefs.GetInt("ItemNum_401"));

@@ -95,7 +95,7 @@ public abstract class GameTest : IDisposable
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();
         PlayerDataManager.GetInstance().initDefaultData();
-        SaveManager.Instance.SaveRole(301);
+        SaveManager.Instance.SaveRole(PlayerDataManager.DEFAULT_ROLE);
         SaveManager.Instance.LoadModeData();
         PlayerDataManager.GetInstance().Init();
         EquipDataManager.Instance.Init();

@@ -14,7 +14,7 @@ public class NetTests : GameTest
         StartTitle();
         Until(() => GlobalData.m_turnActivityIsOpen);
         Assert.True(GlobalData.m_collectionActivityIsOpen);
-        Assert.Equal(7001, CollectionManager.Instance.CollectActivityInfo.collect_goods_id);
+        Assert.Equal((int)GameDefine.itemIDs.E_LuckBag, CollectionManager.Instance.CollectActivityInfo.collect_goods_id);
         Assert.Equal(8, TurnActManager.Instance.TurnActivityInfo.jockpots.Count);
         DateTime begin = HttpUtility.StrToDateTime(GameServer.Server.State.Turntable.start_time_stamp.ToString());
         Assert.Equal(begin.ToString("yyyy/MM/dd"), GameDefine.TURN_ACT.m_beginTime);

@@ -13,7 +13,7 @@ public class PveTests : GameTest
         WeaponDataManager.instance.weaponDataInitLocal();
         ItemManager.instance.initItems();
         PlayerDataManager.GetInstance().initDefaultData();
-        SaveManager.Instance.SaveRole(301);
+        SaveManager.Instance.SaveRole(PlayerDataManager.DEFAULT_ROLE);
         SaveManager.Instance.LoadModeData();
         PlayerDataManager.GetInstance().Init();
     }
@@ -57,7 +57,7 @@ public class PveTests : GameTest
         Assert.Equal(PveManager.Difficulty.difficult, PveManager.Instance.m_CurDifficulty);
         Assert.True(pve.Find("Panel/Difficulty/container/difficultButton/selectedBg").gameObject.activeSelf);
         Assert.False(pve.Find("Panel/Difficulty/container/difficultButton/lock").gameObject.activeSelf);
-        Assert.Equal("5", pve.Find("Panel/Enter/Num").GetComponent<Text>().text);
+        Assert.Equal(PveManager.DAILY_CHALLENGES.ToString(), pve.Find("Panel/Enter/Num").GetComponent<Text>().text);
 
         // back on easy the first boss chest opens once: 100 parts (boss_1_first of mode 11)
         Click(pve, "Panel/Difficulty/container/easyButton");
@@ -78,9 +78,9 @@ public class PveTests : GameTest
 
         // all 30 parts owned: the combine button gives the weapon and takes the parts
         Assert.True(pve.Find("Panel/Map/weapons/synthetic").gameObject.activeSelf);
-        Assert.Equal(0, GunDataManager.Instance.GetSameGun(1106));
+        Assert.Equal(0, GunDataManager.Instance.GetSameGun((int)GameDefine.GunID.G_Dragon));
         Click(pve, "Panel/Map/weapons/synthetic");
-        Assert.NotEqual(0, GunDataManager.Instance.GetSameGun(1106));
+        Assert.NotEqual(0, GunDataManager.Instance.GetSameGun((int)GameDefine.GunID.G_Dragon));
         Assert.Equal(70, (int)SaveManager.Instance.GetPVEDebris(8101));
         Assert.True(pve.Find("Panel/Map/weapons/have").gameObject.activeSelf);
         Assert.False(pve.Find("Panel/Map/weapons/synthetic").gameObject.activeSelf);
@@ -148,7 +148,7 @@ public class PveTests : GameTest
         Assert.Equal(1920f, (float)partners[0].enemy_HP, 1);
 
         // the debug overlay's button shows a row for each of the team
-        PveDebugPanel overlay = (PveDebugPanel)UnityEngine.Object.FindObjectOfType(typeof(PveDebugPanel));
+        PveDebugPanel overlay = UnityEngine.Object.FindObjectOfType<PveDebugPanel>();
         Transform panel = overlay.transform.Find("Panel");
         Assert.False(panel.gameObject.activeSelf);
         Click(overlay.transform, "Button");
@@ -166,7 +166,7 @@ public class PveTests : GameTest
 
     static Pve_victoryBoard Board()
     {
-        return (Pve_victoryBoard)UnityEngine.Object.FindObjectOfType(typeof(Pve_victoryBoard));
+        return UnityEngine.Object.FindObjectOfType<Pve_victoryBoard>();
     }
 
     [Fact]

@@ -318,7 +318,7 @@ public class PvpTests : GameTest
     {
         GameServer.Server.State = new GameServer.GameState();
         pvp.UserInfo me = NewPlayer("rob_me");
-        GameServer.Server.State.DebrisByUid[me.uid] = new List<pvp.Debris> { new pvp.Debris { id = 8102, num = 1, compound_num = 10 } };
+        GameServer.Server.State.DebrisByUid[me.uid] = new List<pvp.Debris> { new pvp.Debris { id = 8102, num = 1, compound_num = GameServer.GameState.COMPOUND_NUM } };
         Transform arena = EnterArena();
         Click(arena, "root/CompositionButton");
         WeaponCompositionBoard fragments = null;
@@ -387,7 +387,7 @@ public class PvpTests : GameTest
     {
         pvp.UserInfo me = NewPlayer("frag_me");
         GameServer.GameState state = GameServer.Server.State;
-        state.DebrisByUid[me.uid] = new List<pvp.Debris> { new pvp.Debris { id = 8101, num = 13, compound_num = 10 } };
+        state.DebrisByUid[me.uid] = new List<pvp.Debris> { new pvp.Debris { id = 8101, num = 13, compound_num = GameServer.GameState.COMPOUND_NUM } };
         Click(EnterArena(), "root/CompositionButton");
         WeaponCompositionBoard board = null;
         Until(() => (board = UnityEngine.Object.FindObjectOfType<WeaponCompositionBoard>()) != null);
@@ -396,7 +396,7 @@ public class PvpTests : GameTest
         Click(item, "CPSButton");
         Until(() => UnityEngine.Object.FindObjectOfType<UICompositionSuccess>() != null);
         Assert.Equal(3, state.DebrisByUid[me.uid][0].num);
-        Assert.NotEqual(0, GunDataManager.Instance.GetSameGun(1106));
+        Assert.NotEqual(0, GunDataManager.Instance.GetSameGun((int)GameDefine.GunID.G_Dragon));
         // the board asks the server again and shows what is left
         Until(() => TextOf(item, "Progress") == "3/10");
 

@@ -66,7 +66,7 @@ public class SdkTests : GameTest
         Button buy = panel.transform.Find("CurUi/GiftBoard/BuyButton").GetComponent<Button>();
         int diamonds = Player.Diamonds;
         int gold = Player.GoldMoney;
-        int grenades = ItemManager.instance.getItemNumById(401);
+        int grenades = ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_Grenades);
 
         Tap(buy);
         Frames(2);
@@ -81,7 +81,7 @@ public class SdkTests : GameTest
         Assert.Equal(new KeyValuePair<BuyManager.EN_KindType, EN_PAYSTATE>(kind, EN_PAYSTATE.PAY_SUCCESS), m_answers[1]);
         Assert.Equal(diamonds + 100, Player.Diamonds);
         Assert.Equal(gold + 5000, Player.GoldMoney);
-        Assert.Equal(grenades + 3, ItemManager.instance.getItemNumById(401));
+        Assert.Equal(grenades + 3, ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_Grenades));
         Assert.True(BuyManager.GetInstance().IsHavedByKindId(kind));
         Assert.Equal(2f, SaveManager.Instance.LoadCostMoney());
         Assert.Equal(1, ObscuredPrefs.GetInt("newpay_paycount", 0));

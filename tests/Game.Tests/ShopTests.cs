@@ -85,7 +85,7 @@ public class ShopTests : GameTest
         SucessBoardManager3 board = null;
         BattleTests.FightUntil(() => (board = UnityEngine.Object.FindObjectOfType<SucessBoardManager3>()) != null);
         Run(0.2f);
-        int taken = DropItemDataManger.Instance.GetDropRealItemNumByType(99999);
+        int taken = DropItemDataManger.Instance.GetDropRealItemNumByType((int)DropItemDataManger.EN_DropItemType.e_gold);
         Assert.True(taken > 0);
         Assert.Equal(taken.ToString(), TextOf(board, "GoldenSuccessImage/Grid/GoldGroup/GoldText"));
         Assert.False(board.transform.Find("GoldenSuccessImage/Grid/DiamondGroup").gameObject.activeSelf);
@@ -287,13 +287,13 @@ public class ShopTests : GameTest
         Assert.Equal("680", TextOf(ak, "vipmoneyNum"));
         Click(ak, "buy");
         Assert.Equal(700, Player.Diamonds);
-        Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1104));
+        Assert.False(WeaponDataManager.instance.IsNoHaveGunById((int)GameDefine.GunID.G_AK47));
 
         // Owned at once: the cell (now after the unowned ones) shows it owned, with no buy button left.
         ak = Cell(scolls.Find("scoll3/content"), "突击步枪 黄金AK47");
         Assert.True(ak.Find("haveImg").gameObject.activeSelf);
         Assert.False(ak.Find("buy").gameObject.activeSelf);
-        Assert.Equal(1, GunDataManager.Instance.GetSameGun(1104));
+        Assert.Equal(1, GunDataManager.Instance.GetSameGun((int)GameDefine.GunID.G_AK47));
     }
 
     [Fact]
@@ -328,13 +328,13 @@ public class ShopTests : GameTest
         Assert.Equal("50", TextOf(cure, "moneyNum"));
 
         // 50 of the 60 honour buys a cure bag (through the server); the 10 left are refused on the device.
-        int cures = ItemManager.instance.getItemNumById(404);
+        int cures = ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_PvpCure);
         Click(cure, "buy");
-        Until(() => ItemManager.instance.getItemNumById(404) == cures + 1);
+        Until(() => ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_PvpCure) == cures + 1);
         Assert.Equal(10f, me.honor);
         Click(cure, "buy");
         Assert.True(Shown("荣誉币不足"));
-        Assert.Equal(cures + 1, ItemManager.instance.getItemNumById(404));
+        Assert.Equal(cures + 1, ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_PvpCure));
         state.BuyNums.Clear();
     }
 
@@ -368,7 +368,7 @@ public class ShopTests : GameTest
         Run(1f);
         Click(Cell(weapons, "突击步枪 黄金AK47"), "buy");
         Assert.Equal(BuyManager.EN_KindType.e_BestPre, BuyManager.GetInstance().CurBuyKindType);
-        Assert.True(WeaponDataManager.instance.IsNoHaveGunById(1104));
+        Assert.True(WeaponDataManager.instance.IsNoHaveGunById((int)GameDefine.GunID.G_AK47));
         Click(UnityEngine.Object.FindObjectOfType<PresentModel>().transform, "CurUi/GiftBoard/CloseButton");
         Run(0.1f);
 
@@ -397,22 +397,22 @@ public class ShopTests : GameTest
         Run(0.5f);
         CharacterBuyPanel panel = menu.Find("UIPanel/CharacterBuy").GetComponent<CharacterBuyPanel>();
         Assert.True(panel.gameObject.activeInHierarchy);
-        Assert.Equal(303, (int)panel.m_curShowID);
+        Assert.Equal((int)GameDefine.CHARACTER.C_YueGirl, (int)panel.m_curShowID);
         Assert.True(panel.m_buyButton.gameObject.activeSelf);
         PaySdk.Paid = true;
         Tap(panel.m_buyButton);
-        Until(() => SaveManager.Instance.LoadRole() == 303);
-        Assert.True(SaveManager.Instance.HaveRole(303));
+        Until(() => SaveManager.Instance.LoadRole() == (int)GameDefine.CHARACTER.C_YueGirl);
+        Assert.True(SaveManager.Instance.HaveRole((int)GameDefine.CHARACTER.C_YueGirl));
         Assert.False(panel.m_buyButton.gameObject.activeSelf);
         Assert.True(panel.transform.Find("CharacterInfoBoard/Equipped").gameObject.activeSelf);
 
         // Back to an owned hero: Equip makes it the one in use.
         Click(panel.transform, "LeftButton");
         Button equip = panel.transform.Find("CharacterInfoBoard/EquipButton").GetComponent<Button>();
-        Assert.Equal(301, (int)panel.m_curShowID);
+        Assert.Equal(PlayerDataManager.DEFAULT_ROLE, (int)panel.m_curShowID);
         Assert.True(equip.gameObject.activeSelf);
         Tap(equip);
-        Assert.Equal(301, SaveManager.Instance.LoadRole());
+        Assert.Equal(PlayerDataManager.DEFAULT_ROLE, SaveManager.Instance.LoadRole());
         Assert.False(equip.gameObject.activeSelf);
     }
 }

@@ -295,7 +295,7 @@ public class UiTests : GameTest
         Click(mode, "Mode/InfiniteButton");
         RunUntil(() => GameObject.Find("NikeNameBoard(Clone)") != null);
         Assert.NotEqual(0, SaveManager.Instance.GetUID());
-        Assert.Equal(3, ItemManager.instance.getItemNumById(404));
+        Assert.Equal(3, ItemManager.instance.getItemNumById((int)GameDefine.itemIDs.E_PvpCure));
         Transform board = GameObject.Find("NikeNameBoard(Clone)").transform.Find("Board");
         Text typed = board.Find("PanelBg/shopSuccess/InputField/Text").GetComponent<Text>();
         typed.text = " ";
@@ -321,7 +321,7 @@ public class UiTests : GameTest
         PlayerPrefs.SetInt("step", 7);
         ToTitle();
         Assert.Equal(GuideConst.state_true, GuideStateManager.Instance().isYetSendDiamond1);
-        Assert.Equal(0, GuideStateManager.Instance().isLevelUpWpn);
+        Assert.Equal(GuideConst.state_false, GuideStateManager.Instance().isLevelUpWpn);
         Assert.Equal(7, GuideSystem.Instance().getStep());
         Assert.Empty(StandIn.Engine.Errors);
     }
@@ -646,7 +646,7 @@ public class UiTests : GameTest
         Assert.True(dialog == null);
 
         Click(board, "panel/addPanel/addGetAward/addGetAwardButton");
-        Assert.NotEqual(0, GunDataManager.Instance.GetSameGun(1105));
+        Assert.NotEqual(0, GunDataManager.Instance.GetSameGun((int)GameDefine.GunID.G_SCAR));
         GameObject tip = GameObject.Find("NewWeaponBoard(Clone)");
         Assert.Contains("SCAR", tip.transform.Find("Board/PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text);
         Click(tip.transform, "Board/PanelBg/shopSuccess/CloseButton");
