@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class AddHpButton : BattleButton, IPointerClickHandler
 {
-    public int m_itemID = 403;        //医疗包(items / item_use 表)
+    public int m_itemID = (int)GameDefine.itemIDs.E_Cure;        //医疗包(items / item_use 表)
 
     public void OnPointerClick(PointerEventData eventData)
     {

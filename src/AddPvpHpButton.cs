@@ -4,5 +4,5 @@
 public static class AddPvpHpButton
 {
     // 对战医疗包道具ID（items 表 404）
-    public const int PVPHPID = 404;
+    public const int PVPHPID = (int)GameDefine.itemIDs.E_PvpCure;
 }

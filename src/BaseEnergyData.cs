@@ -8,7 +8,7 @@ using pvp;
 public class BaseEnergyData
 {
     // 升级能量石消耗的道具：基石（items 表 8012）
-    public const int STONE_ITEM_ID = 8012;
+    public const int STONE_ITEM_ID = (int)GameDefine.itemIDs.E_BaseStoneItem;
 
     public BaseManager.EnergyType Type;
     public int Level;

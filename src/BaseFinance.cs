@@ -66,7 +66,7 @@ public class BaseFinance : MonoBehaviour
         uint _cmd = 100046u;
         UpgradeFinancialReq req = new UpgradeFinancialReq();
         req.uid = SaveManager.Instance.GetUID();
-        HttpUtility.Instance.HttpRequest(3, false, true, _cmd, req, OnUpgrade);
+        HttpUtility.Instance.HttpRequest(UnityNetwork.ServiceType.GamePHP, false, true, _cmd, req, OnUpgrade);
     }
 
     private void OnUpgrade(uint _cmd, byte[] _content)
@@ -85,7 +85,7 @@ public class BaseFinance : MonoBehaviour
         }
         else
         {
-            PopUiManager.GetInstance().ShowNetError(res == null ? -2 : res.status);
+            PopUiManager.GetInstance().ShowNetError(res == null ? (int)Status.E_INTERNAL : res.status);
         }
     }
 

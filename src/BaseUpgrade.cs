@@ -97,7 +97,7 @@ public class BaseUpgrade : MonoBehaviour
         req.uid = SaveManager.Instance.GetUID();
         req.stone_index = m_type == BaseManager.EnergyType.AttackEnergy ? 0 : 1;
         req.stone_num = (int)energy.MaterialNum;
-        HttpUtility.Instance.HttpRequest(3, false, true, _cmd, req, OnUpgrade);
+        HttpUtility.Instance.HttpRequest(UnityNetwork.ServiceType.GamePHP, false, true, _cmd, req, OnUpgrade);
     }
 
     private void OnUpgrade(uint _cmd, byte[] _content)
@@ -118,7 +118,7 @@ public class BaseUpgrade : MonoBehaviour
         }
         else
         {
-            PopUiManager.GetInstance().ShowNetError(res == null ? -2 : res.status);
+            PopUiManager.GetInstance().ShowNetError(res == null ? (int)Status.E_INTERNAL : res.status);
         }
     }
 

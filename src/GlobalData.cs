@@ -67,8 +67,7 @@ public class GlobalData
         m_ActiveSwitch = m_collectionActivityIsOpen || m_turnActivityIsOpen;
         foreach (KeyValuePair<GameDefine.PHONE_CHANNEL, ActTimeControl> pair in m_actTime)
         {
-            ActTimeControl act = pair.Value;
-            NetUtil.Instance.GetActivityState((cmd, content) => OnGetActTime(act, content), (int)pair.Key, 3, false);
+            NetUtil.Instance.GetActivityState((cmd, content) => OnGetActTime(pair.Value, content), (int)pair.Key, (int)UnityNetwork.ServiceType.GamePHP, false);
         }
     }
 

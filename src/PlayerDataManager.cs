@@ -26,7 +26,7 @@ public class PlayerDataManager
 
     public GameDefine.P_PlayerInfo P_playerinfo;
     public GameDefine.P_RoleData P_playerData;
-    public GameDefine.P_WeaponData[] P_weaponData = new GameDefine.P_WeaponData[3];
+    public GameDefine.P_WeaponData[] P_weaponData = new GameDefine.P_WeaponData[WeaponDataManager.WEAPON_TYPE_NUM];
     public GameDefine.P_GameData P_gameData;
 
     /// <summary>当前角色在当前等级的属性</summary>
@@ -81,13 +81,13 @@ public class PlayerDataManager
         P_playerData.m_roleID = DEFAULT_ROLE;
         P_playerData.m_level = 1;
         P_playerData.m_curExp = 0;
-        P_playerData.m_equipID = new ObscuredInt[5];
+        P_playerData.m_equipID = new ObscuredInt[EquipDataManager.PART_NUM];
         for (int i = 0; i < P_playerData.m_equipID.Length; i++)
         {
             P_playerData.m_equipID[i] = 1;
         }
 
-        P_weaponData = new GameDefine.P_WeaponData[3];
+        P_weaponData = new GameDefine.P_WeaponData[WeaponDataManager.WEAPON_TYPE_NUM];
         int weaponID = initial_info.Instance().getInt(0, "init_weapon");
         int type = wpnConfig.Instance().getIntById(weaponID.ToString(), "wpn_type");
         if (weaponID > 0 && type >= 1 && type <= P_weaponData.Length)

@@ -71,7 +71,7 @@ public class PveManager
     /// <summary>每个地图每天可挑战的次数</summary>
     public const int DAILY_CHALLENGES = 5;
     /// <summary>玩家倒下后复活倒计时(秒), 与队友相同</summary>
-    public const float PLAYER_REBORN_TIME = 10f;
+    public const float PLAYER_REBORN_TIME = GameDefine.PveRebornTime;
 
     private static PveManager m_instance;
     public static PveManager Instance

@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class ThrowGrenades : BattleButton, IPointerClickHandler
 {
-    public int m_itemID = 401;        //道具 ID(items / item_use 表)
+    public int m_itemID = (int)GameDefine.itemIDs.E_Grenades;        //道具 ID(items / item_use 表)
     public float m_flyTime = 0.9f;    //飞行时间
 
     public void OnPointerClick(PointerEventData eventData)

@@ -28,7 +28,7 @@ public class TurnActManager
     }
 
     /// <summary>抽奖券道具 id</summary>
-    public const int TICKET_ID = 7002;
+    public const int TICKET_ID = GameDefine.TurnActItemID;
 
     /// <summary>当前转盘活动配置</summary>
     public TurntableActiveInfo TurnActivityInfo { get; set; }

@@ -81,7 +81,7 @@ public class WeaponCanvasUI : MonoBehaviour
     {
         m_type = type;
         // 页签高亮：选中的亮，其余暗
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < WeaponDataManager.WEAPON_TYPE_NUM; i++)
         {
             vp_TargetEvent<bool>.Send(transform.Find("wp_change_button_" + i), EventName.SHOW_BUTTON_HIGHLIGHT, i == type - 1);
         }
@@ -111,7 +111,7 @@ public class WeaponCanvasUI : MonoBehaviour
         {
             if (i == m_gunItems.Count)
             {
-                GameObject go = Instantiate(m_gunItem) as GameObject;
+                GameObject go = Instantiate(m_gunItem);
                 go.transform.SetParent(m_gunItem.transform.parent);
                 go.transform.localScale = Vector3.one;
                 m_gunItems.Add(go);
