@@ -181,7 +181,7 @@ public class AdventureUI : MonoBehaviour
         }
         GlobalLevelData.Instance.SetModeType(EN_MODETYPE.E_Adventure);
         // 关卡进入打点(6); 前5关只记第一次进入: event_level_record 0 -> 1, 进入战斗场景后记 8 (1 -> 2)
-        int levelNum = (int)GlobalLevelData.Instance.levelNum;
+        int levelNum = GlobalLevelData.Instance.levelNum;
         if (levelNum > 5 || PlayerPrefs.GetInt("event_level_record" + levelNum, 0) == 0)
         {
             if (levelNum <= 5) PlayerPrefs.SetInt("event_level_record" + levelNum, 1);

@@ -374,8 +374,7 @@ public class GameModeManager : MonoBehaviour
         {
             PVP_Manager.Instance.PvpAccount(0);
         }
-        Transform failBT = EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultFail");
-        failBT.Find("resultFailImage").gameObject.SetActive(true);
+        EnemyBornManager.Instance.m_sceneUI.transform.Find("Canvas/resultFail/resultFailImage").gameObject.SetActive(true);
     }
 
     private void DisableBattleUI(bool disable)

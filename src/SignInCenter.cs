@@ -40,7 +40,7 @@ public class SignInCenter : MonoBehaviour
         GameObject template = m_board.transform.Find("panel/monthPanel/grid/item").gameObject;
         for (int day = 1; day <= sign_in.Instance().num(); day++)
         {
-            GameObject go = Instantiate(template) as GameObject;
+            GameObject go = Instantiate(template);
             go.name = "item_" + day;
             go.transform.SetParent(template.transform.parent);
             go.transform.localScale = Vector3.one;

@@ -26,7 +26,7 @@ public abstract class UIActMode : MonoBehaviour
         {
             if (i == rows.Count)
             {
-                GameObject go = Instantiate(template.gameObject) as GameObject;
+                GameObject go = Instantiate(template.gameObject);
                 go.transform.SetParent(template.transform.parent);
                 go.transform.localScale = Vector3.one;
                 rows.Add(go.GetComponent<T>());

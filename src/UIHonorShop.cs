@@ -34,7 +34,7 @@ public class UIHonorShop : MonoBehaviour
             {
                 if (count == m_rows.Count)
                 {
-                    GameObject go = Instantiate(m_goodsPrefab) as GameObject;
+                    GameObject go = Instantiate(m_goodsPrefab);
                     go.transform.SetParent(m_content);
                     go.transform.localPosition = Vector3.zero;
                     go.transform.localScale = Vector3.one;

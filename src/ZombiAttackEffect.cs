@@ -20,8 +20,7 @@ public class ZombiAttackEffect : MonoBehaviour
     void Show(EnemyModel _enemy, int _hand)
     {
         gameObject.SetActive(true);
-        string name = _hand == 2 ? "LeftHand" : "RightHand";
-        Transform hand = transform.Find(name);
+        Transform hand = transform.Find(_hand == 2 ? "LeftHand" : "RightHand");
         if (hand != null)
         {
             hand.gameObject.SetActive(true);
