@@ -131,9 +131,7 @@ public class PopGiftManager
     {
         if (ActiveQueryRanks.ContainsKey(_activeType) == false)
         {
-            ActiveQueryRank _activeInfo = new ActiveQueryRank();
-            _activeInfo.m_ActiveType = _activeType;
-            ActiveQueryRanks.Add(_activeType, _activeInfo);
+            ActiveQueryRanks.Add(_activeType, GetActiveQueryRanks(_activeType));
         }
     }
 
