@@ -173,8 +173,8 @@ public class GoldenStatic : MonoBehaviour{
                 SaveManager.Instance.ResetGoldenTimes();
                 vp_GlobalEvent.Send(EventName.PLAYERDATACHANGE);
             }
-            request = null;
         }
+        request = null;
     }
 
     public static void AddFightNum()

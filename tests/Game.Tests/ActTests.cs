@@ -161,6 +161,30 @@ public class ActTests : GameTest
     }
 
     [Fact]
+    public void CatDogBoardWhoseTimeRequestFailedStillAsksTheTimeWhenItsStartFindsNoTriesLeft()
+    {
+        // an earlier run's save: today's tries spent
+        PlayerPrefs.SetInt("GoldenTimes" + (int)EN_MODETYPE.E_Golden5, 0);
+        Transform pop = Menu().Find("PopGift");
+        Click(pop, "ActivityManageButton");
+        Click(pop, "ActivityManage/scrollRect/GridaLayout/CatDogBigFightItme");
+        // the servers can no longer be reached once the board's configuration is asked for: its time request fails
+        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port);
+        probe.Stop();
+        Until(() => UnityEngine.Object.FindObjectOfType<CatDogUI>() != null);
+        // a second for the refused time request's empty reply to come back
+        for (int i = 0; i < 50; i++)
+        {
+            StandIn.Engine.Tick(0.02f);
+            System.Threading.Thread.Sleep(20);
+        }
+        Click(UnityEngine.Object.FindObjectOfType<CatDogUI>().transform, "panel/start");
+        Until(() => UnityEngine.Object.FindObjectOfType<NetErrorBoard>() != null);
+    }
+
+    [Fact]
     public void XuanwuOfferShowsInItsWindowBuysTheGunThenTakesThePhoneForTheDraw()
     {
         Button entry = Menu().Find("PopGift/SBGift/XuanwuButton").GetComponent<Button>();
