@@ -36,6 +36,8 @@ public class PauseGameManager {
 		if(m_PauseCount <= 0)
 		{
 			Time.timeScale = 1;
+			AudioMusicManager.isPause = false;
+			AudioMusicManager.RecoverAllEffect();
 			// The count never goes below 0, so extra resumes do nothing.
 			if (m_PauseCount < 0)
 			{

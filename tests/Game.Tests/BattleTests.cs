@@ -440,6 +440,7 @@ public class BattleTests : GameTest
         Assert.True(Shown("BOSS太强，体验下M4A1吧！"));
         Click(GameObject.Find("TipCanvas(Clone)").transform, "TipButton");
         Assert.Equal(1f, Time.timeScale);
+        Assert.False(AudioMusicManager.isPause);
         Run(1f);
         Assert.Equal(1f, Time.timeScale);
 
