@@ -169,10 +169,7 @@ public class ActTests : GameTest
         Click(pop, "ActivityManageButton");
         Click(pop, "ActivityManage/scrollRect/GridaLayout/CatDogBigFightItme");
         // the servers can no longer be reached once the board's configuration is asked for: its time request fails
-        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        probe.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port);
-        probe.Stop();
+        ServersUnreachable();
         Until(() => UnityEngine.Object.FindObjectOfType<CatDogUI>() != null);
         // a second for the refused time request's empty reply to come back
         for (int i = 0; i < 50; i++)

@@ -113,6 +113,15 @@ public abstract class GameTest : IDisposable
         Assert.True(done(), string.Join("\n", StandIn.Engine.Errors));
     }
 
+    // The servers can no longer be reached: the game's addresses point at a port nothing listens on.
+    protected static void ServersUnreachable()
+    {
+        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port);
+        probe.Stop();
+    }
+
     protected static void Run(float seconds)
     {
         for (float t = 0; t < seconds; t += 0.1f)

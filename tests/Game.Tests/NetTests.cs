@@ -59,11 +59,7 @@ public class NetTests : GameTest
     [Fact]
     public void ServerDownTakesTheCodesErrorPathsOnce()
     {
-        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        probe.Start();
-        int deadPort = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + deadPort);
+        ServersUnreachable();
         // an earlier run's save: a registered player, today's golden try spent
         PlayerPrefs.SetInt("UID", 1);
         PlayerPrefs.SetString("NetName", "tester");
